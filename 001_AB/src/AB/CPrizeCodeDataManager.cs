@@ -1,0 +1,86 @@
+using System.IO;
+
+namespace AB
+{
+	/// <summary>
+	/// Loads the prize code table from one versioned bundle into prizeCodeData. Load queues the
+	/// request, StartLoad starts it, and CompleteProccess decodes it.
+	/// </summary>
+	public static class CPrizeCodeDataManager {
+		// const
+		#region CONST_MEMBER
+		private const string  PATH	                = "FixedData/";
+		#endregion
+	
+		// member
+		#region MEMBER
+		private static bool     _isLoading  = false;
+		private static bool     _isWaiting  = false;
+
+		public static CFixedPrizeCodeData[] prizeCodeData;
+        public static int dataNum;
+		#endregion
+
+		#region ACCESSOR
+
+		public static bool IsLoading
+		{
+			get { return _isLoading;}
+		}
+		public static bool IsWaiting
+		{
+			get { return _isWaiting;}
+		}
+
+		#endregion
+
+		// function
+		#region FUNCTION
+		
+		// 読み込み
+		public static void Load()
+		{
+			CManager._isWaiting = true;
+			_isWaiting = true;
+		}
+
+		// 読み込み
+		public static void StartLoad()
+		{
+			if(CManager._isLoading)
+			{
+				Global.Warn("Already Load <color=red>"+CManager.www.url+"</color>");
+				return;
+			}
+						
+			CManager._isLoadStart = true;
+			CManager._isLoading = true;
+			CManager.progress = 0;
+			
+			// The single bundle uses version slot 0.
+			CManager.SetUrl(PATH + "PrizeCodeData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.PRIZECODE, 0));
+
+			_isLoading = true;
+			_isWaiting = false;
+		}
+
+		public static void CompleteProccess(byte[] cipherBytes)
+		{
+			prizeCodeData	= CGameData.ReadEncodedData<CFixedPrizeCodeData[]>(cipherBytes);
+
+		    if (prizeCodeData != null)
+		    {
+		        dataNum = prizeCodeData.Length;
+		        _isLoading = false;
+		    }
+            else
+            {
+                // On a null decode, the cached file is removed and the load queued again.
+                // _isLoading remains true until a decode succeeds.
+                if (File.Exists(CManager.LocalCachePath)) { File.Delete(CManager.LocalCachePath); _isWaiting = true; }
+            }
+		}
+
+        #endregion
+	}
+}

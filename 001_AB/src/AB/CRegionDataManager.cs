@@ -1,0 +1,86 @@
+using System.IO;
+
+namespace AB
+{
+	/// <summary>
+	/// Loads the region table from one versioned bundle into regionData. Load queues the request,
+	/// StartLoad starts it, and CompleteProccess decodes it.
+	/// </summary>
+	public static class CRegionDataManager {
+		// const
+		#region CONST_MEMBER
+		private const string  PATH	                = "FixedData/";
+		#endregion
+		
+		// member
+		#region MEMBER
+		private static bool _isWaiting = false;
+		private static bool _isLoading;
+		
+		public static CFixedRegionData[] regionData;
+        public static int dataNum;
+		#endregion
+		
+		#region ACCESSOR
+		
+		public static bool IsLoading
+		{
+			get { return _isLoading;}
+		}
+		public static bool IsWaiting
+		{
+			get { return _isWaiting;}
+		}
+		
+		#endregion
+		
+		// function
+		#region FUNCTION
+		
+		// 読み込み
+		public static void Load()
+		{
+			CManager._isWaiting = true;
+			_isWaiting = true;
+		}
+		
+		// 読み込み
+		public static void StartLoad()
+		{
+			if(CManager._isLoading)
+			{
+				Global.Warn("Already Load <color=red>"+CManager.www.url+"</color>");
+				return;
+			}
+			
+			CManager._isLoadStart = true;
+			CManager._isLoading = true;
+			CManager.progress = 0;
+			
+			// The single bundle uses version slot 0.
+			CManager.SetUrl(PATH + "RegionData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.REGION, 0));
+			
+			_isLoading = true;
+			_isWaiting = false;
+		}
+		
+		public static void CompleteProccess(byte[] cipherBytes)
+		{
+			regionData	= CGameData.ReadEncodedData<CFixedRegionData[]>(cipherBytes);
+
+            if (regionData != null)
+            {
+                dataNum = regionData.Length;
+                _isLoading = false;
+            }
+            else
+            {
+                // A decode failure removes the cached file and requeues. dataNum keeps its old
+                // value.
+                if (File.Exists(CManager.LocalCachePath)) { File.Delete(CManager.LocalCachePath); _isWaiting = true; }
+            }
+		}
+
+		#endregion
+    }
+}

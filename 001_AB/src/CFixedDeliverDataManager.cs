@@ -1,0 +1,46 @@
+using System;
+
+[Serializable]
+public class CFixedDeliverDataManager
+{
+	private CFixedDeliverData[] arrayData;
+	public CFixedDeliverDataManager(int num) {
+		if (num < 0)
+		{
+			Global.Assert(false);
+			return;
+		}
+		this.arrayData = new CFixedDeliverData[num];
+	}
+	private bool IsIndexValid(int index) {
+		return index >= 0 && index < this.arrayData.Length;
+	}
+	/// <summary>
+	/// Zero is rejected as an ID.
+	/// </summary>
+	private bool IsIDValid(int id) {
+		return id > 0 && id < this.arrayData.Length;
+	}
+	public int GetNum() {
+		if (this.arrayData == null)
+		{
+			Global.Assert(false);
+			return 0;
+		}
+		return this.arrayData.Length;
+	}
+	public CFixedDeliverData GetData(int index) {
+		if (this.arrayData == null)
+		{
+			Global.Assert(false);
+			return null;
+		}
+		// ID 0 returns null without an assert. Only out-of-range IDs assert.
+		if (!this.IsIDValid(index))
+		{
+			Global.Assert(this.IsIndexValid(index));
+			return null;
+		}
+		return this.arrayData[index];
+	}
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+/// <summary>
+/// Lottery table. ID 0 is reserved; valid IDs run from 1 to GetNum() - 1.
+/// </summary>
+[System.Serializable]
+public class CFixedGachaDataManager
+{
+	CFixedGachaData[]			arrayData;			// データ配列
+	
+	//***********************************************************
+	//	生成と破棄
+	//***********************************************************
+	// コンストラクタ
+	public CFixedGachaDataManager(int num)
+	{
+		// A negative size leaves the array null, so every accessor asserts.
+		if (num < 0)
+		{
+			Global.Assert(false);
+			return;
+		}
+		
+		arrayData = new CFixedGachaData[num];
+	}
+	//***********************************************************
+	//	内部処理
+	//***********************************************************
+	// 指定されたINDEXが有効か？
+	bool IsIndexValid(int index)
+	{
+		return ((index >= 0) && (index < arrayData.Length));
+	}
+	// 指定されたIDが有効か？
+	bool IsIDValid(int id)
+	{
+		return ((id > 0) && (id < arrayData.Length));
+	}
+	
+	//***********************************************************
+	//	アクセッサ
+	//***********************************************************
+	// データ数を得る
+	public int GetNum()
+	{
+		if (arrayData == null)
+		{
+			Global.Assert(false);
+			return 0;
+		}
+		return arrayData.Length;
+	}
+	// 指定されたINDEXのデータを得る
+	public CFixedGachaData GetData(int index)
+	{
+		if (arrayData == null)
+		{
+			Global.Assert(false);
+			return null;
+		}
+		// ID 0 returns null without asserting; out-of-range values assert.
+		if (!IsIDValid(index))
+		{
+			Global.Assert(IsIndexValid(index));
+			return null;
+		}
+		return arrayData[index];
+	}
+}

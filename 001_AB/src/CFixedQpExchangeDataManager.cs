@@ -1,0 +1,61 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Table of exchange rows. Slot 0 is never returned, so usable lookups run from 1 to GetNum() - 1.
+/// </summary>
+[Serializable]
+public class CFixedQpExchangeDataManager
+{
+	public CFixedQpExchangeDataManager( int num )
+	{
+		if ( num < 0 )
+		{
+			Global.Assert( false );
+			return;
+		}
+		arrayData = new CFixedQpExchangeData[ num ];
+	}
+
+
+	private bool IsIndexValid( int index )
+	{
+		return index >= 0 && index < arrayData.Length;
+	}
+	
+	private bool IsIDValid( int id )
+	{
+		return id > 0 && id < arrayData.Length;
+	}
+	
+	public int GetNum()
+	{
+		if ( arrayData == null )
+		{
+			Global.Assert( false );
+			return 0;
+		}
+		return arrayData.Length;
+	}
+	
+	public CFixedQpExchangeData GetData( int index )
+	{
+		if ( arrayData == null )
+		{
+			Global.Assert( false );
+			return null;
+		}
+
+		// Index 0 returns null without asserting. Only negative or too-large indices assert.
+		if ( !IsIDValid( index ) )
+		{
+			Global.Assert( IsIndexValid( index ) );
+			return null;
+		}
+		
+		return arrayData[ index ];
+	}
+
+
+	private CFixedQpExchangeData[] arrayData;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Declares no members or behaviour; only the type name exists.
+/// </summary>
+public class DefsConnect
+{
+}

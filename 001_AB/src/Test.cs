@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour.
+/// </summary>
+public class Test : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+	}
+}
