@@ -45,11 +45,17 @@ namespace UnityEngine
 		public static GameObject CreateSceneObject(string name, params Type[] components)
 		{
 			GameObject go = GameObject.CreatePlaceholder(name);
+			BuildAll(() => { foreach (Type t in components) AddComponent(go, t, true); });
+			return go;
+		}
+
+		/// <summary>Runs a build, then Awake/OnEnable for every behaviour it made (as a scene load does).</summary>
+		static void BuildAll(Action build)
+		{
 			bool outer = deferredAwake == null;
 			if (outer) deferredAwake = new List<Behaviour>();
-			try { foreach (Type t in components) AddComponent(go, t, true); }
+			try { build(); }
 			finally { if (outer) RunDeferredAwake(); }
-			return go;
 		}
 
 		static void RunDeferredAwake()
@@ -184,13 +190,25 @@ namespace UnityEngine
 			pendingSceneOperation = operation;
 		}
 
+		/// <summary>Destroys every object, kept ones too, and drops pending work (a fresh start).</summary>
+		public static void Reset()
+		{
+			foreach (GameObject root in RootGameObjects().ToList()) DestroyNow(root);
+			destroys.Clear();
+			pendingScene = null;
+			pendingSceneOperation = null;
+			LoadedScene = "";
+		}
+
 		/// <summary>Loads a scene at once (the host's first scene).</summary>
 		public static void LoadSceneNow(string name)
 		{
 			foreach (GameObject root in RootGameObjects().Where(r => !r.dontDestroyOnLoad).ToList()) DestroyNow(root);
 			LoadedScene = name;
 			LoadedSceneIndex++;
-			if (SceneBuilder == null || !SceneBuilder(name)) Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+			bool built = false;
+			BuildAll(() => built = SceneBuilder != null && SceneBuilder(name));
+			if (!built) Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 			foreach (MonoBehaviour mb in Behaviours()) Messages.Call(mb, "OnLevelWasLoaded", LoadedSceneIndex);
 		}
 
@@ -224,7 +242,7 @@ namespace UnityEngine
 				destroys.Remove(d);
 				DestroyNow(d.target);
 			}
-			if (pendingScene != null)
+			if (pendingScene != null && (pendingSceneOperation == null || pendingSceneOperation.allowSceneActivation))
 			{
 				string name = pendingScene;
 				AsyncOperation op = pendingSceneOperation;

@@ -1,0 +1,110 @@
+// The host's part (what Unity's player does and no more): boots the engine stand-in with the
+// scene table and the data folders, loads the first scene, runs frames, and carries a person's
+// taps, typing and keys to the game; it reports what the screen shows (the active labels).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Player
+{
+	public static class Host
+	{
+		public const string FirstScene = "Title";
+
+		/// <summary>Boots the engine: data folder, resources folder, scene table.</summary>
+		public static void Boot(string dataFolder)
+		{
+			string exeFolder = Path.GetDirectoryName(typeof(Host).Assembly.Location);
+			Application.DataFolder = Path.GetFullPath(dataFolder);
+			Application.ResourcesFolder = Path.Combine(exeFolder, "Resources");
+			Engine.SceneBuilder = SceneTable.Build;
+		}
+
+		/// <summary>Loads the first scene, as the player does at start.</summary>
+		public static void Start()
+		{
+			Engine.LoadSceneNow(FirstScene);
+		}
+
+		public static void Frames(int count)
+		{
+			for (int i = 0; i < count && !Application.QuitRequested; i++) Engine.RunFrame();
+		}
+
+		/// <summary>Finds an active object by its path from a root ("UI Root/Panel/Button"), without
+		/// making anything; a name alone finds the first active object of that name.</summary>
+		public static GameObject Find(string path)
+		{
+			string[] parts = path.Trim('/').Split('/');
+			IEnumerable<GameObject> level = Engine.RootGameObjects();
+			if (parts.Length == 1) level = Engine.AllGameObjects();
+			GameObject found = null;
+			foreach (string part in parts)
+			{
+				found = level.FirstOrDefault(g => g.activeInHierarchy && g.name == part);
+				if (found == null) return null;
+				level = found.transform.Cast<Transform>().Select(t => t.gameObject);
+			}
+			return found;
+		}
+
+		public static string PathOf(GameObject go)
+		{
+			var names = new List<string>();
+			for (Transform t = go.transform; t != null; t = t.parent) names.Insert(0, t.name);
+			return string.Join("/", names);
+		}
+
+		/// <summary>A tap: on the object at the path (NGUI's press and click), else on the OnGUI
+		/// button with that text; then one frame runs.</summary>
+		public static bool Tap(string target)
+		{
+			GameObject go = Find(target);
+			if (go != null) UICamera.Tap(go);
+			else GUIHost.Tap(target);
+			Frames(1);
+			return go != null || GUIHost.Shown.Contains("[button] " + target);
+		}
+
+		/// <summary>Types text into the input field at the path and submits it.</summary>
+		public static bool Type(string path, string text)
+		{
+			GameObject go = Find(path);
+			UIInput input = go == null ? null : go.GetComponentInChildren<UIInput>();
+			if (input == null) return false;
+			input.value = text;
+			Frames(1);
+			return true;
+		}
+
+		/// <summary>What the screen shows: each active label ("path: text"), then the OnGUI controls.</summary>
+		public static List<string> Labels()
+		{
+			var lines = new List<string>();
+			foreach (GameObject go in Engine.AllGameObjects().Where(g => g.activeInHierarchy))
+				foreach (UILabel label in go.GetComponents<UILabel>())
+					if (label.enabled && !string.IsNullOrEmpty(label.text)) lines.Add(PathOf(go) + ": " + label.text);
+			lines.AddRange(GUIHost.Shown);
+			return lines;
+		}
+
+		/// <summary>The active objects under a path (or every root), one line each with its components.</summary>
+		public static List<string> Tree(string path)
+		{
+			var lines = new List<string>();
+			IEnumerable<GameObject> roots = string.IsNullOrEmpty(path) ? Engine.RootGameObjects() : new[] { Find(path) }.Where(g => g != null);
+			foreach (GameObject root in roots) Walk(root, 0, lines);
+			return lines;
+		}
+
+		static void Walk(GameObject go, int depth, List<string> lines)
+		{
+			if (!go.activeInHierarchy) return;
+			string components = string.Join(",", go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name));
+			lines.Add(new string(' ', depth * 2) + go.name + (components.Length > 0 ? " [" + components + "]" : ""));
+			foreach (Transform child in go.transform) Walk(child.gameObject, depth + 1, lines);
+		}
+	}
+}

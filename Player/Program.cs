@@ -1,0 +1,76 @@
+// The Player's start: boots the host, loads "Title", runs a second of frames, then reads
+// commands from standard input until "quit" or the end of input.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Player
+{
+	public static class Program
+	{
+		const string Help =
+			"commands: tap PATH|TEXT (click an object by path, or an OnGUI button by text; runs 1 frame)\n" +
+			"          frames N (run N frames, 30 a second)   labels (what the screen shows)\n" +
+			"          type PATH TEXT (type into an input field)   key NAME (press a key, e.g. Escape)\n" +
+			"          tree [PATH] (active objects)   scene (the loaded scene)   quit";
+
+		public static int Main(string[] args)
+		{
+			Console.OutputEncoding = new System.Text.UTF8Encoding(false);
+			string data = args.Length >= 2 && args[0] == "--data" ? args[1] : Path.Combine(Directory.GetCurrentDirectory(), ".data");
+			Host.Boot(data);
+			Console.WriteLine("[Player] data folder: " + Application.DataFolder);
+			Host.Start();
+			Host.Frames(30);
+			Console.WriteLine("[Player] " + Help);
+			string line;
+			while (!Application.QuitRequested && (line = Console.ReadLine()) != null)
+			{
+				if (!Run(line.Trim())) break;
+			}
+			return 0;
+		}
+
+		/// <summary>Runs one command; false ends the Player.</summary>
+		public static bool Run(string line)
+		{
+			if (line.Length == 0) return true;
+			string[] words = line.Split(new[] { ' ' }, 2);
+			string rest = words.Length > 1 ? words[1].Trim() : "";
+			switch (words[0])
+			{
+				case "quit":
+				case "exit":
+					return false;
+				case "frames":
+					Host.Frames(int.TryParse(rest, out int n) ? n : 1);
+					break;
+				case "tap":
+					if (!Host.Tap(rest)) Console.WriteLine("[Player] nothing to tap at: " + rest);
+					break;
+				case "type":
+					string[] pathText = rest.Split(new[] { ' ' }, 2);
+					if (!Host.Type(pathText[0], pathText.Length > 1 ? pathText[1] : "")) Console.WriteLine("[Player] no input field at: " + pathText[0]);
+					break;
+				case "key":
+					if (Enum.TryParse(rest, true, out KeyCode key)) { Input.SendKey(key); Host.Frames(1); }
+					else Console.WriteLine("[Player] no such key: " + rest);
+					break;
+				case "labels":
+					foreach (string l in Host.Labels()) Console.WriteLine("[label] " + l);
+					break;
+				case "tree":
+					foreach (string l in Host.Tree(rest)) Console.WriteLine("[tree] " + l);
+					break;
+				case "scene":
+					Console.WriteLine("[Player] scene: " + Application.loadedLevelName);
+					break;
+				default:
+					Console.WriteLine("[Player] " + Help);
+					break;
+			}
+			return true;
+		}
+	}
+}

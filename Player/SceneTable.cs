@@ -1,0 +1,73 @@
+// The host's scene table: each scene name the game loads, mapped to the objects the scene holds.
+// An entry is "Class" (a root object of that name holding that component), "Name=ClassA+ClassB"
+// (a named root object holding those components) or "Name=" (a named blank object). The scenes
+// themselves were not written: their objects are placeholders (see shared/DESIGN.md).
+// Each part lists its scenes in its own file under Scenes/.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Player
+{
+	public sealed class Scene
+	{
+		public readonly string name;
+		public readonly string[] entries;
+		public Scene(string name, params string[] entries) { this.name = name; this.entries = entries; }
+	}
+
+	public static partial class SceneTable
+	{
+		static Dictionary<string, Scene> scenes;
+
+		/// <summary>Every scene of every part's file (the static Scene[] fields of this class).</summary>
+		public static IDictionary<string, Scene> Scenes
+		{
+			get
+			{
+				if (scenes != null) return scenes;
+				scenes = new Dictionary<string, Scene>();
+				foreach (FieldInfo f in typeof(SceneTable).GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+					if (f.FieldType == typeof(Scene[]))
+						foreach (Scene s in (Scene[])f.GetValue(null)) scenes[s.name] = s;
+				return scenes;
+			}
+		}
+
+		static Type FindClass(string name)
+		{
+			return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name, false)).FirstOrDefault(t => t != null);
+		}
+
+		/// <summary>The classes a scene names that the build does not hold.</summary>
+		public static IEnumerable<string> MissingClasses(Scene scene)
+		{
+			return scene.entries.SelectMany(Classes).Where(c => FindClass(c) == null);
+		}
+
+		static IEnumerable<string> Classes(string entry)
+		{
+			int eq = entry.IndexOf('=');
+			string list = eq < 0 ? entry : entry.Substring(eq + 1);
+			return list.Split(new[] { '+' }, StringSplitOptions.RemoveEmptyEntries);
+		}
+
+		/// <summary>Builds a scene's objects (the engine calls this on a scene load).</summary>
+		public static bool Build(string sceneName)
+		{
+			if (!Scenes.TryGetValue(sceneName, out Scene scene)) return false;
+			string[] missing = MissingClasses(scene).ToArray();
+			if (missing.Length > 0) Console.WriteLine("[Player] scene " + sceneName + ": classes not in the build: " + string.Join(", ", missing));
+			foreach (string entry in scene.entries)
+			{
+				int eq = entry.IndexOf('=');
+				string objectName = eq < 0 ? entry : entry.Substring(0, eq);
+				Type[] types = Classes(entry).Select(FindClass).Where(t => t != null).ToArray();
+				if (eq >= 0 || types.Length > 0) Engine.CreateSceneObject(objectName, types);
+			}
+			return true;
+		}
+	}
+}
