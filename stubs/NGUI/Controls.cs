@@ -93,7 +93,7 @@ public class UIInput : MonoBehaviour
 	}
 
 	/// <summary>Selected by a tap (UICamera); the text then has the input focus.</summary>
-	public bool isSelected { get; private set; }
+	internal bool isSelected { get; private set; }
 
 	public string value
 	{
@@ -150,7 +150,7 @@ public class UIProgressBar : UIWidgetContainer
 	/// <summary>The bar whose onChange list is running.</summary>
 	public static UIProgressBar current;
 
-	[SerializeField, Range(0f, 1f)] float mValue = 1f;
+	[SerializeField, Range(0f, 1f)] float mValue;
 	public int numberOfSteps;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 

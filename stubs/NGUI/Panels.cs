@@ -17,7 +17,7 @@ public class UIPanel : UIRect
 	[SerializeField] float mAlpha = 1f;
 	[SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
 	[SerializeField] Vector4 mClipRange;
-	[SerializeField] Vector2 mClipSoftness = new Vector2(40f, 40f);
+	[SerializeField] Vector2 mClipSoftness;
 
 	public bool widgetsAreStatic;
 

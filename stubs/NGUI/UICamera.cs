@@ -11,13 +11,11 @@ public class UICamera : MonoBehaviour
 {
 	public enum ClickNotification { None, Always, BasedOnDelta }
 
-	/// <summary>One touch: where it is (screen pixels) and what it pressed.</summary>
+	/// <summary>One touch: where it is (screen pixels) and what it touched.</summary>
 	public class MouseOrTouch
 	{
 		public Vector2 pos;
-		public Vector2 delta;
 		public GameObject current;
-		public GameObject pressed;
 		public ClickNotification clickNotification = ClickNotification.Always;
 	}
 
@@ -57,7 +55,7 @@ public class UICamera : MonoBehaviour
 		if (target == null || !target.activeInHierarchy) return false;
 		if (go != null && !HasCollider(go)) return false;
 
-		var touch = new MouseOrTouch { pos = ScreenPosition(target), current = target, pressed = target };
+		var touch = new MouseOrTouch { pos = ScreenPosition(target), current = target };
 		UICamera cameraBefore = current;
 		MouseOrTouch touchBefore = currentTouch;
 		int idBefore = currentTouchID;

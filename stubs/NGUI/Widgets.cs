@@ -27,10 +27,8 @@ public class UIWidget : UIRect
 	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
 	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
-	public virtual int width { get { return mWidth; } set { mWidth = Mathf.Max(0, value); } }
-	public virtual int height { get { return mHeight; } set { mHeight = Mathf.Max(0, value); } }
-	public virtual Texture mainTexture { get { return null; } set { } }
-	public virtual Material material { get { return null; } set { } }
+	public int width { get { return mWidth; } set { mWidth = Mathf.Max(0, value); } }
+	public int height { get { return mHeight; } set { mHeight = Mathf.Max(0, value); } }
 
 	/// <summary>Where the pivot lies in the widget: (0,0) bottom left, (1,1) top right.</summary>
 	Vector2 PivotOffset()
@@ -51,8 +49,6 @@ public class UIWidget : UIRect
 		}
 	}
 
-	public Bounds CalculateBounds() { return CalculateBounds(null); }
-
 	/// <summary>The widget's rectangle in the space of relativeParent (its own space when null).</summary>
 	public Bounds CalculateBounds(Transform relativeParent)
 	{
@@ -72,7 +68,7 @@ public abstract class UIBasicSprite : UIWidget
 	[SerializeField] protected Type mType = Type.Simple;
 	[SerializeField, Range(0f, 1f)] protected float mFillAmount = 1f;
 
-	public virtual Type type { get { return mType; } set { mType = value; } }
+	public Type type { get { return mType; } set { mType = value; } }
 	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 }
 
@@ -91,8 +87,8 @@ public class UITexture : UIBasicSprite
 	[SerializeField] Material mMaterial;
 	[SerializeField] Rect mRect = new Rect(0f, 0f, 1f, 1f);
 
-	public override Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
-	public override Material material { get { return mMaterial; } set { mMaterial = value; } }
+	public Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
+	public Material material { get { return mMaterial; } set { mMaterial = value; } }
 	public Rect uvRect { get { return mRect; } set { mRect = value; } }
 }
 
@@ -109,7 +105,7 @@ public class UILabel : UIWidget
 	[SerializeField] Color mEffectColor = Color.black;
 	[SerializeField] Vector2 mEffectDistance = Vector2.one;
 	[SerializeField] Overflow mOverflow = Overflow.ShrinkContent;
-	[SerializeField] int mSpacingY;
+	[SerializeField] int mLineSpacing;
 
 	public string text { get { return mText; } set { mText = value ?? ""; } }
 	public Font trueTypeFont { get { return mTrueTypeFont; } set { mTrueTypeFont = value; } }
@@ -119,15 +115,15 @@ public class UILabel : UIWidget
 	public Color effectColor { get { return mEffectColor; } set { mEffectColor = value; } }
 	public Vector2 effectDistance { get { return mEffectDistance; } set { mEffectDistance = value; } }
 	public Overflow overflowMethod { get { return mOverflow; } set { mOverflow = value; } }
-	public int lineSpacing { get { return mSpacingY; } set { mSpacingY = value; } }
+	public int lineSpacing { get { return mLineSpacing; } set { mLineSpacing = value; } }
 }
 
-/// <summary>One sprite of an atlas: its rectangle in the atlas texture.</summary>
+/// <summary>One sprite of an atlas: its name and size.</summary>
 [Serializable]
 public class UISpriteData
 {
 	public string name = "";
-	public int x, y, width, height;
+	public int width, height;
 	[SerializeField] internal bool blank;
 }
 
