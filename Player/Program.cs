@@ -13,7 +13,7 @@ namespace Player
 			"commands: tap PATH|TEXT (click an object by path, or an OnGUI button by text; runs 1 frame)\n" +
 			"          frames N (run N frames, 30 a second)   labels (what the screen shows)\n" +
 			"          type PATH TEXT (type into an input field)   key NAME (press a key, e.g. Escape)\n" +
-			"          tree [PATH] (active objects)   scene (the loaded scene)   quit";
+			"          tree [PATH] (active objects)   scene [NAME] (the loaded scene; NAME loads one)   quit";
 
 		public static int Main(string[] args)
 		{
@@ -64,6 +64,7 @@ namespace Player
 					foreach (string l in Host.Tree(rest)) Console.WriteLine("[tree] " + l);
 					break;
 				case "scene":
+					if (rest.Length > 0) { Application.LoadLevel(rest); Host.Frames(1); }
 					Console.WriteLine("[Player] scene: " + Application.loadedLevelName);
 					break;
 				default:
