@@ -20,6 +20,7 @@ namespace Player
 			Application.DataFolder = Path.GetFullPath(dataFolder);
 			Application.ResourcesFolder = Path.Combine(exeFolder, "Resources");
 			Engine.SceneBuilder = SceneTable.Build;
+			GameServer.Server.Start();
 		}
 
 		/// <summary>Loads the first scene, as the player does at start.</summary>

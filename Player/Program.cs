@@ -29,6 +29,7 @@ namespace Player
 			{
 				if (!Run(line.Trim())) break;
 			}
+			GameServer.Server.Stop();
 			return 0;
 		}
 

@@ -122,7 +122,7 @@ public class CLocalNotificationMgr : MonoBehaviour
     
     public void SetNotificationForLP(int reduceLP)
     {
-        CFixedParameterData lpData = CGameData.GetFixedParameterData((int)CFixedParameterData.TYPE.LIFE_AUTO_HEAL_TERM);
+        CFixedParameterData lpData = CGameData.GetFixedParameterData((int)SettingEnum.LPRecoverTime);
 
         if (lpData == null) { return; }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-using DefsFixEnum;
+using static DefsFixEnum;
 
 public class CSyncPlayer : MonoBehaviour
 {

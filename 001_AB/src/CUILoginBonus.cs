@@ -24,6 +24,10 @@ public class CUILoginBonus : CUIParts {
 		NUM,
 	};
 
+	public enum E_USER_ID {	//!< ボタンのユーザーID
+		BUTTON = 0,		//!< OKボタン
+	};
+
 	private enum STATE {
 		START,
 		WAIT_ICON,
@@ -111,7 +115,7 @@ public class CUILoginBonus : CUIParts {
 		btnOk.SetPartsUserId(CUIManager.UI_PARTS_ID.LOGIN_BONUS, 0);
 		btnOk.SetSize(300, 144);
 		btnOk.AdjustDepthWidget(2);
-		btnOk.SetBaseSprite("90_btn_kettei_0");
+		btnOk.SetBaseSprite("90_btn_kettei_0", UISprite.Type.Simple);
 		// The OK button is parented to the web view, so it shows and hides together with that
 		// panel.
 		btnOk.SetParent(uiPartsList[(int)PARTS.WEB_VIEW]);

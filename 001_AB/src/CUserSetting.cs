@@ -149,7 +149,7 @@ public class CUserSetting : MonoBehaviour
 			{
 				parts = CSingleton<CUIManager>.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.SCREEN_KEYBOARD_INPUT) as CUIScreenKeyboardInput;
 				parts.callbackOnClickFunc = this.OnClickInputName;
-				parts.SetMode(signIn ? CUIScreenKeyboardInput.MODE.Regist : CUIScreenKeyboardInput.MODE.Rename);
+				parts.SetMode(signIn ? CUIScreenKeyboardInput.MODE.NAME : CUIScreenKeyboardInput.MODE.RENAME);
 			}
 			bOnce = false;
 		}

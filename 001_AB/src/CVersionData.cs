@@ -212,7 +212,7 @@ public static class CVersionData
     {
         // NONE has no column in the facility table, so it is rejected. Valid states map to column
         // state-1, so the first state after NONE reads column 0.
-        if(!CBuildingData.IsValidState(state) || state == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.E_FIX_DEFS_BUILDING_STATE_NONE)
+        if(!CBuildingData.IsValidState(state) || state == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN)
         {
             Global.Warn();
             return(0);
