@@ -672,16 +672,16 @@ public class CSyncPlayer : MonoBehaviour
                 // caches a model. Only the first slot logs a warning.
                 if (!CGameData.IsCharacterIDValid(cid))
                 {
-                    if (i == (int)CPartyData.MEMBER.FIRST)
+                    if (i == (int)CPartyData.MEMBER.MEMBER_0)
                     {
                         Global.Warn();
                         cid = 1;
                     }
-                    else if (i == (int)CPartyData.MEMBER.SECOND)
+                    else if (i == (int)CPartyData.MEMBER.MEMBER_1)
                     {
                         cid = ((int)CCharacterData.CID.CACTUART);
                     }
-                    else if (i == (int)CPartyData.MEMBER.THIRD)
+                    else if (i == (int)CPartyData.MEMBER.MEMBER_2)
                     {
                         cid = ((int)CCharacterData.CID.POMVOLGER);
                     }
@@ -851,7 +851,7 @@ public class CSyncPlayer : MonoBehaviour
                     // add no card.
                     if (!CGameData.IsSkillIDValid(sid))
                     {
-                        Global.Assert(j == (int)CCharacterData.EQUIPMENT.ARMS);
+                        Global.Assert(j == (int)CCharacterData.EQUIPMENT.WEAPON);
                         continue;
                     }
 
@@ -1296,7 +1296,7 @@ public class CSyncPlayer : MonoBehaviour
         // Every party slot is reset to 0xFF first, so members with no request in the response keep
         // that value.
         CGameData.eventRequestIDLinkList.Clear();
-        for ( int i = 0; i < CPartyData.MEMBER_NUM; i++ ){
+        for ( int i = 0; i < (int)CPartyData.MEMBER.NUM; i++ ){
             CGameData.GetPlayerData().SetLastDeliverEventID( (byte)0xFF, i );
         }
 
