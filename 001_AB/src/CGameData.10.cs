@@ -38,7 +38,7 @@ public static partial class CGameData
 			CFixedCharacterData characterData = GetFixedCharacterData( characterID );
 			// The curve ID is the character's growth type offset by the HP entry, so each stat of
 			// one character reads its own curve.
-			int growthID = characterData.growthType + (int)DefsFixEnum.E_FIX_DEFS_GROWTH_TYPE.HP;
+			int growthID = characterData.growthType + (int)GROWTH_TYPE_OFFSET.HP;
 			if( Global.Assert( IsGrowthCurveIDValid( growthID ) ) )
 			{
 				// HP計算
@@ -71,7 +71,7 @@ public static partial class CGameData
 		for( int itemIndex = 0; itemIndex < 4; ++itemIndex )
 		{
 			// 魔法石（替え玉はいらない）.
-			if( itemIndex == (int)CCharacterData.EQUIPMENT.COORDINATOR )
+			if( itemIndex == (int)CCharacterData.EQUIPMENT.PARTNER_CHARA )
 			{
 				// The COORDINATOR slot never adds to this stat.
 				continue;
@@ -115,7 +115,7 @@ public static partial class CGameData
 		{
 			CFixedCharacterData characterData = GetFixedCharacterData( characterID );
 			// The ATTACK entry is the offset from the character's growth type for this stat.
-			int growthID = characterData.growthType + (int)DefsFixEnum.E_FIX_DEFS_GROWTH_TYPE.ATTACK;
+			int growthID = characterData.growthType + (int)GROWTH_TYPE_OFFSET.ATTACK;
 			if( Global.Assert( IsGrowthCurveIDValid( growthID ) ) )
 			{
 				// 攻撃力計算
@@ -144,7 +144,7 @@ public static partial class CGameData
 		for( int itemIndex = 0; itemIndex < 4; ++itemIndex )
 		{
 			// 魔法石（替え玉はいらない）.
-			if( itemIndex == (int)CCharacterData.EQUIPMENT.COORDINATOR )
+			if( itemIndex == (int)CCharacterData.EQUIPMENT.PARTNER_CHARA )
 			{
 				continue;
 			}
@@ -183,7 +183,7 @@ public static partial class CGameData
 		
 		{
 			CFixedCharacterData characterData = GetFixedCharacterData( characterID );
-			int growthID = characterData.growthType + (int)DefsFixEnum.E_FIX_DEFS_GROWTH_TYPE.DEFENSE;
+			int growthID = characterData.growthType + (int)GROWTH_TYPE_OFFSET.DEFENSE;
 			if( Global.Assert( IsGrowthCurveIDValid( growthID ) ) )
 			{
 				// 防御力計算
@@ -212,7 +212,7 @@ public static partial class CGameData
 		for( int itemIndex = 0; itemIndex < 4; ++itemIndex )
 		{
 			// 魔法石（替え玉はいらない）.
-			if( itemIndex == (int)CCharacterData.EQUIPMENT.COORDINATOR )
+			if( itemIndex == (int)CCharacterData.EQUIPMENT.PARTNER_CHARA )
 			{
 				continue;
 			}
@@ -253,7 +253,7 @@ public static partial class CGameData
 		for( int itemIndex = 0; itemIndex < 4; ++itemIndex )
 		{
 			// 魔法石（替え玉はいらない）.
-			if( itemIndex == (int)CCharacterData.EQUIPMENT.COORDINATOR )
+			if( itemIndex == (int)CCharacterData.EQUIPMENT.PARTNER_CHARA )
 			{
 				continue;
 			}
@@ -296,7 +296,7 @@ public static partial class CGameData
 		for( int itemIndex = 0; itemIndex < 4; ++itemIndex )
 		{
 			// 魔法石（替え玉はいらない）.
-			if( itemIndex == (int)CCharacterData.EQUIPMENT.COORDINATOR )
+			if( itemIndex == (int)CCharacterData.EQUIPMENT.PARTNER_CHARA )
 			{
 				continue;
 			}
@@ -345,12 +345,12 @@ public static partial class CGameData
 		friendData.SetEventNum( playerData.GetEventNum() );
 		friendData.SetItemNum( playerData.GetItemNum() );
 		friendData.SetLastMainQuest( playerData.GetLastMainQuest() );
-		friendData.SetSkillNumC( playerData.GetSkillNum( (int)DefsFixEnum.E_FIX_DEFS_SKILL_RANK.C ) );
-		friendData.SetSkillNumB( playerData.GetSkillNum( (int)DefsFixEnum.E_FIX_DEFS_SKILL_RANK.B ) );
-		friendData.SetSkillNumA( playerData.GetSkillNum( (int)DefsFixEnum.E_FIX_DEFS_SKILL_RANK.A ) );
-		friendData.SetSkillNumS( playerData.GetSkillNum( (int)DefsFixEnum.E_FIX_DEFS_SKILL_RANK.S ) );
-		friendData.SetSkillNumSS( playerData.GetSkillNum( (int)DefsFixEnum.E_FIX_DEFS_SKILL_RANK.SS ) );
-		friendData.SetSkillNumSSS( playerData.GetSkillNum( (int)DefsFixEnum.E_FIX_DEFS_SKILL_RANK.SSS ) );
+		friendData.SetSkillNumC( playerData.GetSkillNum( (int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.C ) );
+		friendData.SetSkillNumB( playerData.GetSkillNum( (int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.B ) );
+		friendData.SetSkillNumA( playerData.GetSkillNum( (int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.A ) );
+		friendData.SetSkillNumS( playerData.GetSkillNum( (int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.S ) );
+		friendData.SetSkillNumSS( playerData.GetSkillNum( (int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.SS ) );
+		friendData.SetSkillNumSSS( playerData.GetSkillNum( (int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.SSS ) );
 		friendData.SetRanking( playerData.GetRanking() );
 		friendData.SetRankingGroup( playerData.GetRankingGrade() );
 		friendData.SetPlayingRequestID( playerData.GetPlayingRequestID() );
@@ -430,7 +430,7 @@ public static partial class CGameData
 		}
 		int max_level = rankData.maxLevel;
 
-		CFixedParameterData breakData = GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_PARAMETER.EQUIPMENT_LIMIT_BREAK_LEVEL_UP_VALUE );
+		CFixedParameterData breakData = GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LVMAX_UP_PARAM );
 		if( breakData == null )
 		{
 			// Without the parameter row, limit breaks add nothing.
@@ -914,37 +914,37 @@ public static partial class CGameData
 		{
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.GP:
 			// Integer division rounds down. For example, 250 points at a cost of 100 give 2.
-			num = (int)CGameData.GetPlayerData().GetGachaPoint() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_PURCHASE_SERVICE_TYPE.GACHA_DRAW_ONE_PAYMENT_BY_GP ).costValue;
+			num = (int)CGameData.GetPlayerData().GetGachaPoint() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_FREE ).costValue;
 			break;
 
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.GEM:
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.TUTORIAL:
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.DAILY:
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.PARTY:
-			num = (int)CGameData.GetPlayerData().GetVirtualMoney() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_PURCHASE_SERVICE_TYPE.GACHA_DRAW_ONE_PAYMENT ).costValue;
+			num = (int)CGameData.GetPlayerData().GetVirtualMoney() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID ).costValue;
 			break;
 
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL:
-			num = (int)CGameData.GetPlayerData().GetVirtualMoney() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_PURCHASE_SERVICE_TYPE.GACHA_DRAW_ONE_PAYMENT_SPECIAL ).costValue;
+			num = (int)CGameData.GetPlayerData().GetVirtualMoney() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL ).costValue;
 			break;
 
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.HIGH_GP:
 			// HIGH_GP and SPECIAL1 to 4 divide by the ten-draw price, so the result counts
 			// ten-draw purchases, not single draws.
-			num = (int)CGameData.GetPlayerData().GetGachaPoint() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_PURCHASE_SERVICE_TYPE.GACHA_DRAW_TEN_PAYMENT_BY_GP ).costValue;
+			num = (int)CGameData.GetPlayerData().GetGachaPoint() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_FREE_HIGH ).costValue;
 			break;
 
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL1:
-			num = (int)CGameData.GetPlayerData().GetVirtualMoney() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_PURCHASE_SERVICE_TYPE.GACHA_DRAW_TEN_PAYMENT_SPECIAL1 ).costValue;
+			num = (int)CGameData.GetPlayerData().GetVirtualMoney() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1 ).costValue;
 			break;
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL2:
-			num = (int)CGameData.GetPlayerData().GetVirtualMoney() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_PURCHASE_SERVICE_TYPE.GACHA_DRAW_TEN_PAYMENT_SPECIAL2 ).costValue;
+			num = (int)CGameData.GetPlayerData().GetVirtualMoney() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL2 ).costValue;
 			break;
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL3:
-			num = (int)CGameData.GetPlayerData().GetVirtualMoney() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_PURCHASE_SERVICE_TYPE.GACHA_DRAW_TEN_PAYMENT_SPECIAL3 ).costValue;
+			num = (int)CGameData.GetPlayerData().GetVirtualMoney() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL3 ).costValue;
 			break;
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL4:
-			num = (int)CGameData.GetPlayerData().GetVirtualMoney() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_PURCHASE_SERVICE_TYPE.GACHA_DRAW_TEN_PAYMENT_SPECIAL4 ).costValue;
+			num = (int)CGameData.GetPlayerData().GetVirtualMoney() / GetFixedPurchaseServiceData( (int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL4 ).costValue;
 			break;
 
 		default:
@@ -1138,7 +1138,7 @@ public static partial class CGameData
 		
 		// The limit-break bonus is added here, but the curve check below still uses the rank's max
 		// level without it.
-		int max_level = rankData.maxLevel + GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_PARAMETER.EQUIPMENT_LIMIT_BREAK_LEVEL_UP_VALUE ).intValue * container_data.GetLimitBreak();
+		int max_level = rankData.maxLevel + GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LVMAX_UP_PARAM ).intValue * container_data.GetLimitBreak();
 		
 		CFixedGrowthCurveData curveData = GetFixedGrowthCurveData( fixed_item_data.levelGrowthType );
 		if( curveData.arrayExperience[rankData.maxLevel - 1] == 0 ) {	// ランク最大LV分と数値が繋がっていない.

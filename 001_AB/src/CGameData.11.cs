@@ -344,7 +344,11 @@ public static partial class CGameData
 		/// <summary>
 		/// NUM_SINGLE equals ATTACK_DEFENSE, so the single parameters are the values below it.
 		/// </summary>
-		NUM_SINGLE = ATTACK_DEFENSE
+		NUM_SINGLE = ATTACK_DEFENSE,
+		NON = NONE,
+		AT = ATTACK,
+		TP = GATHER,
+		NUM_ADD = NUM_SINGLE,
 	}
 	private enum GROWTH_TYPE_OFFSET
 	{
@@ -365,6 +369,7 @@ public static partial class CGameData
 		/// NUM_SINGLE equals ALL, so the single attributes are FIRE to THUNDER.
 		/// </summary>
 		NUM_SINGLE = ALL,
+		NON = NONE,
 	}
 	public enum COLOR_CHARGE
 	{
@@ -377,6 +382,9 @@ public static partial class CGameData
 		BROWN,      //	茶
 		MAX = BROWN,
 		NUM,
+		NON = NONE,
+		WHITE = MIN,
+		BLACK = MAX,
 	}
     public enum STATUS
     {
@@ -388,6 +396,8 @@ public static partial class CGameData
         INVALID,
         NUM,
         NUM_SINGLE = ALL,
+        NON = NONE,
+        TEMP_ADD_NUM = NUM_SINGLE,
     }
     public enum STRENGTHENING
     {
@@ -395,6 +405,8 @@ public static partial class CGameData
         ATTACK,
         DEFENSE,
         NUM,
+        NON = NONE,
+        RESIST_POISON = ATTACK,
     }
     public enum REWARD_CATEGORY
     {
@@ -410,6 +422,7 @@ public static partial class CGameData
         QP,
 		PP,
         NUM,
+        INVALID = -1,
     }
 
 	public class CCustomerCommandData
@@ -490,6 +503,9 @@ public static partial class CGameData
 		RANK,
 		CHARACTER,
 		NUM,
+		NON = NONE,
+		DEFAULT_UNLOCKED = NONE,
+		INVALID = -1,
 	}
 
     public enum SPECIES
@@ -516,6 +532,7 @@ public static partial class CGameData
         CRYPTID,
 
         NUM,
+        INVALID = -1,
     }
 
     public enum TERRAIN_EFFECT
@@ -525,6 +542,8 @@ public static partial class CGameData
         ATTACK,
         DEFENSE,
         NUM,
+        NON = NONE,
+        HP = DUMMY,
     }
 
     public enum REACTING
@@ -533,6 +552,8 @@ public static partial class CGameData
         STATUS_REACT,
 
         NUM,
+        NON = NONE,
+        HIGH_TEMP = STATUS_REACT,
     }
 
     public enum QUEST_END_CONDITION

@@ -21,7 +21,7 @@ public static partial class CGameData
         CValiableDataMgr.PLAYER.SetGachaPoint(0);
         CValiableDataMgr.PLAYER.SetPartyID(0);
         // Starting capacity comes from the fixed parameter table and is cut down to ushort.
-        CValiableDataMgr.PLAYER.SetContainerCapacity((ushort)GetFixedParameterData((int)SystemParameter.VALUE_ID.INITIALIZE_CONTAINER_CAPACITY).intValue);
+        CValiableDataMgr.PLAYER.SetContainerCapacity((ushort)GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.DEFAULT_CONTAINER_CAPACITY).intValue);
 		CValiableDataMgr.PLAYER.SetLastDeliverEventID((byte)255, 0);
 		CValiableDataMgr.PLAYER.SetLastDeliverEventID((byte)255, 1);
 		CValiableDataMgr.PLAYER.SetLastDeliverEventID((byte)255, 2);
@@ -120,7 +120,7 @@ public static partial class CGameData
 
 		// Pot count comes from the fixed parameter table. Pots whose index is below stateUnlocked
 		// start ENABLE and the rest start UNKOWN. Pot kinds are numbered from 1.
-		for(int i = 0; i < GetFixedParameterData((int)SystemParameter.VALUE_ID.INITIALIZE_POT_COUNT).intValue; ++i)
+		for(int i = 0; i < GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MIXPOT_MAX).intValue; ++i)
 		{
 			CMixData data = new CMixData();
 			data.SetState((i < stateUnlocked) ? DefsFixEnum.E_FIX_DEFS_MIX_STATE.ENABLE : DefsFixEnum.E_FIX_DEFS_MIX_STATE.UNKOWN);
@@ -232,7 +232,7 @@ public static partial class CGameData
 			CFixedChallengeData fixedChallengeData = GetFixedChallengeData(i);
 
 			// Only the first unlock condition decides whether a challenge starts UNCLEARED.
-			if(fixedChallengeData.arrayUnlockConditionCategory[0] == UNLOCK_CONDITION.DEFAULT_UNLOCKED)
+			if(fixedChallengeData.arrayUnlockConditionCategory[0] == CFixedChallengeData.UNLOCK_CONDITION_CATEGORY.NONE)
 			{
 				data.SetState(DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.UNCLEARED);
 			}

@@ -300,7 +300,7 @@ public static partial class CGameData
 			for (int eventNum = 0, eventSize = m_CheckData3.CheckList.Count; eventNum < eventSize; ++ eventNum)
 			{
 				// 管理フラグ発見で無ければスキップ
-				if (m_CheckData3.CheckList[eventNum].GalleryType != CGameData.EVENT.GALLERY_TYPE.MANAGE) {
+				if (m_CheckData3.CheckList[eventNum].GalleryType != EVENT.GALLERY_TYPE.MANAGE) {
 					continue;
 				}
 				
@@ -798,7 +798,7 @@ public static partial class CGameData
 		// 旅の仲間が到着していない場合、送信しない
 		int customerSendDataNum = 0;
 		for (int i = 1; i < GetFixedCustomerDataNum (); ++ i) {
-			if (CValiableDataMgr.CUSTOMER.LIST[i].GetState() == CGameData.CUSTOMER_STATE.INVALID) {
+			if (CValiableDataMgr.CUSTOMER.LIST[i].GetState() == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.INVALID) {
 				continue;
 			}
 
@@ -819,7 +819,7 @@ public static partial class CGameData
 		for (int i = 1; i < GetFixedCustomerDataNum (); ++ i) {
 			CCustomerData customerData = CValiableDataMgr.CUSTOMER.LIST[i];
 			
-			if (customerData.GetState() == CGameData.CUSTOMER_STATE.INVALID) {
+			if (customerData.GetState() == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.INVALID) {
 				continue;
 			}
 
@@ -847,7 +847,7 @@ public static partial class CGameData
 			} else if (fixedEventCustomerData.unlockCondition == CGameData.UNLOCK_CONDITION.QUEST) {
 				CQuestData questData
 					= GetQuestData(fixedEventCustomerData.unlockConditionTargetValue);
-				if (questData == null || questData.GetClearRank() < CGameData.HUNT_CLEAR_RANK.NORMAL_CLEAR) {
+				if (questData == null || questData.GetClearRank() < DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED) {
 					continue;
 				}
 			} else {
@@ -877,7 +877,7 @@ public static partial class CGameData
 			} else if (fixedEventCustomerData.unlockCondition == CGameData.UNLOCK_CONDITION.QUEST) {
 				CQuestData questData
 					= GetQuestData(fixedEventCustomerData.unlockConditionTargetValue);
-				if (questData == null || questData.GetClearRank() < CGameData.HUNT_CLEAR_RANK.NORMAL_CLEAR) {
+				if (questData == null || questData.GetClearRank() < DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED) {
 					continue;
 				}
 			} else {

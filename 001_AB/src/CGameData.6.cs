@@ -532,7 +532,7 @@ public static partial class CGameData
 				// 無条件
 			} else if( fixEventCustomerData.unlockCondition == UNLOCK_CONDITION.QUEST ){
 				CQuestData	quest = CGameData.GetQuestData( fixEventCustomerData.unlockConditionTargetValue );
-				if( quest == null || quest.GetClearRank() < DefsFixEnum.E_QUEST_STATE.NORMAL_SUCCESS ){
+				if( quest == null || quest.GetClearRank() < DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED ){
 					
 					continue;
 				}
@@ -606,7 +606,7 @@ public static partial class CGameData
 				// クリア条件
 				if( deliverData.startQuestID > 0 ){
 					CQuestData	quest = CGameData.GetQuestData( deliverData.startQuestID );
-					if( quest == null || quest.GetClearRank() < DefsFixEnum.E_QUEST_STATE.NORMAL_SUCCESS ){
+					if( quest == null || quest.GetClearRank() < DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED ){
 						// クリアしていないのでスルー
 						continue;
 					}
@@ -615,7 +615,7 @@ public static partial class CGameData
 				// 非表示条件
 				if( deliverData.endQuestID > 0 ){
 					CQuestData	quest = CGameData.GetQuestData( deliverData.endQuestID );
-					if( quest != null && quest.GetClearRank() >= DefsFixEnum.E_QUEST_STATE.NORMAL_SUCCESS ){
+					if( quest != null && quest.GetClearRank() >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED ){
 						// 非表示条件を満たしたのでスルー
 						continue;
 					}

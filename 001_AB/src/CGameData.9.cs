@@ -379,7 +379,7 @@ public static partial class CGameData {
             qualityRate = 0;
         }
         int quality = Global.GetPercentage(qualityBase, qualityRate);
-        int floatValue = (int)GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_PARAMETER_ID.PRODUCE_HIT_RATE_BONUS).floatValue;
+        int floatValue = (int)GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.PRODUCE_HIT_RATE_BONUS).floatValue;
         // The configured parameter value picks one of three roll modes. Only the last mode never
         // re-rolls the percentage result.
         if (floatValue == 314) {
@@ -883,7 +883,7 @@ public static partial class CGameData {
         return Global.DivRoundUp(
                         shortage
                     ,   GetFixedPurchaseServiceData(
-                                (int)PURCHASE_SERVICE_TAG.CONTAINER_ADD
+                                (int)DefsFixEnum.E_FIX_DEFS_SHOP.EXPAND_CONTAINER
                             ).effectValue
                     );
 	}
@@ -906,14 +906,14 @@ public static partial class CGameData {
         }
         
         // すでにアンロック済みなので何もしない
-        if (characterData.GetFlag( CCharacterData.E_FLAG.UNLOCK )) {
+        if (characterData.GetFlag( (int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED )) {
             return;
         }
 
         // The unlock flag is set before the weapon is added. A missing default weapon still leaves
         // the character unlocked, but without a weapon or costume.
         characterData.SetCharacterID((byte)personID);
-        characterData.SetFlag(CCharacterData.E_FLAG.UNLOCK, true);
+        characterData.SetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED, true);
 
         // 武器
         int weaponItemID = fixedData.defaultWeaponItemID;
@@ -977,12 +977,12 @@ public static partial class CGameData {
         }
 
         // すでにアンロック済みなので何もしない
-        if (characterData.GetFlag(CCharacterData.E_FLAG.UNLOCK)) {
+        if (characterData.GetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED)) {
             return;
         }
 
         characterData.SetCharacterID((byte)personID);
-        characterData.SetFlag(CCharacterData.E_FLAG.UNLOCK, true);
+        characterData.SetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED, true);
 
         // 武器
         int weaponItemID = fixedData.defaultWeaponItemID;
@@ -1236,7 +1236,7 @@ public static partial class CGameData {
     /// </summary>
     public static int GetMaxPlayerRank() {
         return GetFixedParameterData( 
-                            (int)DefsFixEnum.E_FIX_DEFS_PARAMETER_ID.PLAYER_RANK_MAX
+                            (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_PLAYER_RANK
                         ).intValue;
     }
 
@@ -1252,7 +1252,7 @@ public static partial class CGameData {
     /// </summary>
     public static int GetMaxPlayerExp() {
         return GetFixedParameterData(
-                            (int)DefsFixEnum.E_FIX_DEFS_PARAMETER_ID.PLAYER_EXPERIENCE_MAX
+                            (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_PLAYER_EXP
                         ).intValue;
     }
 
@@ -1270,7 +1270,7 @@ public static partial class CGameData {
         }
 
         CFixedGrowthCurveData growthCurveData = GetFixedGrowthCurveData(
-                                                        (int)DefsFixEnum.E_FIX_DEFS_GROWTH_CURVE.PLAYER
+                                                        (int)DefsFixEnum.E_FIX_DEFS_GROWTHCURVE_ID.PLAYER_RANK
                                                     );
         Global.Assert( growthCurveData != null );
         return growthCurveData.arrayExperience[ rank - 1 ];
@@ -1341,7 +1341,7 @@ public static partial class CGameData {
         // Fallback of 20 when the curve is missing or the rank is out of range.
         int initialLP = 20;
         CFixedGrowthCurveData growthCurveData = GetFixedGrowthCurveData(
-                                                        (int)DefsFixEnum.E_FIX_DEFS_GROWTH_CURVE.LP
+                                                        (int)DefsFixEnum.E_FIX_DEFS_GROWTHCURVE_ID.LP
                                                     );
         if( growthCurveData == null ) {
             Global.Assert( false );
@@ -1369,8 +1369,8 @@ public static partial class CGameData {
     /// LP回復チェック
     /// </summary>
     public static void CheckLPRecoverProc() {
-        float recoverTime = GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_PARAMETER_ID.LP_RECOVER_INTERVAL ).intValue;
-        int recoverPoint = GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_PARAMETER_ID.LP_RECOVER_POINT ).intValue;
+        float recoverTime = GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LP_RECOVER_TIME ).intValue;
+        int recoverPoint = GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LP_RECOVER_VALUE ).intValue;
         // In the frame after the server updates LP, the timer only restarts if it was negative.
         // There is no countdown or recovery in that frame.
         if( CProtocolMgr.isUpdateLP ) {
@@ -1423,7 +1423,7 @@ public static partial class CGameData {
         }
 
         CFixedGrowthCurveData growthCurveData = GetFixedGrowthCurveData(
-                                                        (int)DefsFixEnum.E_FIX_DEFS_GROWTH_CURVE.FRIEND
+                                                        (int)DefsFixEnum.E_FIX_DEFS_GROWTHCURVE_ID.FRIEND_CAPACITY
                                                     );
         Global.Assert( growthCurveData != null );
         return growthCurveData.arrayExperience[ rank - 1 ];
@@ -1447,7 +1447,7 @@ public static partial class CGameData {
 
     // フレンドのログイン制限時間を返却する
     public static int GetFriendLoginLimitTime() {
-        return GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_PARAMETER_ID.FRIEND_LOGIN_STOP_DAY2 ).intValue;
+        return GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.FRIEND_LOGIN_LIMIT_TIME ).intValue;
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ public static partial class CGameData
 			if(!CGameData.IsItemIDValid(containerData.GetItemID())){continue;}
 			if(containerData.GetItemID() != fixedDeliverData.requestedItemID){continue;}
 			if(containerData.IsFavorite()){continue;}
-			if(isBasket && CGameData.CValiableDataMgr.BASKET.LIST.Exists((CBasketData basket)=>{return basket.GetContainerID() == containerData.GetContainerID();})){continue;}
+			if(isBasket && CValiableDataMgr.BASKET.LIST.Exists((CBasketData basket)=>{return basket.GetContainerID() == containerData.GetContainerID();})){continue;}
 			if(fixedDeliverData.requestedQuality>0 && containerData.GetLevel() < fixedDeliverData.requestedQuality){continue;}
 			if(fixedDeliverData.requestedPropertyID > 0){
 				bool hasProperty = false;
@@ -179,10 +179,10 @@ public static partial class CGameData
 		// 特別依頼
 		for( int customerID=0, max=CGameData.GetFixedCustomerDataNum() ; customerID<max ; customerID++ ){
 			if(!CGameData.IsCustomerIDValid(customerID)){continue;}
-			if(CGameData.CValiableDataMgr.CUSTOMER.LIST[customerID].GetState() == DefsFixEnum.E_FIX_DEFS_CUSTOMER_STATE.LOCKED){continue;}
+			if(CValiableDataMgr.CUSTOMER.LIST[customerID].GetState() == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN){continue;}
 			if(requestOrgIDs.Contains(customerID)){continue;}
 			CFixedCustomerData     fixCustomerData	= CGameData.GetFixedCustomerData(customerID);
-			CCustomerData		   customerData		= CGameData.CValiableDataMgr.CUSTOMER.LIST[customerID];
+			CCustomerData		   customerData		= CValiableDataMgr.CUSTOMER.LIST[customerID];
 			Global.Assert(fixCustomerData != null);
 			if( fixCustomerData.flag == false ){continue;}
 			// Daily limit: once the deliver count passes the table's times value, the customer is
@@ -217,7 +217,7 @@ public static partial class CGameData
 				numRequesting++;												// 依頼中数をインクリメント。
 
 				// 依頼の進行度を増やす
-				CCustomerData customerData = CGameData.CValiableDataMgr.CUSTOMER.LIST[targetCustomerIDs[i]];
+				CCustomerData customerData = CValiableDataMgr.CUSTOMER.LIST[targetCustomerIDs[i]];
 				Global.Assert(customerData != null);
 				// The deliver count is cast to byte, so it wraps to zero past 255.
 				customerData.SetDeliverTime((byte)(customerData.GetDeliverCount()+1));
@@ -239,19 +239,19 @@ public static partial class CGameData
 
 			for( int customerID=0, max=CGameData.GetFixedCustomerDataNum() ; customerID<max ; customerID++ ){
 				if(!CGameData.IsCustomerIDValid(customerID)){continue;}
-				if(CGameData.CValiableDataMgr.CUSTOMER.LIST[customerID].GetState() == DefsFixEnum.E_FIX_DEFS_CUSTOMER_STATE.LOCKED){continue;}
+				if(CValiableDataMgr.CUSTOMER.LIST[customerID].GetState() == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN){continue;}
 				if(requestOrgIDs.Contains(customerID)){continue;}
 				CFixedCustomerData     fixCustomerData	= CGameData.GetFixedCustomerData(customerID);
 				Global.Assert(fixCustomerData != null);
 				if( fixCustomerData.category != CFixedCustomerData.CATEGORY.CHARACTER ){continue;}		// キャラ依頼以外
 				if( fixCustomerData.flag == false ){continue;}
-				if( CGameData.CValiableDataMgr.CUSTOMER.LIST[customerID].GetDeliverCount() > fixCustomerData.times ){
+				if( CValiableDataMgr.CUSTOMER.LIST[customerID].GetDeliverCount() > fixCustomerData.times ){
 					// 同じ日なら依頼しない、日が変わっていれば回数をリセット
 					int today = CGameData.GetCurrentTime().Day;
-					int lastDeliverDay = CGameData.CValiableDataMgr.CUSTOMER.LIST[customerID].GetLastDeliverDate().Day;
+					int lastDeliverDay = CValiableDataMgr.CUSTOMER.LIST[customerID].GetLastDeliverDate().Day;
 					if( lastDeliverDay == today ){continue;}
-					CGameData.CValiableDataMgr.CUSTOMER.LIST[customerID].SetDeliverTime(0);
-					CGameData.CValiableDataMgr.CUSTOMER.LIST[customerID].SetLastDeliverDate(CGameData.GetCurrentTime());
+					CValiableDataMgr.CUSTOMER.LIST[customerID].SetDeliverTime(0);
+					CValiableDataMgr.CUSTOMER.LIST[customerID].SetLastDeliverDate(CGameData.GetCurrentTime());
 				}
 				// Character and general passes take only customers with no usable banner ID;
 				// banner customers are handled by the special pass alone.
@@ -285,7 +285,7 @@ public static partial class CGameData
 					numRequesting++;												// 依頼中数をインクリメント。
 
 					// 依頼の進行度を増やす
-					CCustomerData customerData = CGameData.CValiableDataMgr.CUSTOMER.LIST[targetCustomerIDs[i]];
+					CCustomerData customerData = CValiableDataMgr.CUSTOMER.LIST[targetCustomerIDs[i]];
 					Global.Assert(customerData != null);
 					customerData.SetDeliverTime((byte)(customerData.GetDeliverCount()+1));
 					
@@ -309,19 +309,19 @@ public static partial class CGameData
 		numTarget = 0;
 		for( int customerID=0, max=CGameData.GetFixedCustomerDataNum() ; customerID<max ; customerID++ ){
 			if(!CGameData.IsCustomerIDValid(customerID)){continue;}
-			if(CGameData.CValiableDataMgr.CUSTOMER.LIST[customerID].GetState() == DefsFixEnum.E_FIX_DEFS_CUSTOMER_STATE.LOCKED){continue;}
+			if(CValiableDataMgr.CUSTOMER.LIST[customerID].GetState() == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN){continue;}
 			if(requestOrgIDs.Contains(customerID)){continue;}
 			CFixedCustomerData     fixCustomerData	= CGameData.GetFixedCustomerData(customerID);
 			Global.Assert(fixCustomerData != null);
 			if( fixCustomerData.category == CFixedCustomerData.CATEGORY.CHARACTER ){continue;}		// キャラ依頼
 			if( fixCustomerData.flag == false ){continue;}
-			if( CGameData.CValiableDataMgr.CUSTOMER.LIST[customerID].GetDeliverCount() > fixCustomerData.times ){
+			if( CValiableDataMgr.CUSTOMER.LIST[customerID].GetDeliverCount() > fixCustomerData.times ){
 				// 同じ日なら依頼しない、日が変わっていれば回数をリセット
 				int today = CGameData.GetCurrentTime().Day;
-				int lastDeliverDay = CGameData.CValiableDataMgr.CUSTOMER.LIST[customerID].GetLastDeliverDate().Day;
+				int lastDeliverDay = CValiableDataMgr.CUSTOMER.LIST[customerID].GetLastDeliverDate().Day;
 				if( lastDeliverDay == today ){continue;}
-				CGameData.CValiableDataMgr.CUSTOMER.LIST[customerID].SetDeliverTime(0);
-				CGameData.CValiableDataMgr.CUSTOMER.LIST[customerID].SetLastDeliverDate(CGameData.GetCurrentTime());
+				CValiableDataMgr.CUSTOMER.LIST[customerID].SetDeliverTime(0);
+				CValiableDataMgr.CUSTOMER.LIST[customerID].SetLastDeliverDate(CGameData.GetCurrentTime());
 			}
 			if( !CGameData.IsInvalidBannerID(fixCustomerData.bannerID) ){continue;}				// バナー適用時はスキップ
 
@@ -351,7 +351,7 @@ public static partial class CGameData
 				numRequesting++;												// 依頼中数をインクリメント。
 
 				// 依頼の進行度を増やす
-				CCustomerData customerData = CGameData.CValiableDataMgr.CUSTOMER.LIST[targetCustomerIDs[i]];
+				CCustomerData customerData = CValiableDataMgr.CUSTOMER.LIST[targetCustomerIDs[i]];
 				Global.Assert(customerData != null);
 				customerData.SetDeliverTime((byte)(customerData.GetDeliverCount()+1));
 				
@@ -449,7 +449,7 @@ public static partial class CGameData
 	/// </summary>
 	public static void CreateCustomerData(int customerAvailableDataID, int fixCustomerDataID, ref List<int> notCreatedItemIDs)
 	{
-		CCustomerAvailableData customerAvailableData= CGameData.CValiableDataMgr.CUSTOMER_AVAILABLE.LIST[customerAvailableDataID];
+		CCustomerAvailableData customerAvailableData= CValiableDataMgr.CUSTOMER_AVAILABLE.LIST[customerAvailableDataID];
 		Global.Assert(customerAvailableData!=null);
 		
 		CFixedCustomerData    fixCustomerData   = CGameData.GetFixedCustomerData(fixCustomerDataID);
@@ -754,8 +754,8 @@ public static partial class CGameData
 	public static void UnlockChallenge()
 	{
 		// Challenge 0 is never unlocked here.
-		for( int challengeID=1 ; challengeID<CGameData.CValiableDataMgr.CHALLENGE.LIST.Count ; challengeID++ ){
-			CChallengeData challengeData = CGameData.CValiableDataMgr.CHALLENGE.LIST[challengeID];
+		for( int challengeID=1 ; challengeID<CValiableDataMgr.CHALLENGE.LIST.Count ; challengeID++ ){
+			CChallengeData challengeData = CValiableDataMgr.CHALLENGE.LIST[challengeID];
                 
 			if( challengeData.GetState() != DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.LOCKED ){
 				continue;
@@ -897,7 +897,7 @@ public static partial class CGameData
 			now = 0;
 
 			for( int questID=1, questMax=CGameData.GetFixedQuestDataNum() ; questID<questMax ; questID++ ){
-				CQuestData	questData = CGameData.CValiableDataMgr.QUEST.LIST [questID];
+				CQuestData	questData = CValiableDataMgr.QUEST.LIST [questID];
 				// 簡単を達成しているか
 				if( questData.GetClearRank() >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED ){
 					if(questData.GetClearRank() >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED){
@@ -943,7 +943,7 @@ public static partial class CGameData
 					// such quest also counts.
 					if( questData.GetClearRank () ==  DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED ){
 						for( int j=0 ; j<3 ; j++ ){
-							if( fixQuestData.arraySubCondition[j] == DefsFixEnum.E_FIX_DEFS_QUEST_SUB_CLEAR_CONDITION.NONE ){
+							if( fixQuestData.arraySubCondition[j] == CFixedQuestData.SUB_CLEAR_CONDITION.NONE ){
 								continue;
 							}
 

@@ -387,12 +387,12 @@ public static partial class CGameData
 		bool useEvent = false;
 		DateTime dateTime;
 		// 討伐依頼結果発表日
-		int startValue = CGameData.GetFixedParameterData(FIXED_PARAM_INDEX.HUNT_REQUEST_RESULT_START_TIME).intValue;
+		int startValue = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.HUNT_REQUEST_RESULT_START_TIME).intValue;
 		if(!DateTime.TryParse((startValue / 10000 % 10000) + "/" + (startValue / 100 % 100) + "/" + (startValue % 100) + " 00:00:00", out dateTime)) {
 			Global.Assert(false, "HUNT_REQUEST_RESULT_START_TIME");
 		}
 		// 討伐依頼終了日
-		int endValue = CGameData.GetFixedParameterData(FIXED_PARAM_INDEX.HUNT_REQUEST_END_TIME).intValue;
+		int endValue = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.HUNT_REQUEST_END_TIME).intValue;
 		DateTime endDateTime;
 		if(!DateTime.TryParse((endValue / 10000 % 10000) + "/" + (endValue / 100 % 100) + "/" + (endValue % 100) + " 23:59:59", out endDateTime)) {
 			Global.Assert(false, "HUNT_REQUEST_END_TIME");

@@ -77,12 +77,12 @@ public class CPlayerData
 		itemNum = utPlayerFluctuate.ITEM_NUM;
 		eventNum = utPlayerFluctuate.EVENT_NUM;
 		dressUpNum = utPlayerFluctuate.DRESS_UP_NUM;
-		aSkillNum[(int)DefsFixEnum.E_FIX_DEFS_SKILL_RANK.SSS] = utPlayerFluctuate.SKILL_NUM_SSS;
-		aSkillNum[(int)DefsFixEnum.E_FIX_DEFS_SKILL_RANK.SS] = utPlayerFluctuate.SKILL_NUM_SS;
-		aSkillNum[(int)DefsFixEnum.E_FIX_DEFS_SKILL_RANK.S] = utPlayerFluctuate.SKILL_NUM_S;
-		aSkillNum[(int)DefsFixEnum.E_FIX_DEFS_SKILL_RANK.A] = utPlayerFluctuate.SKILL_NUM_A;
-		aSkillNum[(int)DefsFixEnum.E_FIX_DEFS_SKILL_RANK.B] = utPlayerFluctuate.SKILL_NUM_B;
-		aSkillNum[(int)DefsFixEnum.E_FIX_DEFS_SKILL_RANK.C] = utPlayerFluctuate.SKILL_NUM_C;
+		aSkillNum[(int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.SSS] = utPlayerFluctuate.SKILL_NUM_SSS;
+		aSkillNum[(int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.SS] = utPlayerFluctuate.SKILL_NUM_SS;
+		aSkillNum[(int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.S] = utPlayerFluctuate.SKILL_NUM_S;
+		aSkillNum[(int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.A] = utPlayerFluctuate.SKILL_NUM_A;
+		aSkillNum[(int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.B] = utPlayerFluctuate.SKILL_NUM_B;
+		aSkillNum[(int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.C] = utPlayerFluctuate.SKILL_NUM_C;
 		lastMainQuest = utPlayerFluctuate.LAST_MAIN_QUEST;
 		gachaTicket = utPlayerFluctuate.LOTTERY_TICKET;
 		lpTicket = utPlayerFluctuate.LP_TICKET;
@@ -1201,7 +1201,7 @@ public class CQuestData
 	// サブクエストがクリアしたかチェック
 	public bool IsSubQuestCleared(int subID, bool extended = false)
 	{
-		if (subID < 0 || subID >= Global.SUB_QUEST_NUM)
+		if (subID < 0 || subID >= CFixedQuestData.NUM_SUB_QUEST)
 		{
 			Global.Assert(false);
 			return false;
@@ -1215,14 +1215,14 @@ public class CQuestData
 		{
 			// Extended flags sit SUB_QUEST_NUM bits above the normal ones in the same byte, so
 			// they only fit while 2 * SUB_QUEST_NUM is at most 8.
-			return ((subQuestState >> (subID + Global.SUB_QUEST_NUM)) & 1) > 0;
+			return ((subQuestState >> (subID + CFixedQuestData.NUM_SUB_QUEST)) & 1) > 0;
 		}
 	}
 
 	// サブクエストをクリア状態にセット
 	public void SetSubQuestCleared(int subID, bool extended = false)
 	{
-		if (subID < 0 || subID >= Global.SUB_QUEST_NUM)
+		if (subID < 0 || subID >= CFixedQuestData.NUM_SUB_QUEST)
 		{
 			Global.Assert(false);
 			return;
@@ -1235,7 +1235,7 @@ public class CQuestData
 		else
 		{
 			// The cast to byte silently drops any bit beyond bit 7.
-			subQuestState |= (byte)(1 << (subID + Global.SUB_QUEST_NUM));
+			subQuestState |= (byte)(1 << (subID + CFixedQuestData.NUM_SUB_QUEST));
 		}
 	}
 	public void SetSubQuestStateByte(byte _subQuestState)
@@ -1280,7 +1280,7 @@ public class CQuestData
 	// 再戦サブクエストがクリアしたかチェック
 	public bool IsReplySubQuestCleared(int subID, bool extended = false)
 	{
-		if (subID < 0 || subID >= Global.SUB_QUEST_NUM)
+		if (subID < 0 || subID >= CFixedQuestData.NUM_SUB_QUEST)
 		{
 			Global.Assert(false);
 			return false;
@@ -1292,14 +1292,14 @@ public class CQuestData
 		}
 		else
 		{
-			return ((replySubQuestState >> (subID + Global.SUB_QUEST_NUM)) & 1) > 0;
+			return ((replySubQuestState >> (subID + CFixedQuestData.NUM_SUB_QUEST)) & 1) > 0;
 		}
 	}
 
 	// 再戦サブクエストをクリア状態にセット
 	public void SetReplySubQuestCleared(int subID, bool extended = false)
 	{
-		if (subID < 0 || subID >= Global.SUB_QUEST_NUM)
+		if (subID < 0 || subID >= CFixedQuestData.NUM_SUB_QUEST)
 		{
 			Global.Assert(false);
 			return;
@@ -1311,7 +1311,7 @@ public class CQuestData
 		}
 		else
 		{
-			replySubQuestState |= (byte)(1 << (subID + Global.SUB_QUEST_NUM));
+			replySubQuestState |= (byte)(1 << (subID + CFixedQuestData.NUM_SUB_QUEST));
 		}
 	}
 	public void SetReplySubQuestStateByte(byte _replySubQuestState)

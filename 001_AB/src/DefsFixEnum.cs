@@ -149,9 +149,10 @@ public class DefsFixEnum
 		// ハンティング向け共通パラメータ
 		MAX_QUEST_LV,					// クエストレベル最大値				113
 		MAX_QP,						// QP最大値					114
+		PRODUCE_HIT_RATE_BONUS,				// 品質の抽選方法				115
 
 		/// <summary>
-		/// NUM equals the member count (115 here), so it can size arrays indexed by parameter ID.
+		/// NUM equals the member count (116 here), so it can size arrays indexed by parameter ID.
 		/// It is never a valid ID itself.
 		/// </summary>
 		NUM
@@ -169,6 +170,9 @@ public class DefsFixEnum
 
 		NUM,
 		INVALID = 0xFF,
+		INITIAL = HIDDEN,
+		CLOSE = LOCKED,
+		ENABLE_UNSEEN = UNLOCKED,
 	};
 	public enum E_FIX_DEFS_BUILDING_STATE
 	{
@@ -190,6 +194,7 @@ public class DefsFixEnum
 
 		NUM,
 		INVALID = 0xFF,
+		LOCKED = HIDDEN,
 	};
 	// キャラのフラグIDの
 	public enum E_FIX_DEFS_CHARACTER_FLAG_ID
@@ -262,7 +267,8 @@ public class DefsFixEnum
 		SPECIAL3 = 5,
 		SPECIAL4 = 6,
 
-		NUM
+		NUM,
+		NORMAL = GEM,
 	};
 	// 成長曲線IDの
 	public enum E_FIX_DEFS_GROWTHCURVE_ID
@@ -494,6 +500,8 @@ public class DefsFixEnum
 
 		NUM,
 		INVALID = 0xFF,
+		ENABLE = VACANT,
+		UNKOWN = ABSENCE,
 	};
 	// MOBAGE_CMD_IDの
 	public enum E_FIX_DEFS_MOBAGE_CMD_ID
@@ -724,6 +732,11 @@ public class DefsFixEnum
 
 		NUM,
 		INVALID = 0xFF,
+		NONE = LOCKED,
+		NOT_CLEARED = LOCKED,
+		EASY_CLEARED = UNLOCKED,
+		CLEAR = CLEARED,
+		END = NUM,
 	};
 	public enum E_FIX_DEFS_RECIPE_BOOK_STATE
 	{
@@ -733,6 +746,10 @@ public class DefsFixEnum
 
 		NUM,
 		INVALID = 0xFF,
+		NONE = HIDDEN,
+		UNKNOWN = HIDDEN,
+		UNAVAILABLE = HIDDEN,
+		END = NUM,
 	}
 	/// <summary>
 	/// FRIENDSHIP codes have no fixed offset from E_FIX_DEFS_PERSON_ID. For example, RORONA is
@@ -761,7 +778,8 @@ public class DefsFixEnum
 		FRIENDSHIP_PAMERA = 0x11,
 		FRIENDSHIP_COLE = 0x12,
 
-		NUM
+		NUM,
+		FRENDSHIP_POINT_0 = FRIENDSHIP_RORONA,
 	}
 	public enum E_FIX_DEFS_REWARD_ID
 	{
@@ -841,6 +859,7 @@ public class DefsFixEnum
 		HIDDEN = 0,
 		LOCKED = 1,
 		UNLOCKED = 2,
+		EVENT = 3,
 
 		NUM,
 		INVALID = 0xFF,

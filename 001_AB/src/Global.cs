@@ -17,6 +17,12 @@ public static class Global
 	public static readonly Vector2 ScreenSize = new Vector2( SCREEN_WIDTH, SCREEN_HEIGHT );
 
 	//////////////////////////////
+	// Quest
+	//////////////////////////////
+	// 返信済みサブクエスト状態：通常と延長の全フラグが立っている
+	public const byte REPLY_SUB_QUEST_NUM_MAX_TRUE_FLAG = 0x3F;	// サブクエスト3つ分の通常・延長フラグ(6bit)
+
+	//////////////////////////////
 	// Message
 	//////////////////////////////
 	public static void Warn( string strMessage )

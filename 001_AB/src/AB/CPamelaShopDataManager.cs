@@ -32,7 +32,7 @@ namespace AB
             CManager.progress = 0.0f;
             // The PAMELASHOP version goes with the URL so a version bump bypasses the cached
             // bundle.
-            CManager.SetUrl(PATH + "PamelaShopData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.PAMELASHOP) );
+            CManager.SetUrl(PATH + "PamelaShopData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.PAMELASHOP, 0));
             
             _isLoading = true;
             _isWaiting = false;

@@ -32,7 +32,7 @@ namespace AB
             CManager.progress = 0.0f;
             // The version number from the version table goes with the URL, so a new version
             // fetches a fresh bundle instead of the cached one.
-            CManager.SetUrl(PATH + "RewardGroupData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.REWARDGROUP) );
+            CManager.SetUrl(PATH + "RewardGroupData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.REWARDGROUP, 0));
             
             _isLoading = true;
             _isWaiting = false;

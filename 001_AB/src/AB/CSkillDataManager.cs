@@ -32,7 +32,7 @@ namespace AB
             CManager.progress = 0.0f;
             // The SKILL version is passed with the URL so a bumped version forces a fresh
             // download.
-            CManager.SetUrl(PATH + "SkillData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.SKILL) );
+            CManager.SetUrl(PATH + "SkillData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.SKILL, 0));
             
             _isLoading = true;
             _isWaiting = false;

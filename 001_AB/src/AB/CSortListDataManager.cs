@@ -32,7 +32,7 @@ namespace AB
             CManager.progress = 0.0f;
             // The SORTLIST version goes with the URL so a version change bypasses the cached
             // bundle.
-            CManager.SetUrl(PATH + "SortListData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.SORTLIST) );
+            CManager.SetUrl(PATH + "SortListData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.SORTLIST, 0));
             
             _isLoading = true;
             _isWaiting = false;

@@ -32,7 +32,7 @@ namespace AB
             CManager.progress = 0.0f;
             // The SORTPROPERTY version is sent with the URL so a new version replaces the cached
             // copy.
-            CManager.SetUrl(PATH + "SortPropertyData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.SORTPROPERTY) );
+            CManager.SetUrl(PATH + "SortPropertyData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.SORTPROPERTY, 0));
             
             _isLoading = true;
             _isWaiting = false;

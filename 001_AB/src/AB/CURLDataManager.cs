@@ -30,7 +30,7 @@ namespace AB
             
             CManager.progress = 0.0f;
             // The URL version is sent with the path so a version change bypasses the cache.
-            CManager.SetUrl(PATH + "URLData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.URL) );
+            CManager.SetUrl(PATH + "URLData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.URL, 0));
             
             _isLoading = true;
             _isWaiting = false;

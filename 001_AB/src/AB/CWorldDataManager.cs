@@ -31,7 +31,7 @@ namespace AB
             CManager.progress = 0.0f;
             // The WORLD version is passed with the URL so the cached bundle is replaced when the
             // version changes.
-            CManager.SetUrl(PATH + "WorldData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.WORLD) );
+            CManager.SetUrl(PATH + "WorldData.unity3d", CVersionDataManager.GetVersion(CVersionDataManager.VERSION_DATA.WORLD, 0));
             
             _isLoading = true;
             _isWaiting = false;
