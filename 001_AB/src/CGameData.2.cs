@@ -383,6 +383,13 @@ public static partial class CGameData
 		case INITIALIZE_PHASE.LOAD_FIXED_DATA:
 			if(!loadEnumrator.MoveNext())
 			{
+				// テーブル毎のアセットバンドルを読み込む(CGameDataAssetBundleManagerが順に読む)
+				if(UnityEngine.Object.FindObjectOfType(typeof(CGameDataAssetBundleManager)) == null)
+				{
+					new UnityEngine.GameObject("CGameDataAssetBundleManager").AddComponent<CGameDataAssetBundleManager>();
+				}
+				FirstLoadFixedDataAssetBundle();
+				CGameDataAssetBundleManager.AfterLoadFunction = AfterLoadFixedDataAssetBundle;
 				initializePhase = INITIALIZE_PHASE.INITIALIZE;
 			}
 			break;

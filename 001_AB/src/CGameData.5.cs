@@ -510,11 +510,17 @@ public static partial class CGameData
 		}
 
         byte[] loadByte = System.IO.File.ReadAllBytes(path);
-        byte[] d = CDataCoder.RijndaelDecode(loadByte, CGameData.GetCodeKey(), CGameData.GetInitializationVector());
+        try {
+            byte[] d = CDataCoder.RijndaelDecode(loadByte, CGameData.GetCodeKey(), CGameData.GetInitializationVector());
 
-        var m = new System.IO.MemoryStream(d);
-        var b = new BinaryFormatter();
-        loadData = (T)b.Deserialize(m);
+            var m = new System.IO.MemoryStream(d);
+            var b = new BinaryFormatter();
+            loadData = b.Deserialize(m) as T;
+        }
+        catch (CryptographicException) {
+        }
+        catch (System.Runtime.Serialization.SerializationException) {
+        }
 
 		// データ変換失敗してたら破壊
 		if (loadData == null) {

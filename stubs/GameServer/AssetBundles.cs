@@ -1,13 +1,245 @@
 // Stand-in for the game's server: the asset bundles it serves (master data, messages, event
 // scripts). Part data fills this in; the HTTP side (part net) asks it for each bundle path.
+// A bundle is the engine stand-in's container (UnityEngine.AssetBundle.Build). The tables in it
+// are the game's own classes (MasterData.cs) serialized with BinaryFormatter and encrypted with
+// the 256-bit-block Rijndael cipher under CodeKey / InitializationVector, which the VERSION reply
+// hands to the client.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Security.Cryptography;
+using System.Text.RegularExpressions;
+using LitJson;
+using UnityEngine;
+
 namespace GameServer
 {
 	public static partial class AssetBundles
 	{
+		const int KeyLength = 32;				// 256-bit key
+		const int BlockLength = 32;			// 256-bit block, so the IV is 32 bytes too
+		const string KeyFile = "GameServer/MasterDataKey.bin";
+
+		/// <summary>The key the tables are encrypted with (the VERSION reply's CODE_KEY).</summary>
+		public static byte[] CodeKey;
+		/// <summary>The IV the tables are encrypted with (the VERSION reply's INITIALIZATION_VECTOR).</summary>
+		public static byte[] InitializationVector;
+
+		/// <summary>Every bundle path asked for, in order (what the server received).</summary>
+		public static readonly List<string> Requests = new List<string>();
+
+		/// <summary>Other bundles (another part's) by the path they answer; null passes the path on.</summary>
+		public static readonly List<Func<string, byte[]>> Builders = new List<Func<string, byte[]>>();
+
+		/// <summary>
+		/// Made at server start, and kept in the data folder so that the tables a client cached
+		/// under an earlier start stay readable.
+		/// </summary>
+		static AssetBundles()
+		{
+			string file = Path.Combine(Application.DataFolder ?? ".", KeyFile);
+			byte[] stored = File.Exists(file) ? File.ReadAllBytes(file) : null;
+			if (stored == null || stored.Length != KeyLength + BlockLength)
+			{
+				stored = new byte[KeyLength + BlockLength];
+				using (var random = RandomNumberGenerator.Create()) random.GetBytes(stored);
+				Directory.CreateDirectory(Path.GetDirectoryName(file));
+				File.WriteAllBytes(file, stored);
+			}
+			CodeKey = stored.Take(KeyLength).ToArray();
+			InitializationVector = stored.Skip(KeyLength).ToArray();
+		}
+
 		/// <summary>The bundle at a path under the asset-bundle URL, or null (404).</summary>
 		public static byte[] Serve(string path)
 		{
+			path = path.Split('?')[0].TrimStart('/');
+			lock (Requests) Requests.Add(path);
+			foreach (Func<string, byte[]> builder in Builders)
+			{
+				byte[] built = builder(path);
+				if (built != null) return built;
+			}
+			Match match;
+			switch (path)
+			{
+				case "VersionData.unity3d": return VersionData();
+				case "FixedData2.unity3d": return FixedData();
+				case "VersionData2.unity3d": return Main(Encode(TableVersions()));
+				case "MessageData2.unity3d": return Messages();
+			}
+			if ((match = Regex.Match(path, @"^FixedData/(Quest|Monster)/\1Data(All|\d+)\.unity3d$")).Success)
+				return Main(Encode(ByArea(match.Groups[1].Value, match.Groups[2].Value)));
+			if ((match = Regex.Match(path, @"^FixedData/(\w+)\.unity3d$")).Success && MasterData.Tables.ContainsKey("Fixed" + match.Groups[1].Value))
+				return Main(Encode(Rows("Fixed" + match.Groups[1].Value)));
 			return null;
+		}
+
+		/// <summary>The cipher of the game's CDataCoder: Rijndael, 256-bit block, CBC, PKCS7.</summary>
+		public static byte[] Encrypt(byte[] plain)
+		{
+			using (var rijndael = new RijndaelManaged { BlockSize = BlockLength * 8, KeySize = KeyLength * 8, Mode = CipherMode.CBC, Padding = PaddingMode.PKCS7 })
+			using (ICryptoTransform encryptor = rijndael.CreateEncryptor(CodeKey, InitializationVector))
+				return encryptor.TransformFinalBlock(plain, 0, plain.Length);
+		}
+
+		/// <summary>A table as the client reads it: BinaryFormatter, then the cipher.</summary>
+		public static byte[] Encode(object value)
+		{
+			using (var stream = new MemoryStream())
+			{
+				new BinaryFormatter().Serialize(stream, value);
+				return Encrypt(stream.ToArray());
+			}
+		}
+
+		static byte[] Main(byte[] content)
+		{
+			return AssetBundle.Build(new KeyValuePair<string, UnityEngine.Object>("data", new TextAsset(content)));
+		}
+
+		static byte[] Bundle(IEnumerable<KeyValuePair<string, byte[]>> named)
+		{
+			return AssetBundle.Build(named.Select(n => new KeyValuePair<string, UnityEngine.Object>(n.Key, new TextAsset(n.Value))).ToArray());
+		}
+
+		/// <summary>The per-asset versions (CVersionData): the common table by ASSET_BUNDLE_VERSION
+		/// name, and one version for every map, weapon, facility, SOL, BGM and event asset.</summary>
+		static byte[] VersionData()
+		{
+			JsonData versions = MasterData.Document("Versions");
+			int Value(string key, int fallback) { return versions != null && versions.Keys.Contains(key) ? (int)versions[key] : fallback; }
+			JsonData common = versions != null && versions.Keys.Contains("Common") ? versions["Common"] : null;
+			string[] names = Enum.GetNames(typeof(ASSET_BUNDLE_VERSION));
+			int[] commonVersions = names.Select(n => common != null && common.Keys.Contains(n) ? (int)common[n] : n == "COMMON_OFFSET" ? 0 : 1).ToArray();
+			int count = Value("AssetCount", 256), version = Value("AssetVersion", 1);
+			int[] Each() { return Enumerable.Repeat(version, count).ToArray(); }
+			int[,] facility = new int[count, 4];
+			for (int i = 0; i < count; i++) for (int j = 0; j < 4; j++) facility[i, j] = version;
+			return Bundle(new[]
+			{
+				new KeyValuePair<string, byte[]>("CommonVersionData", Encode(commonVersions)),
+				new KeyValuePair<string, byte[]>("MapVersionData", Encode(Each())),
+				new KeyValuePair<string, byte[]>("WeaponVersionData", Encode(Each())),
+				new KeyValuePair<string, byte[]>("FacilityVersionData", Encode(facility)),
+				new KeyValuePair<string, byte[]>("SOLVersionData", Encode(Each())),
+				new KeyValuePair<string, byte[]>("BGMVersionData", Encode(Each())),
+				new KeyValuePair<string, byte[]>("EventBGVersionData", Encode(Each())),
+				new KeyValuePair<string, byte[]>("EventBUCVersionData", Encode(Each())),
+				new KeyValuePair<string, byte[]>("EventStillVersionData", Encode(Each())),
+			});
+		}
+
+		/// <summary>Every table the game reads at log-in (CGameData.fixedDataFileName), each as its
+		/// CFixed*DataManager.</summary>
+		static byte[] FixedData()
+		{
+			string[] names = (string[])MasterData.GameType("CGameData").GetField("fixedDataFileName").GetValue(null);
+			return Bundle(names.Select(name => new KeyValuePair<string, byte[]>(name, Encode(MasterData.Manager(name, ManagerType(name))))));
+		}
+
+		static Type ManagerType(string table)
+		{
+			// The request table is read into the deliver data manager.
+			return MasterData.GameType(table == "FixedRequestData" ? "CFixedDeliverDataManager" : "C" + table + "Manager");
+		}
+
+		static Type RowType(string table)
+		{
+			return ManagerType(table).GetField("arrayData", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).FieldType.GetElementType();
+		}
+
+		static Array Rows(string table)
+		{
+			return MasterData.Rows(table, RowType(table));
+		}
+
+		/// <summary>The versions of the per-table bundles (AB.CVersionDataManager.CVersionData):
+		/// one a table, and for the quest and monster tables one for the "All" bundle and one an area.</summary>
+		static object TableVersions()
+		{
+			Type kinds = MasterData.GameType("AB.CVersionDataManager+VERSION_DATA");
+			Type dataType = MasterData.GameType("AB.CVersionDataManager+CVersionData");
+			string[] names = Enum.GetNames(kinds).Where(n => n != "NUM").ToArray();
+			int areas = MasterData.Table("FixedAreaData").Count;
+			var top = new int[names.Length + 1];
+			var versions = new List<ushort>();
+			for (int i = 0; i < names.Length; i++)
+			{
+				top[i] = versions.Count;
+				MasterTable table = MasterData.Tables.Values.FirstOrDefault(t => string.Equals(t.Name, "Fixed" + names[i] + "Data", StringComparison.OrdinalIgnoreCase));
+				int version = table == null ? 1 : table.Version;
+				int details = names[i] == "QUEST" || names[i] == "MONSTER" ? 1 + areas : 1;
+				for (int d = 0; d < details; d++) versions.Add((ushort)version);
+			}
+			top[names.Length] = versions.Count;
+			object data = Activator.CreateInstance(dataType);
+			dataType.GetField("topPosition", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(data, top);
+			dataType.GetField("version", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(data, versions.ToArray());
+			return data;
+		}
+
+		/// <summary>Quest and monster tables by area: "All" holds each row's minimum info (its area,
+		/// and for quests the unlock condition and which sub quests exist); bundle n the rows of area n.</summary>
+		static object ByArea(string kind, string which)
+		{
+			string table = kind == "Quest" ? "FixedQuestData" : "FixedMonsterData";
+			Array rows = Rows(table);
+			Func<object, int> areaOf = row => row == null ? 0 : Convert.ToInt32(Get(row, "areaID") ?? 0);
+			if (which != "All")
+			{
+				int area = int.Parse(which);
+				Type rowType = RowType(table);
+				object[] inArea = rows.Cast<object>().Where(r => areaOf(r) == area).ToArray();
+				Array result = Array.CreateInstance(rowType, inArea.Length);
+				Array.Copy(inArea, result, inArea.Length);
+				return result;
+			}
+			Type infoType = MasterData.GameType("AB.C" + kind + "DataManager+C" + kind + "MinimumInfo");
+			Array infos = Array.CreateInstance(infoType, rows.Length);
+			for (int i = 0; i < rows.Length; i++)
+			{
+				object row = rows.GetValue(i), info = Activator.CreateInstance(infoType);
+				infoType.GetField("areaID").SetValue(info, (ushort)areaOf(row));
+				if (kind == "Quest" && row != null)
+				{
+					infoType.GetField("unlockCondition").SetValue(info, Enum.ToObject(infoType.GetField("unlockCondition").FieldType, Convert.ToInt32(Get(row, "unlockCondition"))));
+					Array subConditions = (Array)Get(row, "arraySubCondition");
+					byte flags = 0;
+					for (int s = 0; s < subConditions.Length; s++) if (Convert.ToInt32(subConditions.GetValue(s)) != 0) flags |= (byte)(1 << s);
+					infoType.GetField("subQuestExistFlag").SetValue(info, flags);
+				}
+				infos.SetValue(info, i);
+			}
+			return infos;
+		}
+
+		static object Get(object row, string name)
+		{
+			Type type = row.GetType();
+			PropertyInfo property = type.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (property != null) return property.GetValue(row, null);
+			FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			return field == null ? null : field.GetValue(row);
+		}
+
+		/// <summary>The message texts (CMessageData "AllMessage"), one a MSG_ID; an ID the data file
+		/// leaves out reads as an empty text.</summary>
+		static byte[] Messages()
+		{
+			JsonData texts = MasterData.Document("Messages");
+			int count = Enum.GetValues(typeof(MSG_ID)).Cast<int>().Max() + 1;
+			var list = new List<string>(Enumerable.Repeat("", count));
+			if (texts != null)
+				foreach (string key in texts.Keys)
+					list[(int)Enum.Parse(typeof(MSG_ID), key)] = (string)texts[key];
+			CMessageData data = ScriptableObject.CreateInstance<CMessageData>();
+			data.MessageData.Type = MSG_DATA_TYPE.ALL;
+			data.MessageData.MessageList = list;
+			return AssetBundle.Build(new KeyValuePair<string, UnityEngine.Object>("AllMessage", data));
 		}
 	}
 }
