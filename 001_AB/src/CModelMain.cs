@@ -10,7 +10,6 @@
 
 using UnityEngine;
 
-using Model;
 
 
 /*!	@class	CModelMain

@@ -64,6 +64,12 @@ public class CSortFilertDefs
 	}
 
 
+	// フィルターの未設定値(ClearFilterで0に戻る)
+	public enum FILTER_KIND		{ NONE = 0, };
+	public enum FILTER_CHARNO	{ NONE = 0, };
+	public enum FILTER_RANK		{ NONE = 0, };
+	public enum FILTER_PROPERTY	{ NONE = 0, };
+
 	// 設定したフィルター属性情報
 	static private byte			filterKindFlag	  = 0;
 	static private int			filterEquipCharacterID	  = 0;

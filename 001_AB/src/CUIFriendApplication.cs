@@ -51,7 +51,7 @@ public class CUIFriendApplication : CUIParts
 
 		CGameData.GetFriendCharacterData().SetupFriendData( friendData );
 
-		int[] arrayWpn = friendData.GetItemID();
+		ushort[] arrayWpn = friendData.GetItemID();
 		// Only the first item ID is used as the weapon for the skill card.
 		int weaponItemID = arrayWpn[0];
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Skill;
 
 /*
  * 統一アイテムガチャで取得したアイテムの表示。
@@ -347,12 +346,12 @@ public class CUIItemGet : CUIParts {
 			}
 			if(m_bPlayStillEffect == false && 0f < m_Timer) {
 				Vector3 v3 = uiPartsList[(int)PARTS.ITEM].transform.FindChild("SetRare").FindChild("SetRareItem").transform.localPosition;
-				CSingleton<CEffectManager>.Instance.CreateEffectUI(m_RareEffect, (Vector2)v3);
+				CSingleton<CEffectManager>.Instance.CreateEffectUI(m_RareEffect, (Vector2)v3, false);
 				m_bPlayStillEffect = true;
 			}
 			if(m_bPlayStringEffect == false && 1.1f < m_Timer) {
 				Vector3 v3 = uiPartsList[(int)PARTS.ITEM].transform.FindChild("SetRare").FindChild("SetRareSTRING").transform.localPosition;
-				CSingleton<CEffectManager>.Instance.CreateEffectUI(EFFECT_ID.UI_210_GET_RARE_A_00, (Vector2)v3);
+				CSingleton<CEffectManager>.Instance.CreateEffectUI(EFFECT_ID.UI_210_GET_RARE_A_00, (Vector2)v3, false);
 				m_bPlayStringEffect = true;
 			}
 		}

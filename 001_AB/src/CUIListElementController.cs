@@ -347,7 +347,7 @@ public class CUIListElementController : CUIListElementControllerBase
 	/// <summary>
 	/// Hides all three picture kinds first, so exactly one (or none) is visible afterwards.
 	/// </summary>
-	public void SetType(TYPE type, int index)
+	public void SetType(TYPE type, int index = 0)
 	{
 		goStlItem.SetActive(false);
 		goStlChara.SetActive(false);

@@ -76,7 +76,7 @@ public class CUIListRootH_Panel : CUIParts {
 				enableCenterOnChild = true;
 				return this;
 			}
-			public FlickScrollOpt Loop(bool b) {
+			public FlickScrollOpt Loop(bool b = true) {
 				loop = b;
 				return this;
 			}
@@ -88,7 +88,7 @@ public class CUIListRootH_Panel : CUIParts {
 				initItemIndex = id;
 				return this;
 			}
-			public FlickScrollOpt Cover(bool b) {
+			public FlickScrollOpt Cover(bool b = true) {
 				cover = b;
 				return this;
 			}

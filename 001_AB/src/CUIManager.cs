@@ -165,7 +165,7 @@ public class CUIManager : CSingleton<CUIManager> {
 		}),
 		null, null, null, null, null, null, null, null, null, null,
 		null, null, null, null, null, null, null, null, null, null,
-		null, null, null,
+		null, null,
 		//--------------------------
 		// リスト
 		//--------------------------

@@ -53,7 +53,7 @@ public class CUIMsgDialogButtonsController : MonoBehaviour {
 			btns[i].SetActive(i < numBtns);
 
 			// スプライト設定
-			btns[ i ].SetPartsUserId( CUIManager.UI_PARTS_ID.CONFIRM_YELLOW + num - 1, i );
+			btns[ i ].SetPartsUserId( CUIManager.UI_PARTS_ID.MSG_DIALOG_OK + num - 1, i );
 
 			// サイズ適当指定
 			btns[i].SetSize(DEFAULT_WIDTH, DEFAULT_HEIGHT);

@@ -310,6 +310,22 @@ public class CUIParts
 		tweenerMgr.tweenerList.Add( uiTweener );
 	}
 
+	// MonoBehaviourと同じ書き方で呼べるUnityEngine.Objectの生成・破棄
+	protected static UnityEngine.Object Instantiate( UnityEngine.Object original )
+	{
+		return UnityEngine.Object.Instantiate( original );
+	}
+
+	protected static void Destroy( UnityEngine.Object obj )
+	{
+		UnityEngine.Object.Destroy( obj );
+	}
+
+	protected static void DontDestroyOnLoad( UnityEngine.Object target )
+	{
+		UnityEngine.Object.DontDestroyOnLoad( target );
+	}
+
 	public void SetTweenerWaitFunc( System.Func<bool> waitFunc, System.Action startFunc )
 	{
 		if( tweenerMgr == null ){

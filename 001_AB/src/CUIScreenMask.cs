@@ -5,6 +5,11 @@ using UnityEngine;
 /// シーン全体のUIを操作不能にする時等に使用する
 /// </summary>
 public static class CUIScreenMask {
+	// マスクの表示順
+	public enum SCREEN_DEPTH {
+		TOP = 1000,		// 全ての画面より手前
+	}
+
 	private class CData {
 		public bool isAvtive					= false;
 		public int depth						= -1;

@@ -563,7 +563,7 @@ public class CUISelectItemListPage : CUISelectListPage<UInt64, CUIListElementCon
 	static void SortFuncType (ref List<UInt64> arSorted, CSortFilertDefs.ORDER_TYPE type)
 	{
 		// ★改修指示No86 ソート基準の拡張
-		if (type == CSortFilertDefs.ORDER_TYPE.ASCEND) {
+		if (type == CSortFilertDefs.ORDER_TYPE.ASCENDING) {
 			// The ascending sort passes a negative invalidValue, so an entry with no container
 			// data compares as less and goes to the front. The descending call swaps the arguments
 			// and passes a positive value, which puts the same entries at the front again.
@@ -688,7 +688,7 @@ public class CUISelectItemListPage : CUISelectListPage<UInt64, CUIListElementCon
 		// Quality, level and acquisition order pass a positive invalidValue when ascending, so
 		// entries without data go to the end. The type, rank and other sort orders do the opposite
 		// and put them at the front.
-		if (type == CSortFilertDefs.ORDER_TYPE.ASCEND) {
+		if (type == CSortFilertDefs.ORDER_TYPE.ASCENDING) {
 			arSorted.StableSort ((go1, go2) => {
 				return SortFuncQuality( go1, go2, 10000 ); }
 			);
@@ -759,7 +759,7 @@ public class CUISelectItemListPage : CUISelectListPage<UInt64, CUIListElementCon
 	
 	static void SortFuncLv (ref List<UInt64> arSorted, CSortFilertDefs.ORDER_TYPE type)
 	{
-		if (type == CSortFilertDefs.ORDER_TYPE.ASCEND) {
+		if (type == CSortFilertDefs.ORDER_TYPE.ASCENDING) {
 			arSorted.StableSort ((go1, go2) => {
 				return SortFuncLv( go1, go2, 10000 ); }
 			);
@@ -830,7 +830,7 @@ public class CUISelectItemListPage : CUISelectListPage<UInt64, CUIListElementCon
 	
 	static void SortFuncGet (ref List<UInt64> arSorted, CSortFilertDefs.ORDER_TYPE type)
 	{
-		if (type == CSortFilertDefs.ORDER_TYPE.ASCEND) {
+		if (type == CSortFilertDefs.ORDER_TYPE.ASCENDING) {
 			arSorted.StableSort ((go1, go2) => {
 				return SortFuncGet( go1, go2, 10000 ); }
 			);
@@ -864,7 +864,7 @@ public class CUISelectItemListPage : CUISelectListPage<UInt64, CUIListElementCon
 	
 	static void SortFuncRank (ref List<UInt64> arSorted, CSortFilertDefs.ORDER_TYPE type)
 	{
-		if (type == CSortFilertDefs.ORDER_TYPE.ASCEND) {
+		if (type == CSortFilertDefs.ORDER_TYPE.ASCENDING) {
 			arSorted.StableSort ((go1, go2) => {
 				return SortFuncRank( go1, go2, -10000 ); }
 			);
@@ -899,7 +899,7 @@ public class CUISelectItemListPage : CUISelectListPage<UInt64, CUIListElementCon
 	
 	static void SortFuncEquip (ref List<UInt64> arSorted, CSortFilertDefs.ORDER_TYPE type)
 	{
-		if (type == CSortFilertDefs.ORDER_TYPE.ASCEND) {
+		if (type == CSortFilertDefs.ORDER_TYPE.ASCENDING) {
 			arSorted.StableSort ((go1, go2) => {
 				return SortFuncEquip( go1, go2, -10000 ); }
 			);
@@ -934,7 +934,7 @@ public class CUISelectItemListPage : CUISelectListPage<UInt64, CUIListElementCon
 	
 	static void SortFuncLock (ref List<UInt64> arSorted, CSortFilertDefs.ORDER_TYPE type)
 	{
-		if (type == CSortFilertDefs.ORDER_TYPE.ASCEND) {
+		if (type == CSortFilertDefs.ORDER_TYPE.ASCENDING) {
 			arSorted.StableSort ((go1, go2) => {
 				return SortFuncLock( go1, go2, -10000 ); }
 			);
@@ -972,7 +972,7 @@ public class CUISelectItemListPage : CUISelectListPage<UInt64, CUIListElementCon
 	
 	static void SortFuncJapanese (ref List<UInt64> arSorted, CSortFilertDefs.ORDER_TYPE type)
 	{
-		if (type == CSortFilertDefs.ORDER_TYPE.ASCEND) {
+		if (type == CSortFilertDefs.ORDER_TYPE.ASCENDING) {
 			arSorted.StableSort ((go1, go2) => {
 				return SortFuncJapanese( go1, go2, -10000 ); }
 			);
@@ -1006,7 +1006,7 @@ public class CUISelectItemListPage : CUISelectListPage<UInt64, CUIListElementCon
 	
 	static void SortFuncCost (ref List<UInt64> arSorted, CSortFilertDefs.ORDER_TYPE type)
 	{
-		if (type == CSortFilertDefs.ORDER_TYPE.ASCEND) {
+		if (type == CSortFilertDefs.ORDER_TYPE.ASCENDING) {
 			arSorted.StableSort ((go1, go2) => {
 				return SortFuncCost( go1, go2, -10000 ); }
 			);

@@ -30,6 +30,12 @@ public class CUISelectPage : CUIParts
 		}
 	};
 
+	// ページ選択を開くユーザーID(ページ送りリストのページボタン CUIListRoot_Page.COMMAND.PAGE)
+	public const int SHOW		= -3000;
+	// ページ選択の戻る・決定で呼び出し元に返すユーザーID
+	public const int PAGE_CLOSE	= -1001;
+	public const int DECIDE		= -1002;
+
 /*---- - 変数 --------------------------------------------------------------------------------*/
 	private enum PARTS
 	{

@@ -216,14 +216,14 @@ public class CUISortDialog : CUIParts
 		// 昇順
 		CUIMenuButtonController controller = uiPartsList[ (int)PARTS.BTN_ASCENDING ].GetComponent<CUIMenuButtonController>();
 		controller.SetState( (CSortFilertDefs.GetOrderType() == CSortFilertDefs.ORDER_TYPE.ASCENDING)
-				? CUIMenuButtonController.STATE.ON
+				? CUIMenuButtonController.STATE.SELECTED
 				: CUIMenuButtonController.STATE.NORMAL
 			);
 
 		// 降順
 		controller = uiPartsList[ (int)PARTS.BTN_DESCENDING ].GetComponent<CUIMenuButtonController>();
 		controller.SetState( (CSortFilertDefs.GetOrderType() == CSortFilertDefs.ORDER_TYPE.DESCENDING)
-				? CUIMenuButtonController.STATE.ON
+				? CUIMenuButtonController.STATE.SELECTED
 				: CUIMenuButtonController.STATE.NORMAL
 			);
 	}
@@ -238,7 +238,7 @@ public class CUISortDialog : CUIParts
 
 				controller = uiPartsList[ (int)PARTS.BTN_TYPE + partsId ].GetComponent<CUIMenuButtonController>();
 				controller.SetState( (CSortFilertDefs.GetOrderCom() == (CSortFilertDefs.ORDER_COM)partsId )
-						? CUIMenuButtonController.STATE.ON
+						? CUIMenuButtonController.STATE.SELECTED
 						: CUIMenuButtonController.STATE.NORMAL
 					);
 			}

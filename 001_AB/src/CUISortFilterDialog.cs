@@ -537,11 +537,11 @@ public class CUISortFilterDialog : CUIParts
 
     // 昇順
     menuBtn = uiPartsList[(int)PARTS.BTN_ASCENDING].GetComponent<CUIMenuButtonController>();
-    menuBtn.SetState(CSortFilertDefs.GetOrderType() == CSortFilertDefs.ORDER_TYPE.ASCENDING ? CUIMenuButtonController.STATE.ON : CUIMenuButtonController.STATE.OFF);
+    menuBtn.SetState(CSortFilertDefs.GetOrderType() == CSortFilertDefs.ORDER_TYPE.ASCENDING ? CUIMenuButtonController.STATE.SELECTED : CUIMenuButtonController.STATE.NORMAL);
 
     // 降順
     menuBtn = uiPartsList[(int)PARTS.BTN_DESCENDING].GetComponent<CUIMenuButtonController>();
-    menuBtn.SetState(CSortFilertDefs.GetOrderType() == CSortFilertDefs.ORDER_TYPE.DESCENDING ? CUIMenuButtonController.STATE.ON : CUIMenuButtonController.STATE.OFF);
+    menuBtn.SetState(CSortFilertDefs.GetOrderType() == CSortFilertDefs.ORDER_TYPE.DESCENDING ? CUIMenuButtonController.STATE.SELECTED : CUIMenuButtonController.STATE.NORMAL);
   }
 
 
@@ -558,7 +558,7 @@ public class CUISortFilterDialog : CUIParts
 
         CUIMenuButtonController menuBtn;
         menuBtn = uiPartsList[(int)PARTS.BTN_TYPE + index].GetComponent<CUIMenuButtonController>();
-        menuBtn.SetState(CSortFilertDefs.GetOrderCom() == command2OrderCom[index] ? CUIMenuButtonController.STATE.ON : CUIMenuButtonController.STATE.OFF);
+        menuBtn.SetState(CSortFilertDefs.GetOrderCom() == command2OrderCom[index] ? CUIMenuButtonController.STATE.SELECTED : CUIMenuButtonController.STATE.NORMAL);
       }
     }
   }

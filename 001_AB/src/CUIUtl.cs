@@ -482,6 +482,11 @@ public static class CUIUtl
 	/// </summary>
 	public class CUIMsgDialog
 	{
+		public enum COMMAND
+		{
+			MSG_DIALOG_AUTO_CLOSE = -9999,	// ダイアログが自動で閉じた時(Yes/Noではない)
+		}
+
 		/// <summary>
 		/// Non-null exactly while a dialog is open; a second OpenDialog while one is open is
 		/// ignored.
@@ -638,7 +643,7 @@ public static class CUIUtl
 			CUIScreenMask.SetColorColorMask( new Color(0.0f,0.0f,0.0f,0.5f) );
 		}
 		
-		public void CloseDialog( Action callbackDestroyFunc, bool autoScreenMaskOff = true )
+		public void CloseDialog( Action callbackDestroyFunc = null, bool autoScreenMaskOff = true )
 		{
 			if ( msgDialog == null )
 			{
