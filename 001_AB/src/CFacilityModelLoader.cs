@@ -55,7 +55,7 @@ public class CFacilityModelLoader
 
 	public void Add(int modelNo, DefsFixEnum.E_FIX_DEFS_BUILDING_STATE state)
 	{
-		if (!CBuildingData.IsValidState(state) || state == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.NONE)
+		if (!CBuildingData.IsValidState(state) || state == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN)
 		{
 			Global.Warn();
 			return;
@@ -72,7 +72,7 @@ public class CFacilityModelLoader
 
 	public bool IsAlreadyLoaded(int modelNo, DefsFixEnum.E_FIX_DEFS_BUILDING_STATE state)
 	{
-		if (!CBuildingData.IsValidState(state) || state == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.NONE)
+		if (!CBuildingData.IsValidState(state) || state == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN)
 		{
 			Global.Warn();
 			return false;
@@ -114,7 +114,7 @@ public class CFacilityModelLoader
 
 	public GameObject GetPrefab(int modelNo, DefsFixEnum.E_FIX_DEFS_BUILDING_STATE state)
 	{
-		if (!CBuildingData.IsValidState(state) || state == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.NONE)
+		if (!CBuildingData.IsValidState(state) || state == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN)
 		{
 			Global.Warn();
 			return null;

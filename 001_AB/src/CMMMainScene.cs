@@ -255,7 +255,7 @@ public class CMMMainScene : CMainMenuSceneBase
 
 
     /// <summary>
-    /// Taps are ignored during a fade. Banner ids come after BANNER_BASE, one per banner entry.
+    /// Taps are ignored during a fade. Banner ids come after BANNER, one per banner entry.
     /// </summary>
     private void OnClickMain( int userId )
     {
@@ -264,7 +264,7 @@ public class CMMMainScene : CMainMenuSceneBase
         {
             return;
         }
-        if( userId == (int)CUIMMMain.COMMAND.SORTIE )
+        if( userId == (int)CUIMMMain.COMMAND.QUEST )
         {
             CSingleton< CMainMenuManager >.Instance.ChangeMainMunuScene( CSceneManager.SCENE.MM_QUEST );
         }
@@ -275,10 +275,10 @@ public class CMMMainScene : CMainMenuSceneBase
 
             CSingleton< CMainMenuManager >.Instance.ChangeMainMunuScene( CSceneManager.SCENE.MM_EDIT );
         }
-        else if( userId >= (int)CUIMMMain.COMMAND.BANNER_BASE &&
-                 userId < ( (int)CUIMMMain.COMMAND.BANNER_BASE + CGameData.GetFixedBannerDataNum() ) )
+        else if( userId >= (int)CUIMMMain.COMMAND.BANNER &&
+                 userId < ( (int)CUIMMMain.COMMAND.BANNER + CGameData.GetFixedBannerDataNum() ) )
         {
-            int index = userId - (int)CUIMMMain.COMMAND.BANNER_BASE;
+            int index = userId - (int)CUIMMMain.COMMAND.BANNER;
             CFixedBannerData fixedBannerData = CGameData.GetFixedBannerData( index );
             if( fixedBannerData == null ){ Global.Warn(); return; }
 
@@ -353,11 +353,11 @@ public class CMMMainScene : CMainMenuSceneBase
             }
             else if( linkCategory == CFixedBannerData.LINK_CATEGORY.EVENT_REQUEST )
             {
-                CSingleton< CMainMenuManager >.Instance.ChangeMainMunuSceneNoEventCheck( CSceneManager.SCENE.MM_EDIT, (int)CMMEditScene.STATE.EVENT_REQUEST_LIST );
+                CSingleton< CMainMenuManager >.Instance.ChangeMainMunuSceneNoEventCheck( CSceneManager.SCENE.MM_EDIT, (int)CMMTownScene.STATE.TOWN_EVENTREQUEST_LIST );
             }
             else if( linkCategory == CFixedBannerData.LINK_CATEGORY.HUNT_REQUEST )
             {
-                CSingleton< CMainMenuManager >.Instance.ChangeMainMunuSceneNoEventCheck( CSceneManager.SCENE.MM_EDIT, (int)CMMEditScene.STATE.HUNT_REQUEST_LIST );
+                CSingleton< CMainMenuManager >.Instance.ChangeMainMunuSceneNoEventCheck( CSceneManager.SCENE.MM_EDIT, (int)CMMTownScene.STATE.TOWN_SUBJUGATE_REQUEST_LIST );
             }
             else if( linkCategory == CFixedBannerData.LINK_CATEGORY.URL )
             {

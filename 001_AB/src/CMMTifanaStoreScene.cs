@@ -11,9 +11,14 @@ public class CMMTifanaStoreScene : CMainMenuSceneBase
 		// 鑑定品の設定を一度全てリセット
 		TIFANA.CTifana.InitServerBurgainFlag();
 		
+		// The Pamela store and the QP exchange scenes hold this class too; the scene picks the
+		// store type of the list (the same list part as the medal exchange).
+		TIFANA.CTifana.STORE_TYPE storeType = TIFANA.CTifana.STORE_TYPE.TIFANA;
+		if (CSceneManager.Instance.GetCurrentScene() == CSceneManager.SCENE.MM_PAMELA_STORE) storeType = TIFANA.CTifana.STORE_TYPE.PAMELA;
+		else if (CSceneManager.Instance.GetCurrentScene() == CSceneManager.SCENE.MM_QP_EXCHANGE) storeType = TIFANA.CTifana.STORE_TYPE.QP_EXCHANGE;
+
 		uiItemList = CSingleton<CUIManager>.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE) as CUITifanaItemList;
-		// Same list part as the medal exchange, opened as the TIFANA store type.
-		uiItemList.Create(new CUITifanaItemList.Description(TIFANA.CTifana.STORE_TYPE.TIFANA));
+		uiItemList.Create(new CUITifanaItemList.Description(storeType));
 	}
 	
 	private void Update()

@@ -1373,7 +1373,7 @@ public class CMMTownScene : CMainMenuSceneBase
         else
         {
             S_RECV_UPDATE_BASKET_DATA ret = _param as S_RECV_UPDATE_BASKET_DATA;
-            strMsg = WebUtil.GetErrorString(E_MODULE.UPDATE_BASKET , (int) ret.PROTO_RESULT);
+            strMsg = WebUtil.GetErrorString((int)E_PROTO.UPDATE_BASKET, (int) ret.PROTO_RESULT);
             isCritical = true;
         }
 
@@ -2683,7 +2683,7 @@ public class CMMTownScene : CMainMenuSceneBase
         else
         {
             S_RECV_REQUEST_DELIVERY_DATA proto = _param as S_RECV_REQUEST_DELIVERY_DATA;
-            strMsg = WebUtil.GetErrorString(E_MODULE.REQUEST_DELIVERY, (int)proto.PROTO_RESULT);
+            strMsg = WebUtil.GetErrorString((int)E_PROTO.REQUEST_DELIVERY, (int)proto.PROTO_RESULT);
             isCritical = true;
         }
 
@@ -2805,7 +2805,7 @@ public class CMMTownScene : CMainMenuSceneBase
         else
         {
             S_RECV_CHALLENGE_ACHIEVEMENT_DATA ret = _param as S_RECV_CHALLENGE_ACHIEVEMENT_DATA;
-            strMsg = WebUtil.GetErrorString(E_MODULE.CHALLENGE_ACHIEVEMENT, (int)ret.PROTO_RESULT);
+            strMsg = WebUtil.GetErrorString((int)E_PROTO.CHALLENGE_ACHIEVEMENT, (int)ret.PROTO_RESULT);
             isCritical = true;
         }
 
@@ -2869,7 +2869,7 @@ public class CMMTownScene : CMainMenuSceneBase
         else
         {
             S_RECV_FRIEND_CANDIDACY_DATA ret = _param as S_RECV_FRIEND_CANDIDACY_DATA;
-            strMsg = WebUtil.GetErrorString(E_MODULE.FRIEND_CANDIDACY, (int)ret.PROTO_RESULT);
+            strMsg = WebUtil.GetErrorString((int)E_PROTO.FRIEND_CANDIDACY, (int)ret.PROTO_RESULT);
             isCritical = true;
         }
 
@@ -2978,13 +2978,13 @@ public class CMMTownScene : CMainMenuSceneBase
                 }
                 else
                 {
-                    msg = WebUtil.GetErrorString(E_MODULE.START_INTERCEPT, (int)ret.PROTO_RESULT);
+                    msg = WebUtil.GetErrorString((int)E_PROTO.START_INTERCEPT, (int)ret.PROTO_RESULT);
                 }
             }
             else if (toQuest == TO_QUEST.SUBJUGATE)
             {
                 S_RECV_HUNT_START_DATA ret = _param as S_RECV_HUNT_START_DATA;
-                msg = WebUtil.GetErrorString(E_MODULE.HUNT_START, (int)ret.PROTO_RESULT);
+                msg = WebUtil.GetErrorString((int)E_PROTO.HUNT_START, (int)ret.PROTO_RESULT);
             }
 
             isCritical = true;
@@ -3082,7 +3082,7 @@ public class CMMTownScene : CMainMenuSceneBase
         else
         {
             S_RECV_CHECK_EVENTREQUEST_DATA ret = _param as S_RECV_CHECK_EVENTREQUEST_DATA;
-            strMsg = WebUtil.GetErrorString(E_MODULE.CHECK_EVENTREQUEST, (int)ret.PROTO_RESULT);
+            strMsg = WebUtil.GetErrorString((int)E_PROTO.CHECK_EVENTREQUEST, (int)ret.PROTO_RESULT);
             isCritical = true;
         }
 
@@ -3180,7 +3180,7 @@ public class CMMTownScene : CMainMenuSceneBase
         else
         {
             S_RECV_UPDATE_EDIT_DATA ret = _param as S_RECV_UPDATE_EDIT_DATA;
-            strMsg = WebUtil.GetErrorString(E_MODULE.UPDATE_EDIT, (int)ret.PROTO_RESULT);
+            strMsg = WebUtil.GetErrorString((int)E_PROTO.UPDATE_EDIT, (int)ret.PROTO_RESULT);
             isCritical = true;
         }
 
@@ -3264,7 +3264,7 @@ public class CMMTownScene : CMainMenuSceneBase
         else
         {
             S_RECV_HUNT_FREE_CHECK_DATA ret = _param as S_RECV_HUNT_FREE_CHECK_DATA;
-            strMsg = WebUtil.GetErrorString(E_MODULE.HUNT_FREE_CHECK, (int)ret.PROTO_RESULT);
+            strMsg = WebUtil.GetErrorString((int)E_PROTO.HUNT_FREE_CHECK, (int)ret.PROTO_RESULT);
             isCritical = true;
         }
 
@@ -3344,7 +3344,7 @@ public class CMMTownScene : CMainMenuSceneBase
         else
         {
             S_RECV_HUNT_RANKING_DATA ret = _param as S_RECV_HUNT_RANKING_DATA;
-            strMsg = WebUtil.GetErrorString(E_MODULE.HUNT_RANKING, (int)ret.PROTO_RESULT);
+            strMsg = WebUtil.GetErrorString((int)E_PROTO.HUNT_RANKING, (int)ret.PROTO_RESULT);
             isCritical = true;
         }
 
@@ -3420,7 +3420,7 @@ public class CMMTownScene : CMainMenuSceneBase
         else
         {
             S_RECV_HUNT_HISTORY_DATA ret = _param as S_RECV_HUNT_HISTORY_DATA;
-            strMsg = WebUtil.GetErrorString(E_MODULE.HUNT_HISTORY, (int)ret.PROTO_RESULT);
+            strMsg = WebUtil.GetErrorString((int)E_PROTO.HUNT_HISTORY, (int)ret.PROTO_RESULT);
             isCritical = true;
         }
 

@@ -300,13 +300,13 @@ public class CMainMenuManager : CSingleton<CMainMenuManager> {
 	/// </summary>
 	void CreateResource() {
 		uiMainPlayerInfo = CUIManager.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.MAIN_PLAYER_INFO) as CUIMainPlayerInfo;
-		DontDestroyOnLoad(uiMainPlayerInfo.uiParts);
+		Object.DontDestroyOnLoad(uiMainPlayerInfo.uiParts);
 		uiMainCommand	 = CUIManager.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.MAIN_COMMAND) as CUIMainCommand;
-		DontDestroyOnLoad(uiMainCommand.uiParts);
+		Object.DontDestroyOnLoad(uiMainCommand.uiParts);
 
 		GameObject prefab	 = CPrefabManager.Instance.GetPrefab("UI/Common/UIBG") as GameObject;
 		GameObject inst		 = CInstanceManager.Instance.Instantiate(prefab) as GameObject;
-		DontDestroyOnLoad(inst);
+		Object.DontDestroyOnLoad(inst);
 		CUIUtl.SetChildUIRoot2D(inst);
 		texUIBG = inst.GetComponent<UITexture>();
 		SetUIBG(CUIBgStlManager.BG.ATELIER);

@@ -552,8 +552,8 @@ public class CTown : MonoBehaviour
 			}
 			else
 			{
-				CChallengeData.STATE state = challengeData.GetState();
-				if (state >= CChallengeData.STATE.CHALLENGEABLE)
+				DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE state = challengeData.GetState();
+				if (state >= DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.UNCLEARED)
 				{
 					CFixedChallengeData fixedChallengeData = CGameData.GetFixedChallengeData(nChallengeID);
 					if (fixedChallengeData == null)
@@ -701,7 +701,7 @@ public class CTown : MonoBehaviour
 
 					for (uint nCustomerAvailableIndex = 0; nCustomerAvailableIndex < 10 ; ++nCustomerAvailableIndex)
 					{
-						CCustomerAvailableData customerAvailableData = CValiableDataMgr.CUSTOMER_AVAILABLE.LIST[nCustomerAvailableIndex];
+						CCustomerAvailableData customerAvailableData = CValiableDataMgr.CUSTOMER_AVAILABLE.LIST[(int)nCustomerAvailableIndex];
 						if (CGameData.IsEmptyCustomerAvailableData(customerAvailableData))
 						{
 							continue;
@@ -793,10 +793,10 @@ public class CTown : MonoBehaviour
 							continue;
 						}
 
-						// Only customers still NOT_ADMITTED whose unlock condition is met are
+						// Only customers still HIDDEN whose unlock condition is met are
 						// admitted here: either the quest is cleared at GREAT or better, or the
 						// character is possessed.
-						if (customerData.GetState() != CCustomerData.STATE.NOT_ADMITTED)
+						if (customerData.GetState() != DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN)
 						{
 							continue;
 						}
@@ -1053,7 +1053,7 @@ public class CTown : MonoBehaviour
 				// a facility.
 				for (uint nCustomerAvailableIndex = 0; nCustomerAvailableIndex < 10 ; ++nCustomerAvailableIndex)
 				{
-					CCustomerAvailableData customerAvailableData = CValiableDataMgr.CUSTOMER_AVAILABLE.LIST[nCustomerAvailableIndex];
+					CCustomerAvailableData customerAvailableData = CValiableDataMgr.CUSTOMER_AVAILABLE.LIST[(int)nCustomerAvailableIndex];
 					if (CGameData.IsEmptyCustomerAvailableData(customerAvailableData))
 					{
 						continue;
@@ -1398,7 +1398,7 @@ public class CTown : MonoBehaviour
 									{
 										MMTownScene.OpenHuntRequest();
 									}
-									else if (facility.GetBalloonType() == CTownCreature.BALLOON_TYPE.CHALLENGE)
+									else if (facility.GetBalloonType() == CTownCreature.BALLOON_TYPE.CHALLENGE_LIST)
 									{
 										MMTownScene.OpenChallenge( delegate()
 										{
@@ -1530,7 +1530,7 @@ public class CTown : MonoBehaviour
 					Global.Assert(false);
 					phase = PHASE.PHASE_BUILD_NEW_FACILITY_FINISH;
 				}
-				else if (newFacilityState <= DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN || newFacilityState >= DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.MAX)
+				else if (newFacilityState <= DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN || newFacilityState >= DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.NUM)
 				{
 					Global.Assert(false);
 					phase = PHASE.PHASE_BUILD_NEW_FACILITY_FINISH;
@@ -1660,7 +1660,7 @@ public class CTown : MonoBehaviour
 
 				for (uint nCustomerAvailableIndex = 0; nCustomerAvailableIndex < 10 ; ++nCustomerAvailableIndex)
 				{
-					CCustomerAvailableData customerAvailableData = CValiableDataMgr.CUSTOMER_AVAILABLE.LIST[nCustomerAvailableIndex];
+					CCustomerAvailableData customerAvailableData = CValiableDataMgr.CUSTOMER_AVAILABLE.LIST[(int)nCustomerAvailableIndex];
 					if (CGameData.IsEmptyCustomerAvailableData(customerAvailableData))
 					{
 						continue;

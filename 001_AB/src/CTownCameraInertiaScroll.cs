@@ -222,6 +222,17 @@ public partial class CTownCameraInertiaScroll : CInertiaScrollBase<CTownCameraIn
     }
 
     /// <summary>
+    /// 移動制限をかける（カメラの注視点を移動領域に収める）
+    /// </summary>
+    void AdjustmentValue(ref Vector3 position)
+    {
+        Vector3 focus = position - cameraOffset;
+        focus.x = Global.Range(focus.x, minDomain.x, maxDomain.x);
+        focus.z = Global.Range(focus.z, minDomain.z, maxDomain.z);
+        position = focus + cameraOffset;
+    }
+
+    /// <summary>
     /// OFF
     /// </summary>
     public void Off()

@@ -48,7 +48,7 @@ public abstract class CTownCreature : CQuestCreature
     {
     }
 
-    protected override void Initialize( TYPE type, int id, CQuestMap map, int nX, int nZ, DIRECTION direction, CModel[] arrayModel, bool isBattle, bool isExtended, bool isColorChargeValid, int level )
+    protected override void Initialize( TYPE type, int id, CQuestMap map, int nX, int nZ, DIRECTION direction, CModel[] arrayModel, bool isBattle = false, bool isExtended = false, bool isColorChargeValid = false, int level = 1 )
     {
         // The base initialization runs first because uiRoot, which parents the balloon, comes from
         // it.
@@ -428,7 +428,7 @@ public abstract class CTownCreature : CQuestCreature
 
         // Customer 12 must have arrived before this entrance can show. Otherwise the balloon is
         // hidden whatever the store state.
-        if( CGameData.GetCustomerData( 12 ).GetState() == CCustomerData.STATE.NOT_ARRIVAL )
+        if( CGameData.GetCustomerData( 12 ).GetState() == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN )
         {
             this.balloonRoot.SetActive( false );
         }
@@ -448,7 +448,7 @@ public abstract class CTownCreature : CQuestCreature
         }
 
         // Customer 13 must have arrived before this entrance can show.
-        if( CGameData.GetCustomerData( 13 ).GetState() == CCustomerData.STATE.NOT_ARRIVAL )
+        if( CGameData.GetCustomerData( 13 ).GetState() == DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN )
         {
             this.balloonRoot.SetActive( false );
         }
@@ -601,8 +601,8 @@ public abstract class CTownCreature : CQuestCreature
                 continue;
             }
 
-            // Recipes from books below ACHIEVE are ignored, as if they did not exist.
-            if( recipeBookData.GetState() < CBaseRecipeData.STATE.ACHIEVE )
+            // Recipes from books not yet UNLOCKED are ignored, as if they did not exist.
+            if( recipeBookData.GetState() < DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.UNLOCKED )
             {
                 continue;
             }

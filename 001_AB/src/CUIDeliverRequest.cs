@@ -314,7 +314,7 @@ public class CUIDeliverRequest : CUIParts {
     deliverBtnCtrl.SetActiveBaseSprite(true);
     deliverBtnCtrl.SetBaseSprite(atlasBtnChara, "10_btn_nouhin_0", UISprite.Type.Simple);
     deliverBtnCtrl.SetBatchNum(0);
-    deliverBtnCtrl.SetState(isAchievableCustomerAvailableData?CUIMenuButtonController.STATE.NORMAL:CUIMenuButtonController.STATE.INACTIVE);
+    deliverBtnCtrl.SetState(isAchievableCustomerAvailableData?CUIMenuButtonController.STATE.NORMAL:CUIMenuButtonController.STATE.DISABLE);
     deliverBtnCtrl.SetEnableTouch(isAchievableCustomerAvailableData);
     deliverBtnCtrl.AdjustDepthWidget( 9 );
   }

@@ -76,9 +76,9 @@ public class CUIDeliverResult : CUIParts
 			CEventCustomerAvailableData eventCustomerAvailableData = CValiableDataMgr.EVENT_CUSTOMER_AVAILABLE.LIST[description.deriverId];
 			CFixedEventCustomerData fixedEventCustomerData = CGameData.GetFixedEventCustomerData( eventCustomerAvailableData.GetEventCustomerID() );
 			CFixedEventRequestData	fixedEventRequestData = CGameData.GetFixedEventRequestData( fixedEventCustomerData.eventID );
-			CCharacterData			characterData = CGameData.GetCharacterData( fixedEventCustomerData.characterID );
+			CCharacterData			eventCharacterData = CGameData.GetCharacterData( fixedEventCustomerData.characterID );
 			characterId = fixedEventCustomerData.characterID;
-			int rewardDeliverId = CGameData.GetRewardEventDeliverIDEventCustomerAvailableData( eventCustomerAvailableData, characterData.GetEventPoint( fixedEventRequestData.sameTimeEventNo ) );
+			int rewardDeliverId = CGameData.GetRewardEventDeliverIDEventCustomerAvailableData( eventCustomerAvailableData, eventCharacterData.GetEventPoint( fixedEventRequestData.sameTimeEventNo ) );
 			CFixedEventDeliverData fixedDeliverData = CGameData.GetFixedEventDeliverData( rewardDeliverId );
 			rewardCategory = fixedDeliverData.rewardCategory;
 			rewardNum = (uint)fixedDeliverData.rewardNumber;

@@ -939,7 +939,7 @@ public class CUIMMEditEventRequestList : CUIListRootV_Panel
 		button.SetPartsUserId( CUIManager.UI_PARTS_ID.MM_EDIT_EVENTREQUEST_LIST, dataIndex );
 		// A deliverable request gets an enabled, touchable button, and a request that is not yet
 		// deliverable gets a disabled one.
-		button.SetState( isAchievableEventCustomerData ? CUIMenuButtonController.STATE.INVALID : CUIMenuButtonController.STATE.DISABLE );
+		button.SetState( isAchievableEventCustomerData ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE );
 		button.SetEnableTouch( isAchievableEventCustomerData );
 
 		return obj;

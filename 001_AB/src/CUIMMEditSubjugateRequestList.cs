@@ -296,9 +296,9 @@ public class CUIMMEditSubjugateRequestList : CUIListRootV_Panel
                         else
                         {
                             CMainMenuSceneBase.returnState.scene = CSceneManager.SCENE.MM_EDIT;
-                            CMainMenuSceneBase.returnState.state = (int)CMainMenuManager.STATE.STORAGE;
+                            CMainMenuSceneBase.returnState.state = (int)CMMTownScene.STATE.TOWN_SUBJUGATE_REQUEST_LIST;
                             CMainMenuSceneBase.returnState.parameter = CGameData.CalculateRequirementExpandContainerCount(0);
-                            CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck(CSceneManager.SCENE.MM_SHOP, (int)CMainMenuManager.STATE.CONTAINER_EXPANSION);
+                            CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck(CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.EXPAND_CONTAINER);
                         }
                     });
                 });

@@ -124,7 +124,7 @@ public class CUIMMEditTownMain : CUIParts
 		this.UpdateEventRequestBtn();
 		component = this.uiPartsList[2].GetComponent<CUIMenuButtonController>();
 		// During the tutorial the quest button is shown as inactive and cannot be touched.
-		component.SetState((!this.isTutorial) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.INACTIVE);
+		component.SetState((!this.isTutorial) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE);
 		component.SetEnableTouch(!this.isTutorial);
 		SubjugateRequestUtility.SetSubjugateRequestInfoNum(this.uiPartsList[4]);
 		this.UpdateSubjugateRequestInfo();

@@ -310,7 +310,7 @@ public class CUITifanaItemList : CUIListRootV_Panel
 			CUIMenuButtonController cls	= objButton.GetComponent< CUIMenuButtonController >();
 			// Presses the current tab on creation; Reposition later fixes the positions and hides
 			// tabs with nothing to show.
-			cls.SetState( (int)m_TabID == i? CUIMenuButtonController.STATE.PUSH : CUIMenuButtonController.STATE.NORMAL );
+			cls.SetState( (int)m_TabID == i? CUIMenuButtonController.STATE.SELECTED : CUIMenuButtonController.STATE.NORMAL );
 			cls.SetBaseSprite( CSingleton< CUIAtlasManager >.Instance.GetAtlas( tabAtlasName[i] ), tabSpriteName[i], UIBasicSprite.Type.Simple );
 			cls.AdjustDepthWidget(2);
 			cls.SetSize( c_fTabBtnWidth, c_fTabBtnHeight );
@@ -676,7 +676,7 @@ public class CUITifanaItemList : CUIListRootV_Panel
 				// Visible buttons are packed left: each hidden button before slot i moves the
 				// later ones one width (168) left.
 				cls.SetPosition( c_fTabBtnXStart + c_fTabBtnWidth * (i - NDXoffset) , c_fTabBtnY );
-				cls.SetState( (int)m_TabID == i? CUIMenuButtonController.STATE.PUSH : CUIMenuButtonController.STATE.NORMAL );
+				cls.SetState( (int)m_TabID == i? CUIMenuButtonController.STATE.SELECTED : CUIMenuButtonController.STATE.NORMAL );
 			}
 			else
 			{
