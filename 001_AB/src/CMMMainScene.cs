@@ -171,7 +171,7 @@ public class CMMMainScene : CMainMenuSceneBase
     private void CreateMain()
     {
         //フリーズ解消の為、待機時間をカットする　本体修正があればWeightKindをBLANKにする
-        if ( CGameData.GetFixedParameterData( (int)DefsFixUtl.PARAMETER_DATA.VISUAL_MENU_SKILL_VALUE ).intValue == 0 )
+        if ( CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.SKILL_PASSER_FLAG ).intValue == 0 )
         {
             //ジャンプ時にバトル情報を持って来ないと、すごく沢山待ち時間がかかるが、無理やりカット
                 CUIMMMain.isFirstProc = false;

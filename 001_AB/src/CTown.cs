@@ -293,13 +293,13 @@ public class CTown : MonoBehaviour
 		Camera.main.transform.rotation = rotation;
 
 		// カメラの位置をチャレンジ施設に合わせる、「挑め」がある時には討伐要請
-		Vector3 position = questMap.GetFacility((int)CGameData.FACILITY_ID.CHALLENGE).GetPosition();
+		Vector3 position = questMap.GetFacility(CFixedFacilityData.FACILITY_ATELIER).GetPosition();
 		// By default the camera faces the challenge facility.
 		if (subjugateRequest)
 		{
 			// With a subjugate request the camera aims one unit past the battle facility in x and
 			// z.
-			position = questMap.GetFacility((int)CGameData.FACILITY_ID.BATTLE).GetPosition();
+			position = questMap.GetFacility(CFixedFacilityData.FACILITY_PALACE).GetPosition();
 			position.x += 1.0f;
 			position.z += 1.0f;
 		}
@@ -794,7 +794,7 @@ public class CTown : MonoBehaviour
 						}
 
 						// Only customers still HIDDEN whose unlock condition is met are
-						// admitted here: either the quest is cleared at GREAT or better, or the
+						// admitted here: either the quest is cleared, or the
 						// character is possessed.
 						if (customerData.GetState() != DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN)
 						{
@@ -817,7 +817,7 @@ public class CTown : MonoBehaviour
 								continue;
 							}
 
-							if (questData.GetClearRank() < CQuestData.E_CLEAR_RANK.GREAT)
+							if (questData.GetClearRank() < DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED)
 							{
 								continue;
 							}
@@ -920,7 +920,7 @@ public class CTown : MonoBehaviour
 					arrayMobCandidateCharacter = new int[nFixedCharacterDataNum];
 					// Mob townspeople fill the gap between the town character count parameter and
 					// the characters already loaded; with zero or fewer, none are added.
-					numMobCharacter = (CGameData.GetFixedParameterData((int)CGameData.FIXED_PARAMETER_ID.NUM_TOWN_CHARA).intValue - nPlayableCharaClassNum);
+					numMobCharacter = (CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.CUSTOMER_MAX_NUM).intValue - nPlayableCharaClassNum);
 
 					if( numMobCharacter > 0)
 					{
@@ -1021,30 +1021,30 @@ public class CTown : MonoBehaviour
 				// 初期化
 				CQuestCreatureUIDepth.Initialize();
 
-				if (Global.Assert(questMap.GetFacility((int)CGameData.FACILITY_ID.CHALLENGE) != null))
+				if (Global.Assert(questMap.GetFacility(CFixedFacilityData.FACILITY_ATELIER) != null))
 				{
-					questMap.GetFacility((int)CGameData.FACILITY_ID.CHALLENGE).SetNumber(CGameData.GetAchievableChallengeNum());
+					questMap.GetFacility(CFixedFacilityData.FACILITY_ATELIER).SetNumber(CGameData.GetAchievableChallengeNum());
 				}
 				if (SubjugateRequestUtility.IsSubjugateRequest() || SubjugateRequestUtility.IsSubjugateRequestResult())
 				{
-					if (Global.Assert(questMap.GetFacility((int)CGameData.FACILITY_ID.BATTLE) != null))
+					if (Global.Assert(questMap.GetFacility(CFixedFacilityData.FACILITY_PALACE) != null))
 					{
-						questMap.GetFacility((int)CGameData.FACILITY_ID.BATTLE).SetBattle();
+						questMap.GetFacility(CFixedFacilityData.FACILITY_PALACE).SetBattle();
 					}
 				}
-				if (questMap.GetFacility((int)CGameData.FACILITY_ID.GALLERY_IMG) != null)
+				if (questMap.GetFacility(CFixedFacilityData.FACILITY_LIBRARY) != null)
 				{
-					questMap.GetFacility((int)CGameData.FACILITY_ID.GALLERY_IMG).SetGallery();
+					questMap.GetFacility(CFixedFacilityData.FACILITY_LIBRARY).SetGallery();
 				}
 
-				if (questMap.GetFacility((int)CGameData.FACILITY_ID.G_MEDAL) != null)
+				if (questMap.GetFacility(CFixedFacilityData.FACILITY_G_MEDAL) != null)
 				{
-					questMap.GetFacility((int)CGameData.FACILITY_ID.G_MEDAL).SetGMedal();
+					questMap.GetFacility(CFixedFacilityData.FACILITY_G_MEDAL).SetGMedal();
 				}
 
-				if (questMap.GetFacility((int)CGameData.FACILITY_ID.QP_ENTRANCE ) != null)
+				if (questMap.GetFacility(CFixedFacilityData.FACILITY_QP_ENTRANCE) != null)
 				{
-					questMap.GetFacility((int)CGameData.FACILITY_ID.QP_ENTRANCE).SetQpEntrance();
+					questMap.GetFacility(CFixedFacilityData.FACILITY_QP_ENTRANCE).SetQpEntrance();
 				}
 
 				listNPC = new List<CTownCreature>();
@@ -1328,14 +1328,14 @@ public class CTown : MonoBehaviour
 				InitializeTouch(true);
 
 				// ループ中に魔法学習から戻る可能性もあるのでアップデートして反映
-				if (questMap.GetFacility((int)CGameData.FACILITY_ID.TIFANA_ENTRANCE ) != null)
+				if (questMap.GetFacility(CFixedFacilityData.FACILITY_TIFANA_ENTRANCE) != null)
 				{
-					questMap.GetFacility((int)CGameData.FACILITY_ID.TIFANA_ENTRANCE).SetTifanaEntrance();
+					questMap.GetFacility(CFixedFacilityData.FACILITY_TIFANA_ENTRANCE).SetTifanaEntrance();
 				}
 				
-				if (questMap.GetFacility((int)CGameData.FACILITY_ID.PAMELA_ENTRANCE) != null)
+				if (questMap.GetFacility(CFixedFacilityData.FACILITY_PAMELA_ENTRANCE) != null)
 				{
-					questMap.GetFacility((int)CGameData.FACILITY_ID.PAMELA_ENTRANCE).SetPamelaEntrance();
+					questMap.GetFacility(CFixedFacilityData.FACILITY_PAMELA_ENTRANCE).SetPamelaEntrance();
 				}
 				phase = PHASE.PHASE_MAIN_LOOP_WAIT;
 				break;
@@ -1357,7 +1357,7 @@ public class CTown : MonoBehaviour
 					CMMTownScene.suspendChallengeList = false;
 					MMTownScene.OpenChallenge( delegate()
 					{
-						questMap.GetFacility((int)CGameData.FACILITY_ID.CHALLENGE).SetNumber(CGameData.GetAchievableChallengeNum());
+						questMap.GetFacility(CFixedFacilityData.FACILITY_ATELIER).SetNumber(CGameData.GetAchievableChallengeNum());
 					});
 				}
 				// ギャラリをリストを抜けた直後
@@ -1402,7 +1402,7 @@ public class CTown : MonoBehaviour
 									{
 										MMTownScene.OpenChallenge( delegate()
 										{
-											questMap.GetFacility((int)CGameData.FACILITY_ID.CHALLENGE).SetNumber(CGameData.GetAchievableChallengeNum());
+											questMap.GetFacility(CFixedFacilityData.FACILITY_ATELIER).SetNumber(CGameData.GetAchievableChallengeNum());
 										});
 									}
 									else if (facility.GetBalloonType() == CTownCreature.BALLOON_TYPE.SOS_LIST)
@@ -1656,7 +1656,7 @@ public class CTown : MonoBehaviour
 					break;
 				}
 
-				questMap.GetFacility((int)CGameData.FACILITY_ID.CHALLENGE).SetNumber(CGameData.GetAchievableChallengeNum());
+				questMap.GetFacility(CFixedFacilityData.FACILITY_ATELIER).SetNumber(CGameData.GetAchievableChallengeNum());
 
 				for (uint nCustomerAvailableIndex = 0; nCustomerAvailableIndex < 10 ; ++nCustomerAvailableIndex)
 				{
@@ -1835,7 +1835,7 @@ public class CTown : MonoBehaviour
 
 		// アクセスポイントの状態も反映
 		creatureClient.ClearRequest();
-		questMap.GetFacility((int)CGameData.FACILITY_ID.CHALLENGE).SetNumber(CGameData.GetAchievableChallengeNum());
+		questMap.GetFacility(CFixedFacilityData.FACILITY_ATELIER).SetNumber(CGameData.GetAchievableChallengeNum());
 		
 		for (int nIndex = 0 ; nIndex < listNPC.Count ; ++nIndex)
 		{

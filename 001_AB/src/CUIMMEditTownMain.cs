@@ -179,8 +179,8 @@ public class CUIMMEditTownMain : CUIParts
 										{
 											CQuestData questData = CGameData.GetQuestData(fixedEventCustomerData.unlockConditionTargetValue);
 											// A quest-gated customer counts only once its quest
-											// has been cleared at rank SS or higher.
-											if (questData != null && questData.GetClearRank() >= CGameDataConst.QUEST_CLEAR_RANK.SS)
+											// has been cleared.
+											if (questData != null && questData.GetClearRank() >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED)
 											{
 												flag = true;
 												break;
