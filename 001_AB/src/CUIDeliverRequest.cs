@@ -69,11 +69,11 @@ public class CUIDeliverRequest : CUIParts {
 
     CFixedCustomerData fixedCustomerData = CGameData.GetFixedCustomerData(customerAvailableData.GetCustomerID());
     int characterID = fixedCustomerData.characterID;
-    // A customer without a valid character is drawn with the DEKA face, and the friendship widgets
+    // A customer without a valid character is drawn with face 10, and the friendship widgets
     // are hidden so no friendship value is shown for it.
     bool invalidCharacterID = !CGameData.IsCharacterIDValid(characterID);
     if( invalidCharacterID ) {
-      characterID = (int)DefsFixEnum.CHARACTER_ID.DEKA;
+      characterID = (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.ESTI;
     }
 
     CFixedDeliverData fixedDeliverData = CGameData.GetFixedDeliverData(customerAvailableData.GetDeliverID());
@@ -88,13 +88,13 @@ public class CUIDeliverRequest : CUIParts {
     uiParts.transform.FindChild("LblFriendshipNum").gameObject.SetActive(!invalidCharacterID);
 
     int newCharacterID = characterID;
-    // Either heroine ID is drawn by the player's sex: 0 gives HEROINE_A and FEMALE gives
-    // HEROINE_B. Any other value warns and keeps the customer's own ID.
-    if(characterID == (int)DefsFixEnum.CHARACTER_ID.HEROINE_A || characterID == (int)DefsFixEnum.CHARACTER_ID.HEROINE_B) {
+    // Either heroine ID is drawn by the player's sex: 0 gives HOM and FEMALE gives
+    // DUMMY_1 (HOM female). Any other value warns and keeps the customer's own ID.
+    if(characterID == (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.HOM || characterID == (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.DUMMY_1) {
       if( (int)CGameData.GetEventData().GetHomSex() == 0 ) {
-        newCharacterID = (int)DefsFixEnum.CHARACTER_ID.HEROINE_A;
+        newCharacterID = (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.HOM;
       } else if( CGameData.GetEventData().GetHomSex() == DefsFixEnum.E_FIX_DEFS_SEX.FEMALE ) {
-        newCharacterID = (int)DefsFixEnum.CHARACTER_ID.HEROINE_B;
+        newCharacterID = (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.DUMMY_1;
       } else {
         Global.Warn();
       }

@@ -543,16 +543,16 @@ public class CUIMMEditEventRequestList : CUIListRootV_Panel
 		
 		// Both heroine IDs are mapped to the one matching the player's sex, but only for the
 		// portrait; the name still comes from the original ID.
-		if( characterID == (int)DefsFixEnum.E_FIX_DEFS_BASE_CHARACTER_ID.HEROINE0
-		 || characterID == (int)DefsFixEnum.E_FIX_DEFS_BASE_CHARACTER_ID.HEROINE1 )
+		if( characterID == (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.HOM
+		 || characterID == (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.DUMMY_1 )
 		{
 			if( CGameData.GetEventData().GetHomSex() == DefsFixEnum.E_FIX_DEFS_SEX.MALE )
 			{
-				characterID = (int)DefsFixEnum.E_FIX_DEFS_BASE_CHARACTER_ID.HEROINE0;
+				characterID = (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.HOM;
 			}
 			else if( CGameData.GetEventData().GetHomSex() == DefsFixEnum.E_FIX_DEFS_SEX.FEMALE )
 			{
-				characterID = (int)DefsFixEnum.E_FIX_DEFS_BASE_CHARACTER_ID.HEROINE1;
+				characterID = (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.DUMMY_1;
 			}
 			else
 			{
@@ -765,7 +765,7 @@ public class CUIMMEditEventRequestList : CUIListRootV_Panel
 				labelPrope0.text = CMessageManager.GetMessage( MSG_ID.MENU_DELIVER_PROPERTY_RANDOM, FONT_COLOR.NONE, true );
 			}
 
-			if( CFixedItemData.ITEM_CATEGORY_TAG.SWORD <= fItemData.category && fItemData.category <= CFixedItemData.ITEM_CATEGORY_TAG.GUN
+			if( CFixedItemData.ITEM_CATEGORY_TAG.EQUIPMENT_TOP <= fItemData.category && fItemData.category <= CFixedItemData.ITEM_CATEGORY_TAG.EQUIPMENT_END
 			 || fItemData.category == CFixedItemData.ITEM_CATEGORY_TAG.PARTNER_CHARA )
 			{
 				goRewardItem.transform.FindChild("LblQuality").GetComponent<UILabel>().text = "Lv";
@@ -964,16 +964,16 @@ public class CUIMMEditEventRequestList : CUIListRootV_Panel
 		GameObject obj = CSingleton<CInstanceManager>.Instance.Instantiate( goPrefab ) as GameObject;
 
 		int cID = characterID;
-		if( cID == (int)DefsFixEnum.E_FIX_DEFS_BASE_CHARACTER_ID.HEROINE0
-		 || cID == (int)DefsFixEnum.E_FIX_DEFS_BASE_CHARACTER_ID.HEROINE1)
+		if( cID == (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.HOM
+		 || cID == (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.DUMMY_1)
 		{
 			if( CGameData.GetEventData().GetHomSex() == DefsFixEnum.E_FIX_DEFS_SEX.MALE )
 			{
-				cID = (int)DefsFixEnum.E_FIX_DEFS_BASE_CHARACTER_ID.HEROINE0;
+				cID = (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.HOM;
 			}
 			else if( CGameData.GetEventData().GetHomSex() == DefsFixEnum.E_FIX_DEFS_SEX.FEMALE )
 			{
-				cID = (int)DefsFixEnum.E_FIX_DEFS_BASE_CHARACTER_ID.HEROINE1;
+				cID = (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.DUMMY_1;
 			}
 			else
 			{
