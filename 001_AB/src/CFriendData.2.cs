@@ -79,8 +79,8 @@ public class CFriendData
         this.aItemID		= new ushort[(int)CPartyData.MEMBER.NUM, (int)CCharacterData.EQUIPMENT.NUM];
         this.aItemLevel		= new byte[(int)CPartyData.MEMBER.NUM, (int)CCharacterData.EQUIPMENT.NUM];
         this.aItemExp		= new uint[(int)CPartyData.MEMBER.NUM, (int)CCharacterData.EQUIPMENT.NUM];
-        // The third dimension holds one sub-equipment value per ITEM_STID_PARAM_REMOVE_TYPE.
-        this.aItemProperty	= new ushort[(int)CPartyData.MEMBER.NUM, (int)CCharacterData.EQUIPMENT.NUM, (int)DefsFixEnum.ITEM_STID_PARAM_REMOVE_TYPE.NUM];
+        // The third dimension holds one sub-equipment value per container property (CContainerData.NUM_CONTAINER_PROPERTY).
+        this.aItemProperty	= new ushort[(int)CPartyData.MEMBER.NUM, (int)CCharacterData.EQUIPMENT.NUM, CContainerData.NUM_CONTAINER_PROPERTY];
         this.aLimitBreak	= new byte[(int)CPartyData.MEMBER.NUM, (int)CCharacterData.EQUIPMENT.NUM];
         this.acostumeID		= new byte[(int)CPartyData.MEMBER.NUM];
         // Everything is allocated before Clear runs, because Clear only writes into existing
@@ -109,7 +109,7 @@ public class CFriendData
 				this.aItemID[mem, equip]   = 0;
 				this.aItemLevel[mem, equip]    = 0;
 				this.aItemExp[mem, equip]      = 0;
-				for(int remove = 0; remove < (int)DefsFixEnum.ITEM_STID_PARAM_REMOVE_TYPE.NUM; remove++)
+				for(int remove = 0; remove < CContainerData.NUM_CONTAINER_PROPERTY; remove++)
 				{
 					this.aItemProperty[mem, equip, remove] = 0;
 				}
@@ -613,7 +613,7 @@ public class CFriendData
             Global.Assert(false);
             return;
         }
-        // _property must fall within the ITEM_STID_PARAM_REMOVE_TYPE range.
+        // _property must fall within the container property range.
         if (!CFriendData.IsPropertyIndexValid(_property))
         {
             Global.Assert(false);
@@ -1122,7 +1122,7 @@ public class CFriendData
 	/// </summary>
     public static bool IsPropertyIndexValid(int index)
     {
-        return (index >= 0 && index < (int)DefsFixEnum.ITEM_STID_PARAM_REMOVE_TYPE.NUM);
+        return (index >= 0 && index < CContainerData.NUM_CONTAINER_PROPERTY);
     }
 
 	/// <summary>

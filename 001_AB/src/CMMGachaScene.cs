@@ -414,7 +414,7 @@ public class CMMGachaScene : CMainMenuSceneBase
 
 		// 日替わりガチャの準備
 		// 最大数
-		int dailyMax = CGameData.GetFixedParameterData(FIX_PARAM_TYPE.DAILY_GACHA_NUM).intValue;
+		int dailyMax = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_DAILY_MAX).intValue;
 		// スケジュールのセット
 		int[] dailyList = new int[dailyMax];
 		for( int i = 0; i < dailyMax; ++i )
@@ -922,7 +922,7 @@ public class CMMGachaScene : CMainMenuSceneBase
 		SetupHeader( CUIManager.UI_PARTS_ID.MM_GACHA_DETAIL, "15_caption_00" );
 		
 		// CUIには、WebViewは反映されないので、WebViewを別で表示する
-		CFixedURLData fixedURLData = CGameData.GetFixedURLData(CFixedURLData.URL_TYPE.GACHA_INFO);
+		CFixedURLData fixedURLData = CGameData.GetFixedURLData((int)URL.LOT_DETAIL);
 		if( m_WebView != null )
 		{
 			// The WebView is drawn outside the UI system. It has to be ended explicitly whenever
@@ -1185,7 +1185,7 @@ public class CMMGachaScene : CMainMenuSceneBase
 		{
 		//総合ガチャ
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.GP:
-			int costGP = CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_NORMAL_NORMAL).costValue * gachaCount;
+			int costGP = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_FREE).costValue * gachaCount;
 			if( CGameData.GetPlayerData().GetGachaPoint() >= costGP )
 			{	// ガチャpがあるぞ
 				enoughCurrency = true;
@@ -1201,22 +1201,22 @@ public class CMMGachaScene : CMainMenuSceneBase
 			enoughCurrency = CheckVirtualMoney(
 				false, gachaCount,
 				0,// 割引ガチャコストなし
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).costValue,
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).effectValue);
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).costValue,
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).effectValue);
 			break;
 		
 		//スペシャルガチャ
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL:
 			enoughCurrency = CheckVirtualMoney(
 				discount, gachaCount,
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL_OPEN).costValue,
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL_NORMAL).costValue,	// 10回目保障が有効でないときはこの値
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL_NORMAL).effectValue); // 10回目が保障の時にスペシャル用に使われる値。
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL_DISCOUNT).costValue,
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL).costValue,	// 10回目保障が有効でないときはこの値
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL).effectValue); // 10回目が保障の時にスペシャル用に使われる値。
 			break;
 
 		//上位ガチャ
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.HIGH_GP:
-			int costHighGP = CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_HIGH_NORMAL).costValue * gachaCount;
+			int costHighGP = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_FREE_HIGH).costValue * gachaCount;
 			if( CGameData.GetPlayerData().GetGachaPoint() >= costHighGP )
 			{	// ガチャpがあるぞ
 				enoughCurrency = true;
@@ -1227,41 +1227,41 @@ public class CMMGachaScene : CMainMenuSceneBase
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.PARTY:
 			enoughCurrency = CheckVirtualMoney(
 				discount, gachaCount,
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_PARTY_OPEN).costValue, // 10回割引
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).costValue, // 1回OPEN
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).effectValue); // 10回OPEN
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_DISCOUNT).costValue, // 10回割引
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).costValue, // 1回OPEN
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).effectValue); // 10回OPEN
 			break;
 		//スペシャルガチャ1
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL1:
 			enoughCurrency = CheckVirtualMoney(
 				discount, gachaCount,
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_FORTY_OPEN).costValue,
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL1_NORMAL).costValue,	// 10回目保障が有効でないときはこの値
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL1_NORMAL).effectValue); // 10回目が保障の時にスペシャル用に使われる値。
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1_DISCOUNT).costValue,
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1).costValue,	// 10回目保障が有効でないときはこの値
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1).effectValue); // 10回目が保障の時にスペシャル用に使われる値。
 			break;
 		//スペシャルガチャ2
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL2:
 			enoughCurrency = CheckVirtualMoney(
 				discount, gachaCount,
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_FIFTY_OPEN).costValue,
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL2_NORMAL).costValue,	// 10回目保障が有効でないときはこの値
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL2_NORMAL).effectValue); // 10回目が保障の時にスペシャル用に使われる値。
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL2_DISCOUNT).costValue,
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL2).costValue,	// 10回目保障が有効でないときはこの値
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL2).effectValue); // 10回目が保障の時にスペシャル用に使われる値。
 			break;
 		//スペシャルガチャ3
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL3:
 			enoughCurrency = CheckVirtualMoney(
 				discount, gachaCount,
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SIXTY_OPEN).costValue,
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL3_NORMAL).costValue,	// 10回目保障が有効でないときはこの値
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL3_NORMAL).effectValue); // 10回目が保障の時にスペシャル用に使われる値。
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL3_DISCOUNT).costValue,
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL3).costValue,	// 10回目保障が有効でないときはこの値
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL3).effectValue); // 10回目が保障の時にスペシャル用に使われる値。
 			break;
 		//スペシャルガチャ4
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL4:
 			enoughCurrency = CheckVirtualMoney(
 				discount, gachaCount,
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SEVENTY_OPEN).costValue,
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL4_NORMAL).costValue,	// 10回目保障が有効でないときはこの値
-				CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL4_NORMAL).effectValue); // 10回目が保障の時にスペシャル用に使われる値。
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL4_DISCOUNT).costValue,
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL4).costValue,	// 10回目保障が有効でないときはこの値
+				CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL4).effectValue); // 10回目が保障の時にスペシャル用に使われる値。
 			break;
 
 		default:
@@ -1412,50 +1412,50 @@ public class CMMGachaScene : CMainMenuSceneBase
 		{
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.GP:
 			confirmMsgID = MSG_ID.MENU_GACHA_GPCONFIRM_YN;
-			consumeCurrency = CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_NORMAL_NORMAL).costValue * gachaCount;
+			consumeCurrency = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_FREE).costValue * gachaCount;
 			// チケット不可
 			break;
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.GEM:
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.TUTORIAL:
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.DAILY:
 			confirmMsgID = MSG_ID.MENU_GACHA_GEMCONFIRM_YN;
-			consumeCurrency = GetConsumedVirtualMoney(false, gachaCount, 0, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).effectValue);
-			ticketID = CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.RARE_GACHA_TICKET).costValue;
+			consumeCurrency = GetConsumedVirtualMoney(false, gachaCount, 0, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).effectValue);
+			ticketID = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID_TICKETCOST).costValue;
 			break;
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL:
 			confirmMsgID = MSG_ID.MENU_GACHA_GEMCONFIRM_YN;
-			consumeCurrency = GetConsumedVirtualMoney(discount, gachaCount, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL_OPEN).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL_NORMAL).effectValue);
-			ticketID = CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.SPECIAL_GACHA_TICKET_PIECE).costValue;
+			consumeCurrency = GetConsumedVirtualMoney(discount, gachaCount, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL_DISCOUNT).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL).effectValue);
+			ticketID = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL_TICKETCOST).costValue;
 			break;
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.HIGH_GP:
 			confirmMsgID = MSG_ID.MENU_GACHA_GPCONFIRM_YN;
-			consumeCurrency = CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_HIGH_NORMAL).costValue * gachaCount;
+			consumeCurrency = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_FREE_HIGH).costValue * gachaCount;
 			// チケット不可
 			break;
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.PARTY:
 			confirmMsgID = MSG_ID.MENU_GACHA_GEMCONFIRM_YN;
-			consumeCurrency = GetConsumedVirtualMoney(discount, gachaCount, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_PARTY_OPEN).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).effectValue);
-			ticketID = CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.RARE_GACHA_TICKET).costValue;
+			consumeCurrency = GetConsumedVirtualMoney(discount, gachaCount, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_DISCOUNT).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).effectValue);
+			ticketID = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID_TICKETCOST).costValue;
 			break;
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL1:
 			confirmMsgID = MSG_ID.MENU_GACHA_GEMCONFIRM_YN;
-			consumeCurrency = GetConsumedVirtualMoney(discount, gachaCount, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_FORTY_OPEN).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL1_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL1_NORMAL).effectValue);
-			ticketID = CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.SPECIAL_GACHA_FORTY_TICKET_PIECE).costValue;
+			consumeCurrency = GetConsumedVirtualMoney(discount, gachaCount, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1_DISCOUNT).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1).effectValue);
+			ticketID = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1_TICKETCOST).costValue;
 			break;
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL2:
 			confirmMsgID = MSG_ID.MENU_GACHA_GEMCONFIRM_YN;
-			consumeCurrency = GetConsumedVirtualMoney(discount, gachaCount, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_FIFTY_OPEN).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL2_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL2_NORMAL).effectValue);
-			ticketID = CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.SPECIAL_GACHA_FIFTY_TICKET_PIECE).costValue;
+			consumeCurrency = GetConsumedVirtualMoney(discount, gachaCount, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL2_DISCOUNT).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL2).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL2).effectValue);
+			ticketID = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL2_TICKETCOST).costValue;
 			break;
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL3:
 			confirmMsgID = MSG_ID.MENU_GACHA_GEMCONFIRM_YN;
-			consumeCurrency = GetConsumedVirtualMoney(discount, gachaCount, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SIXTY_OPEN).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL3_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL3_NORMAL).effectValue);
-			ticketID = CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.SPECIAL_GACHA_SIXTY_TICKET_PIECE).costValue;
+			consumeCurrency = GetConsumedVirtualMoney(discount, gachaCount, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL3_DISCOUNT).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL3).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL3).effectValue);
+			ticketID = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL3_TICKETCOST).costValue;
 			break;
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL4:
 			confirmMsgID = MSG_ID.MENU_GACHA_GEMCONFIRM_YN;
-			consumeCurrency = GetConsumedVirtualMoney(discount, gachaCount, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SEVENTY_OPEN).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL4_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL4_NORMAL).effectValue);
-			ticketID = CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.SPECIAL_GACHA_SEVENTY_TICKET_PIECE).costValue;
+			consumeCurrency = GetConsumedVirtualMoney(discount, gachaCount, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL4_DISCOUNT).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL4).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL4).effectValue);
+			ticketID = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL4_TICKETCOST).costValue;
 			break;
 
 		default:
@@ -1657,7 +1657,7 @@ public class CMMGachaScene : CMainMenuSceneBase
 				return;
 			}
 			
-			if( item.category == CFixedItemData.ITEM_CATEGORY.INVALID )
+			if( item.category == CFixedItemData.ITEM_CATEGORY_TAG.NONE )
 			{	// 空欄
 				continue;
 			}
@@ -1989,7 +1989,7 @@ public class CMMGachaScene : CMainMenuSceneBase
 			
 			// The post-cost balance is computed from the local balance. A balance smaller than the
 			// cost goes negative through the int cast.
-			uint	costGP = (uint)(CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_NORMAL_NORMAL).costValue * count);
+			uint	costGP = (uint)(CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_FREE).costValue * count);
 			sRecv.CURRENT_CURRENCY = (int)(CGameData.GetPlayerData().GetGachaPoint() - costGP);
 			sRecv.COST_TYPE = 1;	// ガチャポイント
 			break;
@@ -2001,14 +2001,14 @@ public class CMMGachaScene : CMainMenuSceneBase
 			if( useGachaTicket == true )
 			{
 				// ガチャチケットを使用する場合は１度に１個しか持てないのでガチャチケットを除去
-				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.RARE_GACHA_TICKET).costValue;
+				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID_TICKETCOST).costValue;
 				sRecv.CURRENT_CURRENCY = CGameData.GetPlayerData().GetGachaTicket() - ticketPiece;
 				sRecv.COST_TYPE = 2;	// ガチャチケット
 			}
 			else
 			{
 				// ガチャチケットを使用しない場合は通貨を消費
-				uint costVirtual = (uint)GetConsumedVirtualMoney(false,        count, 0,                                                               CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).costValue,   CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).effectValue);
+				uint costVirtual = (uint)GetConsumedVirtualMoney(false,        count, 0,                                                               CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).costValue,   CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).effectValue);
 				sRecv.CURRENT_CURRENCY = (int)(CGameData.GetPlayerData().GetVirtualMoney() - costVirtual);
 				sRecv.COST_TYPE = 0;	// バーチャルマネー
 			}
@@ -2019,14 +2019,14 @@ public class CMMGachaScene : CMainMenuSceneBase
 			if( useGachaTicket == true )
 			{
 				// ガチャチケットを使用する場合は１度に１個しか持てないのでガチャチケットを除去
-				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.SPECIAL_GACHA_TICKET_PIECE).costValue;
+				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL_TICKETCOST).costValue;
 				sRecv.CURRENT_CURRENCY = CGameData.GetPlayerData().GetGachaTicket() - ticketPiece;
 				sRecv.COST_TYPE = 2;	// ガチャチケット
 			}
 			else
 			{
 				// ガチャチケットを使用しない場合は通貨を消費
-				uint costVirtual = (uint)GetConsumedVirtualMoney(discount, count, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL_OPEN).costValue,   CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL_NORMAL).effectValue);
+				uint costVirtual = (uint)GetConsumedVirtualMoney(discount, count, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL_DISCOUNT).costValue,   CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL).effectValue);
 				sRecv.CURRENT_CURRENCY = (int)(CGameData.GetPlayerData().GetVirtualMoney() - costVirtual);
 				sRecv.COST_TYPE = 0;	// バーチャルマネー
 			}
@@ -2035,7 +2035,7 @@ public class CMMGachaScene : CMainMenuSceneBase
 		case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.HIGH_GP:// 上位ガチャ
 			// チケットを使用する場合はここには来ないはず
 			Global.Assert(useGachaTicket == false);
-			uint	costHighGP = (uint)(CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_HIGH_NORMAL).costValue * count);
+			uint	costHighGP = (uint)(CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_FREE_HIGH).costValue * count);
 			sRecv.CURRENT_CURRENCY = (int)(CGameData.GetPlayerData().GetGachaPoint() - costHighGP);
 			sRecv.COST_TYPE = 1;	// ガチャポイント
 			break;
@@ -2045,14 +2045,14 @@ public class CMMGachaScene : CMainMenuSceneBase
 			if( useGachaTicket == true )
 			{
 				// ガチャチケットを使用する場合は１度に１個しか持てないのでガチャチケットを除去
-				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.RARE_GACHA_TICKET).costValue;
+				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID_TICKETCOST).costValue;
 				sRecv.CURRENT_CURRENCY = CGameData.GetPlayerData().GetGachaTicket() - ticketPiece;
 				sRecv.COST_TYPE = 2;	// ガチャチケット
 			}
 			else
 			{
 				// ガチャチケットを使用しない場合は通貨を消費
-				uint costVirtual = (uint)GetConsumedVirtualMoney(discount, count, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_PARTY_OPEN).costValue,   CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).effectValue);
+				uint costVirtual = (uint)GetConsumedVirtualMoney(discount, count, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_DISCOUNT).costValue,   CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).effectValue);
 				sRecv.CURRENT_CURRENCY = (int)(CGameData.GetPlayerData().GetVirtualMoney() - costVirtual);
 				sRecv.COST_TYPE = 0;	// バーチャルマネー
 			}
@@ -2063,14 +2063,14 @@ public class CMMGachaScene : CMainMenuSceneBase
 			if( useGachaTicket == true )
 			{
 				// ガチャチケットを使用する場合は１度に１個しか持てないのでガチャチケットを除去
-				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.SPECIAL_GACHA_FORTY_TICKET_PIECE).costValue;
+				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1_TICKETCOST).costValue;
 				sRecv.CURRENT_CURRENCY = CGameData.GetPlayerData().GetGachaTicket() - ticketPiece;
 				sRecv.COST_TYPE = 2;	// ガチャチケット
 			}
 			else
 			{
 				// ガチャチケットを使用しない場合は通貨を消費
-				uint costVirtual = (uint)GetConsumedVirtualMoney(discount, count, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_FORTY_OPEN).costValue,   CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL1_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL1_NORMAL).effectValue);
+				uint costVirtual = (uint)GetConsumedVirtualMoney(discount, count, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1_DISCOUNT).costValue,   CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1).effectValue);
 				sRecv.CURRENT_CURRENCY = (int)(CGameData.GetPlayerData().GetVirtualMoney() - costVirtual);
 				sRecv.COST_TYPE = 0;	// バーチャルマネー
 			}
@@ -2081,14 +2081,14 @@ public class CMMGachaScene : CMainMenuSceneBase
 			if( useGachaTicket == true )
 			{
 				// ガチャチケットを使用する場合は１度に１個しか持てないのでガチャチケットを除去
-				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.SPECIAL_GACHA_FIFTY_TICKET_PIECE).costValue;
+				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL2_TICKETCOST).costValue;
 				sRecv.CURRENT_CURRENCY = CGameData.GetPlayerData().GetGachaTicket() - ticketPiece;
 				sRecv.COST_TYPE = 2;	// ガチャチケット
 			}
 			else
 			{
 				// ガチャチケットを使用しない場合は通貨を消費
-				uint costVirtual = (uint)GetConsumedVirtualMoney(discount, count, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_FIFTY_OPEN).costValue,   CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL2_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL2_NORMAL).effectValue);
+				uint costVirtual = (uint)GetConsumedVirtualMoney(discount, count, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL2_DISCOUNT).costValue,   CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL2).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL2).effectValue);
 				sRecv.CURRENT_CURRENCY = (int)(CGameData.GetPlayerData().GetVirtualMoney() - costVirtual);
 				sRecv.COST_TYPE = 0;	// バーチャルマネー
 			}
@@ -2099,14 +2099,14 @@ public class CMMGachaScene : CMainMenuSceneBase
 			if( useGachaTicket == true )
 			{
 				// ガチャチケットを使用する場合は１度に１個しか持てないのでガチャチケットを除去
-				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.SPECIAL_GACHA_SIXTY_TICKET_PIECE).costValue;
+				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL3_TICKETCOST).costValue;
 				sRecv.CURRENT_CURRENCY = CGameData.GetPlayerData().GetGachaTicket() - ticketPiece;
 				sRecv.COST_TYPE = 2;	// ガチャチケット
 			}
 			else
 			{
 				// ガチャチケットを使用しない場合は通貨を消費
-				uint costVirtual = (uint)GetConsumedVirtualMoney(discount, count, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SIXTY_OPEN).costValue,   CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL3_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL3_NORMAL).effectValue);
+				uint costVirtual = (uint)GetConsumedVirtualMoney(discount, count, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL3_DISCOUNT).costValue,   CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL3).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL3).effectValue);
 				sRecv.CURRENT_CURRENCY = (int)(CGameData.GetPlayerData().GetVirtualMoney() - costVirtual);
 				sRecv.COST_TYPE = 0;	// バーチャルマネー
 			}
@@ -2117,14 +2117,14 @@ public class CMMGachaScene : CMainMenuSceneBase
 			if( useGachaTicket == true )
 			{
 				// ガチャチケットを使用する場合は１度に１個しか持てないのでガチャチケットを除去
-				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.SPECIAL_GACHA_SEVENTY_TICKET_PIECE).costValue;
+				ushort ticketPiece = (ushort)CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL4_TICKETCOST).costValue;
 				sRecv.CURRENT_CURRENCY = CGameData.GetPlayerData().GetGachaTicket() - ticketPiece;
 				sRecv.COST_TYPE = 2;	// ガチャチケット
 			}
 			else
 			{
 				// ガチャチケットを使用しない場合は通貨を消費
-				uint costVirtual = (uint)GetConsumedVirtualMoney(discount, count, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SEVENTY_OPEN).costValue,   CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL4_NORMAL).costValue, CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_SPECIAL4_NORMAL).effectValue);
+				uint costVirtual = (uint)GetConsumedVirtualMoney(discount, count, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL4_DISCOUNT).costValue,   CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL4).costValue, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL4).effectValue);
 				sRecv.CURRENT_CURRENCY = (int)(CGameData.GetPlayerData().GetVirtualMoney() - costVirtual);
 				sRecv.COST_TYPE = 0;	// バーチャルマネー
 			}
@@ -2535,7 +2535,7 @@ public class CMMGachaScene : CMainMenuSceneBase
 		{
 			// On reaching MESSAGE_02 the player is credited exactly one rare draw's cost, so the
 			// guided draw can be paid for.
-			CGameData.GetPlayerData().AddVirtualMoney((uint)CGameData.GetFixedPurchaseServiceData(FIX_PURCHASE_ID.GACHA_RARE_NORMAL).costValue);
+			CGameData.GetPlayerData().AddVirtualMoney((uint)CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).costValue);
 		}
 		
 		// Control steps wait for a button press instead of moving the script forward. Only the

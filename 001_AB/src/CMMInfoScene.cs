@@ -91,7 +91,7 @@ public class CMMInfoScene : CMainMenuSceneBase
 
     void CreateWebViewURL()
     {
-        CFixedURLData urlData = CGameData.GetFixedURLData( (int)URL_ID.NEWS );
+        CFixedURLData urlData = CGameData.GetFixedURLData( (int)URL.NEWS );
 
         m_WebView = new WebViewManager();
 

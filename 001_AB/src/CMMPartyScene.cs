@@ -198,7 +198,7 @@ public class CMMPartyScene : CMainMenuSceneBase
 				Global.Warn();
 				continue;
 			}
-			if (charData.GetFlag(CCharacterData.FLAG.GET) == false)
+			if (charData.GetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED) == false)
 			{
 				// 持っていないなら次。
 				continue;
@@ -636,7 +636,7 @@ public class CMMPartyScene : CMainMenuSceneBase
 		int charaNum = 0;
 		for (int i = 0; i < CGameData.GetCharacterDataNum(); ++i)
 		{
-			if (CGameData.GetCharacterData(i).GetFlag(CCharacterData.FLAG.GET))
+			if (CGameData.GetCharacterData(i).GetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED))
 			{
 				charaNum++;
 			}
@@ -652,7 +652,7 @@ public class CMMPartyScene : CMainMenuSceneBase
 
 		for (int i = 0, charaCount = 0; i < CGameData.GetCharacterDataNum(); ++i)
 		{
-			if (CGameData.GetCharacterData(i).GetFlag(CCharacterData.FLAG.GET))
+			if (CGameData.GetCharacterData(i).GetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED))
 			{
 				send_data.UPDATE_PARTY_ALL_CHARACTER_ID[charaCount]	= CGameData.GetCharacterData(i).GetCharacterID();
 				// Item IDs go out as decimal strings; an empty slot holds NO_ITEM, so it is sent
@@ -720,7 +720,7 @@ public class CMMPartyScene : CMainMenuSceneBase
 		{
 			S_RECV_UPDATE_PARTY_DATA recvData
 				= _param as S_RECV_UPDATE_PARTY_DATA;
-			str = WebUtil.GetErrorString(E_SCENEID.MM_PARTY, recvData.PROTO_RESULT);
+			str = WebUtil.GetErrorString((int)CSceneManager.SCENE.MM_PARTY, recvData.PROTO_RESULT);
 			serverState = SERVER_STATE.ERROR_CRITICAL;
 		}
 
@@ -1260,7 +1260,7 @@ public class CMMPartyScene : CMainMenuSceneBase
 			characterEquipment.Clear();
 			for (int i = 0; i < CGameData.GetCharacterDataNum(); i++)
 			{
-				if (CGameData.GetCharacterData(i).GetFlag(CCharacterData.FLAG.GET))
+				if (CGameData.GetCharacterData(i).GetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED))
 				{
 					characterEquipment.Add(CGameData.GetCharacterData(i).GetEquipmentContainerID());
 				}
@@ -1281,7 +1281,7 @@ public class CMMPartyScene : CMainMenuSceneBase
 			int charaCount = 0;
 			for (int i = 0; i < CGameData.GetCharacterDataNum(); i++)
 			{
-				if (CGameData.GetCharacterData(i).GetFlag(CCharacterData.FLAG.GET))
+				if (CGameData.GetCharacterData(i).GetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED))
 				{
 					// charaCount only advances for owned characters, mirroring the filter in
 					// Store; if ownership changed in between, this index can run past the list or

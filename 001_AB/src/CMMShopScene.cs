@@ -698,7 +698,7 @@ public class CMMShopScene : CMainMenuSceneBase
 		// はい
 		if (userId == (int)COMMAND.YES)
 		{
-			int containerCapacityMax = CGameData.GetFixedParameterData((int)CGameData.FIXED_PARAMS_ID.LIMITED_CARD_MAX_STOCK).intValue;
+			int containerCapacityMax = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_CONTAINER_CAPACITY).intValue;
 			int containerNum = CGameData.GetPlayerData().GetContainerCapacity() + PackContainerEffect();
 			// The limit only matters for packs that add containers. A pack with container 0 never
 			// goes to PURCHASE_PACK_CONTAINER_MAX.
@@ -994,7 +994,7 @@ public class CMMShopScene : CMainMenuSceneBase
 		{
 			// The maximum check comes before the gem check, so a player at the limit sees the
 			// limit notice even without enough gems.
-			if (CGameData.GetFixedParameterData((int)CGameData.FIXED_PARAMS_ID.LIMITED_CARD_MAX_STOCK).intValue < (CGameData.GetPlayerData().GetContainerCapacity() + ExpandContainerEffect()))
+			if (CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_CONTAINER_CAPACITY).intValue < (CGameData.GetPlayerData().GetContainerCapacity() + ExpandContainerEffect()))
 			{
 				TransitionsStateWithOption(STATE.EXPAND_CONTAINER_MAX);
 			}
@@ -1091,7 +1091,7 @@ public class CMMShopScene : CMainMenuSceneBase
 		{
 			// Compares only the purchased additional friend capacity against FRIEND_MAX, not the
 			// total capacity shown in the dialog.
-			if (CGameData.GetFixedParameterData((int)CGameData.FIXED_PARAMS_ID.FRIEND_MAX).intValue < (CGameData.GetAddFriendCapacity() + ExpandFriendEffect()))
+			if (CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_FRIEND_CAPACITY_ADD).intValue < (CGameData.GetAddFriendCapacity() + ExpandFriendEffect()))
 			{
 				TransitionsStateWithOption(STATE.EXPAND_FRIEND_MAX);
 			}
@@ -1162,7 +1162,7 @@ public class CMMShopScene : CMainMenuSceneBase
 	void CreateAddPot()
 	{
 		// 上限に達している
-		if (CGameData.GetFixedParameterData((int)CGameData.FIXED_PARAMS_ID.POT_MAX).intValue < (CGameData.GetMixDataPossessionNum() + AddPotEffect()))
+		if (CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MIXPOT_MAX).intValue < (CGameData.GetMixDataPossessionNum() + AddPotEffect()))
 		{
 			TransitionsStateWithOption(STATE.ADD_POT_MAX);
 		}
@@ -1400,7 +1400,7 @@ public class CMMShopScene : CMainMenuSceneBase
 	// LP回復データ
 	CFixedPurchaseServiceData RecoverLPData()
 	{
-		return CGameData.GetFixedPurchaseServiceData((int)CFixedPurchaseServiceData.CATEGORY.LP);
+		return CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.RECOVER_LP);
 	}
 	
 	// LP回復:ジェム消費量
@@ -1418,7 +1418,7 @@ public class CMMShopScene : CMainMenuSceneBase
 	// 装備拡張:コンテナ:データ
 	CFixedPurchaseServiceData ExpandContainerData()
 	{
-		return CGameData.GetFixedPurchaseServiceData((int)CFixedPurchaseServiceData.CATEGORY.LIMITED_CARD_MAX_STOCK);
+		return CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.EXPAND_CONTAINER);
 	}
 	
 	// 装備拡張:コンテナ:ジェム消費量
@@ -1436,7 +1436,7 @@ public class CMMShopScene : CMainMenuSceneBase
 	// 装備拡張:フレンドデータ
 	CFixedPurchaseServiceData ExpandFriendData()
 	{
-		return CGameData.GetFixedPurchaseServiceData((int)CFixedPurchaseServiceData.CATEGORY.FRIEND_MAX);
+		return CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.EXPAND_FRIEND);
 	}
 	
 	// 装備拡張:フレンド:ジェム消費量
@@ -1634,9 +1634,9 @@ public class CMMShopScene : CMainMenuSceneBase
 	CUIMsgDialog_Panel Open3ButtonDialog(string msg, string btnSprite0, string btnSprite1, string btnSprite2, int btnId0, int btnId1, int btnId2, bool isLegal)
 	{
 		// ボタンごとの効果音の指定
-		SE_ID se0 = (btnId0 == (int)COMMAND.NO) ? SE_ID.CANCEL : SE_ID.DECIDE;
-		SE_ID se1 = (btnId1 == (int)COMMAND.NO) ? SE_ID.CANCEL : SE_ID.DECIDE;
-		SE_ID se2 = (btnId2 == (int)COMMAND.NO) ? SE_ID.CANCEL : SE_ID.DECIDE;
+		SE_ID se0 = (btnId0 == (int)COMMAND.NO) ? SE_ID.CANCEL01 : SE_ID.DECIDE;
+		SE_ID se1 = (btnId1 == (int)COMMAND.NO) ? SE_ID.CANCEL01 : SE_ID.DECIDE;
+		SE_ID se2 = (btnId2 == (int)COMMAND.NO) ? SE_ID.CANCEL01 : SE_ID.DECIDE;
 
 		// ダイアログの指定
 		CUIMsgDialog_Panel parts = CSingleton<CUIManager>.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL) as CUIMsgDialog_Panel;
@@ -1691,35 +1691,35 @@ public class CMMShopScene : CMainMenuSceneBase
 		// Recorded so CreateRecoverLPResult picks the ticket or gem message. The retry path
 		// resends through this same method and sets it again.
 		isUseLPTicket = false;
-		SendShopProtocol((int)CFixedPurchaseServiceData.CATEGORY.LP, 1, false, CB_RECOVER_LP_SUCCESS, CB_RECOVER_LP_FAILURE);
+		SendShopProtocol((int)DefsFixEnum.E_FIX_DEFS_SHOP.RECOVER_LP, 1, false, CB_RECOVER_LP_SUCCESS, CB_RECOVER_LP_FAILURE);
 	}
 	
 	// LP回復:チケットで送る
 	void SendRecoverLPUseTicket()
 	{
 		isUseLPTicket = true;
-		SendShopProtocol((int)CFixedPurchaseServiceData.CATEGORY.LP, 1, true, CB_RECOVER_LP_TICKET_SUCCESS, CB_RECOVER_LP_TICKET_FAILURE);
+		SendShopProtocol((int)DefsFixEnum.E_FIX_DEFS_SHOP.RECOVER_LP, 1, true, CB_RECOVER_LP_TICKET_SUCCESS, CB_RECOVER_LP_TICKET_FAILURE);
 	}
 	
 	// 装鹿拡張:コンテナに送る
 	void SendExpandContainer()
 	{
 		// ドブは購入数も指定できるので指定する
-		SendShopProtocol((int)CFixedPurchaseServiceData.CATEGORY.LIMITED_CARD_MAX_STOCK, ShopCount(), false, CB_EXPAND_CONTAINER_SUCCESS, CB_EXPAND_CONTAINER_FAILURE);
+		SendShopProtocol((int)DefsFixEnum.E_FIX_DEFS_SHOP.EXPAND_CONTAINER, ShopCount(), false, CB_EXPAND_CONTAINER_SUCCESS, CB_EXPAND_CONTAINER_FAILURE);
 	}
 
 	// 装備拡張:フレンドに送る
 	void SendExpandFriend()
 	{
 		// ドブは購入数も指定できるので指定する
-		SendShopProtocol((int)CFixedPurchaseServiceData.CATEGORY.FRIEND_MAX, ShopCount(), false, CB_EXPAND_FRIEND_SUCCESS, CB_EXPAND_FRIEND_FAILURE);
+		SendShopProtocol((int)DefsFixEnum.E_FIX_DEFS_SHOP.EXPAND_FRIEND, ShopCount(), false, CB_EXPAND_FRIEND_SUCCESS, CB_EXPAND_FRIEND_FAILURE);
 	}
 	
 	// ヴァルハラ増築
 	void SendAddPot()
 	{
 		// ヴァルハラは1から増えない
-		SendShopProtocol((int)CFixedPurchaseServiceData.CATEGORY.POT, 1, false, CB_ADD_POT_SUCCESS, CB_ADD_POT_FAILURE);
+		SendShopProtocol((int)DefsFixEnum.E_FIX_DEFS_SHOP.ADD_POT, 1, false, CB_ADD_POT_SUCCESS, CB_ADD_POT_FAILURE);
 	}
 	
 	// 課金パックの送信

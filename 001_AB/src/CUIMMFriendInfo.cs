@@ -120,19 +120,19 @@ public class CUIMMFriendInfo : CUIListRootH_Panel
 				// Only sum, the all-entries total, is used as the denominator. denom is written by
 				// the call but never read.
 				CUIGalleryList.GetAllAndGetGalleryItemNum(out sum, out denom);
-				MIX.CMix.SetFractionHyphen(uiInfoBasic.FindChild("ItemNum").gameObject, friendData.GetItemNum(), sum, FontColor.Normal);
+				MIX.CMix.SetFractionHyphen(uiInfoBasic.FindChild("ItemNum").gameObject, friendData.GetItemNum(), sum, FontColor.Normal, FontColor.Normal);
 				
 				FontColor.SetUILabel(uiInfoBasic.FindChild("SkillNum").FindChild("label").GetComponent<UILabel>(), FontColor.Normal);
 				// sum is reset before each gallery query. If a query left it unchanged, the old
 				// total would otherwise be reused.
 				sum = 0;
 				CUIGalleryList.GetAllAndGetGallerySkillNum(out sum, out denom);
-				MIX.CMix.SetFractionHyphen(uiInfoBasic.FindChild("SkillNum").gameObject, friendData.GetSkillNum(), sum, FontColor.Normal);
+				MIX.CMix.SetFractionHyphen(uiInfoBasic.FindChild("SkillNum").gameObject, friendData.GetSkillNum(), sum, FontColor.Normal, FontColor.Normal);
 				
 				FontColor.SetUILabel(uiInfoBasic.FindChild("DressupNum").FindChild("label").GetComponent<UILabel>(), FontColor.Normal);
 				sum = 0;
 				CUIGalleryList.GetAllAndGetGalleryCostumeNum(out sum, out denom);
-				MIX.CMix.SetFractionHyphen(uiInfoBasic.FindChild("DressupNum").gameObject, friendData.GetDressUpNum(), sum, FontColor.Normal);
+				MIX.CMix.SetFractionHyphen(uiInfoBasic.FindChild("DressupNum").gameObject, friendData.GetDressUpNum(), sum, FontColor.Normal, FontColor.Normal);
 				
 				// 現状とれないので非表示
 				uiInfoBasic.FindChild("EventNum").gameObject.SetActive( false);
@@ -153,7 +153,7 @@ public class CUIMMFriendInfo : CUIListRootH_Panel
 				UILabel rankingLabel = uiInfoBasic.FindChild("LabelRanking").GetComponent<UILabel>();
 				// The ranking shown only counts if the friend's current hunt request matches the
 				// ranking request picked from the banner table.
-				CFixedParameterData fParam = CGameData.GetFixedParameterData ( (int)CFixedParameterData.PARURL.RANKING_HUNTREQUEST_ID );
+				CFixedParameterData fParam = CGameData.GetFixedParameterData ( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LATEST_HUNT_REQUEST_ID );
 				bool isActive = false;
 				//ランキングの参加IDを取る
 				if( fParam != null )
@@ -213,9 +213,9 @@ public class CUIMMFriendInfo : CUIListRootH_Panel
 					CUIUtl.SetUILabel( rankingLabel, ( rank > 0 ) ? rank.ToString() : "---", FontColor.Normal );
 					//階級
 					byte gradeID = friendData.GetRankingGroup();
-					// Grade icons only appear for groups above SHOBO. At or below it, the prefab's
+					// Grade icons only appear for groups above NONE. At or below it, the prefab's
 					// icon stays as it is, and so does the case where grade data is missing.
-					if( gradeID > (int)CFixedHuntGradeData.GROUP_KIND.SHOBO )
+					if( gradeID > (int)CGameData.HUNT_GRADE.NONE )
 					{
 						CFixedHuntGradeData fHuntGrade = null;
 						
@@ -306,13 +306,13 @@ public class CUIMMFriendInfo : CUIListRootH_Panel
 
 				GameObject itemStillWeapon = uiInfoDetail.FindChild("ItemStill_Weapon").gameObject;
 				//武器
-				ushort wItemId = itemId[i,(int)INVENTORY_CATEGORY.WEAPON];
+				ushort wItemId = itemId[i,(int)CCharacterData.EQUIPMENT.WEAPON];
 				if( CGameData.IsItemIDValid(wItemId) ) {
 					itemStillWeapon.SetActive(true);
 					MIX.CMix.SetItemStill_ItemID(itemStillWeapon, wItemId);
 					// Stored levels start at 0, so one is added before display: a stored 0 shows
 					// as Lv 1.
-					SetItemLv(itemStillWeapon, itemLv[i,(int)INVENTORY_CATEGORY.WEAPON]+1, wItemId, limitBreak[i, (int)INVENTORY_CATEGORY.WEAPON] );
+					SetItemLv(itemStillWeapon, itemLv[i,(int)CCharacterData.EQUIPMENT.WEAPON]+1, wItemId, limitBreak[i, (int)CCharacterData.EQUIPMENT.WEAPON] );
 					{
 						CFixedItemData fItemData = CGameData.GetFixedItemData( wItemId );
 						//スキルID
@@ -338,11 +338,11 @@ public class CUIMMFriendInfo : CUIListRootH_Panel
 				
 				GameObject itemStillProtect = uiInfoDetail.FindChild("ItemStill_Protector").gameObject;
 				//防具
-				ushort pItemId = itemId[i,(int)INVENTORY_CATEGORY.PROTECT];
+				ushort pItemId = itemId[i,(int)CCharacterData.EQUIPMENT.PROTECTOR];
 				if( CGameData.IsItemIDValid(pItemId) ) {
 					itemStillProtect.SetActive(true);
 					MIX.CMix.SetItemStill_ItemID(itemStillProtect, pItemId);
-					SetItemLv(itemStillProtect, itemLv[i,(int)INVENTORY_CATEGORY.PROTECT]+1, pItemId, limitBreak[i, (int)INVENTORY_CATEGORY.PROTECT] );
+					SetItemLv(itemStillProtect, itemLv[i,(int)CCharacterData.EQUIPMENT.PROTECTOR]+1, pItemId, limitBreak[i, (int)CCharacterData.EQUIPMENT.PROTECTOR] );
 					{
 						CFixedItemData fItemData = CGameData.GetFixedItemData( pItemId );
 
@@ -363,11 +363,11 @@ public class CUIMMFriendInfo : CUIListRootH_Panel
 				
 				GameObject itemStillAccessory = uiInfoDetail.FindChild("ItemStill_Accessory").gameObject;
 				//アクセサリ
-				ushort aItemId = itemId[i,(int)INVENTORY_CATEGORY.ACCESSORY];
+				ushort aItemId = itemId[i,(int)CCharacterData.EQUIPMENT.ACCESSORY];
 				if( CGameData.IsItemIDValid(aItemId) ) {
 					itemStillAccessory.SetActive(true);
 					MIX.CMix.SetItemStill_ItemID(itemStillAccessory, aItemId);
-					SetItemLv(itemStillAccessory, itemLv[i,(int)INVENTORY_CATEGORY.ACCESSORY]+1, aItemId, limitBreak[i, (int)INVENTORY_CATEGORY.ACCESSORY] );
+					SetItemLv(itemStillAccessory, itemLv[i,(int)CCharacterData.EQUIPMENT.ACCESSORY]+1, aItemId, limitBreak[i, (int)CCharacterData.EQUIPMENT.ACCESSORY] );
 					{
 						CFixedItemData fItemData = CGameData.GetFixedItemData( aItemId );
 

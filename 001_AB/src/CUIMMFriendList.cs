@@ -179,7 +179,7 @@ public class CUIMMFriendList : CUIListRootV_Panel
 			// ランキングNo.
 			UILabel rankingLabel = obj.transform.FindChild("RankingNum").GetComponent<UILabel>();
 			// Same ranking check as in CUIMMFriendInfo. Both copies need to be kept in sync.
-			CFixedParameterData fParam = CGameData.GetFixedParameterData ( (int)CFixedParameterData.PARURL.RANKING_HUNTREQUEST_ID );
+			CFixedParameterData fParam = CGameData.GetFixedParameterData ( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LATEST_HUNT_REQUEST_ID );
 			bool isActive = false;
 			//ランキングの参加IDを取る
 			if( fParam != null )
@@ -231,7 +231,7 @@ public class CUIMMFriendList : CUIListRootV_Panel
 				CUIUtl.SetUILabel( rankingLabel, ( rank > 0 ) ? rank.ToString() : "---", FontColor.NormalWhite );
 				//階級
 				byte gradeID = cFriendData.GetRankingGroup();
-				if( gradeID > (int)CFixedHuntGradeData.GROUP_KIND.SHOBO )
+				if( gradeID > (int)CGameData.HUNT_GRADE.NONE )
 				{
 					CFixedHuntGradeData fHuntGrade = null;
 					

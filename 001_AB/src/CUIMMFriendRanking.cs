@@ -181,7 +181,7 @@ public class CUIMMFriendRanking : CUIListRootV_Panel
 				}
 
 				// メインチャレンジ
-				CFixedParameterData fpMainQuest = CGameData.GetFixedParameterData((int)FP_TYPE.FP_MAIN_LAST_TOWER_ID);
+				CFixedParameterData fpMainQuest = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LATEST_MAIN_QUEST_ID);
 				// The main quest icon shows only when the row's last main quest equals the fixed
 				// last tower ID.
 				if (fpMainQuest != null){
@@ -190,7 +190,7 @@ public class CUIMMFriendRanking : CUIListRootV_Panel
 				
 				// ハント実績
 				UILabel lbl_numTitle = partsO.transform.FindChild("juni_num").GetComponent<UILabel>();
-				CFixedParameterData fpReqFirst = CGameData.GetFixedParameterData((int)FP_TYPE.FP_HUNT_REQUEST_FIRST);
+				CFixedParameterData fpReqFirst = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LATEST_HUNT_REQUEST_ID);
 				bool first_hunt = false;
 				int requestNow = 0;
 				if(fpReqFirst != null){

@@ -315,8 +315,8 @@ public class CUIMMGacha : CUIListRootV_Panel
 		// Each frame passes firstTime false, so only the time labels are refreshed; the costs and
 		// the discount badge set up at creation are left as they are.
 		SetupDiscount(goPartyGachaWindow, new System.TimeSpan(0, 0, (int)CGameData.GetPlayerData().GetPartyGachaCampaignTimer()),
-		              CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PARTY).costValue,
-		              CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_RARE).costValue * 10,
+		              CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_DISCOUNT).costValue,
+		              CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).costValue * 10,
 		              enablePartyGachaDiscount, true /*時間表示する*/, false, false);
 
 		// The flag is cleared only on a frame where nothing has expired, so a request made once
@@ -355,7 +355,7 @@ public class CUIMMGacha : CUIListRootV_Panel
 		lblExplanation.text = data.explanation;
 
 		// 1回引くに必要なGP
-		int useGP = CGameData.GetFixedPurchaseServiceData((int)(isHighGrade ? DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_GP_HIGH : DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_GP)).costValue;
+		int useGP = CGameData.GetFixedPurchaseServiceData((int)(isHighGrade ? DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_FREE_HIGH : DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_FREE)).costValue;
 		SetupOneGP(go, useGP);
 
 		// 1回引くボタン
@@ -417,7 +417,7 @@ public class CUIMMGacha : CUIListRootV_Panel
 		lblExplanation.text = data.explanation;
 
 		// 1回引くに必要な金額
-		SetupOneVirtualMoney(go, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_RARE).costValue);
+		SetupOneVirtualMoney(go, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).costValue);
 
 		// ランク確定表示
 		SetupRankDecision(go, data);
@@ -426,7 +426,7 @@ public class CUIMMGacha : CUIListRootV_Panel
 		SetupBanner(go, gachaID);
 
 		int deltaYTicket = 0;
-		int ticketCost = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_RARE_TICKETCOST).costValue;
+		int ticketCost = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID_TICKETCOST).costValue;
 		// The tutorial draw never offers a ticket button, even when the player holds enough
 		// tickets.
 		if (!isTutorial && CGameData.GetPlayerData().GetGachaTicket() >= ticketCost)
@@ -651,8 +651,8 @@ public class CUIMMGacha : CUIListRootV_Panel
 
 		// 割引情報
 		SetupDiscount(go, new System.TimeSpan(0),
-		              CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PARTY).costValue,
-		              CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_RARE).costValue * 10,
+		              CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_DISCOUNT).costValue,
+		              CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).costValue * 10,
 		              enablePartyGachaDiscount, true /*時間表示する*/, true, false);
 		
 		// 説明文
@@ -661,7 +661,7 @@ public class CUIMMGacha : CUIListRootV_Panel
 		lblExplanation.text = data.explanation;
 		
 		// 1回引くに必要な金額
-		SetupOneVirtualMoney(go, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_RARE).costValue);
+		SetupOneVirtualMoney(go, CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID).costValue);
 		
 		// メンバー
 		UILabel lblBaseBatch = GetRootTransform(go).FindChild("LblBaseBatch").GetComponent<UILabel>();
@@ -676,7 +676,7 @@ public class CUIMMGacha : CUIListRootV_Panel
 		SetupBanner(go, gachaID);
 
 		int deltaYTicket = 0;
-		int ticketCost = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_RARE_TICKETCOST).costValue;
+		int ticketCost = CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID_TICKETCOST).costValue;
 		if (CGameData.GetPlayerData().GetGachaTicket() >= ticketCost)
 		{
 			deltaYTicket = GACHA_WINDOW_ADJUSTMENT_OFFSET_Y;
@@ -1079,22 +1079,22 @@ public class CUIMMGacha : CUIListRootV_Panel
 		sprSS.gameObject.SetActive(false);
 		sprSSS.gameObject.SetActive(false);
 		
-		if (rankDecisionType == (int)DefsFixEnum.E_FIX_DEFS_GACHA_COSTUME_PROBABILITY_TYPE.UPGRADE_A)
+		if (rankDecisionType == (int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.A)
 		{
 			sprBase.gameObject.SetActive(true);
 			sprA.gameObject.SetActive(true);
 		}
-		else if (rankDecisionType == (int)DefsFixEnum.E_FIX_DEFS_GACHA_COSTUME_PROBABILITY_TYPE.UPGRADE_S)
+		else if (rankDecisionType == (int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.S)
 		{
 			sprBase.gameObject.SetActive(true);
 			sprS.gameObject.SetActive(true);
 		}
-		else if (rankDecisionType == (int)DefsFixEnum.E_FIX_DEFS_GACHA_COSTUME_PROBABILITY_TYPE.UPGRADE_SS)
+		else if (rankDecisionType == (int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.SS)
 		{
 			sprBase.gameObject.SetActive(true);
 			sprSS.gameObject.SetActive(true);
 		}
-		else if (rankDecisionType == (int)DefsFixEnum.E_FIX_DEFS_GACHA_COSTUME_PROBABILITY_TYPE.UPGRADE_SSS)
+		else if (rankDecisionType == (int)DefsFixEnum.E_FIX_DEFS_ITEM_RANK.SSS)
 		{
 			sprBase.gameObject.SetActive(true);
 			sprSSS.gameObject.SetActive(true);
@@ -1201,7 +1201,7 @@ public class CUIMMGacha : CUIListRootV_Panel
 			CPartyData cPartyData;
 			cPartyData = CGameData.GetPartyData( CGameData.GetPlayerData().GetPartyID() );
 			
-			for (int i=0; i<(int)CPartyData.MEMBER.MAX; ++i)
+			for (int i=0; i<(int)CPartyData.MEMBER.NUM; ++i)
 			{
 				int characterID = cPartyData.GetMember( (CPartyData.MEMBER)i );
 				if( CGameData.IsCharacterIDValid(characterID) )

@@ -187,7 +187,7 @@ public class CUIMMPartySelectCharacter : CUISelectCharacterList
 		}
 
 		CValiableDataMgr.CHARACTER.LIST.ForEach(delegate(CCharacterData data) {
-			if(data.GetFlag(CHARACTER_FLAG.HAVE)) {
+			if(data.GetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED)) {
 				listInfo.Add((int)data.GetCharacterID());
 			}
 		});

@@ -260,7 +260,7 @@ public class CUIMMPartySelectEquipment : CUISelectItemListPage
 			// containerIDから特性をセットアップ
 			bool bFlag = false;
 			int j = 0;
-			for( int i = 0; i < ( int )CCharacterData.PROPERTY.NUM; ++i )
+			for( int i = 0; i < CContainerData.NUM_CONTAINER_PROPERTY; ++i )
 			{
 				GameObject ppv = uiPartsList[ ( int )PARTS.HELP_PROPERTY ].transform.FindChild( "font_table_" + i.ToString() ).gameObject;
 				UILabel lName = ppv.transform.FindChild( "Name" ).GetComponent< UILabel >();
@@ -340,7 +340,7 @@ public class CUIMMPartySelectEquipment : CUISelectItemListPage
 			}
 			
 			// 取替で付与される特性
-			for( int i = 0; i < ( int )CCharacterData.PROPERTY.NUM - j; ++i )
+			for( int i = 0; i < CContainerData.NUM_CONTAINER_PROPERTY - j; ++i )
 			{
 				GameObject ppv = uiPartsList[ ( int )PARTS.HELP_PROPERTY ].transform.FindChild( "font_table_" + (i+j).ToString() ).gameObject;
 				UILabel lName = ppv.transform.FindChild( "Name" ).GetComponent< UILabel >();
@@ -626,7 +626,7 @@ public class CUIMMPartySelectEquipment : CUISelectItemListPage
 				// character. In a partner slot, items whose character is PARTNER are also allowed,
 				// whatever their category.
 				return ( itemData.category == equipTag && itemData.character == mnodifyCharacterID )
-					|| ( equipTag == CFixedItemData.ITEM_CATEGORY_TAG.PARTNER_CHARA && itemData.character == CHARACTER.PARTNER ) ;
+					|| ( equipTag == CFixedItemData.ITEM_CATEGORY_TAG.PARTNER_CHARA && itemData.character == (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.ANYONE ) ;
 			}
 		);
 		
@@ -700,7 +700,7 @@ public class CUIMMPartySelectEquipment : CUISelectItemListPage
 		if( containerID == REMOVE_ID )
 		{
 			ctrlListElement.SetBaseType( CUIListElementController.BASE_TYPE.REMOVE );
-			ctrlListElement.SetType( CUIListElementController.TYPE.NONE );
+			ctrlListElement.SetType( CUIListElementController.TYPE.NONE, 0 );
 			ctrlListElement.SetLevel( CUIListElementController.SLevelParam.none );
 			ctrlListElement.SetRank( -1 );
 			// The remove row is never drawn as checked, even if the saved state was restored as
@@ -764,7 +764,7 @@ public class CUIMMPartySelectEquipment : CUISelectItemListPage
 					
 					// Characters the player does not own are skipped, and so are empty slots, so
 					// that REMOVE_ID never matches.
-					if( dataTmp.GetFlag( CCharacterData.FLAG.OWN ) == false ){continue;}
+					if( dataTmp.GetFlag( (int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED ) == false ){continue;}
 					
 					ulong containerIDTmp = dataTmp.GetEquipmentContainerID( equipment );
 					if( containerIDTmp == REMOVE_ID ) {continue;}
@@ -1193,7 +1193,7 @@ public class CUIMMPartySelectEquipment : CUISelectItemListPage
 	private void SetupCost()
 	{
 		int rank = CGameData.GetPlayerData().GetRank();
-		CFixedGrowthCurveData growthCurveData = CGameData.GetFixedGrowthCurveData( ( int )CGameData.GROWTH_CURVE_INDEX.PLAYER_RANK );
+		CFixedGrowthCurveData growthCurveData = CGameData.GetFixedGrowthCurveData( ( int )DefsFixEnum.E_FIX_DEFS_GROWTHCURVE_ID.PLAYER_RANK );
 		Global.Assert( growthCurveData != null );
 		// The cost limit comes from the player-rank growth curve at index rank - 1, so rank must
 		// be 1 or more. For example, rank 1 reads arrayExperience[0].

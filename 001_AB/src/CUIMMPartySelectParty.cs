@@ -113,7 +113,7 @@ public class CUIMMPartySelectParty : CUIListRootH_Panel
 		{
 			// Removes the three member entries so slot indices start at 0. For example, 9 - 3 = 6,
 			// and with four slots 6 / 4 gives member 1 and 6 % 4 gives slot 2.
-			userID		-= CPartyData.CHARACTER_NUM;
+			userID		-= (int)CPartyData.MEMBER.NUM;
 			memberID	= (CPartyData.MEMBER)( userID / (int)CCharacterData.EQUIPMENT.NUM );
 			equipmentID	= (CCharacterData.EQUIPMENT)( userID % (int)CCharacterData.EQUIPMENT.NUM );
 			return false;
@@ -290,7 +290,7 @@ public class CUIMMPartySelectParty : CUIListRootH_Panel
 			// CreateAfterLoad.
 			selectPartyPartsController.Setup( i );
 
-			for( int memberNum = 0; memberNum < CPartyData.CHARACTER_NUM; ++memberNum ) {
+			for( int memberNum = 0; memberNum < (int)CPartyData.MEMBER.NUM; ++memberNum ) {
 				// Add the facial
 				AddUIDragPanelContents( selectPartyPartsController.sMember[memberNum].goSprCharaBtn );
 

@@ -122,7 +122,7 @@ public class CUIMMShopPurchasePack : CUIParts
         var goLegal = uiPartsList[(int)PARTS.LEGAL].GetComponent<CUIMenuButtonController>();
         goLegal.SetPosition(0, -586);
         goLegal.SetSize(738, 135);
-        goLegal.SetBaseSprite(CSingleton<CUIAtlasManager>.Instance.GetAtlas("UI/Atlas/Common/atlasCommon"), "08_btn_torihikihou_0");
+        goLegal.SetBaseSprite(CSingleton<CUIAtlasManager>.Instance.GetAtlas("UI/Atlas/Common/atlasCommon"), "08_btn_torihikihou_0", UISprite.Type.Advanced);
         goLegal.SetPartsUserId(CUIManager.UI_PARTS_ID.MM_SHOP_PURCHASE_PACK, (int)COMMAND.LEGAL);
         goLegal.AdjustDepthWidget(1);
 
@@ -133,7 +133,7 @@ public class CUIMMShopPurchasePack : CUIParts
 
         goPurchase.SetPosition(222, -353);
         goPurchase.SetSize(300, 144);
-        goPurchase.SetBaseSprite(CSingleton<CUIAtlasManager>.Instance.GetAtlas("UI/Atlas/MainMenu/atlasMMShop"), "08_btn_kama_kounyuu_0");
+        goPurchase.SetBaseSprite(CSingleton<CUIAtlasManager>.Instance.GetAtlas("UI/Atlas/MainMenu/atlasMMShop"), "08_btn_kama_kounyuu_0", UISprite.Type.Simple);
         goPurchase.SetPartsUserId(CUIManager.UI_PARTS_ID.MM_SHOP_PURCHASE_PACK, (int)COMMAND.PURCHASE);
         goPurchase.AdjustDepthWidget(1);
     }

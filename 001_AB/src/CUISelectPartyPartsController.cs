@@ -44,7 +44,7 @@ public class CUISelectPartyPartsController : MonoBehaviour {
 		UnityEngine.Object prefabListElement	= CSingleton<CPrefabManager>.Instance.GetPrefab( "UI/Common/ListElement" );
 		// Expects children named "Member0" to "Member2" and one "LblEquCost"/"LblEquCostNum" pair
 		// per slot. A missing child throws here.
-		for( int i = 0; i < CPartyData.CHARACTER_NUM; ++i ) {
+		for( int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i ) {
 			SMember member	= sMember[i];
 			var traMember					= transform.FindChild("Member" + i);	// "Member0", "Member1", "Member2"
 			
@@ -131,7 +131,7 @@ public class CUISelectPartyPartsController : MonoBehaviour {
 		// The character's
 		//------------------------------------------------
 
-		for( int i = 0; i < CPartyData.CHARACTER_NUM; ++i ) {
+		for( int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i ) {
 			// Release the list elements
 			SMember member	= sMember[i];
 
@@ -203,7 +203,7 @@ public class CUISelectPartyPartsController : MonoBehaviour {
 			return;
 		}
 
-		for( int memberNum = 0; memberNum < CPartyData.CHARACTER_NUM; ++memberNum ) {
+		for( int memberNum = 0; memberNum < (int)CPartyData.MEMBER.NUM; ++memberNum ) {
 			SMember member	= sMember[memberNum];
 
 			CUIOnClick comp_clickHelper				= member.goSprCharaBtn.GetComponent<CUIOnClick>();
@@ -409,7 +409,7 @@ public class CUISelectPartyPartsController : MonoBehaviour {
 			return;
 		}
 
-		for( int memberNum = 0; memberNum < CPartyData.CHARACTER_NUM; ++memberNum ) {
+		for( int memberNum = 0; memberNum < (int)CPartyData.MEMBER.NUM; ++memberNum ) {
 			SMember member	= sMember[memberNum];
 
 			int characterID							= partyData.GetMember( (CPartyData.MEMBER)memberNum );
@@ -438,7 +438,7 @@ public class CUISelectPartyPartsController : MonoBehaviour {
 	//--------------------------------------------------
 	public void CleanupReuse()
 	{
-		for( int i = 0; i < CPartyData.CHARACTER_NUM; ++i ) {
+		for( int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i ) {
 			SMember member = sMember[ i ];
 			for( int j = 0; j < (int)CCharacterData.EQUIPMENT.NUM; ++j ) {
 				// Clears tween finish callbacks so a reused element never runs handlers left from
@@ -485,7 +485,7 @@ public class CUISelectPartyPartsController : MonoBehaviour {
 	//--------------------------------
 	public void ChangePartnerEquipMode()
 	{
-		for( int i = 0; i < CPartyData.CHARACTER_NUM; ++i ) {
+		for( int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i ) {
 
 			SMember member	= sMember[i];
 
@@ -514,7 +514,7 @@ public class CUISelectPartyPartsController : MonoBehaviour {
 	//--------------------------------
 	public void ChangeEquipMode()
 	{
-		for( int i = 0; i < CPartyData.CHARACTER_NUM; ++i ) {
+		for( int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i ) {
 			
 			SMember member	= sMember[i];
 			
