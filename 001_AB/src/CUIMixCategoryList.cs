@@ -18,6 +18,19 @@ public class CUIMixCategoryList : CUIListRootV_Panel
 
     private bool m_bAlphaSet;
 
+    // CMixに届く入力
+    public class LIST_INPUT
+    {
+        public const int BACK = (int)MIX.USER_ID.RETURN;        // 戻る
+        public const int MAKE = (int)MIX.USER_ID.YES;           // つくる
+        public const int TOP_MENU = (int)MIX.USER_ID.MIX;       // TOPメニュー
+        public const int AUTO = (int)MIX.USER_ID.EASY_MIX;      // おまかせ
+        public const int CATEGORY_MIN = MIX.CUITrigger.TRIGGER.MIX_CATEGORY_EDIT_01;                  // 素材カテゴリー
+        public const int CATEGORY_MAX = CATEGORY_MIN + CFixedRecipeData.NUM_MATERIAL - 1;
+        public const int YES = (int)MIX.USER_ID.YES2;           // メッセージ はい
+        public const int NO = (int)MIX.USER_ID.NO;              // メッセージ いいえ
+    }
+
     /// <summary>
     /// 説明文
     /// </summary>
@@ -127,8 +140,8 @@ public class CUIMixCategoryList : CUIListRootV_Panel
         else
         {
             headerDescription = new CUIMainHeader.Description("06_caption_01")
-                                                 .AddReturn(CUIManager.UI_PARTS_ID.MIX_CATEGORY_LIST, CUIManager.USER_ID.RETURN)
-                                                 .SetRightBtn(CUIMainHeader.RIGHT_BTN.MIX, CUIManager.UI_PARTS_ID.MIX_CATEGORY_LIST, CUIManager.USER_ID.MAIN_HEADER)
+                                                 .AddReturn(CUIManager.UI_PARTS_ID.MIX_CATEGORY_LIST, (int)MIX.USER_ID.RETURN)
+                                                 .SetRightBtn(CUIMainHeader.RIGHT_BTN.MIX, CUIManager.UI_PARTS_ID.MIX_CATEGORY_LIST, (int)MIX.USER_ID.MIX)
                                                  .SetPosition(new Vector3(0.0f, 750.0f, 0.0f));
         }
         mainHeader.Create(headerDescription);
@@ -138,7 +151,7 @@ public class CUIMixCategoryList : CUIListRootV_Panel
         //OKボタン
         CUIMenuButtonController okBtn = uiPartsList[(int)PARTS.OK].GetComponent<CUIMenuButtonController>();
         okBtn.SetSize(300.0f, 144.0f);
-        okBtn.SetPartsUserId(CUIManager.UI_PARTS_ID.MIX_CATEGORY_LIST, CUIManager.USER_ID.OK);
+        okBtn.SetPartsUserId(CUIManager.UI_PARTS_ID.MIX_CATEGORY_LIST, (int)MIX.USER_ID.YES);
         okBtn.AdjustDepthWidget(2);
 
         // The OK button shows the confirm art when properties can be combined and the mix art
@@ -165,7 +178,7 @@ public class CUIMixCategoryList : CUIListRootV_Panel
 
         //かんたん錬成ボタン
         CUIMenuButtonController easyMixBtn = uiPartsList[(int)PARTS.EASY_MIX].GetComponent<CUIMenuButtonController>();
-        easyMixBtn.SetPartsUserId(CUIManager.UI_PARTS_ID.MIX_CATEGORY_LIST, CUIManager.USER_ID.MIX_OMAKASE);
+        easyMixBtn.SetPartsUserId(CUIManager.UI_PARTS_ID.MIX_CATEGORY_LIST, (int)MIX.USER_ID.EASY_MIX);
         easyMixBtn.SetSize(300.0f, 144.0f);
         easyMixBtn.AdjustDepthWidget(2);
         easyMixBtn.SetParent(uiPartsList[(int)PARTS.CATEGORY_INFO]);
@@ -194,7 +207,7 @@ public class CUIMixCategoryList : CUIListRootV_Panel
         // by then.
         if (IsAnimating() == false && m_bAlphaSet == false)
         {
-            for (int i = 0; i < CFixedRecipeData.MAX_CATEGORY_MATERIAL; ++i)
+            for (int i = 0; i < CFixedRecipeData.NUM_MATERIAL; ++i)
             {
                 GameObject objCategoryMenu = uiPartsList[(int)PARTS.CATEGORY_INFO].transform.FindChild("CategoryMaterial_" + i.ToString()).gameObject;
                 if (objCategoryMenu.activeSelf == false)

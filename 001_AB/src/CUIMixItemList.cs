@@ -34,6 +34,46 @@ public class CUIMixItemList : CUISelectItemListPage
         QUALITY_UP_MATERIAL,
     }
 
+    // ボタンのuserId
+    enum BUTTON_ID
+    {
+        BUTTON_BACK = (int)MIX.USER_ID.RETURN,               // 戻る(ヘッダー)
+        BUTTON_NEXT = (int)MIX.USER_ID.YES,                  // 決定
+        BUTTON_LOCK = (int)MIX.USER_ID.YES,                  // ロック(アイテム一覧の決定ボタン)
+        BUTTON_MIX = (int)MIX.USER_ID.MIX,                   // 錬成TOP(ヘッダー)
+        OPEN_SKILLCARD = (int)MIX.USER_ID.SKILL_CARD,        // スキルカード・着せ替え
+        CLOSE_SKILLCARD = (int)MIX.USER_ID.SKILL_CARD_RETURN,// スキルカードを閉じる
+        CLOSE_HELP_PROPERTY = (int)MIX.USER_ID.CLOSE,        // 特性の説明を閉じる
+        BUTTON_GROW = (int)MIX.USER_ID.QUEST_4 + 1,          // 頑張る(未実装)
+        BUTTON_REPRODUCTION,                            // 再生可能リスト(未実装)
+        SELECT_DECIDE,
+        SELECT_DECIDE_ENABLE,
+    }
+
+    // タブの並び(tabIDの添字)
+    enum TABTYPE
+    {
+        ALL,
+        WEAPON,
+        ARMOUR,
+        ACCESSORY,
+        SKILLCARD,
+    }
+
+    // CMixに届く入力
+    public class LIST_INPUT
+    {
+        public const int BACK = (int)BUTTON_ID.BUTTON_BACK;
+        public const int NEXT = (int)BUTTON_ID.BUTTON_NEXT;
+        public const int TOP_MENU = (int)BUTTON_ID.BUTTON_MIX;
+        public const int SHOW_SKILL_CARD = (int)BUTTON_ID.OPEN_SKILLCARD;
+        public const int CLOSE_SKILL_CARD = (int)BUTTON_ID.CLOSE_SKILLCARD;
+        public const int PROPERTY_HELP = (int)MIX.USER_ID.HELP;     // 特性の説明
+        public const int RANK = (int)BUTTON_ID.SELECT_DECIDE_ENABLE + 1;
+        public const int YES = (int)MIX.USER_ID.YES2;               // メッセージ はい
+        public const int NO = (int)MIX.USER_ID.NO;                  // メッセージ いいえ
+    }
+
     public class Description
     {
         public TYPE m_SceneType;
@@ -868,9 +908,9 @@ public class CUIMixItemList : CUISelectItemListPage
     void SetEnableOK( bool bEnable )
     {
         CUIMenuButtonController ctrlMenuButton = uiPartsList[(int)PARTS.OK].GetComponent<CUIMenuButtonController>();
-        // DISABLE_DARK changes only the look. Touch is turned off separately, so both calls are
+        // DISABLE changes only the look. Touch is turned off separately, so both calls are
         // needed.
-        ctrlMenuButton.SetState( (bEnable) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE_DARK );
+        ctrlMenuButton.SetState( (bEnable) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE );
         ctrlMenuButton.SetEnableTouch(bEnable);
     }
 

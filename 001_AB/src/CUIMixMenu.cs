@@ -35,6 +35,14 @@ public class CUIMixMenu : CUIListRootH_Panel
 		NUM,
 	}
 
+	// チュートリアルで待つボタン
+	public enum EVENT_ID
+	{
+		RECIPE_BUTTON = (int)MIX.USER_ID.TOP_BUY_RECIPE_BOOK,						// レシピ本を買う
+		COMPLETE_BUTTON = 0 * (int)LIST_INPUT.NUM + (int)LIST_INPUT.RIGHT_NOW,	// 釜0の今すぐ完了
+		MIX_BUTTON = (int)MIX.USER_ID.TOP_QUALITY_UP,								// 品質向上
+	}
+
 	public class Description
 	{
 		public int FocusPotNo = 0;
@@ -277,9 +285,9 @@ public class CUIMixMenu : CUIListRootH_Panel
 		editBtn.SetBatchExPosition(66.0f, 66.0f);
 		editBtn.SetBatchEx(false);
 		// The edit button only unlocks once quest 103 has a clear rank of at least 3; otherwise it
-		// shows the DEVELOP state and ignores touches.
+		// shows the DISABLE state and ignores touches.
 		bool bEncount = ((int)CGameData.GetQuestData(103).GetClearRank() >= 3);
-		editBtn.SetState( (bEncount) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DEVELOP );
+		editBtn.SetState( (bEncount) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE );
 		editBtn.SetEnableTouch(bEncount);
 
 		if (bEncount)
@@ -450,14 +458,14 @@ public class CUIMixMenu : CUIListRootH_Panel
 	public void SetEnableQuestButton(bool bEnable)
 	{
 		CUIMenuButtonController btnQuest = uiPartsList[(int)PARTS.BTN_QUEST].GetComponent<CUIMenuButtonController>();
-		btnQuest.SetState( (bEnable) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DEVELOP );
+		btnQuest.SetState( (bEnable) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE );
 		btnQuest.SetEnableTouch(bEnable);
 	}
 
 	public void SetEnableEditButton(bool bEnable)
 	{
 		CUIMenuButtonController btnEdit = uiPartsList[(int)PARTS.BTN_EDIT].GetComponent<CUIMenuButtonController>();
-		btnEdit.SetState( (bEnable) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DEVELOP );
+		btnEdit.SetState( (bEnable) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE );
 		btnEdit.SetEnableTouch(bEnable);
 	}
 

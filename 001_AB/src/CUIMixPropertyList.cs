@@ -30,6 +30,16 @@ public class CUIMixPropertyList : CUIListRootV_Panel
 		QUALITY_UP,
 	};
 
+	// CMixに届く入力
+	public class LIST_INPUT
+	{
+		public const int YES = (int)MIX.USER_ID.YES;			// しょうたいする(決定)
+		public const int MSG_YES = (int)MIX.USER_ID.YES2;		// メッセージ はい
+		public const int MSG_NO = (int)MIX.USER_ID.NO;			// メッセージ いいえ
+		public const int BACK = (int)MIX.USER_ID.RETURN;		// 戻る
+		public const int TOP_MENU = (int)MIX.USER_ID.MIX;		// TOPメニュー
+	}
+
 	public class Description
 	{
 		public TYPE m_Type;
@@ -103,7 +113,7 @@ public class CUIMixPropertyList : CUIListRootV_Panel
 			{
 				CUIMenuButtonController btnOK = uiPartsList[(int)PARTS.OK].GetComponent<CUIMenuButtonController>();
 				btnOK.enableTouch = (m_CheckNum > 0);
-				btnOK.SetState( (m_CheckNum > 0) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DEVELOP );
+				btnOK.SetState( (m_CheckNum > 0) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE );
 			}
 		}
 	}

@@ -76,7 +76,7 @@ public class CUIMixQualityUp : CUIParts
 		// The confirm button is greyed and its CUIButton disabled when quality-up cannot be made
 		// with the current materials.
 		bool bQU = MIX.CMix.IsMakeQualityUp();
-		btnOK.SetState( (bQU) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DEVELOP );
+		btnOK.SetState( (bQU) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE );
 		btnOK.enabled = bQU;
 		btnOK.clickSE = SE_ID.DECIDE;
 		uiPartsList[(int)PARTS.OK].GetComponent<CUIButton>().enabled = bQU;

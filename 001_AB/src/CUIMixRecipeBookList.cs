@@ -32,6 +32,12 @@ public class CUIMixRecipeBookList : CUISelectList<int, CUIRecipeBookListElementC
 		NUM,
 	}
 
+	// チュートリアルで待つボタン
+	public enum EVENT_ID {
+		BUY_ALL = (int)USER_ID.YES,			// 購入
+		SELECT_RECIPE = (int)USER_ID.YES,	// レシピ一覧の決定
+	}
+
 	private static readonly string[] tabSpriteName = new string[] {
 		"90_btn_list_all_0",
 		"90_btn_list_shiyou_0",
@@ -89,10 +95,10 @@ public class CUIMixRecipeBookList : CUISelectList<int, CUIRecipeBookListElementC
 			CFixedRecipeBookData book_data = CGameData.GetFixedRecipeBookData(i);
 			CRecipeBookData book_possession_data = CGameData.GetRecipeBookData(i);
 			// A book with a nonzero first unlock condition stays hidden until its state is no
-			// longer UNKNOWN; unlocked books are left out below, so only books still to buy
+			// longer HIDDEN; unlocked books are left out below, so only books still to buy
 			// remain.
 			if(book_data.arrayUnlockCondition[0] != 0 &&
-				book_possession_data.GetState() == DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.UNKNOWN) {
+				book_possession_data.GetState() == DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.HIDDEN) {
 				continue;
 			}
 			

@@ -41,6 +41,19 @@ public class CUIMixRecipeList : CUISelectListPage<int, CUIListElementController>
 		VIEW,
 	}
 
+	// CMixに届く入力
+	public class LIST_INPUT {
+		public const int BACK = (int)USER_ID.RETURN;			// 戻る
+		public const int NEXT = (int)USER_ID.MIX;				// 錬成TOP
+		public const int MAKE = (int)USER_ID.YES;				// 決定
+		public const int SKILLCARD = CUITrigger.TRIGGER.MIX_OPEN_EQUIP_DETAIL_INFO_WINDOW;	// 装備品詳細
+		public const int SKILLCARD_CLOSE = (int)USER_ID.SKILL_CARD_RETURN;					// スキルカードをしまう
+		public const int MATERIAL_HELP_MIN = CUITrigger.TRIGGER.MIX_HELP_01;					// 材料の詳細
+		public const int MATERIAL_HELP_MAX = MATERIAL_HELP_MIN + CFixedRecipeData.NUM_MATERIAL - 1;
+		public const int QUESTION_01 = (int)USER_ID.QUEST_0;	// ?ボタン
+		public const int QUESTION_05 = (int)USER_ID.QUEST_4;
+	}
+
 	private TYPE m_Type = TYPE.SELECT;
 	private float m_LastBarValue;
 
@@ -401,8 +414,8 @@ public class CUIMixRecipeList : CUISelectListPage<int, CUIListElementController>
 			
 			Global.Assert(recipeData != null, "レシピデータが不正です");
 			
-			// Recipes whose first material type is UNKNOWN are taken to be empty and left out.
-			if(recipeData.arrayMaterialType[0] != CFixedRecipeData.MATERIAL_TYPE.UNKNOWN) {
+			// Recipes whose first material type is NONE are taken to be empty and left out.
+			if(recipeData.arrayMaterialType[0] != CFixedRecipeData.MATERIAL_TYPE.NONE) {
 				if(!CGameData.IsItemIDValid(recipeData.itemID)) {
 					// このレシピは作成不可能
 					continue;

@@ -45,7 +45,7 @@ public class CUIRecipeBookListElementController : CUIListElementControllerBase
 		// Repeating the current state does nothing, so the sprite is not renamed twice.
 		if(m_State != state)
 		{
-			if(state == CUIListElementControllerBase.STATE.ENABLE)
+			if(state == CUIListElementControllerBase.STATE.NORMAL)
 			{
 				// A book that has not been bought never shows as enabled; the request is
 				// downgraded to DISABLE.

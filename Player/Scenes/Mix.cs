@@ -5,7 +5,8 @@ namespace Player
 	{
 		static readonly Scene[] mixScenes =
 		{
-			new Scene("Mix", "CMix"),
+			// CMix is in namespace MIX; its Start looks up the scene's "TopMenu" (BtnBaseL/R, Menu_0..8, PotArrow).
+			new Scene("Mix", "MIX.CMix", "TopMenu="),
 		};
 	}
 }

@@ -332,7 +332,7 @@ namespace MIX
                     m_UIRecipeList.callbackOnClickFunc = UIRecipeListOnClick;
                     // One list type serves two states: RECIPE shows the recipes, and any other
                     // state picks one for mixing.
-                    CUIMixRecipeList.TYPE type = State == STATE.RECIPE ? CUIMixRecipeList.TYPE.RECIPE : CUIMixRecipeList.TYPE.RECIPE_SELECT;
+                    CUIMixRecipeList.TYPE type = State == STATE.RECIPE ? CUIMixRecipeList.TYPE.VIEW : CUIMixRecipeList.TYPE.SELECT;
                     CUIMixRecipeList.Description description = new CUIMixRecipeList.Description(type);
                     m_UIRecipeList.Create(description);
                     // The tutorial always starts with the third recipe selected, so the list must
@@ -786,7 +786,7 @@ namespace MIX
         //--------------------------------------------------------------------------------
 
         // UI共通判定
-        private bool UIOnClickControl(int userID, STATE currentState, bool bDispListDialog)
+        private bool UIOnClickControl(int userID, STATE currentState, bool bDispListDialog = false)
         {
             // ステートチェック
             if (State != currentState)
@@ -826,7 +826,7 @@ namespace MIX
             // カード詳細
             if (IsDispCardInfo())
             {
-                if (userID == (int)USER_ID.CARD_INFO_CLOSE)
+                if (userID == (int)USER_ID.SKILL_CARD_RETURN)
                 {
                     return true;
                 }
@@ -836,7 +836,7 @@ namespace MIX
 			// 2枚目以上のモーダルウィンドウが開いてる場合の制御
 			if (bOpenSecondWindow)
 			{
-				if(userID == (int)USER_ID.UI_CAFE_RETURN)
+				if(userID == (int)USER_ID.CLOSE)
 				{
 					return true;
 				}
@@ -844,7 +844,7 @@ namespace MIX
 				{
 					//難易度選択が表示中
 					if (
-						(int)USER_ID.RECIPE_DIFFICULTY_EASY <= userID && userID <= (int)USER_ID.RECIPE_DIFFICULTY_CANCEL
+						(int)USER_ID.QUEST_0 <= userID && userID <= (int)USER_ID.QUEST_4
 					 )
 					{
 						return true;
@@ -954,7 +954,7 @@ namespace MIX
                 DestroyMsgDialog();
                 return;
             }
-			else if(userID == (int)USER_ID.UI_TRIPLET_QUEST)
+			else if(userID == (int)USER_ID.QUEST)
 			{
 				//クエストのその他系へ遷移
 				CSortFilertDefs.ClearFilter();
@@ -962,7 +962,7 @@ namespace MIX
 				SetState(STATE.EXIT);
 				return;
 			}
-			else if (userID == (int)USER_ID.UI_TRIPLET_EDIT)
+			else if (userID == (int)USER_ID.EDIT)
 			{
 				//エディットへ遷移
 				CSortFilertDefs.ClearFilter();
@@ -972,7 +972,7 @@ namespace MIX
 			}
 
 			// 品質アップ メニューリストへ
-			else if (userID == (int)USER_ID.QUALITY_UP)
+			else if (userID == (int)USER_ID.TOP_QUALITY_UP)
 			{
 				CSortFilertDefs.ClearFilter();
 				// 装備品がない
@@ -983,7 +983,7 @@ namespace MIX
 			}
 
 			// 売却 メニューリストへ
-			else if (userID == (int)USER_ID.SALE)
+			else if (userID == (int)USER_ID.TOP_SALE)
 			{
 				CSortFilertDefs.ClearFilter();
 				// アイテムがなければ売却出来ない
@@ -994,7 +994,7 @@ namespace MIX
 			}
 
 			// 広場
-			else if (userID == (int)USER_ID.CONTAINER)
+			else if (userID == (int)USER_ID.TOP_CONTAINER)
 			{
 				CSortFilertDefs.ClearFilter();
 				// アイテムがない
@@ -1005,7 +1005,7 @@ namespace MIX
 			}
 
 			// レシピブック メニューリストへ
-			else if (userID == (int)USER_ID.RECIPE_BOOK)
+			else if (userID == (int)USER_ID.TOP_BUY_RECIPE_BOOK)
 			{
 				// 購入できるレシピが無いと遷移出来ない
 				if (UIMenuListOnClick_BuyRecipeBook() == false)
@@ -1014,7 +1014,7 @@ namespace MIX
 				}
 			}
 			// レシピ指定
-			else if (userID == (int)USER_ID.RECIPE_CONFIRM)
+			else if (userID == (int)USER_ID.TOP_RECIPE)
 			{
 				SetState(STATE.RECIPE);
 			}

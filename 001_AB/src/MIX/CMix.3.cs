@@ -75,7 +75,7 @@ namespace MIX{
 					return false;
 				}
 				else {
-					MixComplete( null );
+					MixComplete( null, true );
 					SetState(STATE.RESULT);
 				}
 				break;
@@ -119,11 +119,10 @@ namespace MIX{
 		else {
 			if (m_UIRecipeList == null)
 				return;
-			// Which confirm state is accepted depends on whether the list shows normal recipes or
-			// decomposition recipes.
-			STATE enableState	= (m_UIRecipeList.GetRecipeType() == CMixData.MIX_TYPE.NORMAL)
-							? ( STATE.RECIPE_CONFIRM )
-							: ( STATE.DECOMPOSE_RECIPE_CONFIRM );
+			// Which state is accepted depends on whether the list picks a recipe or only shows them.
+			STATE enableState	= (m_UIRecipeList.GetRecipeType() == CUIMixRecipeList.TYPE.SELECT)
+							? ( STATE.RECIPE_SELECT )
+							: ( STATE.RECIPE );
 			if(!UIOnClickControl( userID, enableState, m_UIRecipeList.IsDispListDialog() ) ) {
 				return;
 			}
@@ -282,7 +281,7 @@ namespace MIX{
 			else if( m_SelectNo==8 ) {	// 確認
 				if( IsSendProtocol() ) {	// プロトコル関連する
 					// Starting with the costume bonus uses a different request from a plain start.
-					SetState(m_bInheritanceCostume ? STATE.MIX_COSTUME_INHERITANCE_CONNECTING : STATE.MIX_COMPLETE_START_CONNECTING );
+					SetState(m_bInheritanceCostume ? STATE.MIX_START_COSTUME_CONNECTING : STATE.MIX_START_CONNECTING );
 				}
 				else {
 					Global.Assert( !IsTutorial(), "プレイアブルチュートリアルではここには来ないはず" );
@@ -304,7 +303,7 @@ namespace MIX{
 				
 				// 特性なし確認メッセージ
 				if( IsSendProtocol() ) {	// プロトコル関連する
-					SetState(m_bInheritanceCostume ? STATE.MIX_COSTUME_INHERITANCE_CONNECTING : STATE.MIX_COMPLETE_START_CONNECTING );
+					SetState(m_bInheritanceCostume ? STATE.MIX_START_COSTUME_CONNECTING : STATE.MIX_START_CONNECTING );
 				}
 				else {
 					Global.Assert( !IsTutorial(), "プレイアブルチュートリアルではここには来ないはず" );
@@ -407,7 +406,7 @@ namespace MIX{
 			}
 			else {
 				if( IsSendProtocol() ) {	// プロトコル関連する
-					SetState(m_bInheritanceCostume ? STATE.MIX_COSTUME_INHERITANCE_CONNECTING : STATE.MIX_COMPLETE_START_CONNECTING );
+					SetState(m_bInheritanceCostume ? STATE.MIX_START_COSTUME_CONNECTING : STATE.MIX_START_CONNECTING );
 				}
 				else {
 					SetState( STATE.MIX_START );

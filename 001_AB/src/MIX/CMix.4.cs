@@ -1081,7 +1081,7 @@ namespace MIX
 			{
 				CContainerData	containerData = CGameData.GetContainerDataFromListIndex(containerNo);
 				// Equipped items and favourites are not counted as sellable.
-				if(this.IsCharacterEquip( containerData.GetContainerID() )){
+				if(IsCharacterEquip( containerData.GetContainerID() )){
 					continue;
 				}
 				if(containerData.IsFavorite()){

@@ -298,7 +298,7 @@ namespace MIX
 			}
 			// The roll is over a total of 10000, so each entry is in hundredths of a percent; the
 			// drawn index is cast directly to RESULT_TYPE.
-			RESULT_TYPE res = (RESULT_TYPE)Global.SelectProbabilityTable ( arrProbability, 10000 );
+			RESULT_TYPE res = (RESULT_TYPE)Global.SelectProbabilityTable ( arrProbability, 10000, false );
 	
 			Debug.Log( "強化結果：" + res );
 			return res;
@@ -1092,11 +1092,11 @@ namespace MIX
 		public static bool IsExistBuyRecipeBook()
 		{
 			// Book 0 is skipped. A book counts as buyable when it is not unlocked yet and either
-			// has no unlock condition or is no longer locked.
+			// has no unlock condition or is no longer hidden (the same books the book list shows).
 			for( int i = 1 ; i < CGameData.GetFixedRecipeBookDataNum() ; ++i ){
 				CFixedRecipeBookData frbd = CGameData.GetFixedRecipeBookData( i );
 				CRecipeBookData rbd = CGameData.GetRecipeBookData( i );
-				if( frbd.arrayUnlockCondition[0] != 0 && rbd.GetState() == DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.LOCKED )  continue;
+				if( frbd.arrayUnlockCondition[0] != 0 && rbd.GetState() == DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.HIDDEN )  continue;
 				if( rbd.GetState() == DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.UNLOCKED ) continue;
 				return true;
 			}

@@ -360,6 +360,32 @@ public partial class CMix : MonoBehaviour
 
 		return true;
 	}
+	// 完成日時を取得する
+	public static bool GetCompleteDateTime(int potNo, ref DateTime outDateTime)
+	{
+		CMixData mixData = CGameData.GetMixData(potNo);
+		if (mixData == null || mixData.GetState() != DefsFixEnum.E_FIX_DEFS_MIX_STATE.OCCUPIED)
+		{
+			return false;
+		}
+
+		// 錬成時間(秒) = レシピの時間(分) × 60 × 作成数、釜の種類で短縮
+		int recipeTime = CGameData.GetFixedRecipeData(mixData.GetRecipeID()).term * 60;
+		recipeTime *= (int)mixData.GetNum();
+		switch ((POT_KIND)mixData.GetPotKind())
+		{
+		case POT_KIND.TIME_HALF:
+			recipeTime /= 2;
+			break;
+		case POT_KIND.TIME_QUARTER:
+			recipeTime /= 4;
+			break;
+		}
+
+		outDateTime = mixData.GetStartDateTime().AddSeconds(recipeTime);
+		return true;
+	}
+
 	public static bool GetCompleteRemainingTime(int potNo, ref TimeSpan outTimeSpan)
 	{
 		var dummyDateTime = new DateTime();
@@ -911,7 +937,7 @@ public partial class CMix : MonoBehaviour
 		case TUTORIAL_STEP.PROPERTY_OK_SELECT:
 			if(userID == (int)CPropertyConfirm.EVENT_ID.OK_YES_BUTTON)
 			{
-				m_SendData.MIX_ALL_POT_ID = (ushort)0;
+				m_SendData.MIX_ALL_POT_ID = (byte)0;
 				m_SendData.MIX_ALL_RECIPE_ID = (ushort)RecipeID;
 				
 				List<ulong> materialData = GetAllMaterialList();

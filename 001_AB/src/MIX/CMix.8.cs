@@ -26,17 +26,6 @@ namespace MIX
             QU_START,
         };
 
-        public enum EQUIP_PARAM
-        {
-            ATK = 0,
-            DEF,
-            HP,
-            GATHER,
-            MOVE,
-            SPECIES,
-            NUM,
-        };
-
         private enum SERVER_STATE
         {
             NONE = 0,
@@ -90,12 +79,14 @@ namespace MIX
 
         public enum TUTORIAL_TYPE
         {
+            NONE = -1,
             MIX_0 = 0,
             QUALITY_UP,
         };
 
         public enum TUTORIAL_STEP
         {
+            NONE = -1,
             START = 0,
 
             MESSAGE_01      = 0,
@@ -223,7 +214,7 @@ namespace MIX
 
             //HELPボタン
             GameObject objHelpBtn = objItemInfo.transform.FindChild("HelpBtn").gameObject;
-            objHelpBtn.GetComponent<CUIOnClick>().userId = CUIManager.USER_ID.HELP_BTN;
+            objHelpBtn.GetComponent<CUIOnClick>().userId = (int)USER_ID.HELP;
 
             if (bEquipItem)
             {
@@ -278,7 +269,7 @@ namespace MIX
                 //スキルカード or 着せ替え
                 if (0 < CGameData.GetFixedItemData(itemID).skill)
                 {
-                    objSkillCard.GetComponent<CUIOnClick>().userId = CUIManager.USER_ID.SKILL_CARD_BTN;
+                    objSkillCard.GetComponent<CUIOnClick>().userId = (int)USER_ID.SKILL_CARD;
                     objSkillCard.SetActive(true);
                     CSingleton<CUISkillCardStlManager>.Instance.SetupTexture(objSkillCard.GetComponent<UITexture>(), CGameData.GetFixedItemData(itemID).skill);
 
@@ -290,7 +281,7 @@ namespace MIX
                     GameObject objDressUpBtn = objDressUp.transform.FindChild("BtnDressUp").gameObject;
                     // The dress-up button reuses the skill card user ID, so both kinds of click
                     // reach the same handler.
-                    objDressUpBtn.GetComponent<CUIOnClick>().userId = CUIManager.USER_ID.SKILL_CARD_BTN;
+                    objDressUpBtn.GetComponent<CUIOnClick>().userId = (int)USER_ID.SKILL_CARD;
                     CSingleton<CUICostumeStlManager>.Instance.SetupTexture(objDressUpBtn.transform.FindChild("DressUpStill").GetComponent<UITexture>(), containerData.GetCostumeID());
 
                     objSkillCard.SetActive(false);
@@ -443,7 +434,7 @@ namespace MIX
 
             // One menu per material slot; filled slots show the item art and empty slots show only
             // the plus sign.
-            for (int i = 0; i < (int)QUALITY_UP_DEFINE.MATERIAL_ITEM; ++i)
+            for (int i = 0; i < QUALITY_UP_MATERIAL_MAX; ++i)
             {
                 string strQUMaterialButtonName = "QUMaterialMenu_" + i.ToString();
                 GameObject objQUMaterialMenu = objMenuBase.transform.FindChild(strQUMaterialButtonName).gameObject;
@@ -576,11 +567,11 @@ namespace MIX
             GameObject lvNum = objResultQUInfo.transform.FindChild("Level").gameObject;
 
             // The cap shown is raised only while at least one chosen material breaks the limit, by
-            // the fixed MIX_LIMIT_BREAK_MAX_LEVEL amount.
+            // the fixed LVMAX_UP_PARAM amount.
             int maxLv = CGameData.GetItemMaxLevel(BaseContainerID);
             int limitValue = GetLimitBreakItemNum(GetQUValidMaterialList());
             if(0 < limitValue) {
-                maxLv += CGameData.GetFixedParameterData((int)FixedParameter.MIX_LIMIT_BREAK_MAX_LEVEL).intValue;
+                maxLv += CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LVMAX_UP_PARAM).intValue;
             }
             SetFractionNum(lvNum, currentLv + 1, maxLv + 1);
 

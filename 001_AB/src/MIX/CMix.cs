@@ -710,7 +710,7 @@ public const int LIMIT_BREAK_ITEM_ID = 754;		/**< 格上げアイテムのID */
 		SetMsgDialogOK(partsID, CMessageManager.GetMessage( msgID ));
 	}
 
-	private void SetMsgDialogYN(CUIManager.UI_PARTS_ID partsID, string strMessage, SE_ID yesSEID, bool isLegalDialog)
+	private void SetMsgDialogYN(CUIManager.UI_PARTS_ID partsID, string strMessage, SE_ID yesSEID, bool isLegalDialog = false)
 	{
 		if(m_UIDialog == null){
 			m_UIDialog = CSingleton<CUIManager>.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL) as CUIMsgDialog_Panel;

@@ -9,11 +9,8 @@ namespace MIX
 	public enum USER_ID {
 		LIST_START,		// アイテムリスト開始
 		LIST_END = 999,	// アイテムリスト終了
-		/// <summary>
-		/// OK is 1001, and each button after it counts up from there.
-		/// </summary>
 		RETURN = 1000,
-		OK,
+		YES,
 		MIX,
 		SKILL_CARD,
 		SKILL_CARD_RETURN,
@@ -24,7 +21,7 @@ namespace MIX
 		CATEGORY_3,
 		CATEGORY_4,		// 材料に使わない
 		CLEAR,
-		YES,
+		YES2,
 		NO,
 		NUM_DEC,
 		NUM_INC,
