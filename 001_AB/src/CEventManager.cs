@@ -292,7 +292,7 @@ public class CEventManager : CSingleton<CEventManager>
 		m_EventID = EventID;
 		// The last occurrence is stored before loading, so it is recorded even if m_Event.Load
 		// then fails.
-		CGameData.GetEventData().SetValue( CEventData.TYPE.LAST_OCCURRENCE, EventID );
+		CGameData.GetEventData().SetValue( (int)EVENT.WORK_ID.LAST_EVENT_ID, EventID );
 
 		// ビルド用デバッグ
 		EVENT.ID temp = (EVENT.ID)(EventID);
@@ -656,7 +656,7 @@ public class CEventManager : CSingleton<CEventManager>
 	//!< 最終発生IDをクリアする
 	public	void	ClearLastEventID()
 	{
-		CGameData.GetEventData().SetValue( CEventData.TYPE.LAST_OCCURRENCE, 0 );
+		CGameData.GetEventData().SetValue( (int)EVENT.WORK_ID.LAST_EVENT_ID, 0 );
 	}
 
 	//!< イベントのタイトルを取得する
@@ -788,7 +788,7 @@ public class CEventManager : CSingleton<CEventManager>
 
 		// 有効な物以外は無視する
 		// EVENT.CEventCheck.Check 内で指定した EventID ⇒ trigger に 1がセットされているため、とくに定数定義なし
-		if( 0 < trigger && trigger < (int)EVENT.TRIGGER_TYPE.RESERVE )
+		if( 0 < trigger && trigger < (int)EVENT.TRIGGER_TYPE.NUM )
 		{
 			Debug.Log( "スクリプト内でシーン切り替えが予約されています＞" + trigger );
 			switch( (EVENT.TRIGGER_TYPE)trigger )

@@ -33,7 +33,7 @@ namespace EVENT
             // final false is reached only if neither branch matches.
             VERSION versionNo = CEventManager.GetVersionNo();
 
-            if (versionNo < VERSION.VER_2)
+            if (versionNo < VERSION.VER_2_0)
             {
                 string path = "Event/Check/EventAppear";
                 // The resource is copied with Instantiate, so later changes never touch the loaded
@@ -50,7 +50,7 @@ namespace EVENT
             	
                 return true;
 			}
-            else if (VERSION.VER_2 <= versionNo)
+            else if (VERSION.VER_2_0 <= versionNo)
             {
                 string path = "Event/Check/EventAppear2";
                 m_Asset = Object.Instantiate(Resources.Load(path));
@@ -80,12 +80,12 @@ namespace EVENT
             // fails the assert.
             VERSION versionNo = CEventManager.GetVersionNo();
 
-            if (versionNo < VERSION.VER_2)
+            if (versionNo < VERSION.VER_2_0)
             {
                 m_AppearData = objectAsset as CEventAppearData;
                 Global.Assert(m_AppearData != null, "ベント登場キャラクターデータがありません");
             }
-            else if (VERSION.VER_2 <= versionNo)
+            else if (VERSION.VER_2_0 <= versionNo)
             {
                 m_AppearData2 = objectAsset as CEventAppearData2;
                 Global.Assert(m_AppearData2 != null, "ベント登場キャラクターデータVer.2がありません");
