@@ -68,6 +68,15 @@ namespace Player
 			return go != null || GUIHost.Shown.Contains("[button] " + target);
 		}
 
+		/// <summary>A touch on the screen (pressed in one frame, released in the next): what code
+		/// reading Input's touches and mouse button sees; then those two frames run.</summary>
+		public static void Touch()
+		{
+			Input.SendTouches(new Touch { phase = TouchPhase.Began });
+			Input.SendTouches(new Touch { phase = TouchPhase.Ended });
+			Frames(2);
+		}
+
 		/// <summary>Types text into the input field at the path and submits it.</summary>
 		public static bool Type(string path, string text)
 		{

@@ -11,6 +11,7 @@ namespace Player
 	{
 		const string Help =
 			"commands: tap PATH|TEXT (click an object by path, or an OnGUI button by text; runs 1 frame)\n" +
+			"          touch (touch the screen: press, release; runs 2 frames)\n" +
 			"          frames N (run N frames, 30 a second)   labels (what the screen shows)\n" +
 			"          type PATH TEXT (type into an input field)   key NAME (press a key, e.g. Escape)\n" +
 			"          tree [PATH] (active objects)   scene [NAME] (the loaded scene; NAME loads one)   quit";
@@ -48,6 +49,9 @@ namespace Player
 					break;
 				case "tap":
 					if (!Host.Tap(rest)) Console.WriteLine("[Player] nothing to tap at: " + rest);
+					break;
+				case "touch":
+					Host.Touch();
 					break;
 				case "type":
 					string[] pathText = rest.Split(new[] { ' ' }, 2);
