@@ -168,7 +168,7 @@ namespace UnityEngine
 		}
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
-		/// <summary>Finds an active object by name, or by a path from a root ("A/B").</summary>
+		/// <summary>Finds an active object by name, or by a path ("A/B": A anywhere; "/A/B": A a root).</summary>
 		public static GameObject Find(string name)
 		{
 			if (name == null) return null;
@@ -176,7 +176,8 @@ namespace UnityEngine
 			if (trimmed.Contains("/"))
 			{
 				int slash = trimmed.IndexOf('/');
-				foreach (GameObject root in Engine.RootGameObjects().Where(r => r.name == trimmed.Substring(0, slash)))
+				IEnumerable<GameObject> starts = name.StartsWith("/") ? Engine.RootGameObjects() : Engine.AllGameObjects();
+				foreach (GameObject root in starts.Where(r => r.name == trimmed.Substring(0, slash)))
 				{
 					Transform t = root.transform.Find(trimmed.Substring(slash + 1));
 					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
