@@ -95,7 +95,7 @@ public class CLoginBonus : MonoBehaviour
 
 		uiLoginBonus.callbackOnClickFunc = UILoginBonusOnClick;
 
-		int eventdata = CGameData.GetEventData().GetValue((int)CGameData.EventData.EVENTDATA.LOGINBONUS);
+		int eventdata = CGameData.GetEventData().GetValue(EventData.EVENT_FLAG.SUBSTORY_COUNT);
 		// The bonus is shown only when the event value is 240 or more as well as the login flag
 		// being set.
 		bool isLoginBonusOpen = eventdata >= 240 ? true : false;
@@ -521,7 +521,7 @@ public class CLoginBonus : MonoBehaviour
 
 		//--LLIDをパラメータに渡すお知らせURL
 
-		CFixedURLData fixedUrlData= CGameData.GetFixedURLData((int)CGameData.E_FOXED_URL_TABLE.ID_0);
+		CFixedURLData fixedUrlData= CGameData.GetFixedURLData((int)URL.NEWS);
 		// The login ID is passed to the news page as the LLID query parameter; the four numbers
 		// are the view's margins.
 		webViewManager.StartWebView( fixedUrlData.url + "?LLID=" + CConnectionMgr.Instance.LOGIN_ID , 176.0f, 244.0f, 10.0f, 10.0f );
