@@ -1,15 +1,18 @@
 // Scenes of part "net" (shared/PARTS.md): scene name -> the objects it holds (see SceneTable.cs).
+// "UI Root (2D)" is the NGUI root the screens (CUIManager's parts, dialogs) are put under. The
+// title's art is "TitleObject" (CTitle finds it by name: its "Version" label and "Start" touch
+// prompt); CTitle itself takes the screen's touch (its collider gets NGUI's OnClick: tap CTitle).
 namespace Player
 {
 	public static partial class SceneTable
 	{
 		static readonly Scene[] netScenes =
 		{
-			new Scene("Title", "TitleObject=", "CTitle"),
-			new Scene("UserSetting", "CUserSetting"),
-			new Scene("SyncPlayer", "CSyncPlayer"),
-			new Scene("Login", "CLogin"),
-			new Scene("LoginBonus", "CLoginBonus"),
+			new Scene("Title", "UI Root (2D)=", "TitleObject=", "CTitle=CTitle+UnityEngine.BoxCollider"),
+			new Scene("Login", "UI Root (2D)=", "CLogin"),
+			new Scene("UserSetting", "UI Root (2D)=", "CUserSetting"),
+			new Scene("SyncPlayer", "UI Root (2D)=", "CSyncPlayer"),
+			new Scene("LoginBonus", "UI Root (2D)=", "CLoginBonus"),
 		};
 	}
 }
