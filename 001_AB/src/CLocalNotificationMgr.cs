@@ -122,7 +122,7 @@ public class CLocalNotificationMgr : MonoBehaviour
     
     public void SetNotificationForLP(int reduceLP)
     {
-        CFixedParameterData lpData = CGameData.GetFixedParameterData((int)SettingEnum.LPRecoverTime);
+        CFixedParameterData lpData = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LP_RECOVER_TIME);
 
         if (lpData == null) { return; }
 

@@ -355,7 +355,7 @@ public class CLogin : MonoBehaviour
 		else
 		{
 			S_RECV_LOG_IN_DATA Recv = _param as S_RECV_LOG_IN_DATA;
-			errorMsg = WebUtil.GetErrorString( WebUtil.E_ERROR_TYPE.CHECK_USER, Recv.PROTO_RESULT );
+			errorMsg = WebUtil.GetErrorString( (int)E_PROTO.CHECK_USER, Recv.PROTO_RESULT );
 			eServerError = E_SERVER_ERROR.CRITICAL;
 		}
 
@@ -433,7 +433,7 @@ public class CLogin : MonoBehaviour
 		else
 		{
 			S_RECV_LOG_IN_DATA Recv = _param as S_RECV_LOG_IN_DATA;
-			errorMsg = WebUtil.GetErrorString( WebUtil.E_ERROR_TYPE.LOG_IN, Recv.PROTO_RESULT );
+			errorMsg = WebUtil.GetErrorString( (int)E_PROTO.LOG_IN, Recv.PROTO_RESULT );
 			eServerError = E_SERVER_ERROR.CRITICAL;
 		}
 

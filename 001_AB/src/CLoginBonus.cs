@@ -567,7 +567,7 @@ public class CLoginBonus : MonoBehaviour
 			}
 			else
 			{
-				errorMsg = WebUtil.GetErrorString( WebUtil.E_ERROR_TYPE.LOGIN_BONUS, Recv.PROTO_RESULT );
+				errorMsg = WebUtil.GetErrorString( (int)E_PROTO.LOGIN_BONUS, Recv.PROTO_RESULT );
 				eServerError = E_SERVER_ERROR.CRITICAL;
 			}
 		}

@@ -265,7 +265,7 @@ public class CProtocolMgr : MonoBehaviour
 					}
 
 					// LP回復に掛かった時間から残り時間を指定する
-					CFixedParameterData fixedData = CGameData.GetFixedParameterData( (int)SettingEnum.LPRecoverTime );
+					CFixedParameterData fixedData = CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LP_RECOVER_TIME );
 					int lpRecoverTime = fixedData.intValue;
 					// Remaining time equals configured time minus time already elapsed, e.g. 300 -
 					// 120 = 180.

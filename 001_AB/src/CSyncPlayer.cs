@@ -1039,7 +1039,7 @@ public class CSyncPlayer : MonoBehaviour
             this.eServerError = E_SERVER_ERROR.CONNECTING;
         } else {
             S_RECV_SYNC_PLAYER_DATA recvParam = _param as S_RECV_SYNC_PLAYER_DATA;
-            msg = WebUtil.GetErrorString( (int)PROTO_ERROR_LIST.SYNC_PLAYER_DATA, recvParam.PROTO_RESULT );
+            msg = WebUtil.GetErrorString( (int)E_PROTO.SYNC_PLAYER, recvParam.PROTO_RESULT );
 
             this.eServerError = E_SERVER_ERROR.CRITICAL;
         }
@@ -1195,7 +1195,7 @@ public class CSyncPlayer : MonoBehaviour
             this.eServerError = E_SERVER_ERROR.CONNECTING;
         } else {
             S_RECV_FRIEND_LIST_DATA recvParam = _param as S_RECV_FRIEND_LIST_DATA;
-            msg = WebUtil.GetErrorString( (int)PROTO_ERROR_LIST.FRIEND_LIST, recvParam.PROTO_RESULT );
+            msg = WebUtil.GetErrorString( (int)E_PROTO.FRIEND_LIST, recvParam.PROTO_RESULT );
 
             this.eServerError = E_SERVER_ERROR.CRITICAL;
         }
@@ -1257,7 +1257,7 @@ public class CSyncPlayer : MonoBehaviour
             this.eServerError = E_SERVER_ERROR.CONNECTING;
         } else {
             S_RECV_PRESENT_LIST_DATA recvParam = _param as S_RECV_PRESENT_LIST_DATA;
-            msg = WebUtil.GetErrorString( (int)PROTO_ERROR_LIST.PRESENT_LIST, recvParam.PROTO_RESULT );
+            msg = WebUtil.GetErrorString( (int)E_PROTO.PRESENT_LIST, recvParam.PROTO_RESULT );
 
             this.eServerError = E_SERVER_ERROR.CRITICAL;
         }
@@ -1337,7 +1337,7 @@ public class CSyncPlayer : MonoBehaviour
             this.eServerError = E_SERVER_ERROR.CONNECTING;
         } else {
             S_RECV_CHECK_EVENTREQUEST_DATA recvParam = _param as S_RECV_CHECK_EVENTREQUEST_DATA;
-            msg = WebUtil.GetErrorString( (int)PROTO_ERROR_LIST.CHECK_EVENTREQUEST, recvParam.PROTO_RESULT );
+            msg = WebUtil.GetErrorString( (int)E_PROTO.CHECK_EVENTREQUEST, recvParam.PROTO_RESULT );
 
             this.eServerError = E_SERVER_ERROR.CRITICAL;
         }
@@ -1389,7 +1389,7 @@ public class CSyncPlayer : MonoBehaviour
             this.eServerError = E_SERVER_ERROR.CONNECTING;
         } else {
             S_RECV_UPDATE_EDIT_DATA recvParam = _param as S_RECV_UPDATE_EDIT_DATA;
-            msg = WebUtil.GetErrorString( (int)PROTO_ERROR_LIST.UPDATE_EDIT, recvParam.PROTO_RESULT );
+            msg = WebUtil.GetErrorString( (int)E_PROTO.UPDATE_EDIT, recvParam.PROTO_RESULT );
 
             this.eServerError = E_SERVER_ERROR.CRITICAL;
         }

@@ -263,10 +263,10 @@ public class CUserSetting : MonoBehaviour
 				if(CNetMgr.VIAMYGC_CACHE != "")
 				{
 					// プレイデータを持っているよ
-					flag.Set((int)SIGN_IN_DATA_FLAG.DATA, true);
+					flag.Set((int)DefsFixEnum.E_FIX_DEFS_PLAYER_FLAG_ID.VIA_MYGC, true);
 				}
 
-				data.FLAG = flag.GetByte((int)SIGN_IN_DATA_FLAG.DATA);
+				data.FLAG = flag.GetByte((int)DefsFixEnum.E_FIX_DEFS_PLAYER_FLAG_ID.VIA_MYGC);
 
 				data.MBGA_ID = CMobageMgr.Instance.MOBAGE_ID;
 				data.SOCIAL_ID = CMobageMgr.GetSocialID();

@@ -1,45 +1,6 @@
 /// <summary>
-/// Reply to FRIEND_CANDIDACY: the candidate helpers, one per index across the parallel arrays, laid
-/// out as in the friend list reply (S_RECV_FRIEND_LIST_DATA).
+/// Reply to FRIEND_CANDIDACY: the candidate helpers, laid out as the friend list reply.
 /// </summary>
-public class S_RECV_FRIEND_CANDIDACY_DATA : JSONPack
+public class S_RECV_FRIEND_CANDIDACY_DATA : S_RECV_FRIEND_LIST_DATA
 {
-	public string[]	FRIEND_LIST_FRIEND_ID;
-	public string[]	FRIEND_LIST_NAME;
-	public byte[]	FRIEND_LIST_RANK;
-	public string[]	FRIEND_LIST_LOGIN_TIME;
-	public ushort[]	FRIEND_LIST_COUNT;
-	public ushort[]	FRIEND_LIST_CAPACITY;
-	public short[]	FRIEND_LIST_CHALLENGE_CLEAR_NUM;
-	public short[]	FRIEND_LIST_ITEM_NUM;
-	public short[]	FRIEND_LIST_EVENT_NUM;
-	public short[]	FRIEND_LIST_DRESSUP_NUM;
-	public short[]	FRIEND_LIST_SKILL_NUM_SSS;
-	public short[]	FRIEND_LIST_SKILL_NUM_SS;
-	public short[]	FRIEND_LIST_SKILL_NUM_S;
-	public short[]	FRIEND_LIST_SKILL_NUM_A;
-	public short[]	FRIEND_LIST_SKILL_NUM_B;
-	public short[]	FRIEND_LIST_SKILL_NUM_C;
-	public byte[]	FRIEND_CHARACTER_CHARACTER_ID;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_ITEM_ID_W;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_ITEM_ID_P;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_ITEM_ID_A;
-	public byte[]	FRIEND_CHARACTER_CONTAINER_LEVEL_W;
-	public byte[]	FRIEND_CHARACTER_CONTAINER_LEVEL_P;
-	public byte[]	FRIEND_CHARACTER_CONTAINER_LEVEL_A;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_W0;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_W1;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_W2;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_W3;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_W4;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_P0;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_P1;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_P2;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_P3;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_P4;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_A0;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_A1;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_A2;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_A3;
-	public ushort[]	FRIEND_CHARACTER_CONTAINER_PROPERTY_A4;
 }

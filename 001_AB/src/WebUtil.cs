@@ -3,16 +3,6 @@ internal static class WebUtil
     public const int ERROR_CODE_LOGIN_CACHE_VOLATILIZED = 65534;
 
     /// <summary>
-    /// The protocol number GetErrorString shows for each exchange of the title and log-in flow.
-    /// </summary>
-    public static class E_ERROR_TYPE
-    {
-        public const int LOG_IN      = (int)E_PROTO.LOG_IN;
-        public const int LOGIN_BONUS = (int)E_PROTO.LOGIN_BONUS;
-        public const int CHECK_USER  = (int)E_PROTO.CHECK_USER;
-    }
-
-    /// <summary>
     /// Numbers GetErrorString shows for errors not tied to one protocol.
     /// </summary>
     public static class STR_SPECIAL_ERROR

@@ -58,7 +58,7 @@ namespace GameServer
 			user.MobageId = request.MBGA_ID;
 			user.SocialId = request.SOCIAL_ID;
 			user.DeviceUnique = request.DEVICE_UNIQUE;
-			user.HasPlayData = (request.FLAG & (1 << (int)SIGN_IN_DATA_FLAG.DATA)) != 0;
+			user.ViaMyGC = (request.FLAG & (1 << (int)DefsFixEnum.E_FIX_DEFS_PLAYER_FLAG_ID.VIA_MYGC)) != 0;
 			LoggedIn(user, session.Now);
 			user.LastLoginDay = Day(session.Now);
 

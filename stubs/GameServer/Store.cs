@@ -77,7 +77,7 @@ namespace GameServer
 		public string LastBonusDay = string.Empty;
 		/// <summary>How many login bonuses were taken.</summary>
 		public int BonusCount;
-		public bool HasPlayData;
+		public bool ViaMyGC;
 
 		public int Rank = 1;
 		public int Exp;
