@@ -82,10 +82,33 @@ namespace GameServer
 				using (var reader = new StreamReader(assembly.GetManifestResourceStream(resource)))
 					json = JsonMapper.ToObject(reader.ReadToEnd());
 				if (json.IsObject && json.Keys.Contains("rows"))
-					tables[name] = new MasterTable(name, json.Keys.Contains("version") ? (int)json["version"] : 1, json["rows"]);
+					tables[name] = new MasterTable(name, json.Keys.Contains("version") ? (int)json["version"] : 1, RowList(json));
 				else
 					documents[name] = json;
 			}
+		}
+
+		/// <summary>The rows as a list, row n holding ID n. "rows" is either that list, or an object
+		/// whose keys are IDs: numbers, or the member names of the enum named by "idEnum" (e.g. the
+		/// parameter table keyed by DefsFixEnum+E_FIX_DEFS_ADJUST_PARAM_ID); "count" gives the
+		/// least number of rows. IDs with no row get a blank one.</summary>
+		static JsonData RowList(JsonData json)
+		{
+			JsonData rows = json["rows"];
+			if (rows.IsArray) return rows;
+			Type ids = json.Keys.Contains("idEnum") ? GameType((string)json["idEnum"]) : null;
+			var byId = new SortedDictionary<int, JsonData>();
+			foreach (string key in rows.Keys)
+			{
+				int id;
+				if (!int.TryParse(key, out id)) id = Convert.ToInt32(Enum.Parse(ids, key));
+				byId[id] = rows[key];
+			}
+			int count = Math.Max(json.Keys.Contains("count") ? (int)json["count"] : 0, byId.Count == 0 ? 1 : byId.Keys.Max() + 1);
+			JsonData list = new JsonData();
+			list.SetJsonType(JsonType.Array);
+			for (int i = 0; i < count; i++) list.Add(byId.ContainsKey(i) ? byId[i] : null);
+			return list;
 		}
 
 		/// <summary>A type of the game's assembly by name, or null when the build does not hold it.</summary>

@@ -252,7 +252,7 @@ namespace UnityEngine
 					w.Write(entry.Key);
 					Object asset = entry.Value;
 					if (asset is TextAsset text) { w.Write("TextAsset"); w.Write(text.bytes.Length); w.Write(text.bytes); }
-					else if (asset is ScriptableObject so) { w.Write(so.GetType().FullName); ObjectData.Write(w, so, so.GetType()); }
+					else if (asset is ScriptableObject so) { w.Write(so.GetType().FullName); foreach (FieldInfo f in Serialized.Fields(so.GetType())) ObjectData.Write(w, f.GetValue(so), f.FieldType); }
 					else { w.Write("GameObject"); }
 				}
 				w.Flush();
@@ -280,7 +280,7 @@ namespace UnityEngine
 						{
 							Type type = Engine.FindType(kind);
 							var so = (ScriptableObject)Activator.CreateInstance(type, true);
-							ObjectData.Read(r, so, type);
+							foreach (FieldInfo f in Serialized.Fields(type)) f.SetValue(so, ObjectData.Read(r, null, f.FieldType));
 							asset = so;
 						}
 						asset.name = name;
