@@ -73,7 +73,7 @@ namespace GameServer
 			}
 			if ((match = Regex.Match(path, @"^FixedData/(Quest|Monster)/\1Data(All|\d+)\.unity3d$")).Success)
 				return Main(Encode(ByArea(match.Groups[1].Value, match.Groups[2].Value)));
-			if ((match = Regex.Match(path, @"^FixedData/(\w+)\.unity3d$")).Success && MasterData.Tables.ContainsKey("Fixed" + match.Groups[1].Value))
+			if ((match = Regex.Match(path, @"^FixedData/(\w+)\.unity3d$")).Success && ManagerType("Fixed" + match.Groups[1].Value) != null)
 				return Main(Encode(Rows("Fixed" + match.Groups[1].Value)));
 			return null;
 		}

@@ -114,8 +114,7 @@ namespace GameServer
 		/// <summary>A type of the game's assembly by name, or null when the build does not hold it.</summary>
 		public static Type GameType(string name)
 		{
-			return AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetName().Name == "AB")
-				.Select(a => a.GetType(name, false)).FirstOrDefault(t => t != null);
+			return Assembly.Load("AB").GetType(name, false);
 		}
 
 		/// <summary>The rows of a table as an array of the game's row class.</summary>
