@@ -124,7 +124,7 @@ public class CUIMMEditTownMain : CUIParts
 		this.UpdateEventRequestBtn();
 		component = this.uiPartsList[2].GetComponent<CUIMenuButtonController>();
 		// During the tutorial the quest button is shown as inactive and cannot be touched.
-		component.SetState((!this.isTutorial) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.INACTIVE);
+		component.SetState((!this.isTutorial) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE);
 		component.SetEnableTouch(!this.isTutorial);
 		SubjugateRequestUtility.SetSubjugateRequestInfoNum(this.uiPartsList[4]);
 		this.UpdateSubjugateRequestInfo();
@@ -179,8 +179,8 @@ public class CUIMMEditTownMain : CUIParts
 										{
 											CQuestData questData = CGameData.GetQuestData(fixedEventCustomerData.unlockConditionTargetValue);
 											// A quest-gated customer counts only once its quest
-											// has been cleared at rank SS or higher.
-											if (questData != null && questData.GetClearRank() >= CGameDataConst.QUEST_CLEAR_RANK.SS)
+											// has been cleared.
+											if (questData != null && questData.GetClearRank() >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED)
 											{
 												flag = true;
 												break;
