@@ -28,6 +28,13 @@ namespace GameServer
 		/// <summary>The IV the tables are encrypted with (the VERSION reply's INITIALIZATION_VECTOR).</summary>
 		public static byte[] InitializationVector;
 
+		/// <summary>The master data's version (the common version table's DATA_VER), which the
+		/// client compares with every reply's PROTO_AB_PREFAB_VER.</summary>
+		public static int DataVersion = CommonVersion("DATA_VER", 1);
+
+		/// <summary>The login-bonus cycle: one day a row of the login-bonus table (row 0 is day 1).</summary>
+		public static int LoginBonusDays { get { return MasterData.Table("FixedLoginBonusData").Count; } }
+
 		/// <summary>Every bundle path asked for, in order (what the server received).</summary>
 		public static readonly List<string> Requests = new List<string>();
 
@@ -112,9 +119,7 @@ namespace GameServer
 		{
 			JsonData versions = MasterData.Document("Versions");
 			int Value(string key, int fallback) { return versions != null && versions.Keys.Contains(key) ? (int)versions[key] : fallback; }
-			JsonData common = versions != null && versions.Keys.Contains("Common") ? versions["Common"] : null;
-			string[] names = Enum.GetNames(typeof(ASSET_BUNDLE_VERSION));
-			int[] commonVersions = names.Select(n => common != null && common.Keys.Contains(n) ? (int)common[n] : n == "COMMON_OFFSET" ? 0 : 1).ToArray();
+			int[] commonVersions = Enum.GetNames(typeof(ASSET_BUNDLE_VERSION)).Select(n => n == "DATA_VER" ? DataVersion : CommonVersion(n, n == "COMMON_OFFSET" ? 0 : 1)).ToArray();
 			int count = Value("AssetCount", 256), version = Value("AssetVersion", 1);
 			int[] Each() { return Enumerable.Repeat(version, count).ToArray(); }
 			int[,] facility = new int[count, 4];
@@ -131,6 +136,14 @@ namespace GameServer
 				new KeyValuePair<string, byte[]>("EventBUCVersionData", Encode(Each())),
 				new KeyValuePair<string, byte[]>("EventStillVersionData", Encode(Each())),
 			});
+		}
+
+		/// <summary>An entry of the common version table (ASSET_BUNDLE_VERSION) in Versions.json.</summary>
+		static int CommonVersion(string name, int fallback)
+		{
+			JsonData versions = MasterData.Document("Versions");
+			JsonData common = versions != null && versions.Keys.Contains("Common") ? versions["Common"] : null;
+			return common != null && common.Keys.Contains(name) ? (int)common[name] : fallback;
 		}
 
 		/// <summary>Every table the game reads at log-in (CGameData.fixedDataFileName), each as its
