@@ -12,7 +12,8 @@ public class CCharacterData
 		PROTECTOR,	// 防具ID
 		ACCESSORY,	// アクセサリー
 		PARTNER_CHARA,	//パートナーモンスター
-		NUM
+		NUM,
+		ARMS = WEAPON,
 	};
 
 	/// <summary>

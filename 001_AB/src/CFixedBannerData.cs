@@ -25,7 +25,8 @@ public class CFixedBannerData
 		URL,
 		PAMELA_STORE,
 		EXCHANGE_QP,
-		NUM
+		NUM,
+		SYSTEM_MENU = SYSTEM,
 	}
 	public const int DAY_LIMIT_NONE = 255;
 	public CFixedBannerData.LINK_CATEGORY linkCategory;

@@ -19,6 +19,7 @@ public class CFixedItemData
 		QUICK_SUPPLY,																	/* 消費アイテム（戦闘中のUI経由では使用できない）。*/
 		PARTNER_CHARA,																	/* パートナーカード */
 		NUM,                                                                            /* カテゴリの数。*/
+		ACCE = ACCESSORY,
 	};
 
 	public static bool IsItemCategoryValid(ITEM_CATEGORY_TAG tag)
@@ -98,6 +99,8 @@ public class CFixedItemData
         ITEM_CATEGORY_ULTRA_GRADE_MATERIA,
 
 		MAX_ITEM_CATEGORY,
+		EQUIPMENT = ITEM_CATEGORY_ACCE,
+		NUM = MAX_ITEM_CATEGORY,
 	};
 	public static readonly string[] MaterialCategoryName = new string[]
 	{

@@ -349,6 +349,8 @@ public static partial class CGameData
 		AT = ATTACK,
 		TP = GATHER,
 		NUM_ADD = NUM_SINGLE,
+		ST = CHANGEABLE_TOP,
+		BATTLE_ATTACK = CHANGEABLE_TOP,
 	}
 	private enum GROWTH_TYPE_OFFSET
 	{

@@ -51,7 +51,11 @@ public class CSceneManager : MonoBehaviour
         /// <summary>
         /// MM_TOP is an alias of MM_MAIN, so it shares that value and scene name.
         /// </summary>
-        MM_TOP = MM_MAIN
+        MM_TOP = MM_MAIN,
+
+        // メインメニューから移れるシーンの範囲(調合から最後のシーンまで)
+        MM_ORIGIN = MIX,
+        MM_END = NUM,
     };
 
     /// <summary>
