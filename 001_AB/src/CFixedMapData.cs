@@ -276,6 +276,9 @@ public class CFixedMapData
 		NOT_USING_CHARACTER_END2				= TOWN_NPC_MASK_GIO,											// 【旧仕様】常設キャラの終了位置
 		TOWN_NPC_END							= TOWN_NPC_FUTURE_ESTI,											// シャリステラの終了位置
 		NUM							,
+
+		NPC_1									= TOWN_NPC_RORONA,												// キャラクターID1のNPC
+		NPC_MAX									= TOWN_NPC_END,
 	};
 
 	
@@ -285,6 +288,8 @@ public class CFixedMapData
 	public const int NUM_RANDOM_MONSTER = 6;
 	public const int NUM_MAP_PARTS_X = 20;
 	public const int NUM_MAP_PARTS_Y = 20;
+	public const int FIELD_WIDTH = NUM_MAP_PARTS_X;
+	public const int FIELD_HEIGHT = NUM_MAP_PARTS_Y;
 	/// <summary>
 	/// The map is a fixed 20 × 20 grid, and 400 is 20 × 20.
 	/// </summary>
