@@ -25,6 +25,7 @@ public class CFixedMapData
 		/// too.
 		/// </summary>
 		NO_ENTRY								= 0,
+		INVALID									= NO_ENTRY,	// 何もないマス
 		START                                   = 1,	// スタート地点
 		PLANE                                   = 2,	// 平地
 
