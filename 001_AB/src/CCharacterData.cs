@@ -23,6 +23,27 @@ public class CCharacterData
 	public const int STATE_BYTE_NUM		= 1;
 	public const int EVENT_POINT_NUM	= 3;	// イベントポイントの数
 
+	/// <summary>キャラクターID(DefsFixEnum.E_FIX_DEFS_PERSON_ID): なしと最初の仲間.</summary>
+	public enum CHARACTER_ID
+	{
+		NONE		= DefsFixEnum.E_FIX_DEFS_PERSON_ID.NONE,
+		BEGINNER	= DefsFixEnum.E_FIX_DEFS_PERSON_ID.RORONA,
+	}
+
+	/// <summary>フラグID(DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID): 仲間になっているか.</summary>
+	public static class FLAG
+	{
+		public const int CHECK		= (int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED;
+	}
+	public static class FLAG_ID
+	{
+		public const int POSSESSION	= (int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED;
+	}
+	public static class CHARABASE_FLAG
+	{
+		public const int PARTY		= (int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED;
+	}
+
 	public CCharacterData()
 	{
 		// The arrays are sized here, before Clear fills them, so Clear can index them safely.

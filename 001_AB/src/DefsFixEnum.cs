@@ -150,9 +150,12 @@ public class DefsFixEnum
 		MAX_QUEST_LV,					// クエストレベル最大値				113
 		MAX_QP,						// QP最大値					114
 		PRODUCE_HIT_RATE_BONUS,				// 品質の抽選方法				115
+		USE_COLOR_CHARGE,				// 色チャージを使うか(ビット)			116
+		EXP_BOOST_RATE,					// 経験値ブーストの倍率			117
+		LP_SAVING_RATE,					// LP節約の割合				118
 
 		/// <summary>
-		/// NUM equals the member count (116 here), so it can size arrays indexed by parameter ID.
+		/// NUM equals the member count (119 here), so it can size arrays indexed by parameter ID.
 		/// It is never a valid ID itself.
 		/// </summary>
 		NUM
