@@ -4,9 +4,7 @@ using System;
 
 using UnityEngine;
 
-using SMMP;
 
-using Status;
 
 using Mobage;
 
@@ -673,7 +671,7 @@ public class CMMPostQuestScene : CMainMenuSceneBase
         else
         {
             S_RECV_SYNC_PLAYER_DATA param = _param as S_RECV_SYNC_PLAYER_DATA;
-            message = WebUtil.GetErrorString((uint)SMMP.E_CONNECT_ERROR.SYNC_PLAYER , param.PROTO_RESULT);
+            message = WebUtil.GetErrorString((int)E_PROTO.SYNC_PLAYER , param.PROTO_RESULT);
             isCritical = true;
         }
 
@@ -1089,7 +1087,7 @@ public class CMMPostQuestScene : CMainMenuSceneBase
         {
             // データ通信
             S_SEND_FRIEND_COMMAND_DATA SEND_DATA = new S_SEND_FRIEND_COMMAND_DATA();
-            SEND_DATA.COMMAND = (byte)FRIEND_COMMAND_TYPE.OFFER;
+            SEND_DATA.COMMAND = (byte)DefsFixEnum.E_FIX_DEFS_FRIEND_COMMAND.REQUEST;
             SEND_DATA.FRIEND_ID = friendData.GetFriendID();
 
             CProtocolMgr.RegCallBack(E_PROTO.FRIEND_COMMAND, CB_FRIEND_REQUEST_S, CB_FRIEND_REQUEST_F);
@@ -1153,7 +1151,7 @@ public class CMMPostQuestScene : CMainMenuSceneBase
 			}
 			else
 			{
-	            message = WebUtil.GetErrorString((uint)SMMP.E_CONNECT_ERROR.FRIEND_COMMAND, param.PROTO_RESULT);
+	            message = WebUtil.GetErrorString((int)E_PROTO.FRIEND_COMMAND, param.PROTO_RESULT);
 				isCritical = true;
 			}
         }
@@ -1255,7 +1253,7 @@ public class CMMPostQuestScene : CMainMenuSceneBase
         else
         {
             S_RECV_CHECK_EVENTREQUEST_DATA param = _param as S_RECV_CHECK_EVENTREQUEST_DATA;
-            message = WebUtil.GetErrorString((uint)SMMP.E_CONNECT_ERROR.CHECK_EVENTREQUEST, param.PROTO_RESULT);
+            message = WebUtil.GetErrorString((int)E_PROTO.CHECK_EVENTREQUEST, param.PROTO_RESULT);
             isCritical = true;
         }
 
@@ -1328,7 +1326,7 @@ public class CMMPostQuestScene : CMainMenuSceneBase
         else
         {
             S_RECV_UPDATE_EDIT_DATA param = _param as S_RECV_UPDATE_EDIT_DATA;
-            message = WebUtil.GetErrorString((uint)SMMP.E_CONNECT_ERROR.UPDATE_EDIT, param.PROTO_RESULT);
+            message = WebUtil.GetErrorString((int)E_PROTO.UPDATE_EDIT, param.PROTO_RESULT);
             isCritical = true;
         }
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using TALVORA.Mst;
-using Mst;
 
 /// <summary>
 /// Scene that sends the quest start request once, then loads the quest scene on success or shows an

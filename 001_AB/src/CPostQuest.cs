@@ -5,6 +5,9 @@ public class CPostQuest
 {
 	public const int NUM_TREASURE = 15;
 
+	// 報酬の数（メイン＋サブクエスト）
+	public const int BONUS_MAX = 1 + CFixedQuestData.NUM_SUB_QUEST;
+
 	public int questID;
 
 	public CFixedQuestData questData;

@@ -334,6 +334,8 @@ public partial class CQuestCard
 	//-----------------------------------------
 	public const int WIDTH  = 196;
 	public const int HEIGHT = 272;
+	// カードの高さの半分（手札の表示位置）
+	private const int HALF_MINIMUM_HEIGHT = HEIGHT / 2;
 	public const int SELECTED_OFFSET = 20;
 	public const float SKILL_WIDTH_HEIGHT_RATE = 0.7207031f;
 	/// <summary>

@@ -1022,7 +1022,7 @@ public abstract class CQuestCreature
 	{
 		// An invalid direction is ignored silently, without an assert, so the current facing is
 		// kept.
-		if (direction == DIRECTION.DIRECTION_INVALID)
+		if (direction == DIRECTION.DIRECTION_ERROR)
 		{
 			return;
 		}

@@ -256,6 +256,15 @@ public partial class CQuestInertiaScroll : CInertiaScrollBase<CQuestInertiaScrol
 									);
 	}
 	
+	/// 移動制限　カメラの注視点（位置－オフセット）を領域内に収める
+	private void AdjustmentValue(ref Vector3 position)
+	{
+		Vector3 focus = position - cameraOffset;
+		focus.x = Global.Range(focus.x, minDomain.x, maxDomain.x);
+		focus.z = Global.Range(focus.z, minDomain.z, maxDomain.z);
+		position = focus + cameraOffset;
+	}
+
 	/// 移動制限
 	public void SetDomain(Vector3 max, Vector3 min)
 	{

@@ -1,4 +1,4 @@
-using DefsFixEnum;
+using static DefsFixEnum;
 using System;
 using UnityEngine;
 
@@ -937,7 +937,7 @@ public class CQuestMap
 								{
 									Global.Assert(false);
 								}
-								else if (state != E_FIX_DEFS_BUILDING_STATE.NULL)
+								else if (state != E_FIX_DEFS_BUILDING_STATE.HIDDEN)
 								{
 									CFixedFacilityData fixedFacilityData = CGameData.GetFixedFacilityData(additionalInformation);
 									if (fixedFacilityData == null)
@@ -992,7 +992,7 @@ public class CQuestMap
 								{
 									Global.Assert(false);
 								}
-								else if (state2 != E_FIX_DEFS_BUILDING_STATE.NULL)
+								else if (state2 != E_FIX_DEFS_BUILDING_STATE.HIDDEN)
 								{
 									CFixedFacilityData fixedFacilityData2 = CGameData.GetFixedFacilityData(additionalInformation2);
 									if (fixedFacilityData2 == null)

@@ -459,7 +459,7 @@ public class CQuestPlayer : CQuestCreature
 		}
 
 		// The base class receives all member models, including null entries for empty slots.
-		base.Initialize( CQuestCreature.TYPE.PLAYER, 0, map, nX, nZ, DIRECTION.DIRECTION_DOWN, arrayModel, true, false, isColorChargeValid );
+		base.Initialize( CQuestCreature.TYPE.PLAYER, 0, map, nX, nZ, DIRECTION.DIRECTION_DOWN, arrayModel, true, false, isColorChargeValid, 0 );
 		isBossQuest	= false;
 	}
 

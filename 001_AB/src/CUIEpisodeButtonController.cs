@@ -1,5 +1,5 @@
 using UnityEngine;
-using DefsFixEnum;
+using static DefsFixEnum;
 
 /// <summary>
 /// An episode button on the quest map. It shows either a numbered normal button or a character

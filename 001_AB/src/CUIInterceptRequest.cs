@@ -1,6 +1,4 @@
 using UnityEngine;
-using CUIUtl;
-using Util = CUIUtl.Util;
 
 public class CUIInterceptRequest : CUIParts {
 	public override void OnClick(int userId) {
@@ -73,14 +71,14 @@ public class CUIInterceptRequest : CUIParts {
 		UILabel lblLpNum = uiParts.transform.FindChild("LblLPNum").GetComponent<UILabel>();
 		lblLpNum.text = lpCost.ToString();
 		//--reward---------------------
-		CGameData.REWARD_CATEGORY rewardType = fixedQuestData.GetClearRewardType(0);
+		CGameData.REWARD_CATEGORY rewardType = fixedQuestData.GetClearRewardType(0, CGameData.IsExtendedQuestMode());
 		GameObject goRewardMoney = uiParts.transform.FindChild("RewardMoney").gameObject;
 		GameObject goRewardItem = uiParts.transform.FindChild("RewardItem").gameObject;
 		if(rewardType == CGameData.REWARD_CATEGORY.ITEM) {
 			goRewardMoney.SetActive(false);
 			goRewardItem.SetActive(true);
 			//現状は１アイテムのみ対応
-			int rewardID = fixedQuestData.GetClearRewardValue(0);
+			int rewardID = fixedQuestData.GetClearRewardValue(0, CGameData.IsExtendedQuestMode());
 			CFixedRewardData fixedRewardData = CGameData.GetFixedRewardData(rewardID);
 			int itemID = fixedRewardData.regularItemID;
 			CFixedItemData fixedItemData = CGameData.GetFixedItemData(itemID);
@@ -132,7 +130,7 @@ public class CUIInterceptRequest : CUIParts {
 				Global.Warn();
 			}
 
-			lblMoneyNum.text = fixedQuestData.GetClearRewardValue(0).ToString();
+			lblMoneyNum.text = fixedQuestData.GetClearRewardValue(0, CGameData.IsExtendedQuestMode()).ToString();
 		}
 		//-------------------
 		UpdateLimitTime();
@@ -213,8 +211,8 @@ public class CUIInterceptRequest : CUIParts {
 														// leaving the shop goes back to the edit main
 														// screen.
 														CMainMenuSceneBase.returnState.scene = CSceneManager.SCENE.MM_EDIT;
-														CMainMenuSceneBase.returnState.state = (int)CUIManager.UI_PARTS_ID.MM_EDIT_MAIN;
-														CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck(CSceneManager.SCENE.MM_SHOP, (int)CUIManager.UI_PARTS_ID.MM_SHOP_MONEY_MAIN);
+														CMainMenuSceneBase.returnState.state = (int)CMMTownScene.STATE.TOWN_MAIN;
+														CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck(CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.RECOVER_LP);
 													}
 												});
 											}
@@ -234,9 +232,9 @@ public class CUIInterceptRequest : CUIParts {
 														CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck(CSceneManager.SCENE.MIX);//早期補完
 													} else {
 														CMainMenuSceneBase.returnState.scene = CSceneManager.SCENE.MM_EDIT;
-														CMainMenuSceneBase.returnState.state = (int)CUIManager.UI_PARTS_ID.MM_EDIT_MAIN;
+														CMainMenuSceneBase.returnState.state = (int)CMMTownScene.STATE.TOWN_MAIN;
 														CMainMenuSceneBase.returnState.parameter = CGameData.CalculateRequirementExpandContainerCount(0);
-														CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck(CSceneManager.SCENE.MM_SHOP, (int)CUIManager.UI_PARTS_ID.MM_SHOP_GEM_MAIN);
+														CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck(CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.EXPAND_CONTAINER);
 													}
 												});
 											}

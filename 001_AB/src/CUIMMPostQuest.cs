@@ -131,7 +131,7 @@ public class CUIMMPostQuest : CUIParts
 		public Transform trTreasure;
 		public float animCnt;
 	};
-	CAnimTreasure[] animTreasure	= new CAnimTreasure[CPostQuest.TREASURE_MAX]
+	CAnimTreasure[] animTreasure	= new CAnimTreasure[CPostQuest.NUM_TREASURE]
 		{
 			new CAnimTreasure(),
 			new CAnimTreasure(),
@@ -167,7 +167,7 @@ public class CUIMMPostQuest : CUIParts
 	GameObject[] goSprBonusCheck	= new GameObject[CPostQuest.BONUS_MAX];
 	GameObject[] goSprBonusStar		= new GameObject[CPostQuest.BONUS_MAX];
 	GameObject goTreasureWindow;
-	CTreasure[] cTreasure			= new CTreasure[CPostQuest.TREASURE_MAX];
+	CTreasure[] cTreasure			= new CTreasure[CPostQuest.NUM_TREASURE];
 	GameObject goDetailWindow;
 	UILabel[] lblLblLine			= new UILabel[NUM_DETAILE_LINE];
 	UISprite[] sprSpr				= new UISprite[NUM_RANKUP];
@@ -430,7 +430,7 @@ public class CUIMMPostQuest : CUIParts
 	//--------------------------------------------------
 	void UpdateAnimTreasure()
 	{
-		for( int i = 0; i < CPostQuest.TREASURE_MAX; i++ )
+		for( int i = 0; i < CPostQuest.NUM_TREASURE; i++ )
 		{
 			if( animTreasure[ i ].trTreasure == null ) continue;
 
@@ -510,7 +510,7 @@ public class CUIMMPostQuest : CUIParts
 		//------------------------------
 		Transform trTreasureWindow = trUiParts.FindChild( "TreasureWindow" );
 		goTreasureWindow = trTreasureWindow.gameObject;
-		for( int i = 0; i < CPostQuest.TREASURE_MAX; i++ )
+		for( int i = 0; i < CPostQuest.NUM_TREASURE; i++ )
 		{
 			cTreasure[ i ] = new CTreasure();
 			cTreasure[ i ].goSprTreasure = trTreasureWindow.FindChild( "SprTreasure" + i.ToString( "00" ) ).gameObject;
@@ -645,7 +645,7 @@ public class CUIMMPostQuest : CUIParts
 		// gaps.
 		for( int i = 0; i < CPostQuest.BONUS_MAX; i++ )
 		{
-			if( postQuest.questData.GetClearRewardType( i, CGameData.IsExtendedQuestMode() ) == CFixedQuestData.CLEAR_REWARD.NONE ) continue;
+			if( postQuest.questData.GetClearRewardType( i, CGameData.IsExtendedQuestMode() ) == CGameData.REWARD_CATEGORY.NONE ) continue;
 			if( i == 0 )
 			{
 				if( CGameData.IsInterceptQuest() || isEpisodeCategoryDay )
@@ -707,7 +707,7 @@ public class CUIMMPostQuest : CUIParts
 		int oldGetCount = 0;
 		for( int i = 0; i < CPostQuest.BONUS_MAX; i++ )
 		{
-			if( postQuest.questData.GetClearRewardType( i, CGameData.IsExtendedQuestMode() ) == CFixedQuestData.CLEAR_REWARD.NONE ) continue;
+			if( postQuest.questData.GetClearRewardType( i, CGameData.IsExtendedQuestMode() ) == CGameData.REWARD_CATEGORY.NONE ) continue;
 			if( isReply )
 			{
 				if( postQuest.arrayIsReplyOldCleared[ i ] )
@@ -761,7 +761,7 @@ public class CUIMMPostQuest : CUIParts
 		//------------------------------
 		int treasureIndex = 0;
 		for( ; treasureIndex < postQuest.treasureList.Count
-		    && treasureIndex < CPostQuest.TREASURE_MAX;
+		    && treasureIndex < CPostQuest.NUM_TREASURE;
 		    treasureIndex++ )
 		{
 			CPostQuest.CTreasure prizeData = postQuest.treasureList[ treasureIndex ];
@@ -773,7 +773,7 @@ public class CUIMMPostQuest : CUIParts
 				: "03_icon_treasure";
 		}
 
-		for( ; treasureIndex < CPostQuest.TREASURE_MAX; treasureIndex++ )
+		for( ; treasureIndex < CPostQuest.NUM_TREASURE; treasureIndex++ )
 		{
 			cTreasure[ treasureIndex ].goSprTreasure.SetActive( false );
 		}
@@ -1083,7 +1083,7 @@ public class CUIMMPostQuest : CUIParts
 				// null trStar, and UpdateAnimPerfect skips those.
 				if( i < CPostQuest.BONUS_MAX )
 				{
-					if( postQuest.questData.GetClearRewardType( i, CGameData.IsExtendedQuestMode() ) == CFixedQuestData.CLEAR_REWARD.NONE ) continue;
+					if( postQuest.questData.GetClearRewardType( i, CGameData.IsExtendedQuestMode() ) == CGameData.REWARD_CATEGORY.NONE ) continue;
 					animPerfect[ i ].trStar = goBonusWindow.transform.FindChild( "SprBonusStar" + i );
 				}
 			}

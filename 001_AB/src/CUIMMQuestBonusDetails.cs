@@ -1,5 +1,5 @@
 using UnityEngine;
-using DefsFixEnum;
+using static DefsFixEnum;
 
 // @brief 追加クエスト(クエストボーナス)詳細ボタンUIパーツクラス.
 public class CUIMMQuestBonusDetails : CUIParts
@@ -82,7 +82,7 @@ public class CUIMMQuestBonusDetails : CUIParts
 				if (CGameData.IsExtendedQuestMode())
 				{
 					// ゲリラクエストの場合.
-					if ((int)E_FIX_DEFS_QUEST_CLEAR_RANK.QUEST_CLEAR_SS <= (int)clearRank)
+					if ((int)E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED <= (int)clearRank)
 					{
 						transChild = trans.FindChild("ClearedSprite");
 						transChild.gameObject.SetActive(true);
@@ -91,7 +91,7 @@ public class CUIMMQuestBonusDetails : CUIParts
 				else
 				{
 					// それ以外.
-					if ((int)E_FIX_DEFS_QUEST_CLEAR_RANK.QUEST_CLEAR_B <= (int)clearRank)
+					if ((int)E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED <= (int)clearRank)
 					{
 						transChild = trans.FindChild("ClearedSprite");
 						transChild.gameObject.SetActive(true);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngineEx;
 
 
 //■クエスト詳細のUIパーツクラス
@@ -113,7 +112,7 @@ public class CUIMMQuestDetails : CUIParts
                 if (!CGameData.isLimitedMemberParty(
                         CGameData.GetPlayerData().GetPartyID(),
                         limit0, limit1, limit2,
-                        out limitedMsgID, out limitedCharaID ))
+                        ref limitedMsgID, ref limitedCharaID ))
                 {
                     // The character IDs must be set before GetMessage so the message can
                     // substitute their names.
@@ -498,7 +497,7 @@ public class CUIMMQuestDetails : CUIParts
             CGameData.isLimitedMemberParty(
                     CGameData.GetPlayerData().GetPartyID(),
                     limit0, limit1, limit2,
-                    out limitedMsgID, out limitedCharaID );
+                    ref limitedMsgID, ref limitedCharaID );
 
             if( limit0 == (int)DefsFixEnum.E_FIX_DEFS_QUEST_LIMIT_CONDITION.POWERUP
                 || limit0 == (int)DefsFixEnum.E_FIX_DEFS_QUEST_LIMIT_CONDITION.SALE )

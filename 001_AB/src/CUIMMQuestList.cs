@@ -524,7 +524,7 @@ public class CUIMMQuestList : CUIListRootV_Panel
 							// State 2 together with scene MM_QUEST tells the shop where to return
 							// after recovery or expansion.
 							CMainMenuSceneBase.returnState.state = 2;
-							CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck( CSceneManager.SCENE.MM_SHOP, (int)CUIMMShopSalesScene.COMMAND.SHOP_MANAGER );
+							CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck( CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.RECOVER_LP );
 						}
 					});
 				} );
@@ -552,7 +552,7 @@ public class CUIMMQuestList : CUIListRootV_Panel
 							CMainMenuSceneBase.returnState.scene = CSceneManager.SCENE.MM_QUEST;
 							CMainMenuSceneBase.returnState.state = 2;
 							CMainMenuSceneBase.returnState.parameter = CGameData.CalculateRequirementExpandContainerCount(0);
-							CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck( CSceneManager.SCENE.MM_SHOP, (int)CUIMMShopSalesScene.COMMAND.BUY_TYPE_SELECT );
+							CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck( CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.EXPAND_CONTAINER );
 						}
 					});
 				});

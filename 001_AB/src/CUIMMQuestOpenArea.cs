@@ -198,7 +198,7 @@ public class CUIMMQuestOpenArea : CUIParts {
 				// The move states share one pan: each frame covers 40% of the remaining distance,
 				// and on the 25th frame the map snaps to the target so the easing always ends
 				// exactly there. At 1000 units away, one frame leaves 600, two leave 360.
-				Vector3 targetMapPos = this.mapCtrl.GetMapPosition(this.fixAreaData.displayPosition);
+				Vector3 targetMapPos = this.mapCtrl.GetMapPosition(this.fixAreaData.displayPosition, 0);
 
 				--this.moveCnt;
 				// moveCnt has to be set to NUM_MOVE_CNT before entering a move state; starting at

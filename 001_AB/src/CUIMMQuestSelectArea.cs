@@ -214,7 +214,7 @@ public class CUIMMQuestSelectArea : CUIParts {
 	private bool IsEnableEdit() {
 		// Team edit and area events each unlock once a fixed quest has been cleared at rank
 		// NORMAL_3 or higher.
-		return (CGameData.GetQuestData(103).GetClearRank() >= DefsFixEnum.E_FIX_DEFS_QUEST_RANK.NORMAL_3);
+		return (CGameData.GetQuestData(103).GetClearRank() >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED);
 	}
 
 	private void UpdateEnableEdit() {
@@ -226,7 +226,7 @@ public class CUIMMQuestSelectArea : CUIParts {
 	}
 
 	private bool IsEnableEventQuest() {
-		return (CGameData.GetQuestData(104).GetClearRank() >= DefsFixEnum.E_FIX_DEFS_QUEST_RANK.NORMAL_3);
+		return (CGameData.GetQuestData(104).GetClearRank() >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED);
 	}
 
 	private void UpdateEnableEventQuest() {

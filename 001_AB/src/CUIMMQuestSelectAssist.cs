@@ -139,7 +139,7 @@ public class CUIMMQuestSelectAssist : CUIListRootV_Panel {
 
 			bool isFriend = data.GetState(CFriendData.E_STATUS_FLAG.FRIEND);
 
-			int supportPoint = CGameData.GetFixedParameterData(isFriend ? (int)ParameterType.BONUS_FRIENDS_GP : (int)ParameterType.BONUS_OTHERS_GP).intValue;
+			int supportPoint = CGameData.GetFixedParameterData(isFriend ? (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_POINT_GET_FRIEND : (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_POINT_GET).intValue;
 
 			GameObject obj = CSingleton<CInstanceManager>.Instance.Instantiate(prefabObj) as GameObject;
 			obj.GetComponent<CUIButtonClickAnimation>().SetPartsUserId(
@@ -170,7 +170,7 @@ public class CUIMMQuestSelectAssist : CUIListRootV_Panel {
 			}
 
 			// メインストーリー
-			CFixedParameterData mainStoryParam = CGameData.GetFixedParameterData((int)ParameterType.ACHIEVEMENT_ID_STORY);
+			CFixedParameterData mainStoryParam = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LATEST_MAIN_QUEST_ID);
 			if(mainStoryParam != null) {
 				(obj.transform.FindChild("SprMainQuest")).gameObject.SetActive(data.GetLastMainQuest() == mainStoryParam.intValue);
 			}

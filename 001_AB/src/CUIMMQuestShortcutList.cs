@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CountryData;
 
 /// <summary>
 /// Vertical list of quest shortcuts: a history list and an episode list, one item per row.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CountryData;
 
 /// <summary>
 /// Confirmation panel shown before a quest starts. It holds one flickable page per party, the

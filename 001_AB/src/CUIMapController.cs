@@ -691,7 +691,7 @@ public class CUIMapController : MonoBehaviour
 				}
 				else if(isBossCleared == true)
 				{
-					state = isSubEpiClear ? CUIEpisodeButtonController.STATE.NEW_COMPLETE : CUIEpisodeButtonController.STATE.NEW_POWEROVER;
+					state = isSubEpiClear ? CUIEpisodeButtonController.STATE.PERFECT : CUIEpisodeButtonController.STATE.CLEAR;
 				}
 				else if(isUncleard == true)
 				{
