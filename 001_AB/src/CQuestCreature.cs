@@ -597,9 +597,9 @@ public abstract class CQuestCreature
 			Global.Assert(false);
 			return 0;
 		}
-		// Only the three slots starting at BATTLE_ATTACK are stored; the offset maps them to array
+		// Only the three slots starting at CHANGEABLE_TOP are stored; the offset maps them to array
 		// indices 0..2.
-		int num = parameterID - CGameData.PARAMETER.BATTLE_ATTACK;
+		int num = parameterID - CGameData.PARAMETER.CHANGEABLE_TOP;
 		if (num < 0 || num >= 3)
 		{
 			Global.Assert(false);
@@ -615,7 +615,7 @@ public abstract class CQuestCreature
 			Global.Assert(false);
 			return 0;
 		}
-		int num = parameterID - CGameData.PARAMETER.BATTLE_ATTACK;
+		int num = parameterID - CGameData.PARAMETER.CHANGEABLE_TOP;
 		if (num < 0 || num >= 3)
 		{
 			Global.Assert(false);
@@ -631,7 +631,7 @@ public abstract class CQuestCreature
 			Global.Assert(false);
 			return 0;
 		}
-		int num = parameterID - CGameData.PARAMETER.BATTLE_ATTACK;
+		int num = parameterID - CGameData.PARAMETER.CHANGEABLE_TOP;
 		if (num < 0 || num >= 3)
 		{
 			Global.Assert(false);
@@ -647,7 +647,7 @@ public abstract class CQuestCreature
 			Global.Assert(false);
 			return 0;
 		}
-		int num = parameterID - CGameData.PARAMETER.BATTLE_ATTACK;
+		int num = parameterID - CGameData.PARAMETER.CHANGEABLE_TOP;
 		if (num < 0 || num >= 3)
 		{
 			Global.Assert(false);
@@ -747,7 +747,7 @@ public abstract class CQuestCreature
 		}
 		else
 		{
-			int num = parameterID - CGameData.PARAMETER.BATTLE_ATTACK;
+			int num = parameterID - CGameData.PARAMETER.CHANGEABLE_TOP;
 			if (num < 0 || num >= 3)
 			{
 				Global.Assert(false);
@@ -768,7 +768,7 @@ public abstract class CQuestCreature
 		}
 		else
 		{
-			int num = parameterID - CGameData.PARAMETER.BATTLE_ATTACK;
+			int num = parameterID - CGameData.PARAMETER.CHANGEABLE_TOP;
 			if (num < 0 || num >= 3)
 			{
 				Global.Assert(false);
@@ -789,7 +789,7 @@ public abstract class CQuestCreature
 		}
 		else
 		{
-			int num = parameterID - CGameData.PARAMETER.BATTLE_ATTACK;
+			int num = parameterID - CGameData.PARAMETER.CHANGEABLE_TOP;
 			if (num < 0 || num >= 3)
 			{
 				Global.Assert(false);
@@ -804,7 +804,7 @@ public abstract class CQuestCreature
 
 	public void ClearParameter()
 	{
-		for (CGameData.PARAMETER parameterID = CGameData.PARAMETER.BATTLE_ATTACK; parameterID < CGameData.PARAMETER.BATTLE_ATTACK + 3; parameterID++)
+		for (CGameData.PARAMETER parameterID = CGameData.PARAMETER.CHANGEABLE_TOP; parameterID < CGameData.PARAMETER.CHANGEABLE_TOP + 3; parameterID++)
 		{
 			this.ClearParameter(parameterID);
 		}
@@ -812,7 +812,7 @@ public abstract class CQuestCreature
 
 	public void ClearParameterImmediate()
 	{
-		for (CGameData.PARAMETER parameterID = CGameData.PARAMETER.BATTLE_ATTACK; parameterID < CGameData.PARAMETER.BATTLE_ATTACK + 3; parameterID++)
+		for (CGameData.PARAMETER parameterID = CGameData.PARAMETER.CHANGEABLE_TOP; parameterID < CGameData.PARAMETER.CHANGEABLE_TOP + 3; parameterID++)
 		{
 			this.ClearParameterImmediate(parameterID);
 		}
@@ -820,7 +820,7 @@ public abstract class CQuestCreature
 
 	public void ClearParameterSprite()
 	{
-		for (CGameData.PARAMETER parameterID = CGameData.PARAMETER.BATTLE_ATTACK; parameterID < CGameData.PARAMETER.BATTLE_ATTACK + 3; parameterID++)
+		for (CGameData.PARAMETER parameterID = CGameData.PARAMETER.CHANGEABLE_TOP; parameterID < CGameData.PARAMETER.CHANGEABLE_TOP + 3; parameterID++)
 		{
 			this.ClearParameterSprite(parameterID);
 		}
@@ -884,17 +884,17 @@ public abstract class CQuestCreature
 			}
 			if (this.arrayParameterTerm[i] <= 0)
 			{
-				this.ClearParameter(CGameData.PARAMETER.BATTLE_ATTACK + i);
+				this.ClearParameter(CGameData.PARAMETER.CHANGEABLE_TOP + i);
 			}
 			if (this.arrayParameterTermImmediate[i] <= 0)
 			{
-				this.ClearParameterImmediate(CGameData.PARAMETER.BATTLE_ATTACK + i);
+				this.ClearParameterImmediate(CGameData.PARAMETER.CHANGEABLE_TOP + i);
 			}
 			// The stat icon is shared by the timed and immediate changes, so it is hidden only
 			// once both terms have run out.
 			if (this.arrayParameterTerm[i] <= 0 && this.arrayParameterTermImmediate[i] <= 0)
 			{
-				this.ClearParameterSprite(CGameData.PARAMETER.BATTLE_ATTACK + i);
+				this.ClearParameterSprite(CGameData.PARAMETER.CHANGEABLE_TOP + i);
 			}
 		}
 		this.ClearSuperiority();

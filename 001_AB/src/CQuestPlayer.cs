@@ -81,67 +81,67 @@ public class CQuestPlayer : CQuestCreature
 	public void Initialize(CQuestMap map, int nX, int nZ, bool isColorChargeValid)
 	{
 		activeMember									=   -1;
-		arrayCharacterID								=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayIsMemberValid								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayHasCharacteristic							=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CFixedCharacteristicData.CHARACTERISTIC_MAX+1];
-		arrayHasCharacteristicPartner					=	new int [(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CFixedCharacteristicData.CHARACTERISTIC_MAX+1];
-		arrayMaxHitPoint								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayHitPoint									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arraySkillPoint									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayAttack										=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayDefense									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayGather										=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayCriticalProbability						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arraySPDecreas									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arraySkillBonus									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arraySkillBonusAlt								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arraySkillBonusPartner							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayCriticalBonus								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayCriticalBonusPartner						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayHealingBonus								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayForteSpecies								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE][];
-		arrayDamageAbsorbRate							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayDamageRecoilRate							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayNaturalRecoverRate							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayAttributeAttack							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.ATTRIBUTE.NUM];
-		arrayAttributeDefense							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.ATTRIBUTE.NUM];
-		arrayStatusAilmentProbability					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.STATUS.NUM];
-		arrayStatusAilmentTerm							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.STATUS.NUM];
-		arrayParameterChangeValue						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.PARAMETER.NUM];
-		arrayParameterChangeValueImmediate				=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.PARAMETER.NUM];
-		arrayParameterChangeTerm						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.PARAMETER.NUM];
-		arrayParameterChangeTermImmediate				=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.PARAMETER.NUM];
-		arrayMonsterDropProbability						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CFixedPropertyData.PACKAGE_DROP_ITEM_RANK_SIZE];
-		arrayEffectTermBonus							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayIsInfighter								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
+		arrayCharacterID								=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayIsMemberValid								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayHasCharacteristic							=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CFixedCharacteristicData.CHARACTERISTIC_MAX+1];
+		arrayHasCharacteristicPartner					=	new int [(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CFixedCharacteristicData.CHARACTERISTIC_MAX+1];
+		arrayMaxHitPoint								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayHitPoint									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arraySkillPoint									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayAttack										=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayDefense									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayGather										=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayCriticalProbability						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arraySPDecreas									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arraySkillBonus									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arraySkillBonusAlt								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arraySkillBonusPartner							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayCriticalBonus								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayCriticalBonusPartner						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayHealingBonus								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayForteSpecies								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL][];
+		arrayDamageAbsorbRate							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayDamageRecoilRate							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayNaturalRecoverRate							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayAttributeAttack							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.ATTRIBUTE.NUM];
+		arrayAttributeDefense							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.ATTRIBUTE.NUM];
+		arrayStatusAilmentProbability					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.STATUS.NUM];
+		arrayStatusAilmentTerm							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.STATUS.NUM];
+		arrayParameterChangeValue						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
+		arrayParameterChangeValueImmediate				=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
+		arrayParameterChangeTerm						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
+		arrayParameterChangeTermImmediate				=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
+		arrayMonsterDropProbability						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CFixedPropertyData.PACKAGE_DROP_ITEM_RANK_SIZE];
+		arrayEffectTermBonus							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayIsInfighter								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		arrayColorChargeBonus0							=	new int[(int)CGameData.EQUIPMENT_KIND.NUM, CFixedPropertyData.PROPERTY_PARAM_MAX+1];
 		arrayColorChargeBonus1							=	new int[(int)CGameData.EQUIPMENT_KIND.NUM, CFixedPropertyData.PROPERTY_PARAM_MAX+1];
 		arrayColorChargeBonus2							=	new int[(int)CGameData.EQUIPMENT_KIND.NUM, CFixedPropertyData.PROPERTY_PARAM_MAX+1];
-		arrayMoveCardVariableMinValue					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayMoveCardVariableMaxValue					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayMoveCardVariableMinTerm					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayMoveCardVariableMaxTerm					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayRequestPointBonusMul						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayRequestPointBonusPlus						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayRequestDamageBonusMul						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayRequestDamageBonusPlus						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayRequestParameterBonus						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CFixedPropertyData.PACKAGE_GENIE_PARAM_IN1_SIZE];
-		arrayEventParameterBonus						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CFixedPropertyData.PACKAGE_GENIE_PARAM_IN1_SIZE];
-		CModel[] arrayModel								=	new CModel[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayRecoverSkillPointTurnEnd					=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		reactingCount									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayGatherCount								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayEarnCount									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayPasserCount								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayAntiBadCount								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayColorCharge								=   new CGameData.COLOR_CHARGE[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayAwaked										=   new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayAwakeWeapon								=   new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
+		arrayMoveCardVariableMinValue					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayMoveCardVariableMaxValue					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayMoveCardVariableMinTerm					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayMoveCardVariableMaxTerm					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayRequestPointBonusMul						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayRequestPointBonusPlus						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayRequestDamageBonusMul						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayRequestDamageBonusPlus						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayRequestParameterBonus						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CFixedPropertyData.PACKAGE_GENIE_PARAM_IN1_SIZE];
+		arrayEventParameterBonus						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CFixedPropertyData.PACKAGE_GENIE_PARAM_IN1_SIZE];
+		CModel[] arrayModel								=	new CModel[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayRecoverSkillPointTurnEnd					=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		reactingCount									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayGatherCount								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayEarnCount									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayPasserCount								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayAntiBadCount								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayColorCharge								=   new CGameData.COLOR_CHARGE[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayAwaked										=   new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayAwakeWeapon								=   new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 
 		// 魔力強化パラメータを取得
 		int nCharacteristicBoldness 					=   CGameData.GetFixedParameterData((int)CFixedParameterDataManager.PARAM_ID.BOLDNESS_FACTOR).intValue;
 
-		for (int i = 0; i < (int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++i)
+		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			int nCharacter 		=   CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)i);
 			arrayCharacterID[i]	=	nCharacter;
@@ -345,7 +345,7 @@ public class CQuestPlayer : CQuestCreature
 		{
 			// The friend helper always occupies the slot just past the active party, index
 			// NUM_ACTIVE_PLAYER.
-			int nIndex = (int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;
+			int nIndex = (int)CPartyData.MEMBER.NUM;
 			CFriendCharacterData friendCharacter = CGameData.GetFriendCharacterData();
 			int nCharacter		=	friendCharacter.GetCharacterID();
 			arrayCharacterID[nIndex]=nCharacter;
@@ -489,7 +489,7 @@ public class CQuestPlayer : CQuestCreature
 	public int GetNextActiveMember(bool change)
 	{
 		int nMember		=	activeMember;
-		for (int i = 0; i < (int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++i)
+		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			// This indexes with activeMember directly, so it needs a valid active member when
 			// called.
@@ -500,7 +500,7 @@ public class CQuestPlayer : CQuestCreature
 			}
 
 			++nMember;
-			nMember	%=	(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;
+			nMember	%=	(int)CPartyData.MEMBER.NUM;
 		}
 		return -1;
 	}
@@ -523,7 +523,7 @@ public class CQuestPlayer : CQuestCreature
 
 	public int GetCharacterMemberIndex(int characterID)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			// Only party slots 0 to 2 are searched, never the friend slot. It returns -1 when not
 			// found.
@@ -631,7 +631,7 @@ public class CQuestPlayer : CQuestCreature
 	// アイテム強化が可能かどうか
 	public bool				IsAbleToImproveItem()
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(GetCharacterID(i))==false)																		continue;
 			if(GetHitPoint(i) <= 0)																											continue;
@@ -808,7 +808,7 @@ public class CQuestPlayer : CQuestCreature
 	
 	public void AddHitPointAll(int addValue)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 			if(arrayHitPoint[i] <= 0)	continue;
@@ -842,7 +842,7 @@ public class CQuestPlayer : CQuestCreature
 
 	public void SubHitPointAll(int subValue)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 			if(arrayHitPoint[i] <= 0)	continue;
@@ -892,7 +892,7 @@ public class CQuestPlayer : CQuestCreature
 
 	public void ResurrectAll()
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 
@@ -933,7 +933,7 @@ public class CQuestPlayer : CQuestCreature
 	}
 	public void SetSkillPointAll(int value)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 
@@ -958,7 +958,7 @@ public class CQuestPlayer : CQuestCreature
 	}
 	public void AddSkillPointAll(int addValue)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 			
@@ -984,7 +984,7 @@ public class CQuestPlayer : CQuestCreature
 	
 	public void SubSkillPointAll(int subValue)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 			
@@ -1007,7 +1007,7 @@ public class CQuestPlayer : CQuestCreature
 	}
 	public void SetRecoverSkillPointTurnEndAll(int value)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 
@@ -1028,7 +1028,7 @@ public class CQuestPlayer : CQuestCreature
 	public bool IsPretentious(int memberIndex)
 	{
 		if(HasCharacteristic(memberIndex, CFixedCharacteristicDataManager.CHARACTERISTIC_ID.PRETENTIOUSNESS)==false)				return false;
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			int nCharacter	=	arrayCharacterID[i];
 			if(CGameData.IsCharacterIDValid(nCharacter)==false)	continue;
@@ -1131,7 +1131,7 @@ public class CQuestPlayer : CQuestCreature
 		// among slots 0 to 2 adds its own table's bonus, so one dead member removes only its
 		// share. For example, members 0 and 2 alive add Bonus0 and Bonus2.
 		CGameData.EQUIPMENT_KIND kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
-		for (int i = 0; i < (int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++i)
+		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_0)
 			{
@@ -1257,7 +1257,7 @@ public class CQuestPlayer : CQuestCreature
 		}
 
 		CGameData.EQUIPMENT_KIND kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
-		for (int i = 0; i < (int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++i)
+		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_0)
 			{
@@ -1376,7 +1376,7 @@ public class CQuestPlayer : CQuestCreature
 		}
 
 		CGameData.EQUIPMENT_KIND kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
-		for (int i = 0; i < (int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++i)
+		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_0)
 			{
@@ -1603,7 +1603,7 @@ public class CQuestPlayer : CQuestCreature
 		bool isValid	=	false;
 		// The loop writes the same slot each pass. The result is true whenever at least one party
 		// slot exists.
-		for ( int ii = 0; ii < ( int )CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++ii ) 
+		for ( int ii = 0; ii < ( int )CPartyData.MEMBER.NUM; ++ii ) 
 		{
 			isValid	=	true;
 			arrayParameterChangeValue[menberIndex, (int)parameterID]	  =	parameterDifference;
@@ -1631,7 +1631,7 @@ public class CQuestPlayer : CQuestCreature
 		}
 		
 		bool isValid = false;
-		for ( int ii = 0; ii < ( int )CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++ii ) 
+		for ( int ii = 0; ii < ( int )CPartyData.MEMBER.NUM; ++ii ) 
 		{
 			isValid	=	true;
 			arrayParameterChangeValueImmediate[menberIndex, (int)parameterID]	=	parameterDifference;
@@ -2096,12 +2096,12 @@ public class CQuestPlayer : CQuestCreature
 	{
 		// Party validity is recomputed on each call: a valid ID and HP above 0. The friend slot
 		// needs only a valid ID.
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			arrayIsMemberValid[i]	=	CGameData.IsCharacterIDValid(arrayCharacterID[i]) && arrayHitPoint[i] > 0;
 		}
 
-		arrayIsMemberValid[(int)CPartyData.MEMBER.EX_MEMBER] = CGameData.IsCharacterIDValid(arrayCharacterID[(int)CPartyData.MEMBER.EX_MEMBER]);
+		arrayIsMemberValid[(int)CPartyData.MEMBER.MEMBER_FRIEND] = CGameData.IsCharacterIDValid(arrayCharacterID[(int)CPartyData.MEMBER.MEMBER_FRIEND]);
 
 		// This returns the internal array itself, so callers see later refreshes and share any
 		// changes they make.

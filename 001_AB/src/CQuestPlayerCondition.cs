@@ -11,7 +11,7 @@ public class CQuestPlayerCondition
 		// below CPartyData.MEMBER.NUM.
 		this.arrayHitPoint = new int[(int)CPartyData.MEMBER.NUM];
 		this.arraySkillPoint = new int[(int)CPartyData.MEMBER.NUM];
-		// The temporary-parameter arrays hold exactly three slots, indexed from PARAMETER.ST
+		// The temporary-parameter arrays hold exactly three slots, indexed from PARAMETER.CHANGEABLE_TOP
 		// upward; the getters and setters reject any index outside 0 to 2.
 		this.arrayParameterDifference = new int[3];
 		this.arrayParameterDifferenceImmediate = new int[3];
@@ -227,11 +227,11 @@ public class CQuestPlayerCondition
 			return 0;
 		}
 
-		// Maps the parameter to a slot relative to ST; for example ST gives 0 and the next two
+		// Maps the parameter to a slot relative to CHANGEABLE_TOP; for example CHANGEABLE_TOP gives 0 and the next two
 		// parameters give 1 and 2.
-		int index = (int)parameterID - (int)CGameData.PARAMETER.ST;
+		int index = (int)parameterID - (int)CGameData.PARAMETER.CHANGEABLE_TOP;
 		// This second check guards the array even if IsTemporaryChangeableParameter accepts a
-		// parameter outside the three slots after ST.
+		// parameter outside the three slots after CHANGEABLE_TOP.
 		if ((index < 0) || (3 <= index)) {
 			Global.Assert(false);
 			return 0;
@@ -250,7 +250,7 @@ public class CQuestPlayerCondition
 			return 0;
 		}
 
-		int index = (int)parameterID - (int)CGameData.PARAMETER.ST;
+		int index = (int)parameterID - (int)CGameData.PARAMETER.CHANGEABLE_TOP;
 		if ((index < 0) || (3 <= index)) {
 			Global.Assert(false);
 			return 0;
@@ -269,7 +269,7 @@ public class CQuestPlayerCondition
 			return 0;
 		}
 
-		int index = (int)parameterID - (int)CGameData.PARAMETER.ST;
+		int index = (int)parameterID - (int)CGameData.PARAMETER.CHANGEABLE_TOP;
 		if ((index < 0) || (3 <= index)) {
 			Global.Assert(false);
 			return 0;
@@ -288,7 +288,7 @@ public class CQuestPlayerCondition
 			return 0;
 		}
 
-		int index = (int)parameterID - (int)CGameData.PARAMETER.ST;
+		int index = (int)parameterID - (int)CGameData.PARAMETER.CHANGEABLE_TOP;
 		if ((index < 0) || (3 <= index)) {
 			Global.Assert(false);
 			return 0;
@@ -308,7 +308,7 @@ public class CQuestPlayerCondition
 			return;
 		}
 
-		int index = (int)parameterID - (int)CGameData.PARAMETER.ST;
+		int index = (int)parameterID - (int)CGameData.PARAMETER.CHANGEABLE_TOP;
 		if ((index < 0) || (3 <= index)) {
 			Global.Assert(false);
 			return;
@@ -331,7 +331,7 @@ public class CQuestPlayerCondition
 			return;
 		}
 
-		int index = (int)parameterID - (int)CGameData.PARAMETER.ST;
+		int index = (int)parameterID - (int)CGameData.PARAMETER.CHANGEABLE_TOP;
 		if ((index < 0) || (3 <= index)) {
 			Global.Assert(false);
 			return;
