@@ -312,7 +312,7 @@ public class CQuest : MonoBehaviour
 			}
 			break;
 		case PHASE.LOAD_CARD_WAIT:
-			if (!CMoveCardLoader.Load() && !CSkillCardLoader.Load())
+			if (!CMoveCardLoader.Cache() && !CSkillCardLoader.Load())
 			{
 				phase = PHASE.INITIALIZE_CREATURE;
 			}
@@ -449,6 +449,7 @@ public class CQuest : MonoBehaviour
 		CCharacterModelLoader.Initialize();
 		CWeaponModelLoader.Initialize();
 		CMonsterModelLoader.Initialize();
+		// 移動カードの絵を持つ全キャラクター分（絵も読む）
 		CMoveCardLoader.Initialize(true);
 		CSkillCardLoader.Initialize();
 
@@ -461,10 +462,6 @@ public class CQuest : MonoBehaviour
 			}
 			CCharacterModelLoader.Add(CGameData.GetActivePartyCharaModelID((CPartyData.MEMBER)i));
 			CWeaponModelLoader.Add(characterID, CGameData.GetActivePartyWeaponModelID((CPartyData.MEMBER)i));
-			if (i < (int)CPartyData.MEMBER.NUM)
-			{
-				CMoveCardLoader.Add(characterID);
-			}
 
 			// 装備のスキルカード
 			for (int e = 0; e < 3; ++e)

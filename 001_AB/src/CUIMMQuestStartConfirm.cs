@@ -38,7 +38,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 	}
 	
 	/// <summary>
-	/// Fluent options. initPartyID is the page shown first and must lie in 0..MAX_PARTIES-1, since
+	/// Fluent options. initPartyID is the page shown first and must lie in 0..MAX_PARTY_DATA-1, since
 	/// it indexes cPartys directly.
 	/// </summary>
 	public class Description
@@ -71,8 +71,8 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
     {
     	public Transform transParty;
     	public UILabel lblLblParty;
-    	public GameObject[] goStlMem = new GameObject[(int)CCharacterData.MAX_PARTY_MEMBERS];
-        public UITexture[] texStlMem = new UITexture[ (int)CCharacterData.MAX_PARTY_MEMBERS ];
+    	public GameObject[] goStlMem = new GameObject[(int)CPartyData.MEMBER.NUM];
+        public UITexture[] texStlMem = new UITexture[ (int)CPartyData.MEMBER.NUM ];
     	public GameObject goSprAssist;
     	public GameObject goSprCostOver;
     	public GameObject goSprLimited;
@@ -84,14 +84,14 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
     	/// limit message is built.
     	/// </summary>
     	public byte[] limitedCharaID = new byte[ 3 ];
-    	public GameObject[] goSprEquipKind = new GameObject[ CCharacterData.MAX_PARTY_MEMBERS ];
-    	public UISprite[] sprSprEquipKind = new UISprite[ CCharacterData.MAX_PARTY_MEMBERS ];
+    	public GameObject[] goSprEquipKind = new GameObject[ (int)CPartyData.MEMBER.NUM ];
+    	public UISprite[] sprSprEquipKind = new UISprite[ (int)CPartyData.MEMBER.NUM ];
     };
     
     /// <summary>
-    /// Equals MAX_PARTIES, so every party gets a page.
+    /// Equals MAX_PARTY_DATA, so every party gets a page.
     /// </summary>
-    private const int NUM_CONFIRM_PARTY = (int)CCharacterData.MAX_PARTIES;
+    private const int NUM_CONFIRM_PARTY = DefsConst.MAX_PARTY_DATA;
     // 開始前表示
     private GameObject goStartConfirm;
     private UILabel lblLblQuestName;
@@ -101,11 +101,11 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
     
      // 所持アイテム
     private GameObject goBtnSelItem;
-    private GameObject[] goStlSelItem = new GameObject[ CQuestData.MAX_SELECT_ITEM_NUM ];
-    private UITexture[] texStlSelItem = new UITexture[ CQuestData.MAX_SELECT_ITEM_NUM ];
-    private GameObject[] goSprSelItemLock = new GameObject[ CQuestData.MAX_SELECT_ITEM_NUM ];
-    private GameObject[] goSprSelItemPlus = new GameObject[ CQuestData.MAX_SELECT_ITEM_NUM ];
-    private GameObject[] goSprSelFixItemLock = new GameObject[ CQuestData.MAX_SELECT_ITEM_NUM ];
+    private GameObject[] goStlSelItem = new GameObject[ DefsConst.MAX_BASKET_DATA ];
+    private UITexture[] texStlSelItem = new UITexture[ DefsConst.MAX_BASKET_DATA ];
+    private GameObject[] goSprSelItemLock = new GameObject[ DefsConst.MAX_BASKET_DATA ];
+    private GameObject[] goSprSelItemPlus = new GameObject[ DefsConst.MAX_BASKET_DATA ];
+    private GameObject[] goSprSelFixItemLock = new GameObject[ DefsConst.MAX_BASKET_DATA ];
 
     private UILabel lblLblLPNum;
 
@@ -197,7 +197,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 		    cPartys[i] = new CParty();
 			cPartys[i].transParty = uiPartsList[ (int)PARTS.START_CONFIRM_PARTY + i ].transform;
 		    cPartys[i].lblLblParty = cPartys[i].transParty.FindChild("LblParty").GetComponent<UILabel>();
-		    for( int j = 0 ; j < (int)CCharacterData.MAX_PARTY_MEMBERS ; j++ )
+		    for( int j = 0 ; j < (int)CPartyData.MEMBER.NUM ; j++ )
 		    {
 		        cPartys[i].goStlMem[j] = cPartys[i].transParty.FindChild("StlMem" + j).gameObject;
 		        cPartys[i].texStlMem[j] = cPartys[i].goStlMem[j].GetComponent<UITexture>();
@@ -205,7 +205,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 		    cPartys[i].goSprAssist = cPartys[i].transParty.FindChild("SprAssist").gameObject;
 		    cPartys[i].goSprCostOver = cPartys[i].transParty.FindChild("SprCostOver").gameObject;
 		    cPartys[i].goSprLimited = cPartys[i].transParty.FindChild("SprLimited").gameObject;
-		    for( int j = 0 ; j < (int)CCharacterData.MAX_PARTY_MEMBERS ; j++ )
+		    for( int j = 0 ; j < (int)CPartyData.MEMBER.NUM ; j++ )
 		    {
 		        cPartys[i].goSprEquipKind[j] = cPartys[i].transParty.FindChild("SprEquipKind" + j ).gameObject;
 		        cPartys[i].sprSprEquipKind[j] = cPartys[i].goSprEquipKind[j].GetComponent<UISprite>();
@@ -213,7 +213,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 		    cPartys[i].isCostOver = false;
 		    cPartys[i].isLimited = false;
 		}
-		for( int i = NUM_CONFIRM_PARTY ; i < (int)CCharacterData.MAX_PARTIES ; i++ )
+		for( int i = NUM_CONFIRM_PARTY ; i < DefsConst.MAX_PARTY_DATA ; i++ )
 		{
 		    uiPartsList[ (int)PARTS.START_CONFIRM_PARTY + i ].SetActive(false);
 		}
@@ -231,7 +231,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
             goBtnSelItem.transform.SetLocalPosY( -298 );
         }
 		
-		for( int i = 0 ; i < CQuestData.MAX_SELECT_ITEM_NUM ; i++ )
+		for( int i = 0 ; i < DefsConst.MAX_BASKET_DATA ; i++ )
 		{
 		    goStlSelItem[i] = goBtnSelItem.transform.FindChild("StlSelItemItem" + i).gameObject;
             texStlSelItem[i] = goStlSelItem[i].GetComponent<UITexture>();
@@ -321,7 +321,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 	    goSprArrowL.SetActive( description.initPartyID > 0 );
 	    // No left arrow on the first page and no right arrow on the last. Example: with 3 parties,
 	    // page 2 shows only the left arrow.
-	    goSprArrowR.SetActive( description.initPartyID < CCharacterData.MAX_PARTIES-1 );
+	    goSprArrowR.SetActive( description.initPartyID < DefsConst.MAX_PARTY_DATA-1 );
 	    
 	    
 	    // コスト上限を取得しておく
@@ -369,9 +369,9 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
         		party.goSprCostOver.SetActive( party.isCostOver );
                 
 			    // 人数制限
-			    int limitY = fixedQuestData.GetCharacterLimit( (int)CFixedData.MEMBER.Y );
-			    int limitZ = fixedQuestData.GetCharacterLimit( (int)CFixedData.MEMBER.Z );
-			    int limitX = fixedQuestData.GetCharacterLimit( (int)CFixedData.MEMBER.X );
+			    int limitY = fixedQuestData.GetCharacterLimit( (int)CPartyData.MEMBER.MEMBER_0 );
+			    int limitZ = fixedQuestData.GetCharacterLimit( (int)CPartyData.MEMBER.MEMBER_1 );
+			    int limitX = fixedQuestData.GetCharacterLimit( (int)CPartyData.MEMBER.MEMBER_2 );
 			    // isLimitedMemberParty returning true means the party passes, so the flag is its
 			    // negation. It also fills the message id and character ids used in OnClick.
 			    party.isLimited = !CGameData.isLimitedMemberParty
@@ -385,13 +385,13 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
                 );
 			    party.goSprLimited.SetActive( party.isLimited );
 			    
-			    for( int j = 0 ; j < (int)CCharacterData.MAX_PARTY_MEMBERS ; j++ )
+			    for( int j = 0 ; j < (int)CPartyData.MEMBER.NUM ; j++ )
 			    {
 			        // キャラIDを取得
 			        int characterID = 0;
 			        // Slots before the last come from the party data. The last slot is always the
 			        // friend character.
-			        if( j < (int)CCharacterData.MAX_PARTY_MEMBERS-1 )
+			        if( j < (int)CPartyData.MEMBER.NUM-1 )
 			        {
                         characterID = partyData.GetMember( (CPartyData.MEMBER)j );
 			        }
@@ -408,7 +408,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
     		            CSingleton<CUICharaStlManager>.Instance.SetupTexture( party.texStlMem[j] , CUICharaStlManager.CALL_TYPE.FACE_440x540 , characterID );
     		            
     		            // 最後のメンバーはサポートキャラの表示
-    		            if( j == (int)CCharacterData.MAX_PARTY_MEMBERS-1 ){
+    		            if( j == (int)CPartyData.MEMBER.NUM-1 ){
     		                // A negative width mirrors the texture horizontally. The support
     		                // portrait shows the band from u=0.90625 back to about 0.09.
     		                party.texStlMem[j].uvRect = new Rect( 0.90625f, 0f, -0.81640625f, 1f );
@@ -424,7 +424,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
     		                int[] itemID = new int[(int)CCharacterData.EQUIPMENT.NUM];
     		                // The friend's equipment comes from its containers. An empty slot
     		                // leaves item id 0.
-    		                if( j < (int)CCharacterData.MAX_PARTY_MEMBERS-1 ){
+    		                if( j < (int)CPartyData.MEMBER.NUM-1 ){
             		            int charaID = partyData.GetMember((CPartyData.MEMBER)(j));
         		                itemID[(int)CCharacterData.EQUIPMENT.WEAPON] = CGameData.GetEquipmentItemID( charaID , CCharacterData.EQUIPMENT.WEAPON );
         		                itemID[(int)CCharacterData.EQUIPMENT.PROTECTOR] = CGameData.GetEquipmentItemID( charaID , CCharacterData.EQUIPMENT.PROTECTOR );
@@ -463,7 +463,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 			            // An empty slot hides its portrait and equipment icon. In the last slot it
 			            // also hides the support mark.
 			            party.goStlMem[j].SetActive( false );
-			            if( j == (int)CCharacterData.MAX_PARTY_MEMBERS-1 ) {
+			            if( j == (int)CPartyData.MEMBER.NUM-1 ) {
 			                // サポートだったら左上の忍者アイコンoff
     		                party.goSprAssist.SetActive( false );
 			            }
@@ -480,10 +480,10 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
             GameObject goEquipKind = goStartConfirm.transform.FindChild("EquipKind").gameObject;
             goEquipKind.SetActive( true );
             int equipKindFlag = CGameData.GetEquipmentKindFlag( CGameData.GetSelectedQuestID() );
-            // Kinds 1 up to RETALIATION-1 map to icon SprEquipKind(kind-1) and to flag bit (1 <<
+            // Kinds 1 up to NUM-1 map to icon SprEquipKind(kind-1) and to flag bit (1 <<
             // kind). Example: kind 2 tests bit value 4 and drives SprEquipKind1. Unset bits show
             // the NONE icon.
-            for( int colorChargeKind = 1 ; colorChargeKind < ( (int)CGameData.COLOR_CHARGE.RETALIATION ) ; ++colorChargeKind ) {
+            for( int colorChargeKind = 1 ; colorChargeKind < ( (int)CGameData.COLOR_CHARGE.NUM ) ; ++colorChargeKind ) {
                 GameObject goEquipKindIcon = goEquipKind.transform.FindChild("SprBase/SprEquipKind" + ( colorChargeKind-1 ) ).gameObject;
                 goEquipKindIcon.SetActive(true);
                 bool active = ( ( equipKindFlag & ( 1 << colorChargeKind ) ) != 0 );
@@ -521,7 +521,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
         CFixedRewardData fixedRewardData = CGameData.GetFixedRewardData( fixedQuestData.GetFixedInstantTableID() );
 	    // Free mode: unlocked baskets show their item or a plus, the rest a lock. Fixed mode:
 	    // valid reward items show with a fixed lock, invalid ones with a normal lock.
-	    for( int i = 0 ; i < CQuestData.MAX_SELECT_ITEM_NUM ; i++ )
+	    for( int i = 0 ; i < DefsConst.MAX_BASKET_DATA ; i++ )
 	    {
             if( fixedQuestData.GetFixedInstantTableID() == 0 ) {
                 if( i < maxSelItemNum ) {
@@ -664,7 +664,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 										  (int)COMMAND.START );
 					
 			goSprArrowL.SetActive( index > 0 );
-    		goSprArrowR.SetActive( index < CCharacterData.MAX_PARTIES-1 );
+    		goSprArrowR.SetActive( index < DefsConst.MAX_PARTY_DATA-1 );
 		};
 
 		// アニメーションスタイルを決定する
