@@ -523,7 +523,7 @@ public class CQuest : MonoBehaviour
 			for (int nX = 0; nX < CFixedMapData.NUM_MAP_PARTS_X; ++nX)
 			{
 				CFixedMapData.MAP_PART_TYPE type = questMap.GetMapPartType(nX, nZ);
-				if (type == CFixedMapData.MAP_PART_TYPE.INVALID)
+				if (type == CFixedMapData.MAP_PART_TYPE.NO_ENTRY)
 				{
 					continue;
 				}
@@ -963,7 +963,7 @@ public class CQuest : MonoBehaviour
 			return false;
 		}
 		CFixedMapData.MAP_PART_TYPE type = questMap.GetMapPartType(location);
-		if (type == CFixedMapData.MAP_PART_TYPE.INVALID)
+		if (type == CFixedMapData.MAP_PART_TYPE.NO_ENTRY)
 		{
 			return false;
 		}

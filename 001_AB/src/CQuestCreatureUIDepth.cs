@@ -21,7 +21,7 @@ public static class CQuestCreatureUIDepth
     static CQuestCreatureUIDepth()
     {
         // 値がおかしくないかのチェック
-        Global.Assert((CFixedMapData.FIELD_WIDTH == 20 && CFixedMapData.FIELD_HEIGHT == 20));
+        Global.Assert((CFixedMapData.NUM_MAP_PARTS_X == 20 && CFixedMapData.NUM_MAP_PARTS_Y == 20));
         arrayDepth = new int[20, 20];
     }
 

@@ -231,7 +231,7 @@ public class CQuestMap
 
 	private static bool IsMapPartTypeNoRoad(CFixedMapData.MAP_PART_TYPE mapPartType)
 	{
-		return mapPartType == CFixedMapData.MAP_PART_TYPE.INVALID || mapPartType == CFixedMapData.MAP_PART_TYPE.MONSTER_PATH;
+		return mapPartType == CFixedMapData.MAP_PART_TYPE.NO_ENTRY || mapPartType == CFixedMapData.MAP_PART_TYPE.MONSTER_PATH;
 	}
 
 	/// <summary>
@@ -618,7 +618,7 @@ public class CQuestMap
 		case CQuestMap.INITIALIZE_PHASE.INITIALIZE_PANEL:
 		{
 			// The minimums start at the top index and the maximums at 0, so the first valid cell
-			// overwrites both. If every cell is INVALID they stay inverted, and the later min..max
+			// overwrites both. If every cell is NO_ENTRY they stay inverted, and the later min..max
 			// loops run zero times.
 			this.validMapPartXMin = 19;
 			this.validMapPartZMin = 19;
@@ -638,7 +638,7 @@ public class CQuestMap
 					// The live copy in arrayMapParts starts as the fixed layout. Only this copy is
 					// changed afterwards by SetPanelRandomly and SetMapPartType.
 					this.arrayMapParts[l, k] = fixedMapPartType;
-					if (fixedMapPartType != CFixedMapData.MAP_PART_TYPE.INVALID)
+					if (fixedMapPartType != CFixedMapData.MAP_PART_TYPE.NO_ENTRY)
 					{
 						if (l < this.validMapPartXMin)
 						{
@@ -734,19 +734,19 @@ public class CQuestMap
 								float roadU = 0.25f * (float)(roadCount % 4);
 								if (n % 4 == 0)
 								{
-									this.arrayRoadModelX[n, m].SetMeshUV(roadU, 0f, 0.25f, 1f);
+									GLow.SetMeshUV(this.arrayRoadModelX[n, m], roadU, 0f, 0.25f, 1f);
 								}
 								else if (n % 4 == 1)
 								{
-									this.arrayRoadModelX[n, m].SetMeshUV(roadU + 0.25f, 0f, -0.25f, 1f);
+									GLow.SetMeshUV(this.arrayRoadModelX[n, m], roadU + 0.25f, 0f, -0.25f, 1f);
 								}
 								else if (n % 4 == 2)
 								{
-									this.arrayRoadModelX[n, m].SetMeshUV(roadU, 1f, 0.25f, -1f);
+									GLow.SetMeshUV(this.arrayRoadModelX[n, m], roadU, 1f, 0.25f, -1f);
 								}
 								else if (n % 4 == 3)
 								{
-									this.arrayRoadModelX[n, m].SetMeshUV(roadU + 0.25f, 1f, -0.25f, -1f);
+									GLow.SetMeshUV(this.arrayRoadModelX[n, m], roadU + 0.25f, 1f, -0.25f, -1f);
 								}
 								roadCount++;
 							}
@@ -760,19 +760,19 @@ public class CQuestMap
 								float roadU2 = 0.25f * (float)(roadCount % 4);
 								if (m % 4 == 0)
 								{
-									this.arrayRoadModelZ[n, m].SetMeshUV(roadU2, 0f, 0.25f, 1f);
+									GLow.SetMeshUV(this.arrayRoadModelZ[n, m], roadU2, 0f, 0.25f, 1f);
 								}
 								else if (m % 4 == 1)
 								{
-									this.arrayRoadModelZ[n, m].SetMeshUV(roadU2 + 0.25f, 0f, -0.25f, 1f);
+									GLow.SetMeshUV(this.arrayRoadModelZ[n, m], roadU2 + 0.25f, 0f, -0.25f, 1f);
 								}
 								else if (m % 4 == 2)
 								{
-									this.arrayRoadModelZ[n, m].SetMeshUV(roadU2, 1f, 0.25f, -1f);
+									GLow.SetMeshUV(this.arrayRoadModelZ[n, m], roadU2, 1f, 0.25f, -1f);
 								}
 								else if (m % 4 == 3)
 								{
-									this.arrayRoadModelZ[n, m].SetMeshUV(roadU2 + 0.25f, 1f, -0.25f, -1f);
+									GLow.SetMeshUV(this.arrayRoadModelZ[n, m], roadU2 + 0.25f, 1f, -0.25f, -1f);
 								}
 								roadCount++;
 							}
@@ -866,12 +866,12 @@ public class CQuestMap
 								for (int panelX = this.validMapPartXMin; panelX <= this.validMapPartXMax; panelX++)
 								{
 									CFixedMapData.MAP_PART_TYPE fixedMapPartType2 = this.GetFixedMapPartType(panelX, panelZ);
-									if (fixedMapPartType2 != CFixedMapData.MAP_PART_TYPE.INVALID)
+									if (fixedMapPartType2 != CFixedMapData.MAP_PART_TYPE.NO_ENTRY)
 									{
 										Vector3 panelPosition3 = CQuestMap.GetPanelPosition(panelX, panelZ);
 										Vector3 distance = locator.transform.position - panelPosition3;
 										// A locator is dropped if it is within a panel diagonal,
-										// scaled by its own size, of any non-INVALID panel. This
+										// scaled by its own size, of any non-NO_ENTRY panel. This
 										// keeps scenery off the playable grid.
 										if (distance.magnitude < CQuestMap.PANEL_DIAMETER * localScale.y || distance.magnitude < CQuestMap.PANEL_DIAMETER * localScale.x * localScale.z)
 										{
@@ -901,7 +901,7 @@ public class CQuestMap
 								int textureIndex = CQuestMap.arraySceneryObjectTextureInfo[typeIndex, 0] + this.GetSceneryObjectRand(CQuestMap.arraySceneryObjectTextureInfo[typeIndex, 1]);
 								float u = 0.25f * (float)(textureIndex % 4);
 								float v = 0.25f * (float)(textureIndex / 4);
-								sceneryObject.SetMeshUV(u, v, 0.25f, 0.25f);
+								GLow.SetMeshUV(sceneryObject, u, v, 0.25f, 0.25f);
 								this.arraySceneryObject[numSceneryObject] = sceneryObject;
 								numSceneryObject++;
 							}
@@ -918,9 +918,9 @@ public class CQuestMap
 			{
 				for (int facilityX = 0; facilityX < 20; facilityX++)
 				{
-					if (this.GetMapPartType(facilityX, facilityZ) == CFixedMapData.MAP_PART_TYPE.INVALID)
+					if (this.GetMapPartType(facilityX, facilityZ) == CFixedMapData.MAP_PART_TYPE.NO_ENTRY)
 					{
-						// Facilities sit on INVALID cells, with the facility ID kept in the low
+						// Facilities sit on NO_ENTRY cells, with the facility ID kept in the low
 						// byte of the cell's additional information.
 						int additionalInformation = (byte)this.GetAdditionalInformation(facilityX, facilityZ);
 						if (CGameData.IsFacilityIDValid(additionalInformation))
@@ -975,7 +975,7 @@ public class CQuestMap
 			{
 				for (int facilityX2 = 0; facilityX2 < 20; facilityX2++)
 				{
-					if (this.GetMapPartType(facilityX2, facilityZ2) == CFixedMapData.MAP_PART_TYPE.INVALID)
+					if (this.GetMapPartType(facilityX2, facilityZ2) == CFixedMapData.MAP_PART_TYPE.NO_ENTRY)
 					{
 						int additionalInformation2 = (byte)this.GetAdditionalInformation(facilityX2, facilityZ2);
 						if (CGameData.IsFacilityIDValid(additionalInformation2))
@@ -1048,7 +1048,7 @@ public class CQuestMap
 				GameObject groundModel = groundModels[i, j];
 				if (!(groundModel == null))
 				{
-					groundModel.SetMeshColor(new Color32(brightness, brightness, brightness, 255));
+					GLow.SetMeshColor(groundModel, new Color32(brightness, brightness, brightness, 255));
 				}
 			}
 		}
@@ -1058,7 +1058,7 @@ public class CQuestMap
 			GameObject sceneryObject = sceneryObjects[k];
 			if (!(sceneryObject == null))
 			{
-				sceneryObject.SetMeshColor(new Color32(brightness, brightness, brightness, 255));
+				GLow.SetMeshColor(sceneryObject, new Color32(brightness, brightness, brightness, 255));
 			}
 		}
 	}

@@ -1378,7 +1378,7 @@ public class CUIQuestCommand : CUIListRootV_Panel
 			return;
 		}
 
-		if( mapPartType == CFixedMapData.MAP_PART_TYPE.INVALID ){
+		if( mapPartType == CFixedMapData.MAP_PART_TYPE.NO_ENTRY ){
 			Global.Assert( false );	// 見つからなかった
 			return;
 		}
@@ -1601,7 +1601,7 @@ public class CUIQuestCommand : CUIListRootV_Panel
 	/// </summary>
 	public void UpdateConfirmPanelInformation( GameObject gameObject, CFixedMapData.MAP_PART_TYPE mapPartType, bool isExceptional )
 	{
-		if( mapPartType == CFixedMapData.MAP_PART_TYPE.INVALID ){
+		if( mapPartType == CFixedMapData.MAP_PART_TYPE.NO_ENTRY ){
 			Global.Assert( false );	// 見つからなかった
 			return;
 		}
