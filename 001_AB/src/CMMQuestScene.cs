@@ -492,7 +492,7 @@ public class CMMQuestScene : CMainMenuSceneBase
 					// An area with no progress centres the map on the latest area rather than on a
 					// position that is not displayed.
 					if( areaData == null ||
-						areaData.GetState() == DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.NONE )
+						areaData.GetState() == DefsFixEnum.E_FIX_DEFS_AREA_STATE.HIDDEN )
 					{
 						// 最新エリアまで移動
 						CMMQuestScene.ctrlMap.MoveMapCenterAreaLast();
@@ -2006,7 +2006,7 @@ public class CMMQuestScene : CMainMenuSceneBase
 						{
 							CQuestData questData = CGameData.GetQuestData( j );
 							questData.SetClearRank( DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED );
-							if( questData.GetReplyClearRank() == DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.NONE )
+							if( questData.GetReplyClearRank() == DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED )
 							{
 								questData.SetReplyClearRank( DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED );
 							}
@@ -2018,7 +2018,7 @@ public class CMMQuestScene : CMainMenuSceneBase
 					// 解放日時から解放されるクエストの表示
 					CQuestData questData = CGameData.GetQuestData( j );
 					questData.SetClearRank( DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED );
-					if( questData.GetReplyClearRank() == DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.NONE )
+					if( questData.GetReplyClearRank() == DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED )
 					{
 						questData.SetReplyClearRank( DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED );
 					}

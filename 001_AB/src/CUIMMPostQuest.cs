@@ -667,19 +667,19 @@ public class CUIMMPostQuest : CUIParts
 				// Each range of sub-conditions maps to its own run of messages by its offset from
 				// the first enum value in that range. The enum order and the MSG_ID order must
 				// match.
-				if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.OFFERING_CHARACTER_LV )
+				if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER )
 				{
-					messageID = (int)( MSG_ID.SYSTEM_QUEST_SUAB_CLEARCOND_OFFERING_NONE + ( subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.OFFERING_NONE ));
+					messageID = (int)( MSG_ID.SYSTEM_QUEST_SUBQUEST01 + ( subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.DEFEAT_ALL_MONSTER ));
 					CMessageManager.SetNumber( targetNum, 0, 0 );
 				}
-				else if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.OFFERING_CHARACTER_ELEMENT )
+				else if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.CHOOSE_ABOVE_ADJUSTLEVEL_N )
 				{
-					messageID = (int)( MSG_ID.FREIND_LEVEL + ( subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.OFFERING_CHARACTER_LV ));
+					messageID = (int)( MSG_ID.SYSTEM_QUEST_SUBQUEST14 + ( subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER ));
 					CMessageManager.SetCharacter( (byte)targetNum, 0, 0 );
 				}
 				else
 				{
-					messageID = (int)( MSG_ID.SYSTEM_QUEST_SUAB_CLEARCOND_KAIHI_0 + ( subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.QUEST_NOT_CLEAR_NODAMAGE ));
+					messageID = (int)( MSG_ID.SYSTEM_QUEST_SUBQUEST16 + ( subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.CHOOSE_ABOVE_ADJUSTLEVEL_N ));
 					CMessageManager.SetNumber( targetNum, 0, 0 );
 				}
 				lblLblBonusExp[ num ].text = CMessageManager.GetMessage( (MSG_ID)messageID, FONT_COLOR.NONE, true );
@@ -1417,19 +1417,19 @@ public class CUIMMPostQuest : CUIParts
 			{
 				int targetNum = postQuest.questData.arraySubConditionTargetNumber[ id - 1 ];
 				int messageID = 0;
-				if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.OFFERING_CHARACTER_LV )
+				if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER )
 				{
-					messageID = (int)( MSG_ID.SYSTEM_QUEST_SUAB_CLEARCOND_OFFERING_NONE + ( subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.OFFERING_NONE ));
+					messageID = (int)( MSG_ID.SYSTEM_QUEST_SUBQUEST01 + ( subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.DEFEAT_ALL_MONSTER ));
 					CMessageManager.SetNumber( targetNum, 0, 0 );
 				}
-				else if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.OFFERING_CHARACTER_ELEMENT )
+				else if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.CHOOSE_ABOVE_ADJUSTLEVEL_N )
 				{
-					messageID = (int)( MSG_ID.FREIND_LEVEL + ( subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.OFFERING_CHARACTER_LV ));
+					messageID = (int)( MSG_ID.SYSTEM_QUEST_SUBQUEST14 + ( subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER ));
 					CMessageManager.SetCharacter( (byte)targetNum, 0, 0 );
 				}
 				else
 				{
-					messageID = (int)( MSG_ID.SYSTEM_QUEST_SUAB_CLEARCOND_KAIHI_0 + ( subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.QUEST_NOT_CLEAR_NODAMAGE ));
+					messageID = (int)( MSG_ID.SYSTEM_QUEST_SUBQUEST16 + ( subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.CHOOSE_ABOVE_ADJUSTLEVEL_N ));
 					CMessageManager.SetNumber( targetNum, 0, 0 );
 				}
 				lblLblLine[ lineIndex++ ].text = CMessageManager.GetMessage( (MSG_ID)messageID, FONT_COLOR.NONE, true );

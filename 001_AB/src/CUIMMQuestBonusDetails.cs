@@ -126,17 +126,17 @@ public class CUIMMQuestBonusDetails : CUIParts
 				uiLabel = transChild.GetComponent<UILabel>();
 				int messageID = 0;
 				// Message IDs assume each MSG_ID group is laid out in the same order as its
-				// SUB_CLEAR_CONDITION group, for example SURVIVE+2 maps to
-				// SUB_CONDITION_SURVIVE+2.
-				if (subConditionType < CFixedQuestData.SUB_CLEAR_CONDITION.OR_CONDITION)
+				// SUB_CLEAR_CONDITION group, for example DEFEAT_ALL_MONSTER+2 maps to
+				// SYSTEM_QUEST_SUBQUEST01+2.
+				if (subConditionType < CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER)
 				{
-					messageID = (int)MSG_ID.SUB_CONDITION_SURVIVE + ((int)subConditionType - (int)CFixedQuestData.SUB_CLEAR_CONDITION.SURVIVE);
+					messageID = (int)MSG_ID.SYSTEM_QUEST_SUBQUEST01 + ((int)subConditionType - (int)CFixedQuestData.SUB_CLEAR_CONDITION.DEFEAT_ALL_MONSTER);
 
 					CMessageManager.SetNumber(value);
 				}
-				else if (subConditionType < CFixedQuestData.SUB_CLEAR_CONDITION.CHARA_SURVIVE)
+				else if (subConditionType < CFixedQuestData.SUB_CLEAR_CONDITION.CHOOSE_ABOVE_ADJUSTLEVEL_N)
 				{
-					messageID = (int)MSG_ID.SUB_CONDITION_OR + ((int)subConditionType - (int)CFixedQuestData.SUB_CLEAR_CONDITION.OR_CONDITION);
+					messageID = (int)MSG_ID.SYSTEM_QUEST_SUBQUEST14 + ((int)subConditionType - (int)CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER);
 
 					// For these conditions the target number is a character ID, and it is
 					// truncated to a byte.
@@ -144,7 +144,7 @@ public class CUIMMQuestBonusDetails : CUIParts
 				}
 				else
 				{
-					messageID = (int)MSG_ID.SUB_CONDITION_CHARA_SURVIVE + ((int)subConditionType - (int)CFixedQuestData.SUB_CLEAR_CONDITION.CHARA_SURVIVE);
+					messageID = (int)MSG_ID.SYSTEM_QUEST_SUBQUEST16 + ((int)subConditionType - (int)CFixedQuestData.SUB_CLEAR_CONDITION.CHOOSE_ABOVE_ADJUSTLEVEL_N);
 
 					CMessageManager.SetNumber(value);
 				}

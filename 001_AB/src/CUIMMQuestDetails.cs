@@ -623,27 +623,28 @@ public class CUIMMQuestDetails : CUIParts
                 int subConditionTargetNumber = fixQuestData.arraySubConditionTargetNumber[ i - 1 ];
 
                 int msgCode = 0;
-                if (subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.NUM)
+                if (subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER)
                 {
-                   // Sub-conditions below NUM map onto a run of consecutive message IDs starting
-                   // at SYSTEM_QUEST_BOUNS_RANKUP; the -1 accounts for NONE occupying value 0, so
+                   // Sub-conditions below SUFFER_NO_VICTIM_SPECIFIED_CHARACTER map onto a run of
+                   // consecutive message IDs starting at SYSTEM_QUEST_SUBQUEST01; the -1 accounts
+                   // for NONE occupying value 0, so
                    // the first real condition uses the base message.
-                   msgCode = (int)MSG_ID.SYSTEM_QUEST_BOUNS_RANKUP + (int)subCondition - 1;
+                   msgCode = (int)MSG_ID.SYSTEM_QUEST_SUBQUEST01 + (int)subCondition - 1;
                    CMessageManager.SetNumber(subConditionTargetNumber, 0, 0);
                 }
-                else if (subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.RESULT_E)
+                else if (subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.CHOOSE_ABOVE_ADJUSTLEVEL_N)
                 {
-                   // Sub-conditions between NUM and RESULT_E are offset from NUM into the
-                   // MONSTER_KILL message block, and their target number is passed as a character
-                   // ID, not a count.
-                   msgCode = (int)MSG_ID.MONSTER_KILL + (int)(subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.NUM);
+                   // The SPECIFIED_CHARACTER sub-conditions are offset into the
+                   // SYSTEM_QUEST_SUBQUEST14 message block, and their target number is passed as a
+                   // character ID, not a count.
+                   msgCode = (int)MSG_ID.SYSTEM_QUEST_SUBQUEST14 + (int)(subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER);
                    CMessageManager.SetCharacter((byte)subConditionTargetNumber);
                 }
                 else
                 {
-                   // Sub-conditions from RESULT_E upward are offset from RESULT_E into the
-                   // SYSTEM_QUEST_BOUNS_RESULT block, with the target number shown as a number.
-                   msgCode = (int)MSG_ID.SYSTEM_QUEST_BOUNS_RESULT + (int)(subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.RESULT_E);
+                   // Sub-conditions from CHOOSE_ABOVE_ADJUSTLEVEL_N upward are offset into the
+                   // SYSTEM_QUEST_SUBQUEST16 block, with the target number shown as a number.
+                   msgCode = (int)MSG_ID.SYSTEM_QUEST_SUBQUEST16 + (int)(subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.CHOOSE_ABOVE_ADJUSTLEVEL_N);
                    CMessageManager.SetNumber(subConditionTargetNumber, 0, 0);
                 }
 				transQuestDetails.FindChild("LblBonusExp" + sortIndex).GetComponent<UILabel>().text = CMessageManager.GetMessage((MSG_ID)msgCode, FONT_COLOR.NONE ,true);

@@ -65,7 +65,7 @@ public class CUIMMQuestEpisodeList : CUIListRootV_Panel
             DefsFixEnum.E_FIX_DEFS_AREA_STATE	areaState = CGameData.GetAreaData(i).GetState();
             // Areas the player has not opened yet are left out, so the list shows only unlocked
             // episodes.
-            if (areaState == DefsFixEnum.E_FIX_DEFS_AREA_STATE.CLOSE)
+            if (areaState == DefsFixEnum.E_FIX_DEFS_AREA_STATE.HIDDEN)
             {
                 continue;
             }

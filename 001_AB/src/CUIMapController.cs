@@ -632,7 +632,7 @@ public class CUIMapController : MonoBehaviour
 						{
 							for(int i = 0; i < 3; i++)
 							{
-								if(fixQuestData.arraySubCondition[i] == DefsFixEnum.E_FIX_DEFS_QUEST_SUB_CONDITION_ID.NONE)
+								if(fixQuestData.arraySubCondition[i] == CFixedQuestData.SUB_CLEAR_CONDITION.NONE)
 									continue;
 				
 								if(!questData.IsSubQuestCleared(i))
@@ -666,7 +666,7 @@ public class CUIMapController : MonoBehaviour
 						{
 							for(int i = 0; i < 3; i++)
 							{
-								if(fixQuestData.arraySubCondition[i] == DefsFixEnum.E_FIX_DEFS_QUEST_SUB_CONDITION_ID.NONE)
+								if(fixQuestData.arraySubCondition[i] == CFixedQuestData.SUB_CLEAR_CONDITION.NONE)
 									continue;
 					
 								if(!questData.IsSubQuestCleared(i, true))

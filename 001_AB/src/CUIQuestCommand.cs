@@ -643,7 +643,7 @@ public class CUIQuestCommand : CUIListRootV_Panel
 
 		transformContent = target.FindChild( "Window/ConditionBaseSprite/ConditionLabel" );
 		label = (UILabel)transformContent.GetComponent( typeof(UILabel) );
-		if( fixedActiveQuestData.condition == CFixedQuestData.CLEAR_CONDITION.SUBJUGATE ){
+		if( fixedActiveQuestData.condition == CFixedQuestData.CLEAR_CONDITION.DEFEAT ){
 			// Hunt conditions fill the message with the target monster and count before the text
 			// is fetched. Each Set call must come before GetMessage.
 			CMessageManager.SetMonster( (ushort)fixedActiveQuestData.GetConditionTargetID( isExtendedQuestMode ),(ushort)0,(ushort)0 );
@@ -726,10 +726,10 @@ public class CUIQuestCommand : CUIListRootV_Panel
 
 				// クリア済みスプライト表示
 				DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK rank = isReply ? firstQuestData.GetReplyClearRank() : firstQuestData.GetClearRank();
-				// The first-clear mark needs rank S or higher in extended mode, and rank A or
-				// higher otherwise. Higher ranks also count because the comparison is >=.
-				if( ( isExtendedQuestMode && rank >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.S ) ||
-					( !isExtendedQuestMode && rank >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.A ) ){	// 3勲が星3。SSSもクリアなので含む
+				// The first-clear mark needs rank HARD_CLEARED in extended mode, and rank CLEARED
+				// or higher otherwise. Higher ranks also count because the comparison is >=.
+				if( ( isExtendedQuestMode && rank >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED ) ||
+					( !isExtendedQuestMode && rank >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED ) ){	// 3勲が星3。SSSもクリアなので含む
 					clearedSprite = transformContent.FindChild( "ClearedSprite" );
 					clearedSprite.gameObject.SetActive( true );
 				}
@@ -762,18 +762,18 @@ public class CUIQuestCommand : CUIListRootV_Panel
 
 				int messageID = 0;
 				// A sub-condition's message id is an offset from the first id of its group, so
-				// condition order must match message id order. For example, WIN_STRATEGY + 2 gives
-				// QUEST_PURPOSE_A + 2.
-				if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.USE_COUNT_SKILL ){
-					messageID = (int)MSG_ID.QUEST_PURPOSE_A + ((int)subCondition-(int)CFixedQuestData.SUB_CLEAR_CONDITION.WIN_STRATEGY);
+				// condition order must match message id order. For example, DEFEAT_ALL_MONSTER + 2
+				// gives QUEST_SUBQUEST_CLEAR01 + 2.
+				if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER ){
+					messageID = (int)MSG_ID.QUEST_SUBQUEST_CLEAR01 + ((int)subCondition-(int)CFixedQuestData.SUB_CLEAR_CONDITION.DEFEAT_ALL_MONSTER);
 					CMessageManager.SetNumber( targetNumber,0,0 );
-				}else if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.BOLDNESS_KILL ){
+				}else if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.CHOOSE_ABOVE_ADJUSTLEVEL_N ){
 					// This group's target number is passed as a character id and cast to byte, so
 					// only 0 to 255 survive.
-					messageID = (int)MSG_ID.SYSTEM_INFOMATION_QUEST_CHARA + ((int)subCondition-(int)CFixedQuestData.SUB_CLEAR_CONDITION.USE_COUNT_SKILL);
+					messageID = (int)MSG_ID.QUEST_SUBQUEST_CLEAR14 + ((int)subCondition-(int)CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER);
 					CMessageManager.SetCharacter( (byte)targetNumber,0,0 );
 				}else{
-					messageID = (int)MSG_ID.QUEST_PURPOSE_H + ((int)subCondition-(int)CFixedQuestData.SUB_CLEAR_CONDITION.BOLDNESS_KILL);
+					messageID = (int)MSG_ID.QUEST_SUBQUEST_CLEAR16 + ((int)subCondition-(int)CFixedQuestData.SUB_CLEAR_CONDITION.CHOOSE_ABOVE_ADJUSTLEVEL_N);
 					CMessageManager.SetNumber( targetNumber,0,0 );
 				}
 				label.text = CMessageManager.GetMessage((MSG_ID)messageID,FONT_COLOR.NONE,true);
