@@ -276,7 +276,7 @@ public abstract class CQuestCreature
 			this.ResetPosition();
 			this.SetRotation(this.rotation);
 		}
-		this.height = (float)CGameData.GetFixedParameterData(CFixedParameterData.ID.CREATURE_UI_HEIGHT).floatValue;
+		this.height = (float)CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.PLAYER_HEIGHT).floatValue;
 		if (type == CQuestCreature.TYPE.MONSTER)
 		{
 			CFixedMonsterData fixedMonsterData = CGameData.GetFixedMonsterData(id);

@@ -83,8 +83,8 @@ public class CQuestPlayer : CQuestCreature
 		activeMember									=   -1;
 		arrayCharacterID								=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		arrayIsMemberValid								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
-		arrayHasCharacteristic							=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CFixedCharacteristicData.CHARACTERISTIC_MAX+1];
-		arrayHasCharacteristicPartner					=	new int [(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CFixedCharacteristicData.CHARACTERISTIC_MAX+1];
+		arrayHasCharacteristic							=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL, ((int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.NUM - 1)+1];
+		arrayHasCharacteristicPartner					=	new int [(int)CPartyData.MEMBER.NUM_VIRTUAL, ((int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.NUM - 1)+1];
 		arrayMaxHitPoint								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		arrayHitPoint									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		arraySkillPoint									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
@@ -111,12 +111,12 @@ public class CQuestPlayer : CQuestCreature
 		arrayParameterChangeValueImmediate				=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
 		arrayParameterChangeTerm						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
 		arrayParameterChangeTermImmediate				=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
-		arrayMonsterDropProbability						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CFixedPropertyData.PACKAGE_DROP_ITEM_RANK_SIZE];
+		arrayMonsterDropProbability						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CFixedMonsterData.DROP_ITEM_TYPE.NUM];
 		arrayEffectTermBonus							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		arrayIsInfighter								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
-		arrayColorChargeBonus0							=	new int[(int)CGameData.EQUIPMENT_KIND.NUM, CFixedPropertyData.PROPERTY_PARAM_MAX+1];
-		arrayColorChargeBonus1							=	new int[(int)CGameData.EQUIPMENT_KIND.NUM, CFixedPropertyData.PROPERTY_PARAM_MAX+1];
-		arrayColorChargeBonus2							=	new int[(int)CGameData.EQUIPMENT_KIND.NUM, CFixedPropertyData.PROPERTY_PARAM_MAX+1];
+		arrayColorChargeBonus0							=	new int[(int)CGameData.COLOR_CHARGE.NUM, (int)CGameData.PARAMETER.CHANGEABLE_END+1];
+		arrayColorChargeBonus1							=	new int[(int)CGameData.COLOR_CHARGE.NUM, (int)CGameData.PARAMETER.CHANGEABLE_END+1];
+		arrayColorChargeBonus2							=	new int[(int)CGameData.COLOR_CHARGE.NUM, (int)CGameData.PARAMETER.CHANGEABLE_END+1];
 		arrayMoveCardVariableMinValue					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		arrayMoveCardVariableMaxValue					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		arrayMoveCardVariableMinTerm					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
@@ -125,8 +125,8 @@ public class CQuestPlayer : CQuestCreature
 		arrayRequestPointBonusPlus						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		arrayRequestDamageBonusMul						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		arrayRequestDamageBonusPlus						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
-		arrayRequestParameterBonus						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CFixedPropertyData.PACKAGE_GENIE_PARAM_IN1_SIZE];
-		arrayEventParameterBonus						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CFixedPropertyData.PACKAGE_GENIE_PARAM_IN1_SIZE];
+		arrayRequestParameterBonus						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
+		arrayEventParameterBonus						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
 		CModel[] arrayModel								=	new CModel[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		arrayRecoverSkillPointTurnEnd					=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		reactingCount									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
@@ -173,14 +173,14 @@ public class CQuestPlayer : CQuestCreature
 			}
 
 			// 各種ステータス初期化
-			for (int j = 1; j <= (int)CFixedCharacteristicData.CHARACTERISTIC_MAX; ++j)
+			for (int j = 1; j <= ((int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.NUM - 1); ++j)
 			{
 				arrayHasCharacteristic[i, j]			=	fixedCharacter.HasCharacteristic((CFixedCharacteristicDataManager.CHARACTERISTIC_ID)j);
 				CGameData.GetMemberPartnerParamCharactaristic((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.PARTNER_CHARACTRISTIC, j, out arrayHasCharacteristicPartner[i, j]);
 			}
 
 
-			for(int j = 0; j < CFixedPropertyData.PACKAGE_GENIE_PARAM_IN1_SIZE; j++)
+			for(int j = 0; j < (int)CGameData.PARAMETER.NUM; j++)
 			{
 				CGameData.GetEventParameterBonus((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.EVENT_BONUS, j, out arrayEventParameterBonus[i,j]);
 				CGameData.GetMemberPropertyParamIn2Out1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.REQUEST_PARAMETER_BONUS, nCharacteristicBoldness, j, out arrayRequestParameterBonus[i,j]);
@@ -200,10 +200,10 @@ public class CQuestPlayer : CQuestCreature
 			// 特性「魔力無限」を持っていたら初期スキルポイントを確率テーブルから決定
 			if(arrayHasCharacteristic[i, (int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.MP_LIMIT_BREAK] || arrayHasCharacteristicPartner[i, (int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.MP_LIMIT_BREAK] > 0)
 			{
-				int[] nProbability = new int[(int)CFixedParameterData.SKILL_POINT_INIT_SIZE];
-				for(int j = 0; j < (int)CFixedParameterData.SKILL_POINT_INIT_SIZE; j++)
+				int[] nProbability = new int[((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.CHARACTERISTIC_ESTI_START_MP5 - (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.CHARACTERISTIC_ESTI_START_MP1 + 1)];
+				for(int j = 0; j < ((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.CHARACTERISTIC_ESTI_START_MP5 - (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.CHARACTERISTIC_ESTI_START_MP1 + 1); j++)
 				{
-					nProbability[j]	=	CGameData.GetFixedParameterData((int)CFixedParameterDataManager.PARAM_ID.SKILL_POINT_INIT_PROBABILITY_1 + j).intValue;
+					nProbability[j]	=	CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.CHARACTERISTIC_ESTI_START_MP1 + j).intValue;
 				}
 				// The table picks an index, so starting SP is an even number. Index 0 gives 2 and
 				// index 1 gives 4.
@@ -225,13 +225,13 @@ public class CQuestPlayer : CQuestCreature
 			arrayCriticalBonus[i]						=	CGameData.GetMemberPropertyParam1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.CRITICAL_POWER);
 			arrayCriticalBonusPartner[i]				=	CGameData.GetMemberPropertyParam1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.CRITICAL_POWER_PARTNER);
 			arrayHealingBonus[i]						=	CGameData.GetMemberPropertyParam1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.CHANGE_HEALING_POWER);
-			bool[] bForteSpecies						=	new bool[(int)CFixedPropertyData.PACKAGE_GENIE_SPECIES_SIZE];
+			bool[] bForteSpecies						=	new bool[(int)CGameData.SPECIES.NUM];
 			CGameData.GetMemberForteSpecies((CPartyData.MEMBER)(i), bForteSpecies);
 			arrayForteSpecies[i]						=	bForteSpecies;			
 			arrayDamageAbsorbRate[i]					=   CGameData.GetMemberPropertyParam1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.ABSORB_DAMAGE);
 			arrayDamageRecoilRate[i]					=   CGameData.GetMemberPropertyParam1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.DECOIL_DAMAGE);
 			arrayNaturalRecoverRate[i]					=   CGameData.GetMemberPropertyParam1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.NATURAL_RECOVERY);
-			for (int j = 0; j < (int)CFixedPropertyData.PACKAGE_DROP_ITEM_RANK_SIZE; ++j)
+			for (int j = 0; j < (int)CFixedMonsterData.DROP_ITEM_TYPE.NUM; ++j)
 			{
 				arrayMonsterDropProbability[i, j]	=	CGameData.GetMonsterDropProbability((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.DETECT_MONSTER_DROP, j);
 			}
@@ -322,19 +322,19 @@ public class CQuestPlayer : CQuestCreature
 		}
 
 		// カラーチャージボーナス（攻撃、防御、採集）
-		for (int k = 0; k < (int)CGameData.EQUIPMENT_KIND.NUM; ++k)
+		for (int k = 0; k < (int)CGameData.COLOR_CHARGE.NUM; ++k)
  		{
 			// Only the output columns from IN1_SIZE up to OUT1_SIZE are filled. The input columns
 			// stay zero.
-			for (int j = (int)CFixedPropertyData.PROPERTY_PARAM_IN1_SIZE; j < (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_SIZE; ++j)
+			for (int j = (int)CGameData.PARAMETER.CHANGEABLE_TOP; j < (int)CGameData.PARAMETER.CHANGEABLE_END + 1; ++j)
 			{
 				CGameData.GetMemberPropertyParam2SumMax((CPartyData.MEMBER)(CPartyData.MEMBER.MEMBER_0), CFixedPropertyData.PROPERTY_CATEGORY.COLOR_CHARGE_BONUS, k, j, out arrayColorChargeBonus0[k, j]);
 			}
-			for (int j = (int)CFixedPropertyData.PROPERTY_PARAM_IN1_SIZE; j < (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_SIZE; ++j)
+			for (int j = (int)CGameData.PARAMETER.CHANGEABLE_TOP; j < (int)CGameData.PARAMETER.CHANGEABLE_END + 1; ++j)
 			{
 				CGameData.GetMemberPropertyParam2SumMax((CPartyData.MEMBER)(CPartyData.MEMBER.MEMBER_1), CFixedPropertyData.PROPERTY_CATEGORY.COLOR_CHARGE_BONUS, k, j, out arrayColorChargeBonus1[k, j]);
 			}
-			for (int j = (int)CFixedPropertyData.PROPERTY_PARAM_IN1_SIZE; j < (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_SIZE; ++j)
+			for (int j = (int)CGameData.PARAMETER.CHANGEABLE_TOP; j < (int)CGameData.PARAMETER.CHANGEABLE_END + 1; ++j)
 			{
 				CGameData.GetMemberPropertyParam2SumMax((CPartyData.MEMBER)(CPartyData.MEMBER.MEMBER_2), CFixedPropertyData.PROPERTY_CATEGORY.COLOR_CHARGE_BONUS, k, j, out arrayColorChargeBonus2[k, j]);
 			}
@@ -369,7 +369,7 @@ public class CQuestPlayer : CQuestCreature
 			}
 
 			// 各種ステータス初期化
-			for(int j = 1; j <= (int)CFixedCharacteristicData.CHARACTERISTIC_MAX; ++j)
+			for(int j = 1; j <= ((int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.NUM - 1); ++j)
 			{
 				arrayHasCharacteristic[nIndex, j] 		= 	fixedCharacter.HasCharacteristic((CFixedCharacteristicDataManager.CHARACTERISTIC_ID)j);
 				arrayHasCharacteristicPartner[nIndex, j]=	0;
@@ -379,10 +379,10 @@ public class CQuestPlayer : CQuestCreature
 			arrayMaxHitPoint[nIndex]					=	10;
 			arrayHitPoint[nIndex]						=	arrayMaxHitPoint[nIndex];
 			arraySkillPoint[nIndex]						=	(int)MAX_SKILL_POINT_CHARACTERISTIC;
-			// The rank is reduced by one through Global.LimSub, bounded by RANK_MAX and 0, so it
+			// The rank is reduced by one through Global.LimSub, bounded by the growth curve's last index and 0, so it
 			// can index the FRIEND_ATTACK curve directly.
-			int nRankCurveID							=	Global.LimSub((int)CGameData.GetPlayerData().GetRank(), 1, CFixedMasterStatusData.RANK_MAX, 0);
-			arrayAttack[nIndex]							=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.TABLE_ID.FRIEND_ATTACK).arrayExperience[nRankCurveID];
+			int nRankCurveID							=	Global.LimSub((int)CGameData.GetPlayerData().GetRank(), 1, CFixedGrowthCurveData.NUM_LEVEL - 1, 0);
+			arrayAttack[nIndex]							=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.ID.FRIEND_ATTACK).arrayExperience[nRankCurveID];
 			arrayDefense[nIndex]						=	1;
 			arrayGather[nIndex]							=	1;
 			arrayCriticalProbability[nIndex]			=   0;
@@ -393,12 +393,12 @@ public class CQuestPlayer : CQuestCreature
 			arrayCriticalBonus[nIndex]					=   0;
 			arrayCriticalBonusPartner[nIndex]			=   0;
 			arrayHealingBonus[nIndex]					=   0;
-			bool[] bForteSpecies						=	new bool[(int)CFixedPropertyData.PACKAGE_GENIE_SPECIES_SIZE];
+			bool[] bForteSpecies						=	new bool[(int)CGameData.SPECIES.NUM];
 			arrayForteSpecies[nIndex]					=	bForteSpecies;			
 			arrayDamageAbsorbRate[nIndex]				=   0;
 			arrayDamageRecoilRate[nIndex]				=   0;
 			arrayNaturalRecoverRate[nIndex]				=   0;
-			for(int j = 0; j < (int)CFixedPropertyData.PACKAGE_DROP_ITEM_RANK_SIZE; ++j)
+			for(int j = 0; j < (int)CFixedMonsterData.DROP_ITEM_TYPE.NUM; ++j)
 			{
 				arrayMonsterDropProbability[nIndex, j]	=	0;
 			}
@@ -1095,13 +1095,13 @@ public class CQuestPlayer : CQuestCreature
 			// Growth curve tables are indexed by count, so counts are capped at 249 to stay inside
 			// the table. Counts keep rising past that, but the bonus stops growing.
 			int num	=	Mathf.Min(249, arrayGatherCount[memberIndex]);
-			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.TABLE_ID.GATHER_STRONG_ATTACK).arrayExperience[num];
+			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.ID.GATHER_AND_STRENGTHEN).arrayExperience[num];
 		}
 		// 道具手に入れると強くなる
 		if(HasCharacteristic(memberIndex, CFixedCharacteristicDataManager.CHARACTERISTIC_ID.EARN_AND_STRENGTHEN))
 		{
 			int num	=	Mathf.Min(249, arrayEarnCount[memberIndex]);
-			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.TABLE_ID.ITEMGET_STRONG_ATTACK).arrayExperience[num];
+			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.ID.EARN_AND_STRENGTHEN_ATTACK).arrayExperience[num];
 		}
 
 		// 対悪アンチバフ
@@ -1123,27 +1123,27 @@ public class CQuestPlayer : CQuestCreature
 		// 目覚めて攻撃力アップ
 		if(GetAwaked(memberIndex) >= 0 && GetAwakeWeapon(memberIndex))
 		{
-			CFixedParameterData fixedParam =	CGameData.GetFixedParameterData((int)CFixedParameterDataManager.PARAM_ID.AWAKE_WEAPON_POWER);
+			CFixedParameterData fixedParam =	CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.AWAKEWEAPON_ATTACK);
 			nPlusValue					   +=	fixedParam.intValue;
 		}
 
 		// Color charge bonuses are looked up by this member's equipment kind. Each living member
 		// among slots 0 to 2 adds its own table's bonus, so one dead member removes only its
 		// share. For example, members 0 and 2 alive add Bonus0 and Bonus2.
-		CGameData.EQUIPMENT_KIND kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
+		CGameData.COLOR_CHARGE kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
 		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_0)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus0[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_ATTACK];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus0[(int)kind, (int)CGameData.PARAMETER.ATTACK];
 			}
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_1)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus1[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_ATTACK];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus1[(int)kind, (int)CGameData.PARAMETER.ATTACK];
 			}
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_2)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus2[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_ATTACK];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus2[(int)kind, (int)CGameData.PARAMETER.ATTACK];
 			}
 		}
 
@@ -1178,9 +1178,9 @@ public class CQuestPlayer : CQuestCreature
 		if( fixedQuest.condition == CFixedQuestData.CLEAR_CONDITION.REQUEST ||
 			fixedQuest.condition == CFixedQuestData.CLEAR_CONDITION.REQUEST2)
 		{
-			nPlusValue	+=	arrayRequestParameterBonus[memberIndex,(int)CFixedPropertyData.PROPERTY_PARAM_OUT1_ATTACK];
+			nPlusValue	+=	arrayRequestParameterBonus[memberIndex,(int)CGameData.PARAMETER.ATTACK];
 		}
-		nPlusValue		+=	arrayEventParameterBonus[memberIndex, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_ATTACK];
+		nPlusValue		+=	arrayEventParameterBonus[memberIndex, (int)CGameData.PARAMETER.ATTACK];
 
 		// 差分が無ければボーナス前のステ
 		if(nRateVale == 0 && nParmeterDiff == 0 && nParmeterDiffI == 0 && nPlusValue==0)	return nAttack;
@@ -1239,7 +1239,7 @@ public class CQuestPlayer : CQuestCreature
 		if(HasCharacteristic(memberIndex, CFixedCharacteristicDataManager.CHARACTERISTIC_ID.EARN_AND_STRENGTHEN))
 		{
 			int num	=	Mathf.Min(249, arrayEarnCount[memberIndex]);
-			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.TABLE_ID.ITEMGET_STRONG_DEFENSE).arrayExperience[num];
+			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.ID.EARN_AND_STRENGTHEN_DEFENCE).arrayExperience[num];
 		}
 
 		// 対悪アンチバフ
@@ -1256,20 +1256,20 @@ public class CQuestPlayer : CQuestCreature
 			}
 		}
 
-		CGameData.EQUIPMENT_KIND kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
+		CGameData.COLOR_CHARGE kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
 		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_0)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus0[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_DEFENSE];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus0[(int)kind, (int)CGameData.PARAMETER.DEFENSE];
 			}
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_1)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus1[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_DEFENSE];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus1[(int)kind, (int)CGameData.PARAMETER.DEFENSE];
 			}
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_2)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus2[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_DEFENSE];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus2[(int)kind, (int)CGameData.PARAMETER.DEFENSE];
 			}
 		}
 
@@ -1300,9 +1300,9 @@ public class CQuestPlayer : CQuestCreature
 		if( fixedQuest.condition == CFixedQuestData.CLEAR_CONDITION.REQUEST ||
 			fixedQuest.condition == CFixedQuestData.CLEAR_CONDITION.REQUEST2)
 		{
-			nPlusValue	+=	arrayRequestParameterBonus[memberIndex,(int)CFixedPropertyData.PROPERTY_PARAM_OUT1_DEFENSE];
+			nPlusValue	+=	arrayRequestParameterBonus[memberIndex,(int)CGameData.PARAMETER.DEFENSE];
 		}
-		nPlusValue		+=	arrayEventParameterBonus[memberIndex, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_DEFENSE];
+		nPlusValue		+=	arrayEventParameterBonus[memberIndex, (int)CGameData.PARAMETER.DEFENSE];
 
 		// 差分が無ければボーナス前のステ
 		if(nRateVale == 0 && nParmeterDiff == 0 && nParmeterDiffI == 0 && nPlusValue == 0)	return nDefense;
@@ -1358,7 +1358,7 @@ public class CQuestPlayer : CQuestCreature
 		if(HasCharacteristic(memberIndex, CFixedCharacteristicDataManager.CHARACTERISTIC_ID.EARN_AND_STRENGTHEN))
 		{
 			int num	=	Mathf.Min(249, arrayEarnCount[memberIndex]);
-			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.TABLE_ID.ITEMGET_STRONG_GATHER).arrayExperience[num];
+			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.ID.EARN_AND_STRENGTHEN_GATHER).arrayExperience[num];
 		}
 
 		// 対悪アンチバフ
@@ -1375,20 +1375,20 @@ public class CQuestPlayer : CQuestCreature
 			}
 		}
 
-		CGameData.EQUIPMENT_KIND kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
+		CGameData.COLOR_CHARGE kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
 		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_0)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus0[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_RECOVER];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus0[(int)kind, (int)CGameData.PARAMETER.GATHER];
 			}
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_1)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus1[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_RECOVER];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus1[(int)kind, (int)CGameData.PARAMETER.GATHER];
 			}
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_2)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus2[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_RECOVER];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus2[(int)kind, (int)CGameData.PARAMETER.GATHER];
 			}
 		}
 
@@ -1399,9 +1399,9 @@ public class CQuestPlayer : CQuestCreature
 		if( fixedQuest.condition == CFixedQuestData.CLEAR_CONDITION.REQUEST ||
 			fixedQuest.condition == CFixedQuestData.CLEAR_CONDITION.REQUEST2)
 		{
-			nPlusValue	+=	arrayRequestParameterBonus[memberIndex,(int)CFixedPropertyData.PROPERTY_PARAM_OUT1_RECOVER];
+			nPlusValue	+=	arrayRequestParameterBonus[memberIndex,(int)CGameData.PARAMETER.GATHER];
 		}
-		nPlusValue		+=	arrayEventParameterBonus[memberIndex, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_RECOVER];
+		nPlusValue		+=	arrayEventParameterBonus[memberIndex, (int)CGameData.PARAMETER.GATHER];
 
 		// 差分が無ければボーナス前のステ
 		if(nRateVale == 0 && nParmeterDiff == 0 && nParmeterDiffI == 0 && nPlusValue == 0)	return nGather;
@@ -2109,7 +2109,7 @@ public class CQuestPlayer : CQuestCreature
 	}
 	public bool GetDifferenceEventBonus()
 	{
-		for( int i = 0; i < CFixedPropertyData.PACKAGE_GENIE_PARAM_IN1_SIZE; i++ )
+		for( int i = 0; i < (int)CGameData.PARAMETER.NUM; i++ )
 		{
 			// Only positive event bonuses count. A zero or negative bonus in every slot returns
 			// false.
