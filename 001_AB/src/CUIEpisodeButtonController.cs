@@ -227,11 +227,11 @@ public class CUIEpisodeButtonController : MonoBehaviour
 		else if (characterID == 12 || characterID == 13)
 		{
 			// 親友.
-			if (CGameData.GetEventData().GetHomSex() == DefsFixEnum.E_FIX_DEFS_SEX.FEMALE)
+			if (CGameData.GetEventData().GetHomSex() == DefsFixEnum.E_FIX_DEFS_SEX.MALE)
 			{
 				characterID = 12;
 			}
-			else if (CGameData.GetEventData().GetHomSex() == DefsFixEnum.E_FIX_DEFS_SEX.MALE)
+			else if (CGameData.GetEventData().GetHomSex() == DefsFixEnum.E_FIX_DEFS_SEX.FEMALE)
 			{
 				characterID = 13;
 			}

@@ -309,7 +309,7 @@ public class CUIMMQuestList : CUIListRootV_Panel
 			}
 			
 			int charaLimit = fixedQuestData.GetCharacterLimit(0);//限定クエスト申請
-			item.transform.FindChild("SprLimit").gameObject.SetActive((charaLimit != (int)CFixedCharacterData.ID.NONE));//限定クエスト申請
+			item.transform.FindChild("SprLimit").gameObject.SetActive((charaLimit != (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.NONE));//限定クエスト申請
 			
 			if( clearRankflag )
 			{
@@ -462,17 +462,17 @@ public class CUIMMQuestList : CUIListRootV_Panel
 		//キャラクターアイコン
 		int characterID = fixedAreaData.characterID;
 		//主人公orヒロインはセーブデータ参照
-		if(   characterID == (int)CFixedCharacterData.ID.CHARACTOR_MAIN
-		   || characterID == (int)CFixedCharacterData.ID.CHARACTOR_SUB
+		if(   characterID == (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.HOM
+		   || characterID == (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.DUMMY_1
 		   )
 		{
 			if(CGameData.GetEventData().GetHomSex() == 0)
 			{
-				characterID = (int)CFixedCharacterData.ID.CHARACTOR_MAIN;
+				characterID = (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.HOM;
 			}
 			else if(CGameData.GetEventData().GetHomSex() == DefsFixEnum.E_FIX_DEFS_SEX.FEMALE)
 			{
-				characterID = (int)CFixedCharacterData.ID.CHARACTOR_SUB;
+				characterID = (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.DUMMY_1;
 			}
 			else Global.Warn();
 		}
@@ -487,11 +487,11 @@ public class CUIMMQuestList : CUIListRootV_Panel
 			Global.Assert(false);
 			return;
 		}
-		// Quests with clear rank NONE (shown greyed out as locked) cannot be started, whether the
-		// normal or the reply rank is NONE.
-		if( (int)CGameData.GetQuestData(questID).GetClearRank() == (int)CGameData.CLEAR_RANK.NONE )
+		// Quests with clear rank LOCKED (shown greyed out) cannot be started, whether the
+		// normal or the reply rank is LOCKED.
+		if( (int)CGameData.GetQuestData(questID).GetClearRank() == (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED )
 			return;
-		if( (int)CGameData.GetQuestData(questID).GetReplyClearRank() == (int)CGameData.CLEAR_RANK.NONE )
+		if( (int)CGameData.GetQuestData(questID).GetReplyClearRank() == (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED )
 			return;
 		
 		int lpCost = fixedQuestData.GetLPCostAdjusted(isReverse);
@@ -946,11 +946,11 @@ public class CUIMMQuestList : CUIListRootV_Panel
 			bool isReplyQuest = questData.IsReplyQuest();
 			int clearRank = (int)(isReplyQuest? questData.GetReplyClearRank():questData.GetClearRank());
 			
-			// The normal side needs rank GOOD for a lit star, and the hard side needs PERFECT. NEW
-			// shows one rank below each of these.
-			bool interfaceActiveFlag = !isReverse ? clearRank >= (int)CGameData.CLEAR_RANK.GOOD : clearRank >= (int)CGameData.CLEAR_RANK.PERFECT;			// インターフェイスフラグ
-			bool newMarkActiveFlag = !isReverse ? clearRank == (int)CGameData.CLEAR_RANK.CLEARED && !isDay 
-				: clearRank == (int)CGameData.CLEAR_RANK.GOOD && !isDay;			//NEWマークフラグ
+			// The normal side needs rank CLEARED for a lit star, and the hard side needs HARD_CLEARED.
+			// NEW shows on a quest just unlocked (normal side) or just cleared on the normal side (hard).
+			bool interfaceActiveFlag = !isReverse ? clearRank >= (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED : clearRank >= (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED;			// インターフェイスフラグ
+			bool newMarkActiveFlag = !isReverse ? clearRank == (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED && !isDay 
+				: clearRank == (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED && !isDay;			//NEWマークフラグ
 			
 			// メインクエストを攻略するとレスポンスに isReverse が入っているので、
 			bool isMainQuestClearFlag = isReplyQuest? questData.IsReplySubQuestCleared(0, isReverse) : questData.IsSubQuestCleared(0      , isReverse);
@@ -969,7 +969,7 @@ public class CUIMMQuestList : CUIListRootV_Panel
 			if( isSpecial && isReverse && fixedQuestData.GetClearRewardValue(3, isReverse) == 0 ) subQuest3ActiveFlag = false;
 			
 			if(!isReverse){
-				bool clearRankflag = clearRank == (int)CGameData.CLEAR_RANK.NONE;		//クリアランクフラグ
+				bool clearRankflag = clearRank == (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED;		//クリアランクフラグ
 				
 				item.transform.FindChild("SprBG").GetComponent<UISprite>().atlas = atlasCommon;
 				item.transform.FindChild("SprBG").GetComponent<UISprite>().spriteName = "90_btn_list_" + (clearRankflag ? 3 : 0);

@@ -265,7 +265,7 @@ public class CUIMMQuestOpenArea : CUIParts {
 
 				// Chooses the plural message when more than one area was opened by reverse search,
 				// even though only the first area's name is inserted.
-				MSG_ID msgID = (this.openReverseAreaIDList.Count > 1) ? MSG_ID.MENU_QUEST_EPISODE_UNLOCKED_MULTI_PLURAL : MSG_ID.MENU_QUEST_EPISODE_UNLOCKED_MULTI; 
+				MSG_ID msgID = (this.openReverseAreaIDList.Count > 1) ? MSG_ID.MENU_QUEST_SOME_URA_EPISODE_UNLOCKED : MSG_ID.MENU_QUEST_ONE_URA_EPISODE_UNLOCKED; 
 
 				CMessageManager.SetString(this.fixAreaData.name);
 

@@ -75,7 +75,7 @@ public class CUIMMQuestShortcutList : CUIListRootV_Panel
 	                        // Same condition as in Create. Without this repeat, re-enabling touch
 	                        // would make the locked history item tappable again.
 	                        if(( CGameData.GetHistoryList().Count == 0 )||
-	                            ( CValiableDataMgr.EVENT.GetValue((int)CValiableDataMgr.EVENT_ID.MAX_EPISODE_RELEASED) < 240 )) {
+	                            ( CValiableDataMgr.EVENT.GetValue(DefsConst.EVENT_VALUE_TUTORIAL_ID) < 240 )) {
 	                            go.GetComponent<BoxCollider>().enabled = false;
 	                        }
 	                    }
@@ -123,7 +123,7 @@ public class CUIMMQuestShortcutList : CUIListRootV_Panel
 	        // 履歴リストが無い場合や、エピソード240までプレイしていない場合は履歴リストは押せない
 	        if( i == (int)LIST.HISTORY_LIST ) {
 	            if(( CGameData.GetHistoryList().Count == 0 )||
-	                ( CValiableDataMgr.EVENT.GetValue((int)CValiableDataMgr.EVENT_ID.MAX_EPISODE_RELEASED) < 240 )) {
+	                ( CValiableDataMgr.EVENT.GetValue(DefsConst.EVENT_VALUE_TUTORIAL_ID) < 240 )) {
 	                // A locked history item reports UNSELECTED instead of its index, loses its
 	                // collider and gets the greyed-out sprite. The episode list is never locked.
 	                listItem.GetComponent<CUIButtonClickAnimation>().SetPartsUserId(CUIManager.UI_PARTS_ID.MM_QUEST_SHORTCUT_LIST, (int)COMMAND.UNSELECTED );
