@@ -178,7 +178,7 @@ public class CTown : MonoBehaviour
 	public static bool IsDirectionValid(DIRECTION direction)
 	{
 		// DIRECTION_NONE counts as valid.
-		return direction >= DIRECTION.DIRECTION_NONE && direction < DIRECTION.DIRECTION_MAX;
+		return direction >= DIRECTION.DIRECTION_NONE && direction < DIRECTION.NUM_DIRECTION;
 	}
 
 	//! @brief 方向の取得（直線）
@@ -838,7 +838,7 @@ public class CTown : MonoBehaviour
 								continue;
 							}
 
-							if (!characterData.GetFlag(CCharacterData.FLAG_ID.POSSESSION))
+							if (!characterData.GetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED))
 							{
 								continue;
 							}
@@ -959,7 +959,7 @@ public class CTown : MonoBehaviour
 									continue;
 								}
 								
-								if (!characterData.GetFlag(CCharacterData.FLAG_ID.POSSESSION))
+								if (!characterData.GetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED))
 								{
 									continue;
 								}
@@ -1177,7 +1177,7 @@ public class CTown : MonoBehaviour
 					// The tutorial runs while the event tutorial value is below
 					// DELIVER_TUTORIAL_END_VALUE; while it runs, the main command menu is
 					// disabled.
-					if (Global.Assert(eventData != null) && eventData.GetValue(CEventData.INDEX.TUTORIAL) < DELIVER_TUTORIAL_END_VALUE)
+					if (Global.Assert(eventData != null) && eventData.GetValue(DefsConst.EVENT_VALUE_TUTORIAL_ID) < DELIVER_TUTORIAL_END_VALUE)
 					{
 						isInTutorial = true;
 						CSingleton<CMainMenuManager>.Instance.SetExtraDisableMainCommand(true);
@@ -1502,7 +1502,7 @@ public class CTown : MonoBehaviour
 
 					// 効果音
 					CSoundManager.Instance.PlaySE(SE_ID.AURA07);
-					CSingleton<CEffectManager>.Instance.CreateEffect(EFFECT_ID.WARP_A_00, GetPanelPosition(newLocation));
+					CSingleton<CEffectManager>.Instance.CreateEffect(EFFECT_ID.WARP_A_00, GetPanelPosition(newLocation), Quaternion.identity);
 
 					workCounter = 0;
 					phase = PHASE.PHASE_APPEAR_NEW_CHARACTER_DISPLAY_WAIT;
@@ -1588,7 +1588,7 @@ public class CTown : MonoBehaviour
 				{
 					// 効果音
 					CSoundManager.Instance.PlaySE(SE_ID.PANEL_POPUP01);
-					CSingleton<CEffectManager>.Instance.CreateEffect(EFFECT_ID.MONSTER_VANISH_A_00, GetPanelPosition(newLocation));
+					CSingleton<CEffectManager>.Instance.CreateEffect(EFFECT_ID.MONSTER_VANISH_A_00, GetPanelPosition(newLocation), Quaternion.identity);
 
 					phase = PHASE.PHASE_BUILD_NEW_FACILITY_DESTROY_WAIT;
 				}
@@ -1644,7 +1644,7 @@ public class CTown : MonoBehaviour
 
 					// 効果音
 					CSoundManager.Instance.PlaySE(SE_ID.KAITAKU01);
-					CSingleton<CEffectManager>.Instance.CreateEffect(EFFECT_ID.CHIP_GET_B_00, GetPanelPosition(newLocation));
+					CSingleton<CEffectManager>.Instance.CreateEffect(EFFECT_ID.CHIP_GET_B_00, GetPanelPosition(newLocation), Quaternion.identity);
 
 					phase = PHASE.PHASE_BUILD_NEW_FACILITY_BUILD_WAIT;
 				}
@@ -1883,7 +1883,7 @@ public class CTown : MonoBehaviour
 		else
 		{
 			S_RECV_UPDATE_EDIT_DATA responseData = _param as S_RECV_UPDATE_EDIT_DATA;
-			message = WebUtil.GetErrorString( WebUtil.Error.CATEGORY_PROTO_CODE, responseData.PROTO_RESULT);
+			message = WebUtil.GetErrorString( (int)_proto, responseData.PROTO_RESULT);
 			isCritical = true;
 		}
 		serverDialogOK.OpenDialog(message, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, delegate(int userID)
@@ -1963,7 +1963,7 @@ public class CTown : MonoBehaviour
 		else
 		{
 			S_RECV_CHECK_EVENTREQUEST_DATA responseData = _param as S_RECV_CHECK_EVENTREQUEST_DATA;
-			message = WebUtil.GetErrorString( WebUtil.Error.CATEGORY_EVENT_CODE, responseData.PROTO_RESULT);
+			message = WebUtil.GetErrorString( (int)_proto, responseData.PROTO_RESULT);
 			isCritical = true;
 		}
 

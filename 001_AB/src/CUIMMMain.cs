@@ -271,7 +271,7 @@ public class CUIMMMain : CUIListRootH_Panel{
 		}
 		// Below this story progress no carousel is shown at all. The arrows and friend button use
 		// the same threshold.
-		if(CGameData.GetEventData().GetValue( EventData.EVENT_FLAG.SUBSTORY_COUNT) < 240)
+		if(CGameData.GetEventData().GetValue( DefsConst.EVENT_VALUE_TUTORIAL_ID) < 240)
 		{
 			iNum = 0;
 		}
@@ -477,7 +477,7 @@ public class CUIMMMain : CUIListRootH_Panel{
 				iNum++;
 			}
 		}
-		if(CGameData.GetEventData().GetValue( EventData.EVENT_FLAG.SUBSTORY_COUNT) < 240)
+		if(CGameData.GetEventData().GetValue( DefsConst.EVENT_VALUE_TUTORIAL_ID) < 240)
 		{
 			iNum = 0;
 		}
@@ -685,7 +685,7 @@ public class CUIMMMain : CUIListRootH_Panel{
 
 	public static bool isFriendOrderBtn()
 	{
-		if(CGameData.GetEventData().GetValue( EventData.EVENT_FLAG.SUBSTORY_COUNT ) < 240)
+		if(CGameData.GetEventData().GetValue( DefsConst.EVENT_VALUE_TUTORIAL_ID ) < 240)
 		{
 			return false;
 		}
