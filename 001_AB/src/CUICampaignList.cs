@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using DefsFixEnum;
+using static DefsFixEnum;
 using UnityEngine;
 
 /// <summary>

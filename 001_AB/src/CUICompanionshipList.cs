@@ -132,7 +132,7 @@ public class CUICompanionshipList : CUIListRootV_Panel
 	{
 		 List<CCharaData> customerList = new List<CCharaData>();
 
-		CCustomerData.List_t customerData = CValiableDataMgr.CUSTOMER.LIST;
+		List<CCustomerData> customerData = CValiableDataMgr.CUSTOMER.LIST;
 		
 		// index counts every customer, locked or not, because it doubles as the index into the
 		// fixed customer table. It must go up on every pass.

@@ -53,7 +53,7 @@ public class CUIMMFriendMain : CUIParts {
 		SetButtonState((int)BUTTON_ID.SHOP, true, 0);
 
 		// ゲーム情報と一致を探す
-		if(CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.HUNT_REQUEST_RANKING_BUTTON_FLAG).intValue == (int)CFixedParameterData.FP_FRIEND_ACCESS.CLOSE) {
+		if(CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.HUNT_REQUEST_RANKING_BUTTON_FLAG).intValue == 0) {
 			// ゲーム情報と一致を探すが取得できない場合は、表示もしない（ボタンもクリックできない）
 			uiPartsList[(int)PARTS.MENU].transform.FindChild("Menu_4").gameObject.SetActive(false);
 			// With Menu_4 hidden, the four remaining buttons are re-spaced 240 apart (334, 94,

@@ -38,7 +38,7 @@ public class CUIMMFriendSearch : CUIParts {
 
 		// 検索ボタンセット
 		 uiPartsList[(int)PARTS.SEARCH].transform.FindChild("BtnSearch").GetComponent<CUIOnClick>().userId
-			= (int)CMMFriendScene.USER_ID.SEARCH;
+			= (int)CUIOnClick.E_DEFAULT_USER_ID.FIRST_BUTTON;
 		SetSearchButton(false);
 
 		// アプリダイアログ関係
@@ -123,11 +123,11 @@ public class CUIMMFriendSearch : CUIParts {
 
 
 		// Yesボタンをセット、UIパーツIDもセットしないとCallされない
-		tf.FindChild("SprBtnYes").GetComponent<CUIOnClick>().userId = (int)CMMFriendScene.USER_ID.YES;
+		tf.FindChild("SprBtnYes").GetComponent<CUIOnClick>().userId = (int)CUIOnClick.E_DEFAULT_USER_ID.YES;
 		// Without uiPartsId the click is not routed back to this screen.
 		tf.FindChild("SprBtnYes").GetComponent<CUIOnClick>().uiPartsId = CUIManager.UI_PARTS_ID.MM_FRIEND_SEARCH;
 		// Noボタンをセット、UIパーツIDもセットしないとCallされない
-		tf.FindChild("SprBtnNo").GetComponent<CUIOnClick>().userId = (int)CMMFriendScene.USER_ID.NO;
+		tf.FindChild("SprBtnNo").GetComponent<CUIOnClick>().userId = (int)CUIOnClick.E_DEFAULT_USER_ID.NO;
 		tf.FindChild("SprBtnNo").GetComponent<CUIOnClick>().uiPartsId = CUIManager.UI_PARTS_ID.MM_FRIEND_SEARCH;
 
 		// スクリーンマスクをかける、フレーム外のクリックなどはできないようにする

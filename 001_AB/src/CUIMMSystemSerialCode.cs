@@ -180,7 +180,7 @@ public class CUIMMSystemSerialCode : CUIParts
 		if (userId != 0)		return;		//決定以外クリックは無視する
 		// Accepts the click only in the OFF state, which Update sets only while the input passes
 		// IsCorrectSerial.
-		if (btnCtrl.GetState() != CUIMenuButtonController.STATE.OFF) return;		//ボタンの状態が押下可能以外ではクリックは無視する
+		if (btnCtrl.GetState() != CUIMenuButtonController.STATE.NORMAL) return;		//ボタンの状態が押下可能以外ではクリックは無視する
 		
 		// 通信を開始する
 		CSingleton<CMainMenuManager>.Instance.SetExtraDisableMainCommand(true);
@@ -272,7 +272,7 @@ public class CUIMMSystemSerialCode : CUIParts
 		{
 		case CUIMMSystemSerialCode.PHASE.PHASE_INPUT:
 		{
-			btnCtrl.SetState(IsCorrectSerial(uiInputSerialCode.value) ? CUIMenuButtonController.STATE.OFF : CUIMenuButtonController.STATE.DISABLE);
+			btnCtrl.SetState(IsCorrectSerial(uiInputSerialCode.value) ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE);
 		}	break;
 			
 		// 通信開始
