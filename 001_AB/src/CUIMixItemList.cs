@@ -439,7 +439,7 @@ public class CUIMixItemList : CUISelectItemListPage
                                                     .SetSingleSelect();
             Create( desc );
         }
-        selectID = ace[0];
+        selectID = ids[0];
 
         // リターンボタン付きのメインヘッダ表示
         CUIMainHeader header = uiPartsList[(int)PARTS.HEADER].GetComponent<CUIMainHeader>();

@@ -169,11 +169,11 @@ public class CUIMixRecipeList : CUISelectListPage<int, CUIListElementController>
 	
 	protected override void FilterList(int tabID, CSortFilertDefs.CFilterParam filterParam) {
 		if(tabID == (int)TAB_ID.ALL) {
-			// ALL copies every id back from ace, with no validity checks, before the page is
+			// ALL copies every id back from ids, with no validity checks, before the page is
 			// rebuilt.
 			idListCopy.Clear();
-			for(int i=0; i<ace.Count; i++) {
-				int pointID = ace[i];
+			for(int i=0; i<ids.Count; i++) {
+				int pointID = ids[i];
 				idListCopy.Add(pointID);
 			}
 			
@@ -209,8 +209,8 @@ public class CUIMixRecipeList : CUISelectListPage<int, CUIListElementController>
 
 		// リストのフィルタ前処理.
 		idListCopy.Clear();
-		for(int i=0; i<ace.Count; i++) {
-			int pointID = ace[i];
+		for(int i=0; i<ids.Count; i++) {
+			int pointID = ids[i];
 
 			if(CGameData.IsRecipeIDValid(pointID) == false) {
 				continue;
@@ -280,8 +280,8 @@ public class CUIMixRecipeList : CUISelectListPage<int, CUIListElementController>
 		}
 
 		// リストのフィルタ前処理.
-		for(int i=0; i<ace.Count; i++) {
-			int pointID = ace[i];
+		for(int i=0; i<ids.Count; i++) {
+			int pointID = ids[i];
 			
 			if(CGameData.IsRecipeIDValid(pointID) == false) {
 				continue;
@@ -462,8 +462,8 @@ public class CUIMixRecipeList : CUISelectListPage<int, CUIListElementController>
 		Create(des);
 
 		// The tutorial starts at list position 2 and normal play at 0; both need at least that
-		// many recipes in ace.
-		selectID = ace[CMix.IsTutorial() == true ? 2 : 0];
+		// many recipes in ids.
+		selectID = ids[CMix.IsTutorial() == true ? 2 : 0];
 		{
 			CUIMainHeader header = uiPartsList[(int)PARTS.HEADER].GetComponent<CUIMainHeader>();
 			CUIMainHeader.Description headerDescription = new CUIMainHeader.Description(m_Type == TYPE.SELECT ? "06_caption_00" : "06_caption_09").//
@@ -487,7 +487,7 @@ public class CUIMixRecipeList : CUISelectListPage<int, CUIListElementController>
 			okButton.SetActive(m_Type == TYPE.SELECT ? true : false);
 		}
 		
-		CMix.RecipeID = ace[CMix.IsTutorial() == true ? 2 : 0];
+		CMix.RecipeID = ids[CMix.IsTutorial() == true ? 2 : 0];
 
 		uiPartsList [(int)PARTS.NUM_SELECT].SetActive(false);
 		uiPartsList [(int)PARTS.HELP_WINDOW].SetActive(false);

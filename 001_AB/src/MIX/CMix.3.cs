@@ -44,10 +44,10 @@ namespace MIX{
 						}
 						else {
 							// A pot that is not finished shows one of ten message IDs in a row
-							// starting at MIX_COMPLETE_ERROR_00. Rand(10) is assumed to return 0
+							// starting at MIX_ATELIER_UNFINISHED_NAR00. Rand(10) is assumed to return 0
 							// to 9, so the MSG_ID values must stay consecutive.
 							int		no		= Global.Rand( 10 );
-							MSG_ID	msgID	= MSG_ID.MIX_COMPLETE_ERROR_00 + no;
+							MSG_ID	msgID	= MSG_ID.MIX_ATELIER_UNFINISHED_NAR00 + no;
 							SetMsgDialogOK( CUIManager.UI_PARTS_ID.MIX_MENU, msgID );
 							return false;
 						}
@@ -142,7 +142,7 @@ namespace MIX{
 					SetState( STATE.RECIPE_SELECT_DLG );
 					return;
 				}
-				int					pot				= CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_PARAM.POT_NUM ).intValue;
+				int					pot				= CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MIX_NUMMAX ).intValue;
 				// The amount is limited by materials and by the number of pots from the fixed
 				// parameters.
 				MaxCreateNum	= GetEnableMakeNum( RecipeID, pot );
@@ -654,7 +654,7 @@ namespace MIX{
 		{
 			// The message is chosen by priority: the points-max warning first, then the S-rank
 			// warning, then the plain confirmation.
-			SetMsgDialogYN( CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, CMessageManager.GetMessage( m_UIItemList.IsCheckPamelaPointMax() ? MSG_ID.MIX_SALE_CONFIRM_PAMELA_YN : ( m_UIItemList.IsCheckRankS() ? MSG_ID.MIX_SALE_SRANK_CONFIRM_YN : MSG_ID.MIX_SALE_CONFIRM_YN ) ), SE_ID.BUY01 );
+			SetMsgDialogYN( CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, CMessageManager.GetMessage( m_UIItemList.IsCheckPamelaPointMax() ? MSG_ID.MIX_SELL_PAMELA_MAX_YN : ( m_UIItemList.IsCheckRankS() ? MSG_ID.MIX_SELL_CONFIRM_S_YN : MSG_ID.MIX_SELL_CONFIRM_YN ) ), SE_ID.BUY01 );
 			return;
 		}
 		//-------------------------------------------------

@@ -164,7 +164,7 @@ namespace MIX
 					if(baseItemData.category == ITEM_CATEGORY_TAG.PARTNER_CHARA){
 						//指定されているアイテムの必要経験地を取る
 						uint									needExperience = (uint)baseItemData.experience;
-						byte									baseLV = (byte)CGameData.GetFixedItemRankData((uint)baseItemData.rank).maxLevel;
+						byte									baseLV = (byte)CGameData.GetFixedItemRankData((int)baseItemData.rank).maxLevel;
 						uint									baseExperience = (uint)CGameData.GetFixedGrowthCurveData(baseItemData.levelGrowthType).arrayExperience[baseLV];
 						// This multiplies by long first, so the count times the experience per
 						// material is not worked out in 32-bit int. The result is still cut down
@@ -1012,7 +1012,7 @@ namespace MIX
 				   	(int)fixedItemData.category <= (int)ITEM_CATEGORY_TAG.PROTECTOR ||
 				   	fixedItemData.category == ITEM_CATEGORY_TAG.PARTNER_CHARA ){
 					//品質使用でない場合は0を入れる
-					Global.Assert(mixData.GetNum() <= CGameData.GetFixedItemRankData((uint)fixedItemData.rank).bonus);
+					Global.Assert(mixData.GetNum() <= CGameData.GetFixedItemRankData((int)fixedItemData.rank).bonus);
 					containerData.SetLevel(0);
 					containerData.SetExperience(0);
 					//防具のみコスチューム

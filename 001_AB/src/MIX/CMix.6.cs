@@ -264,9 +264,9 @@ public partial class CMix : MonoBehaviour
 		{
 			CCharacterData characterData = CGameData.GetCharacterData(characterIndex);
 
-			// Only characters flagged PARTY are checked. An item equipped on a character outside
+			// Only characters flagged JOINED are checked. An item equipped on a character outside
 			// the party counts as not equipped.
-			if (!characterData.GetFlag(CCharacterData.CHARABASE_FLAG.PARTY))
+			if (!characterData.GetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED))
 				continue;
 
 			// This walks every equipment slot from WEAPON up to, but not including, NUM.
@@ -495,7 +495,7 @@ public partial class CMix : MonoBehaviour
 
 	public static int GetInheritanceCostumeItemID()
 	{
-		int parameterID = (int)CFixedParameterData.PARAMETER_TAG.MIXING_INHERIT_COSTUME_ITEM_ID;
+		int parameterID = (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.COSTUME_INHERITANCE_ITEM_ID;
 		// The parameter value is truncated to ushort before it is widened back to int, so only its
 		// low 16 bits survive.
 		int itemID = (ushort)CGameData.GetFixedParameterData(parameterID).intValue;

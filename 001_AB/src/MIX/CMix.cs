@@ -663,7 +663,7 @@ public const int LIMIT_BREAK_ITEM_ID = 754;		/**< 格上げアイテムのID */
 			// A sale coefficient below the default of 100 shows the "kyouka" marker. If it is not
 			// below, an experience coefficient above 100 shows the "exp" marker. Only one marker
 			// is shown at a time.
-			if( CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_PARAMETER.MIX_SALE_COEF).intValue < DEFAULT_SALE_COEF ){
+			if( CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.SELL_PRICE).intValue < DEFAULT_SALE_COEF ){
 				obj0.GetComponent<UISprite>().spriteName = "06_font_sale_kyouka";
 				bBonus0 = true;
 			}else if( DEFAULT_SALE_COEF < CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_PARAMETER.MIX_SALE_EXP_COEF).intValue ){
@@ -673,7 +673,7 @@ public const int LIMIT_BREAK_ITEM_ID = 754;		/**< 格上げアイテムのID */
 			obj0.SetActive(bBonus0);
 
 			//QU経験値ボーナスマークの表示
-			int qu_exp_coef = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_PARAMETER.MIX_QUALITY_UP_EXP_COEF).intValue;
+			int qu_exp_coef = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.POWERUP_GAINED_EXP).intValue;
 			// The quality-up experience marker appears only when the coefficient is above the
 			// default of 100.
 			bool bBonus1 = (DEFAULT_QU_EXP_COEF < qu_exp_coef)? true : false;
