@@ -427,7 +427,7 @@ public static partial class CGameData
 		}
 		
 		// 季節イベント
-		for(int i = 0, num = CGameData.GetFixedEventRequestDataNum(); i < num; i++) {
+		for(int i = 1, num = CGameData.GetFixedEventRequestDataNum(); i < num; i++) {
 			CFixedEventRequestData fixedEventRequestData = CGameData.GetFixedEventRequestData(i);
 			if(DateTime.TryParse(fixedEventRequestData.endTime, out endDateTime)) {
 				if(endDateTime < startServerTime) {

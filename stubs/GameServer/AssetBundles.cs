@@ -78,11 +78,54 @@ namespace GameServer
 				case "VersionData2.unity3d": return Main(Encode(TableVersions()));
 				case "MessageData2.unity3d": return Messages();
 			}
+			if ((match = Regex.Match(path, @"^Map/MapData(\d+)\.unity3d$")).Success)
+				return Maps(int.Parse(match.Groups[1].Value));
+			if (IsArt(path))
+				return Art(path);
 			if ((match = Regex.Match(path, @"^FixedData/(Quest|Monster)/\1Data(All|\d+)\.unity3d$")).Success)
 				return Main(Encode(ByArea(match.Groups[1].Value, match.Groups[2].Value)));
 			if ((match = Regex.Match(path, @"^FixedData/(\w+)\.unity3d$")).Success && ManagerType("Fixed" + match.Groups[1].Value) != null)
 				return Main(Encode(Rows("Fixed" + match.Groups[1].Value)));
 			return null;
+		}
+
+		/// <summary>The maps of a map bundle (CMapDataAssetBundleLoader: ten maps a bundle, each the
+		/// TextAsset "MapData<id>" holding a CFixedMapData), from the FixedMapData table.</summary>
+		static byte[] Maps(int offset)
+		{
+			const int PerBundle = 10;
+			Type mapType = MasterData.GameType("CFixedMapData");
+			MasterTable table = MasterData.Table("FixedMapData");
+			var maps = new List<KeyValuePair<string, byte[]>>();
+			for (int id = offset * PerBundle; id < (offset + 1) * PerBundle; id++)
+			{
+				JsonData row = id < table.Count ? table.Rows[id] : null;
+				maps.Add(new KeyValuePair<string, byte[]>(string.Format("MapData{0:000}", id), Encode(MasterData.Build(mapType, row, null))));
+			}
+			return Bundle(maps);
+		}
+
+		static readonly string[] ArtFolders = { "Sound/", "Still/", "World/", "MoveCard/", "SkillBG/", "SkillCard/", "QuestGround/", "Model/", "SOL/" };
+		static readonly string[] ArtFiles = { "CharacterStill", "BannerStill", "ItemStill", "CostumeStill", "SkillThumbnail" };
+
+		static bool IsArt(string path)
+		{
+			return ArtFolders.Any(path.StartsWith) || ArtFiles.Any(path.StartsWith);
+		}
+
+		/// <summary>
+		/// Art: the stand-in holds no textures or sounds, so their bundles are empty; a model or
+		/// scenery bundle holds a placeholder prefab named after its file (its main asset). The
+		/// loaders that keep a decompressed copy (CFastSingleAssetBundleLoader: models, scenery and
+		/// the banner stills) download zlib data.
+		/// </summary>
+		static byte[] Art(string path)
+		{
+			byte[] bundle = path.StartsWith("Model/") || path.StartsWith("SOL/")
+				? AssetBundle.Build(new KeyValuePair<string, UnityEngine.Object>(Path.GetFileNameWithoutExtension(path), new UnityEngine.Object()))
+				: AssetBundle.Build();
+			bool zlib = path.StartsWith("Model/") || path.StartsWith("SOL/") || path.StartsWith("Still/BannerM/") || path.StartsWith("Still/BannerL/");
+			return zlib ? Ionic.Zlib.ZlibStream.CompressBuffer(bundle) : bundle;
 		}
 
 		/// <summary>The cipher of the game's CDataCoder: Rijndael, 256-bit block, CBC, PKCS7.</summary>
