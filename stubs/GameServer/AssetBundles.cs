@@ -35,9 +35,6 @@ namespace GameServer
 		/// <summary>The login-bonus cycle: one day a row of the login-bonus table (row 0 is day 1).</summary>
 		public static int LoginBonusDays { get { return MasterData.Table("FixedLoginBonusData").Count; } }
 
-		/// <summary>Every bundle path asked for, in order (what the server received).</summary>
-		public static readonly List<string> Requests = new List<string>();
-
 		/// <summary>Other bundles (another part's) by the path they answer; null passes the path on.</summary>
 		public static readonly List<Func<string, byte[]>> Builders = new List<Func<string, byte[]>> { EventBundles.Serve };
 
@@ -64,7 +61,6 @@ namespace GameServer
 		public static byte[] Serve(string path)
 		{
 			path = path.Split('?')[0].TrimStart('/');
-			lock (Requests) Requests.Add(path);
 			foreach (Func<string, byte[]> builder in Builders)
 			{
 				byte[] built = builder(path);
