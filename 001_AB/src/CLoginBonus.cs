@@ -95,7 +95,7 @@ public class CLoginBonus : MonoBehaviour
 
 		uiLoginBonus.callbackOnClickFunc = UILoginBonusOnClick;
 
-		int eventdata = CGameData.GetEventData().GetValue(EventData.EVENT_FLAG.SUBSTORY_COUNT);
+		int eventdata = CGameData.GetEventData().GetValue(DefsConst.EVENT_VALUE_TUTORIAL_ID);
 		// The bonus is shown only when the event value is 240 or more as well as the login flag
 		// being set.
 		bool isLoginBonusOpen = eventdata >= 240 ? true : false;
