@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Ionic.Zlib;
-using DefsFixEnum;
+using E_FIX_DEFS_PERSON_ID = DefsFixEnum.E_FIX_DEFS_PERSON_ID;
 
 public class CModel : MonoBehaviour
 {

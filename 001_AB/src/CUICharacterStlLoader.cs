@@ -71,7 +71,7 @@ public class CUICharacterStlAssetBundleLoader : CAssetBundleLoader
 	/// <param name="listIndex">アセットバンドル番号リスト</param>
 	public void StartLoading(List<int> listIndex)
 	{
-		int commonVersion = CVersionData.GetCommonVersion(type == CUICharaStlManager.TYPE.FACE_128x128 ? ASSET_BUNDLE_VERSION.STL_FACE_128x128 : ASSET_BUNDLE_VERSION.STL_FACE_192x156);
+		int commonVersion = CVersionData.GetCommonVersion(type == CUICharaStlManager.TYPE.FACE_128x128 ? ASSET_BUNDLE_VERSION.CHARACTER_STILL0 : ASSET_BUNDLE_VERSION.CHARACTER_STILL1);
 		// The URL uses the numeric value of the type, e.g. CharacterStill<type>.unity3d.
 		StartLoading(CAssetBundleURLManager.GetURL() + "CharacterStill" + (int)type + ".unity3d", commonVersion, listIndex.ToArray());
 	}
@@ -81,7 +81,7 @@ public class CUICharacterStlAssetBundleLoader : CAssetBundleLoader
 	/// </summary>
 	public void StartLoading()
 	{
-		int commonVersion = CVersionData.GetCommonVersion(type == CUICharaStlManager.TYPE.FACE_128x128 ? ASSET_BUNDLE_VERSION.STL_FACE_128x128 : ASSET_BUNDLE_VERSION.STL_FACE_192x156);
+		int commonVersion = CVersionData.GetCommonVersion(type == CUICharaStlManager.TYPE.FACE_128x128 ? ASSET_BUNDLE_VERSION.CHARACTER_STILL0 : ASSET_BUNDLE_VERSION.CHARACTER_STILL1);
 		StartLoading(CAssetBundleURLManager.GetURL() + "CharacterStill" + (int)type + ".unity3d", commonVersion);
 	}
 }

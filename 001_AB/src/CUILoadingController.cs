@@ -289,7 +289,7 @@ public class CUILoadingController : MonoBehaviour
 
 	void SetTips()
 	{
-		// The tip range is the ids from LOADING_TIPS_1 up to this base id, so changing it changes
+		// The tip range is the ids from SYSTEM_TIPS_000 up to this base id, so changing it changes
 		// how many tips can appear.
 		int baseId = 105;	// 一部アカネは後ほど表示する
 
@@ -304,10 +304,10 @@ public class CUILoadingController : MonoBehaviour
 			}
 		}
 
-		// Assumes the base id lies above LOADING_TIPS_1; the draw is offset from that first tip
+		// Assumes the base id lies above SYSTEM_TIPS_000; the draw is offset from that first tip
 		// id.
-		int target = baseId - (int)MSG_ID.LOADING_TIPS_1;
+		int target = baseId - (int)MSG_ID.SYSTEM_TIPS_000;
 		int tipsId = Global.Rand(target);
-		lblLblTips.text = CMessageManager.GetMessage(MSG_ID.LOADING_TIPS_1 + tipsId, FONT_COLOR.NONE, true);
+		lblLblTips.text = CMessageManager.GetMessage(MSG_ID.SYSTEM_TIPS_000 + tipsId, FONT_COLOR.NONE, true);
 	}
 }

@@ -180,7 +180,7 @@ public class CUIScreenKeyboardInput : CUIParts {
             this.uiInput.GetComponent<BoxCollider>().enabled = (b ? false : true);
 		}
 		if(this.lblCaption != null) {
-			MSG_ID messageId = (b ? MSG_ID.SYSTEM_SIGNIN_NAME_CONFIRMATION : MSG_ID.SYSTEM_SIGNIN_NAME_NEW);
+			MSG_ID messageId = (b ? MSG_ID.SYSTEM_SIGNIN_NAME_CONFIRMATION_TITLE : MSG_ID.SYSTEM_SIGNIN_NAME_TITLE);
 			this.lblCaption.text = CMessageManager.GetMessage(messageId, FONT_COLOR.NONE, true);
 		}
 		if(this.lblExplanation != null) {

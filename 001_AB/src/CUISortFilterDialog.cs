@@ -122,7 +122,7 @@ public class CUISortFilterDialog : CUIParts
   }
 
   // 種別フィルタ情報配列
-  private CFilterListData[] kindData = new CFilterListData[(int)(CGameData.COLOR_TYPE.COLOR_TYPE_NUM + 1)];
+  private CFilterListData[] kindData = new CFilterListData[(int)(CGameData.COLOR_CHARGE.MAX + 1)];
   private CFilterListData equipCharaData = new CFilterListData();
   private CFilterListData itemRankData = new CFilterListData();
   private CFilterListData propertyCategoryData = new CFilterListData();
@@ -400,14 +400,14 @@ public class CUISortFilterDialog : CUIParts
     // 属性
     // inspectorで消しているので見えないけど、
     // 処理は正常に行われる
-    bool isKind = (CGameData.GetFixedParameterData((int)CGameData.PARAMETER_TYPE.CHARGE).intValue == 1);
+    bool isKind = (CGameData.GetFixedParameterData(CFixedParameterData.ID.USE_COLOR_CHARGE).intValue == 1);
 
     Transform trKind = root.FindChild("Kind");
     trKind.gameObject.SetActive(isKind);
 
-    // Walks from BLUE up to and including COLOR_TYPE_NUM. kindData is sized COLOR_TYPE_NUM + 1 so
+    // Walks from BLUE up to and including MAX (BROWN). kindData is sized MAX + 1 so
     // this last index fits, and entries below BLUE stay null.
-    for (int i = (int)CGameData.COLOR_TYPE.COLOR_TYPE_BLUE; i < (int)(CGameData.COLOR_TYPE.COLOR_TYPE_NUM + 1); i++)
+    for (int i = (int)CGameData.COLOR_CHARGE.BLUE; i < (int)(CGameData.COLOR_CHARGE.MAX + 1); i++)
     {
       kindData[i] = new CFilterListData();
 
@@ -569,7 +569,7 @@ public class CUISortFilterDialog : CUIParts
   //------------------------------------------------------------------------------
   private void UpdateFilterKind()
   {
-    for (int i = (int)CGameData.COLOR_TYPE.COLOR_TYPE_BLUE; i < (int)(CGameData.COLOR_TYPE.COLOR_TYPE_NUM + 1); i++)
+    for (int i = (int)CGameData.COLOR_CHARGE.BLUE; i < (int)(CGameData.COLOR_CHARGE.MAX + 1); i++)
     {
       CGameData.COLOR_CHARGE charge = (CGameData.COLOR_CHARGE)i;
 
