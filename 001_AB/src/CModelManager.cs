@@ -407,10 +407,10 @@ public class CModelManager : CSingleton<CModelManager>
 	{
 		// Thresholds are tested from the highest tier down, and the first one at or below rank
 		// wins, so a rank meeting several gets the highest barrel.
-		if(CGameData.GetFixedParameterData((int)CGameData.PARAMETER.GACHA_MODEL_RAINBOW2).intValue <= rank){ return GACHA_MDL_ID.RAINBOW2_BARREL; }
-		if(CGameData.GetFixedParameterData((int)CGameData.PARAMETER.GACHA_MODEL_RAINBOW).intValue <= rank){ return GACHA_MDL_ID.RAINBOW_BARREL; }
-		if(CGameData.GetFixedParameterData((int)CGameData.PARAMETER.GACHA_MODEL_GOLD).intValue <= rank){ return GACHA_MDL_ID.GOLD_BARREL; }
-		if(CGameData.GetFixedParameterData((int)CGameData.PARAMETER.GACHA_MODEL_SILVER).intValue <= rank){ return GACHA_MDL_ID.SILVER_BARREL; }
+		if(CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_BARREL05_RANK).intValue <= rank){ return GACHA_MDL_ID.RAINBOW2_BARREL; }
+		if(CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_BARREL04_RANK).intValue <= rank){ return GACHA_MDL_ID.RAINBOW_BARREL; }
+		if(CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_BARREL03_RANK).intValue <= rank){ return GACHA_MDL_ID.GOLD_BARREL; }
+		if(CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_BARREL02_RANK).intValue <= rank){ return GACHA_MDL_ID.SILVER_BARREL; }
 		return GACHA_MDL_ID.WOOD_BARREL;
 	}
 	
