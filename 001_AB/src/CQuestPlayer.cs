@@ -81,67 +81,67 @@ public class CQuestPlayer : CQuestCreature
 	public void Initialize(CQuestMap map, int nX, int nZ, bool isColorChargeValid)
 	{
 		activeMember									=   -1;
-		arrayCharacterID								=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayIsMemberValid								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayHasCharacteristic							=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CFixedCharacteristicData.CHARACTERISTIC_MAX+1];
-		arrayHasCharacteristicPartner					=	new int [(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CFixedCharacteristicData.CHARACTERISTIC_MAX+1];
-		arrayMaxHitPoint								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayHitPoint									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arraySkillPoint									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayAttack										=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayDefense									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayGather										=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayCriticalProbability						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arraySPDecreas									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arraySkillBonus									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arraySkillBonusAlt								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arraySkillBonusPartner							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayCriticalBonus								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayCriticalBonusPartner						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayHealingBonus								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayForteSpecies								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE][];
-		arrayDamageAbsorbRate							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayDamageRecoilRate							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayNaturalRecoverRate							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayAttributeAttack							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.ATTRIBUTE.NUM];
-		arrayAttributeDefense							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.ATTRIBUTE.NUM];
-		arrayStatusAilmentProbability					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.STATUS.NUM];
-		arrayStatusAilmentTerm							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.STATUS.NUM];
-		arrayParameterChangeValue						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.PARAMETER.NUM];
-		arrayParameterChangeValueImmediate				=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.PARAMETER.NUM];
-		arrayParameterChangeTerm						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.PARAMETER.NUM];
-		arrayParameterChangeTermImmediate				=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CGameData.PARAMETER.NUM];
-		arrayMonsterDropProbability						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CFixedPropertyData.PACKAGE_DROP_ITEM_RANK_SIZE];
-		arrayEffectTermBonus							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayIsInfighter								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayColorChargeBonus0							=	new int[(int)CGameData.EQUIPMENT_KIND.NUM, CFixedPropertyData.PROPERTY_PARAM_MAX+1];
-		arrayColorChargeBonus1							=	new int[(int)CGameData.EQUIPMENT_KIND.NUM, CFixedPropertyData.PROPERTY_PARAM_MAX+1];
-		arrayColorChargeBonus2							=	new int[(int)CGameData.EQUIPMENT_KIND.NUM, CFixedPropertyData.PROPERTY_PARAM_MAX+1];
-		arrayMoveCardVariableMinValue					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayMoveCardVariableMaxValue					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayMoveCardVariableMinTerm					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayMoveCardVariableMaxTerm					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayRequestPointBonusMul						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayRequestPointBonusPlus						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayRequestDamageBonusMul						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayRequestDamageBonusPlus						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayRequestParameterBonus						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CFixedPropertyData.PACKAGE_GENIE_PARAM_IN1_SIZE];
-		arrayEventParameterBonus						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE, (int)CFixedPropertyData.PACKAGE_GENIE_PARAM_IN1_SIZE];
-		CModel[] arrayModel								=	new CModel[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayRecoverSkillPointTurnEnd					=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		reactingCount									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayGatherCount								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayEarnCount									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayPasserCount								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayAntiBadCount								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayColorCharge								=   new CGameData.COLOR_CHARGE[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayAwaked										=   new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
-		arrayAwakeWeapon								=   new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL_SIZE];
+		arrayCharacterID								=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayIsMemberValid								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayHasCharacteristic							=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL, ((int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.NUM - 1)+1];
+		arrayHasCharacteristicPartner					=	new int [(int)CPartyData.MEMBER.NUM_VIRTUAL, ((int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.NUM - 1)+1];
+		arrayMaxHitPoint								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayHitPoint									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arraySkillPoint									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayAttack										=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayDefense									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayGather										=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayCriticalProbability						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arraySPDecreas									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arraySkillBonus									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arraySkillBonusAlt								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arraySkillBonusPartner							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayCriticalBonus								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayCriticalBonusPartner						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayHealingBonus								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayForteSpecies								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL][];
+		arrayDamageAbsorbRate							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayDamageRecoilRate							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayNaturalRecoverRate							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayAttributeAttack							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.ATTRIBUTE.NUM];
+		arrayAttributeDefense							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.ATTRIBUTE.NUM];
+		arrayStatusAilmentProbability					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.STATUS.NUM];
+		arrayStatusAilmentTerm							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.STATUS.NUM];
+		arrayParameterChangeValue						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
+		arrayParameterChangeValueImmediate				=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
+		arrayParameterChangeTerm						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
+		arrayParameterChangeTermImmediate				=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
+		arrayMonsterDropProbability						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CFixedMonsterData.DROP_ITEM_TYPE.NUM];
+		arrayEffectTermBonus							=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayIsInfighter								=	new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayColorChargeBonus0							=	new int[(int)CGameData.COLOR_CHARGE.NUM, (int)CGameData.PARAMETER.CHANGEABLE_END+1];
+		arrayColorChargeBonus1							=	new int[(int)CGameData.COLOR_CHARGE.NUM, (int)CGameData.PARAMETER.CHANGEABLE_END+1];
+		arrayColorChargeBonus2							=	new int[(int)CGameData.COLOR_CHARGE.NUM, (int)CGameData.PARAMETER.CHANGEABLE_END+1];
+		arrayMoveCardVariableMinValue					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayMoveCardVariableMaxValue					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayMoveCardVariableMinTerm					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayMoveCardVariableMaxTerm					=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayRequestPointBonusMul						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayRequestPointBonusPlus						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayRequestDamageBonusMul						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayRequestDamageBonusPlus						=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayRequestParameterBonus						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
+		arrayEventParameterBonus						=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL, (int)CGameData.PARAMETER.NUM];
+		CModel[] arrayModel								=	new CModel[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayRecoverSkillPointTurnEnd					=   new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		reactingCount									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayGatherCount								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayEarnCount									=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayPasserCount								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayAntiBadCount								=	new int[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayColorCharge								=   new CGameData.COLOR_CHARGE[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayAwaked										=   new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+		arrayAwakeWeapon								=   new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 
 		// 魔力強化パラメータを取得
 		int nCharacteristicBoldness 					=   CGameData.GetFixedParameterData((int)CFixedParameterDataManager.PARAM_ID.BOLDNESS_FACTOR).intValue;
 
-		for (int i = 0; i < (int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++i)
+		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			int nCharacter 		=   CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)i);
 			arrayCharacterID[i]	=	nCharacter;
@@ -173,14 +173,14 @@ public class CQuestPlayer : CQuestCreature
 			}
 
 			// 各種ステータス初期化
-			for (int j = 1; j <= (int)CFixedCharacteristicData.CHARACTERISTIC_MAX; ++j)
+			for (int j = 1; j <= ((int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.NUM - 1); ++j)
 			{
 				arrayHasCharacteristic[i, j]			=	fixedCharacter.HasCharacteristic((CFixedCharacteristicDataManager.CHARACTERISTIC_ID)j);
 				CGameData.GetMemberPartnerParamCharactaristic((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.PARTNER_CHARACTRISTIC, j, out arrayHasCharacteristicPartner[i, j]);
 			}
 
 
-			for(int j = 0; j < CFixedPropertyData.PACKAGE_GENIE_PARAM_IN1_SIZE; j++)
+			for(int j = 0; j < (int)CGameData.PARAMETER.NUM; j++)
 			{
 				CGameData.GetEventParameterBonus((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.EVENT_BONUS, j, out arrayEventParameterBonus[i,j]);
 				CGameData.GetMemberPropertyParamIn2Out1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.REQUEST_PARAMETER_BONUS, nCharacteristicBoldness, j, out arrayRequestParameterBonus[i,j]);
@@ -200,10 +200,10 @@ public class CQuestPlayer : CQuestCreature
 			// 特性「魔力無限」を持っていたら初期スキルポイントを確率テーブルから決定
 			if(arrayHasCharacteristic[i, (int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.MP_LIMIT_BREAK] || arrayHasCharacteristicPartner[i, (int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.MP_LIMIT_BREAK] > 0)
 			{
-				int[] nProbability = new int[(int)CFixedParameterData.SKILL_POINT_INIT_SIZE];
-				for(int j = 0; j < (int)CFixedParameterData.SKILL_POINT_INIT_SIZE; j++)
+				int[] nProbability = new int[((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.CHARACTERISTIC_ESTI_START_MP5 - (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.CHARACTERISTIC_ESTI_START_MP1 + 1)];
+				for(int j = 0; j < ((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.CHARACTERISTIC_ESTI_START_MP5 - (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.CHARACTERISTIC_ESTI_START_MP1 + 1); j++)
 				{
-					nProbability[j]	=	CGameData.GetFixedParameterData((int)CFixedParameterDataManager.PARAM_ID.SKILL_POINT_INIT_PROBABILITY_1 + j).intValue;
+					nProbability[j]	=	CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.CHARACTERISTIC_ESTI_START_MP1 + j).intValue;
 				}
 				// The table picks an index, so starting SP is an even number. Index 0 gives 2 and
 				// index 1 gives 4.
@@ -225,13 +225,13 @@ public class CQuestPlayer : CQuestCreature
 			arrayCriticalBonus[i]						=	CGameData.GetMemberPropertyParam1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.CRITICAL_POWER);
 			arrayCriticalBonusPartner[i]				=	CGameData.GetMemberPropertyParam1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.CRITICAL_POWER_PARTNER);
 			arrayHealingBonus[i]						=	CGameData.GetMemberPropertyParam1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.CHANGE_HEALING_POWER);
-			bool[] bForteSpecies						=	new bool[(int)CFixedPropertyData.PACKAGE_GENIE_SPECIES_SIZE];
+			bool[] bForteSpecies						=	new bool[(int)CGameData.SPECIES.NUM];
 			CGameData.GetMemberForteSpecies((CPartyData.MEMBER)(i), bForteSpecies);
 			arrayForteSpecies[i]						=	bForteSpecies;			
 			arrayDamageAbsorbRate[i]					=   CGameData.GetMemberPropertyParam1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.ABSORB_DAMAGE);
 			arrayDamageRecoilRate[i]					=   CGameData.GetMemberPropertyParam1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.DECOIL_DAMAGE);
 			arrayNaturalRecoverRate[i]					=   CGameData.GetMemberPropertyParam1Max((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.NATURAL_RECOVERY);
-			for (int j = 0; j < (int)CFixedPropertyData.PACKAGE_DROP_ITEM_RANK_SIZE; ++j)
+			for (int j = 0; j < (int)CFixedMonsterData.DROP_ITEM_TYPE.NUM; ++j)
 			{
 				arrayMonsterDropProbability[i, j]	=	CGameData.GetMonsterDropProbability((CPartyData.MEMBER)(i), CFixedPropertyData.PROPERTY_CATEGORY.DETECT_MONSTER_DROP, j);
 			}
@@ -322,19 +322,19 @@ public class CQuestPlayer : CQuestCreature
 		}
 
 		// カラーチャージボーナス（攻撃、防御、採集）
-		for (int k = 0; k < (int)CGameData.EQUIPMENT_KIND.NUM; ++k)
+		for (int k = 0; k < (int)CGameData.COLOR_CHARGE.NUM; ++k)
  		{
 			// Only the output columns from IN1_SIZE up to OUT1_SIZE are filled. The input columns
 			// stay zero.
-			for (int j = (int)CFixedPropertyData.PROPERTY_PARAM_IN1_SIZE; j < (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_SIZE; ++j)
+			for (int j = (int)CGameData.PARAMETER.CHANGEABLE_TOP; j < (int)CGameData.PARAMETER.CHANGEABLE_END + 1; ++j)
 			{
 				CGameData.GetMemberPropertyParam2SumMax((CPartyData.MEMBER)(CPartyData.MEMBER.MEMBER_0), CFixedPropertyData.PROPERTY_CATEGORY.COLOR_CHARGE_BONUS, k, j, out arrayColorChargeBonus0[k, j]);
 			}
-			for (int j = (int)CFixedPropertyData.PROPERTY_PARAM_IN1_SIZE; j < (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_SIZE; ++j)
+			for (int j = (int)CGameData.PARAMETER.CHANGEABLE_TOP; j < (int)CGameData.PARAMETER.CHANGEABLE_END + 1; ++j)
 			{
 				CGameData.GetMemberPropertyParam2SumMax((CPartyData.MEMBER)(CPartyData.MEMBER.MEMBER_1), CFixedPropertyData.PROPERTY_CATEGORY.COLOR_CHARGE_BONUS, k, j, out arrayColorChargeBonus1[k, j]);
 			}
-			for (int j = (int)CFixedPropertyData.PROPERTY_PARAM_IN1_SIZE; j < (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_SIZE; ++j)
+			for (int j = (int)CGameData.PARAMETER.CHANGEABLE_TOP; j < (int)CGameData.PARAMETER.CHANGEABLE_END + 1; ++j)
 			{
 				CGameData.GetMemberPropertyParam2SumMax((CPartyData.MEMBER)(CPartyData.MEMBER.MEMBER_2), CFixedPropertyData.PROPERTY_CATEGORY.COLOR_CHARGE_BONUS, k, j, out arrayColorChargeBonus2[k, j]);
 			}
@@ -345,7 +345,7 @@ public class CQuestPlayer : CQuestCreature
 		{
 			// The friend helper always occupies the slot just past the active party, index
 			// NUM_ACTIVE_PLAYER.
-			int nIndex = (int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;
+			int nIndex = (int)CPartyData.MEMBER.NUM;
 			CFriendCharacterData friendCharacter = CGameData.GetFriendCharacterData();
 			int nCharacter		=	friendCharacter.GetCharacterID();
 			arrayCharacterID[nIndex]=nCharacter;
@@ -369,7 +369,7 @@ public class CQuestPlayer : CQuestCreature
 			}
 
 			// 各種ステータス初期化
-			for(int j = 1; j <= (int)CFixedCharacteristicData.CHARACTERISTIC_MAX; ++j)
+			for(int j = 1; j <= ((int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.NUM - 1); ++j)
 			{
 				arrayHasCharacteristic[nIndex, j] 		= 	fixedCharacter.HasCharacteristic((CFixedCharacteristicDataManager.CHARACTERISTIC_ID)j);
 				arrayHasCharacteristicPartner[nIndex, j]=	0;
@@ -379,10 +379,10 @@ public class CQuestPlayer : CQuestCreature
 			arrayMaxHitPoint[nIndex]					=	10;
 			arrayHitPoint[nIndex]						=	arrayMaxHitPoint[nIndex];
 			arraySkillPoint[nIndex]						=	(int)MAX_SKILL_POINT_CHARACTERISTIC;
-			// The rank is reduced by one through Global.LimSub, bounded by RANK_MAX and 0, so it
+			// The rank is reduced by one through Global.LimSub, bounded by the growth curve's last index and 0, so it
 			// can index the FRIEND_ATTACK curve directly.
-			int nRankCurveID							=	Global.LimSub((int)CGameData.GetPlayerData().GetRank(), 1, CFixedMasterStatusData.RANK_MAX, 0);
-			arrayAttack[nIndex]							=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.TABLE_ID.FRIEND_ATTACK).arrayExperience[nRankCurveID];
+			int nRankCurveID							=	Global.LimSub((int)CGameData.GetPlayerData().GetRank(), 1, CFixedGrowthCurveData.NUM_LEVEL - 1, 0);
+			arrayAttack[nIndex]							=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.ID.FRIEND_ATTACK).arrayExperience[nRankCurveID];
 			arrayDefense[nIndex]						=	1;
 			arrayGather[nIndex]							=	1;
 			arrayCriticalProbability[nIndex]			=   0;
@@ -393,12 +393,12 @@ public class CQuestPlayer : CQuestCreature
 			arrayCriticalBonus[nIndex]					=   0;
 			arrayCriticalBonusPartner[nIndex]			=   0;
 			arrayHealingBonus[nIndex]					=   0;
-			bool[] bForteSpecies						=	new bool[(int)CFixedPropertyData.PACKAGE_GENIE_SPECIES_SIZE];
+			bool[] bForteSpecies						=	new bool[(int)CGameData.SPECIES.NUM];
 			arrayForteSpecies[nIndex]					=	bForteSpecies;			
 			arrayDamageAbsorbRate[nIndex]				=   0;
 			arrayDamageRecoilRate[nIndex]				=   0;
 			arrayNaturalRecoverRate[nIndex]				=   0;
-			for(int j = 0; j < (int)CFixedPropertyData.PACKAGE_DROP_ITEM_RANK_SIZE; ++j)
+			for(int j = 0; j < (int)CFixedMonsterData.DROP_ITEM_TYPE.NUM; ++j)
 			{
 				arrayMonsterDropProbability[nIndex, j]	=	0;
 			}
@@ -459,7 +459,7 @@ public class CQuestPlayer : CQuestCreature
 		}
 
 		// The base class receives all member models, including null entries for empty slots.
-		base.Initialize( CQuestCreature.TYPE.PLAYER, 0, map, nX, nZ, DIRECTION.DIRECTION_DOWN, arrayModel, true, false, isColorChargeValid );
+		base.Initialize( CQuestCreature.TYPE.PLAYER, 0, map, nX, nZ, DIRECTION.DIRECTION_DOWN, arrayModel, true, false, isColorChargeValid, 0 );
 		isBossQuest	= false;
 	}
 
@@ -489,7 +489,7 @@ public class CQuestPlayer : CQuestCreature
 	public int GetNextActiveMember(bool change)
 	{
 		int nMember		=	activeMember;
-		for (int i = 0; i < (int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++i)
+		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			// This indexes with activeMember directly, so it needs a valid active member when
 			// called.
@@ -500,7 +500,7 @@ public class CQuestPlayer : CQuestCreature
 			}
 
 			++nMember;
-			nMember	%=	(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;
+			nMember	%=	(int)CPartyData.MEMBER.NUM;
 		}
 		return -1;
 	}
@@ -523,7 +523,7 @@ public class CQuestPlayer : CQuestCreature
 
 	public int GetCharacterMemberIndex(int characterID)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			// Only party slots 0 to 2 are searched, never the friend slot. It returns -1 when not
 			// found.
@@ -631,7 +631,7 @@ public class CQuestPlayer : CQuestCreature
 	// アイテム強化が可能かどうか
 	public bool				IsAbleToImproveItem()
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(GetCharacterID(i))==false)																		continue;
 			if(GetHitPoint(i) <= 0)																											continue;
@@ -808,7 +808,7 @@ public class CQuestPlayer : CQuestCreature
 	
 	public void AddHitPointAll(int addValue)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 			if(arrayHitPoint[i] <= 0)	continue;
@@ -842,7 +842,7 @@ public class CQuestPlayer : CQuestCreature
 
 	public void SubHitPointAll(int subValue)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 			if(arrayHitPoint[i] <= 0)	continue;
@@ -892,7 +892,7 @@ public class CQuestPlayer : CQuestCreature
 
 	public void ResurrectAll()
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 
@@ -933,7 +933,7 @@ public class CQuestPlayer : CQuestCreature
 	}
 	public void SetSkillPointAll(int value)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 
@@ -958,7 +958,7 @@ public class CQuestPlayer : CQuestCreature
 	}
 	public void AddSkillPointAll(int addValue)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 			
@@ -984,7 +984,7 @@ public class CQuestPlayer : CQuestCreature
 	
 	public void SubSkillPointAll(int subValue)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 			
@@ -1007,7 +1007,7 @@ public class CQuestPlayer : CQuestCreature
 	}
 	public void SetRecoverSkillPointTurnEndAll(int value)
 	{
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			if(CGameData.IsCharacterIDValid(arrayCharacterID[i])==false)	continue;
 
@@ -1028,7 +1028,7 @@ public class CQuestPlayer : CQuestCreature
 	public bool IsPretentious(int memberIndex)
 	{
 		if(HasCharacteristic(memberIndex, CFixedCharacteristicDataManager.CHARACTERISTIC_ID.PRETENTIOUSNESS)==false)				return false;
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			int nCharacter	=	arrayCharacterID[i];
 			if(CGameData.IsCharacterIDValid(nCharacter)==false)	continue;
@@ -1095,13 +1095,13 @@ public class CQuestPlayer : CQuestCreature
 			// Growth curve tables are indexed by count, so counts are capped at 249 to stay inside
 			// the table. Counts keep rising past that, but the bonus stops growing.
 			int num	=	Mathf.Min(249, arrayGatherCount[memberIndex]);
-			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.TABLE_ID.GATHER_STRONG_ATTACK).arrayExperience[num];
+			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.ID.GATHER_AND_STRENGTHEN).arrayExperience[num];
 		}
 		// 道具手に入れると強くなる
 		if(HasCharacteristic(memberIndex, CFixedCharacteristicDataManager.CHARACTERISTIC_ID.EARN_AND_STRENGTHEN))
 		{
 			int num	=	Mathf.Min(249, arrayEarnCount[memberIndex]);
-			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.TABLE_ID.ITEMGET_STRONG_ATTACK).arrayExperience[num];
+			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.ID.EARN_AND_STRENGTHEN_ATTACK).arrayExperience[num];
 		}
 
 		// 対悪アンチバフ
@@ -1123,27 +1123,27 @@ public class CQuestPlayer : CQuestCreature
 		// 目覚めて攻撃力アップ
 		if(GetAwaked(memberIndex) >= 0 && GetAwakeWeapon(memberIndex))
 		{
-			CFixedParameterData fixedParam =	CGameData.GetFixedParameterData((int)CFixedParameterDataManager.PARAM_ID.AWAKE_WEAPON_POWER);
+			CFixedParameterData fixedParam =	CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.AWAKEWEAPON_ATTACK);
 			nPlusValue					   +=	fixedParam.intValue;
 		}
 
 		// Color charge bonuses are looked up by this member's equipment kind. Each living member
 		// among slots 0 to 2 adds its own table's bonus, so one dead member removes only its
 		// share. For example, members 0 and 2 alive add Bonus0 and Bonus2.
-		CGameData.EQUIPMENT_KIND kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
-		for (int i = 0; i < (int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++i)
+		CGameData.COLOR_CHARGE kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
+		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_0)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus0[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_ATTACK];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus0[(int)kind, (int)CGameData.PARAMETER.ATTACK];
 			}
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_1)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus1[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_ATTACK];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus1[(int)kind, (int)CGameData.PARAMETER.ATTACK];
 			}
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_2)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus2[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_ATTACK];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus2[(int)kind, (int)CGameData.PARAMETER.ATTACK];
 			}
 		}
 
@@ -1178,9 +1178,9 @@ public class CQuestPlayer : CQuestCreature
 		if( fixedQuest.condition == CFixedQuestData.CLEAR_CONDITION.REQUEST ||
 			fixedQuest.condition == CFixedQuestData.CLEAR_CONDITION.REQUEST2)
 		{
-			nPlusValue	+=	arrayRequestParameterBonus[memberIndex,(int)CFixedPropertyData.PROPERTY_PARAM_OUT1_ATTACK];
+			nPlusValue	+=	arrayRequestParameterBonus[memberIndex,(int)CGameData.PARAMETER.ATTACK];
 		}
-		nPlusValue		+=	arrayEventParameterBonus[memberIndex, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_ATTACK];
+		nPlusValue		+=	arrayEventParameterBonus[memberIndex, (int)CGameData.PARAMETER.ATTACK];
 
 		// 差分が無ければボーナス前のステ
 		if(nRateVale == 0 && nParmeterDiff == 0 && nParmeterDiffI == 0 && nPlusValue==0)	return nAttack;
@@ -1239,7 +1239,7 @@ public class CQuestPlayer : CQuestCreature
 		if(HasCharacteristic(memberIndex, CFixedCharacteristicDataManager.CHARACTERISTIC_ID.EARN_AND_STRENGTHEN))
 		{
 			int num	=	Mathf.Min(249, arrayEarnCount[memberIndex]);
-			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.TABLE_ID.ITEMGET_STRONG_DEFENSE).arrayExperience[num];
+			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.ID.EARN_AND_STRENGTHEN_DEFENCE).arrayExperience[num];
 		}
 
 		// 対悪アンチバフ
@@ -1256,20 +1256,20 @@ public class CQuestPlayer : CQuestCreature
 			}
 		}
 
-		CGameData.EQUIPMENT_KIND kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
-		for (int i = 0; i < (int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++i)
+		CGameData.COLOR_CHARGE kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
+		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_0)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus0[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_DEFENSE];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus0[(int)kind, (int)CGameData.PARAMETER.DEFENSE];
 			}
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_1)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus1[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_DEFENSE];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus1[(int)kind, (int)CGameData.PARAMETER.DEFENSE];
 			}
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_2)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus2[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_DEFENSE];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus2[(int)kind, (int)CGameData.PARAMETER.DEFENSE];
 			}
 		}
 
@@ -1300,9 +1300,9 @@ public class CQuestPlayer : CQuestCreature
 		if( fixedQuest.condition == CFixedQuestData.CLEAR_CONDITION.REQUEST ||
 			fixedQuest.condition == CFixedQuestData.CLEAR_CONDITION.REQUEST2)
 		{
-			nPlusValue	+=	arrayRequestParameterBonus[memberIndex,(int)CFixedPropertyData.PROPERTY_PARAM_OUT1_DEFENSE];
+			nPlusValue	+=	arrayRequestParameterBonus[memberIndex,(int)CGameData.PARAMETER.DEFENSE];
 		}
-		nPlusValue		+=	arrayEventParameterBonus[memberIndex, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_DEFENSE];
+		nPlusValue		+=	arrayEventParameterBonus[memberIndex, (int)CGameData.PARAMETER.DEFENSE];
 
 		// 差分が無ければボーナス前のステ
 		if(nRateVale == 0 && nParmeterDiff == 0 && nParmeterDiffI == 0 && nPlusValue == 0)	return nDefense;
@@ -1358,7 +1358,7 @@ public class CQuestPlayer : CQuestCreature
 		if(HasCharacteristic(memberIndex, CFixedCharacteristicDataManager.CHARACTERISTIC_ID.EARN_AND_STRENGTHEN))
 		{
 			int num	=	Mathf.Min(249, arrayEarnCount[memberIndex]);
-			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.TABLE_ID.ITEMGET_STRONG_GATHER).arrayExperience[num];
+			nRateVale				+=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.ID.EARN_AND_STRENGTHEN_GATHER).arrayExperience[num];
 		}
 
 		// 対悪アンチバフ
@@ -1375,20 +1375,20 @@ public class CQuestPlayer : CQuestCreature
 			}
 		}
 
-		CGameData.EQUIPMENT_KIND kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
-		for (int i = 0; i < (int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++i)
+		CGameData.COLOR_CHARGE kind 						=	CGameData.GetEquipmentKind(CGameData.GetActivePartyCharacterID((CPartyData.MEMBER)(memberIndex)));
+		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_0)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus0[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_RECOVER];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus0[(int)kind, (int)CGameData.PARAMETER.GATHER];
 			}
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_1)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus1[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_RECOVER];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus1[(int)kind, (int)CGameData.PARAMETER.GATHER];
 			}
 			if(GetHitPoint(i) > 0 && i == (int)CPartyData.MEMBER.MEMBER_2)
 			{
-				nPlusValue		=   nPlusValue + arrayColorChargeBonus2[(int)kind, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_RECOVER];
+				nPlusValue		=   nPlusValue + arrayColorChargeBonus2[(int)kind, (int)CGameData.PARAMETER.GATHER];
 			}
 		}
 
@@ -1399,9 +1399,9 @@ public class CQuestPlayer : CQuestCreature
 		if( fixedQuest.condition == CFixedQuestData.CLEAR_CONDITION.REQUEST ||
 			fixedQuest.condition == CFixedQuestData.CLEAR_CONDITION.REQUEST2)
 		{
-			nPlusValue	+=	arrayRequestParameterBonus[memberIndex,(int)CFixedPropertyData.PROPERTY_PARAM_OUT1_RECOVER];
+			nPlusValue	+=	arrayRequestParameterBonus[memberIndex,(int)CGameData.PARAMETER.GATHER];
 		}
-		nPlusValue		+=	arrayEventParameterBonus[memberIndex, (int)CFixedPropertyData.PROPERTY_PARAM_OUT1_RECOVER];
+		nPlusValue		+=	arrayEventParameterBonus[memberIndex, (int)CGameData.PARAMETER.GATHER];
 
 		// 差分が無ければボーナス前のステ
 		if(nRateVale == 0 && nParmeterDiff == 0 && nParmeterDiffI == 0 && nPlusValue == 0)	return nGather;
@@ -1603,7 +1603,7 @@ public class CQuestPlayer : CQuestCreature
 		bool isValid	=	false;
 		// The loop writes the same slot each pass. The result is true whenever at least one party
 		// slot exists.
-		for ( int ii = 0; ii < ( int )CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++ii ) 
+		for ( int ii = 0; ii < ( int )CPartyData.MEMBER.NUM; ++ii ) 
 		{
 			isValid	=	true;
 			arrayParameterChangeValue[menberIndex, (int)parameterID]	  =	parameterDifference;
@@ -1631,7 +1631,7 @@ public class CQuestPlayer : CQuestCreature
 		}
 		
 		bool isValid = false;
-		for ( int ii = 0; ii < ( int )CPartyData.MEMBER.NUM_ACTIVE_PLAYER; ++ii ) 
+		for ( int ii = 0; ii < ( int )CPartyData.MEMBER.NUM; ++ii ) 
 		{
 			isValid	=	true;
 			arrayParameterChangeValueImmediate[menberIndex, (int)parameterID]	=	parameterDifference;
@@ -2096,12 +2096,12 @@ public class CQuestPlayer : CQuestCreature
 	{
 		// Party validity is recomputed on each call: a valid ID and HP above 0. The friend slot
 		// needs only a valid ID.
-		for(int i=0;i<(int)CPartyData.MEMBER.NUM_ACTIVE_PLAYER;++i)
+		for(int i=0;i<(int)CPartyData.MEMBER.NUM;++i)
 		{
 			arrayIsMemberValid[i]	=	CGameData.IsCharacterIDValid(arrayCharacterID[i]) && arrayHitPoint[i] > 0;
 		}
 
-		arrayIsMemberValid[(int)CPartyData.MEMBER.EX_MEMBER] = CGameData.IsCharacterIDValid(arrayCharacterID[(int)CPartyData.MEMBER.EX_MEMBER]);
+		arrayIsMemberValid[(int)CPartyData.MEMBER.MEMBER_FRIEND] = CGameData.IsCharacterIDValid(arrayCharacterID[(int)CPartyData.MEMBER.MEMBER_FRIEND]);
 
 		// This returns the internal array itself, so callers see later refreshes and share any
 		// changes they make.
@@ -2109,7 +2109,7 @@ public class CQuestPlayer : CQuestCreature
 	}
 	public bool GetDifferenceEventBonus()
 	{
-		for( int i = 0; i < CFixedPropertyData.PACKAGE_GENIE_PARAM_IN1_SIZE; i++ )
+		for( int i = 0; i < (int)CGameData.PARAMETER.NUM; i++ )
 		{
 			// Only positive event bonuses count. A zero or negative bonus in every slot returns
 			// false.

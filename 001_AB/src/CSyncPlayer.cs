@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-using DefsFixEnum;
+using static DefsFixEnum;
 
 public class CSyncPlayer : MonoBehaviour
 {
@@ -672,16 +672,16 @@ public class CSyncPlayer : MonoBehaviour
                 // caches a model. Only the first slot logs a warning.
                 if (!CGameData.IsCharacterIDValid(cid))
                 {
-                    if (i == (int)CPartyData.MEMBER.FIRST)
+                    if (i == (int)CPartyData.MEMBER.MEMBER_0)
                     {
                         Global.Warn();
                         cid = 1;
                     }
-                    else if (i == (int)CPartyData.MEMBER.SECOND)
+                    else if (i == (int)CPartyData.MEMBER.MEMBER_1)
                     {
                         cid = ((int)CCharacterData.CID.CACTUART);
                     }
-                    else if (i == (int)CPartyData.MEMBER.THIRD)
+                    else if (i == (int)CPartyData.MEMBER.MEMBER_2)
                     {
                         cid = ((int)CCharacterData.CID.POMVOLGER);
                     }
@@ -851,7 +851,7 @@ public class CSyncPlayer : MonoBehaviour
                     // add no card.
                     if (!CGameData.IsSkillIDValid(sid))
                     {
-                        Global.Assert(j == (int)CCharacterData.EQUIPMENT.ARMS);
+                        Global.Assert(j == (int)CCharacterData.EQUIPMENT.WEAPON);
                         continue;
                     }
 
@@ -1039,7 +1039,7 @@ public class CSyncPlayer : MonoBehaviour
             this.eServerError = E_SERVER_ERROR.CONNECTING;
         } else {
             S_RECV_SYNC_PLAYER_DATA recvParam = _param as S_RECV_SYNC_PLAYER_DATA;
-            msg = WebUtil.GetErrorString( (int)PROTO_ERROR_LIST.SYNC_PLAYER_DATA, recvParam.PROTO_RESULT );
+            msg = WebUtil.GetErrorString( (int)E_PROTO.SYNC_PLAYER, recvParam.PROTO_RESULT );
 
             this.eServerError = E_SERVER_ERROR.CRITICAL;
         }
@@ -1195,7 +1195,7 @@ public class CSyncPlayer : MonoBehaviour
             this.eServerError = E_SERVER_ERROR.CONNECTING;
         } else {
             S_RECV_FRIEND_LIST_DATA recvParam = _param as S_RECV_FRIEND_LIST_DATA;
-            msg = WebUtil.GetErrorString( (int)PROTO_ERROR_LIST.FRIEND_LIST, recvParam.PROTO_RESULT );
+            msg = WebUtil.GetErrorString( (int)E_PROTO.FRIEND_LIST, recvParam.PROTO_RESULT );
 
             this.eServerError = E_SERVER_ERROR.CRITICAL;
         }
@@ -1257,7 +1257,7 @@ public class CSyncPlayer : MonoBehaviour
             this.eServerError = E_SERVER_ERROR.CONNECTING;
         } else {
             S_RECV_PRESENT_LIST_DATA recvParam = _param as S_RECV_PRESENT_LIST_DATA;
-            msg = WebUtil.GetErrorString( (int)PROTO_ERROR_LIST.PRESENT_LIST, recvParam.PROTO_RESULT );
+            msg = WebUtil.GetErrorString( (int)E_PROTO.PRESENT_LIST, recvParam.PROTO_RESULT );
 
             this.eServerError = E_SERVER_ERROR.CRITICAL;
         }
@@ -1296,7 +1296,7 @@ public class CSyncPlayer : MonoBehaviour
         // Every party slot is reset to 0xFF first, so members with no request in the response keep
         // that value.
         CGameData.eventRequestIDLinkList.Clear();
-        for ( int i = 0; i < CPartyData.MEMBER_NUM; i++ ){
+        for ( int i = 0; i < (int)CPartyData.MEMBER.NUM; i++ ){
             CGameData.GetPlayerData().SetLastDeliverEventID( (byte)0xFF, i );
         }
 
@@ -1337,7 +1337,7 @@ public class CSyncPlayer : MonoBehaviour
             this.eServerError = E_SERVER_ERROR.CONNECTING;
         } else {
             S_RECV_CHECK_EVENTREQUEST_DATA recvParam = _param as S_RECV_CHECK_EVENTREQUEST_DATA;
-            msg = WebUtil.GetErrorString( (int)PROTO_ERROR_LIST.CHECK_EVENTREQUEST, recvParam.PROTO_RESULT );
+            msg = WebUtil.GetErrorString( (int)E_PROTO.CHECK_EVENTREQUEST, recvParam.PROTO_RESULT );
 
             this.eServerError = E_SERVER_ERROR.CRITICAL;
         }
@@ -1389,7 +1389,7 @@ public class CSyncPlayer : MonoBehaviour
             this.eServerError = E_SERVER_ERROR.CONNECTING;
         } else {
             S_RECV_UPDATE_EDIT_DATA recvParam = _param as S_RECV_UPDATE_EDIT_DATA;
-            msg = WebUtil.GetErrorString( (int)PROTO_ERROR_LIST.UPDATE_EDIT, recvParam.PROTO_RESULT );
+            msg = WebUtil.GetErrorString( (int)E_PROTO.UPDATE_EDIT, recvParam.PROTO_RESULT );
 
             this.eServerError = E_SERVER_ERROR.CRITICAL;
         }

@@ -149,7 +149,7 @@ public class CUserSetting : MonoBehaviour
 			{
 				parts = CSingleton<CUIManager>.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.SCREEN_KEYBOARD_INPUT) as CUIScreenKeyboardInput;
 				parts.callbackOnClickFunc = this.OnClickInputName;
-				parts.SetMode(signIn ? CUIScreenKeyboardInput.MODE.Regist : CUIScreenKeyboardInput.MODE.Rename);
+				parts.SetMode(signIn ? CUIScreenKeyboardInput.MODE.NAME : CUIScreenKeyboardInput.MODE.RENAME);
 			}
 			bOnce = false;
 		}
@@ -263,10 +263,10 @@ public class CUserSetting : MonoBehaviour
 				if(CNetMgr.VIAMYGC_CACHE != "")
 				{
 					// プレイデータを持っているよ
-					flag.Set((int)SIGN_IN_DATA_FLAG.DATA, true);
+					flag.Set((int)DefsFixEnum.E_FIX_DEFS_PLAYER_FLAG_ID.VIA_MYGC, true);
 				}
 
-				data.FLAG = flag.GetByte((int)SIGN_IN_DATA_FLAG.DATA);
+				data.FLAG = flag.GetByte((int)DefsFixEnum.E_FIX_DEFS_PLAYER_FLAG_ID.VIA_MYGC);
 
 				data.MBGA_ID = CMobageMgr.Instance.MOBAGE_ID;
 				data.SOCIAL_ID = CMobageMgr.GetSocialID();

@@ -3,6 +3,14 @@ internal static class WebUtil
     public const int ERROR_CODE_LOGIN_CACHE_VOLATILIZED = 65534;
 
     /// <summary>
+    /// Numbers GetErrorString shows for errors not tied to one protocol.
+    /// </summary>
+    public static class STR_SPECIAL_ERROR
+    {
+        public const int PROTOCOL = (int)E_PROTO.INVALID;
+    }
+
+    /// <summary>
     /// Always returns 1; the 2 set before it is overwritten, so callers never see it.
     /// </summary>
     public static byte GetOSID()
