@@ -298,7 +298,7 @@ public class CUILoadingController : MonoBehaviour
 		{
 			// Below scene index 240 the range is cut to a lower base id, so later tips stay hidden
 			// early in play.
-			if (CGameData.GetEventData().GetValue(EventData.EVENT_FLAG.SUBSTORY_COUNT) < 240)
+			if (CGameData.GetEventData().GetValue(DefsConst.EVENT_VALUE_TUTORIAL_ID) < 240)
 			{
 				baseId = 98;
 			}
