@@ -1059,8 +1059,9 @@ public class CMMPostQuestScene : CMainMenuSceneBase
     {
         CFriendData friendData = CGameData.GetAssistFriendData();
         if (friendData == null) return false;
-        // No offer is made without a helper or when the helper is already a friend.
-        if (CGameData.IsFriendList(friendData.GetFriendID()) == true) return false;
+        // No offer is made without a helper or when the helper is already in the friend list (a
+        // friend, or a request either way).
+        if (CGameData.IsFriendList(friendData.GetFriendID(), false) == true) return false;
         return true;
     }
 

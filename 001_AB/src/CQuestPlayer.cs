@@ -138,8 +138,8 @@ public class CQuestPlayer : CQuestCreature
 		arrayAwaked										=   new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		arrayAwakeWeapon								=   new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 
-		// 魔力強化パラメータを取得
-		int nCharacteristicBoldness 					=   CGameData.GetFixedParameterData((int)CFixedParameterDataManager.PARAM_ID.BOLDNESS_FACTOR).intValue;
+		// 依頼ボーナスの対象（最新の狩猟依頼ID）を取得
+		int nCharacteristicBoldness 					=   CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LATEST_HUNT_REQUEST_ID).intValue;
 
 		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
 		{
@@ -613,10 +613,8 @@ public class CQuestPlayer : CQuestCreature
 		// Item-master areas let anyone use items regardless of characteristics.
 		if(Global.Assert(fixedArea != null) && fixedArea.IsItemMaster())	return true;
 
-		if(	arrayHasCharacteristic[memberIndex, (int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.ITEM_USE] 			||
-			arrayHasCharacteristic[memberIndex, (int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.SKILL_IS_MAGIC] 		||
-			arrayHasCharacteristic[memberIndex, (int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.SKILL_IS_HEAL] ||
-			arrayHasCharacteristicPartner[memberIndex, (int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.ITEM_USE] > 0)
+		if(	arrayHasCharacteristic[memberIndex, (int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.ITEM_MASTER] 			||
+			arrayHasCharacteristicPartner[memberIndex, (int)CFixedCharacteristicDataManager.CHARACTERISTIC_ID.ITEM_MASTER] > 0)
 		{
 			return true;
 		}

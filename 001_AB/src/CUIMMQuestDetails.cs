@@ -160,7 +160,7 @@ public class CUIMMQuestDetails : CUIParts
                 break;
 			case (int)COMMAND.ADJUST_INCREMENT:
                 // QUEST_LEVEL_MAX is the upper bound, matching the slider's step count.
-                if (CGameData.GetAdjustQuestLevel() < CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_PARAM.QUEST_LEVEL_MAX).intValue)
+                if (CGameData.GetAdjustQuestLevel() < CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_QUEST_LV).intValue)
                 {
                     AdjustSlider(CGameData.GetAdjustQuestLevel() + 1);
                     break;
@@ -179,9 +179,9 @@ public class CUIMMQuestDetails : CUIParts
 		base.InitSub();
 
 		int buttonValue = (int)COMMAND.NEXT;
-		// When adjust mode is on and QP has reached the QUEST_LEVEL_UP_PRIZE_GET threshold, the
+		// When adjust mode is on and QP has reached its maximum (MAX_QP), the
 		// Next button opens a warning first instead of the level panel.
-		if( CGameData.IsAdjustQuestLevel() && CGameData.GetPlayerData().GetQP() >= CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_PARAM.QUEST_LEVEL_UP_PRIZE_GET ).intValue )
+		if( CGameData.IsAdjustQuestLevel() && CGameData.GetPlayerData().GetQP() >= CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_QP ).intValue )
 		{
 		    buttonValue = (int)COMMAND.QP_WARNING;
 		}
@@ -200,7 +200,7 @@ public class CUIMMQuestDetails : CUIParts
             //ボタンの種類を切り替える
             mbc.SetBaseSprite(
                 CSingleton <CUIAtlasManager> .Instance.GetAtlas("UI/Atlas/MainMenu/atlasMMQuest"),
-                "03_btn_next_0");
+                "03_btn_next_0", UISprite.Type.Simple);
 
             // This user ID is the one checked in OnClick, so it decides whether Next proceeds,
             // opens the level panel or shows the QP warning.
@@ -220,7 +220,7 @@ public class CUIMMQuestDetails : CUIParts
             //ボタンの種類を切り替える
             mbc.SetBaseSprite(
                 CSingleton<CUIAtlasManager>.Instance.GetAtlas("UI/Atlas/MainMenu/atlasMMQuest"),
-                "03_btn_bonus_0");
+                "03_btn_bonus_0", UISprite.Type.Simple);
 
             mbc.SetPartsUserId(CUIManager.UI_PARTS_ID.MM_QUEST_DETAILS, (int)COMMAND.BONUS);
 
@@ -421,7 +421,7 @@ public class CUIMMQuestDetails : CUIParts
         }
 
         // 剛力王撤去
-        if (CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_PARAM.COLORCHARGE).intValue == (int)DefsFixEnum.CONST_COLORCHARGE.ON
+        if (CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.USE_COLOR_CHARGE).intValue == 1
             && CGameData.IsAreaIDValid(fixQuestData.areaID)
             && CGameData.GetFixedAreaData(fixQuestData.areaID).IsColorChargeValid())
         {
@@ -431,7 +431,7 @@ public class CUIMMQuestDetails : CUIParts
             condition2Label.SetActive(true);
             UILabel uiLabel = condition2Label.GetComponent<UILabel>();
             int kindFlag = CGameData.GetEquipmentKindFlag(questID);
-            for (int i = (int)DefsFixEnum.E_FIX_DEFS_ELEM.ARMOR_EQ; i < (int)DefsFixEnum.E_FIX_DEFS_ELEM.EQ_NUM; i++)
+            for (int i = (int)CGameData.COLOR_CHARGE.MIN; i < (int)CGameData.COLOR_CHARGE.NUM; i++)
             {
                 // Bit i of the kind flag marks equipment element i as relevant; only set bits are
                 // listed.
@@ -439,7 +439,7 @@ public class CUIMMQuestDetails : CUIParts
                 if (isFlag)
                 {
                     // 空白の挿入
-                    if (i != (int)DefsFixEnum.E_FIX_DEFS_ELEM.ARMOR_EQ)
+                    if (i != (int)CGameData.COLOR_CHARGE.MIN)
                     {
                         uiLabel.text += "　";
                     }
@@ -499,15 +499,15 @@ public class CUIMMQuestDetails : CUIParts
                     limit0, limit1, limit2,
                     ref limitedMsgID, ref limitedCharaID );
 
-            if( limit0 == (int)DefsFixEnum.E_FIX_DEFS_QUEST_LIMIT_CONDITION.POWERUP
-                || limit0 == (int)DefsFixEnum.E_FIX_DEFS_QUEST_LIMIT_CONDITION.SALE )
+            if( limit0 == CFixedQuestData.CHARACTER_LIMIT_MALE
+                || limit0 == CFixedQuestData.CHARACTER_LIMIT_FEMALE )
             {
 	            //特殊
 	            transQuestDetails.FindChild("SprLimitChara0").gameObject.SetActive(false);
 	            transQuestDetails.FindChild("SprLimitChara1").gameObject.SetActive(false);
 	            transQuestDetails.FindChild("SprLimitChara2").gameObject.SetActive(false);
 	            transQuestDetails.FindChild("SprLimit").gameObject.SetActive(true);
-		        if( limit0 == (int)DefsFixEnum.E_FIX_DEFS_QUEST_LIMIT_CONDITION.POWERUP )
+		        if( limit0 == CFixedQuestData.CHARACTER_LIMIT_MALE )
                 {
 		            transQuestDetails.FindChild("SprLimit").GetComponent<UISprite>().spriteName
 		                   = "03_mrk_kue_limit_01";
@@ -521,7 +521,7 @@ public class CUIMMQuestDetails : CUIParts
             else
             {
                 GameObject goLimitChara0 = transQuestDetails.FindChild("SprLimitChara0").gameObject;
-                if (limit0 == (int)DefsFixEnum.E_FIX_DEFS_QUEST_LIMIT_CONDITION.OFF)
+                if (limit0 == (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.NONE)
                 {
                     goLimitChara0.SetActive(false);
                 }
@@ -543,7 +543,7 @@ public class CUIMMQuestDetails : CUIParts
                 }
 
                 GameObject goLimitChara1 = transQuestDetails.FindChild("SprLimitChara1").gameObject;
-                if (limit1 == (int)DefsFixEnum.E_FIX_DEFS_QUEST_LIMIT_CONDITION.OFF)
+                if (limit1 == (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.NONE)
                 {
                     goLimitChara1.SetActive(false);
                 }
@@ -563,7 +563,7 @@ public class CUIMMQuestDetails : CUIParts
                 }
 
                 GameObject goLimitChara2 = transQuestDetails.FindChild("SprLimitChara2").gameObject;
-                if (limit2 == (int)DefsFixEnum.E_FIX_DEFS_QUEST_LIMIT_CONDITION.OFF)
+                if (limit2 == (int)DefsFixEnum.E_FIX_DEFS_PERSON_ID.NONE)
                 {
                     goLimitChara2.SetActive(false);
                 }
@@ -588,9 +588,9 @@ public class CUIMMQuestDetails : CUIParts
         //ボーナス１と２
         int sortIndex = 0;//順番 0 1 2 3 に埋まるように調整 クリア条件は最大３つ
         bool isReplyQuest = questData.IsReplyQuest(); 
-		for (int i = 0; i < CFixedQuestData.PRIZE_COUNT; i++)
+		for (int i = 0; i < CPostQuest.BONUS_MAX; i++)
 		{
-			if ((int)fixQuestData.GetClearRewardType(i ,CGameData.IsExtendedQuestMode()) == (int)DefsFixEnum.E_FIX_DEFS_PROP_CATEGORY.NONE)
+			if ((int)fixQuestData.GetClearRewardType(i ,CGameData.IsExtendedQuestMode()) == (int)CGameData.REWARD_CATEGORY.NONE)
 			{
 				continue;
 			}
@@ -667,7 +667,7 @@ public class CUIMMQuestDetails : CUIParts
 
 		// Slots past the last filled one are blanked so labels and icons from a previously shown
 		// quest do not remain visible.
-		for (int i = sortIndex; i < CFixedQuestData.PRIZE_COUNT; i++)
+		for (int i = sortIndex; i < CPostQuest.BONUS_MAX; i++)
 		{
 			//トレジャーで表示すべきものがない場合はクリア
 			transQuestDetails.FindChild("LblBonusExp" + i).GetComponent<UILabel>().text = string.Empty;
@@ -688,8 +688,8 @@ public class CUIMMQuestDetails : CUIParts
     int GetMainGatherItemID(CFixedQuestData fixQuestData)
     {
         int mapProductID = CGameData.GetFixedMapProductData(fixQuestData.mapID);
-        // Map products at or past EVENT_END have no panel data, so no main item can be found.
-        if (mapProductID >= (int)DefsFixEnum.CONST_MAP_PRODUCT.EVENT_END)
+        // Map products at or past the panel table's end have no panel data, so no main item can be found.
+        if (mapProductID >= CGameData.GetFixedPanelDataNum())
         {
             return 0;
         }
@@ -742,7 +742,7 @@ public class CUIMMQuestDetails : CUIParts
     {
         Transform transQuestDetails = uiParts.transform;
 
-        for (int i = 0; i < CFixedQuestData.PRIZE_COUNT; i++)
+        for (int i = 0; i < CPostQuest.BONUS_MAX; i++)
         {
             GameObject goCheckStar = transQuestDetails.FindChild("SprBonusCheck" + i).gameObject;
             if (goCheckStar.activeSelf)
@@ -803,7 +803,7 @@ public class CUIMMQuestDetails : CUIParts
             // Slider position maps linearly onto levels 1..QUEST_LEVEL_MAX. With a maximum of 5,
             // steplen is 0.25, so a value of 0.5 rounds to step 2 and becomes level 3. A maximum
             // of 1 would divide by zero here.
-            float steplen = 1.0f / (CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_PARAM.QUEST_LEVEL_MAX).intValue - 1);
+            float steplen = 1.0f / (CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_QUEST_LV).intValue - 1);
             // Rounding snaps a dragged value to the nearest level so the stored level is always a
             // whole step.
             float round = Mathf.Round((float)slider.value / steplen);
@@ -819,10 +819,10 @@ public class CUIMMQuestDetails : CUIParts
 
         // Inverse of UpdateSlider: level 1 maps to 0 and level QUEST_LEVEL_MAX maps to 1. With a
         // maximum of 5, level 3 gives 0.5.
-        slider.value = 1.0f / (CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_PARAM.QUEST_LEVEL_MAX).intValue - 1) * (aQuestLevel - 1);
+        slider.value = 1.0f / (CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_QUEST_LV).intValue - 1) * (aQuestLevel - 1);
         // numberOfSteps equals the level count so the slider itself can only rest on positions
         // that UpdateSlider turns back into whole levels.
-        slider.numberOfSteps = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_PARAM.QUEST_LEVEL_MAX).intValue;
+        slider.numberOfSteps = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_QUEST_LV).intValue;
     }
 
     UILabel GetUILabel( GameObject obj, string childName )
@@ -860,7 +860,7 @@ public class CUIMMQuestDetails : CUIParts
         UILabel uiLabelMagnification = GetUILabel( m_goAdjustLevel, "magnification" );
         if( uiLabelMagnification != null )
         {
-            CFixedGrowthCurveData fixGrowthCurveData = CGameData.GetFixedGrowthCurveData( (int)DefsFixEnum.CONST_RDATA.QUEST_LEVEL_EXP );
+            CFixedGrowthCurveData fixGrowthCurveData = CGameData.GetFixedGrowthCurveData( (int)CFixedGrowthCurveData.ID.LEVELUP_QUEST_QP_VALUE );
             Global.Assert(fixGrowthCurveData != null);
             // The growth curve is indexed by level minus one, so level 1 reads entry 0; levels
             // above the curve's length would go out of range.
@@ -892,7 +892,7 @@ public class CUIMMQuestDetails : CUIParts
     
     int ExecuteLoadLevel()
     {
-        return CGameData.GetQuestLevel(CGameData.GetActiveQuestID());
+        return CGameData.GetQuestLevel(CGameData.GetActiveQuestID(), 1);
     }
     
     void SetOpenQPWarning()

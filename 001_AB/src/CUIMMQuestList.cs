@@ -406,7 +406,7 @@ public class CUIMMQuestList : CUIListRootV_Panel
 		buttonController.SetPartsUserId( CUIManager.UI_PARTS_ID.MM_QUEST_LIST, (int)COMMAND.CHANGE );
 		buttonController.AdjustDepthWidget(30);
 		buttonController.SetActiveBaseSprite(true);
-		buttonController.SetBaseSprite( atlas, isReverse ? "03_btn_chngquest_b_0" : "03_btn_chngquest_a_0");
+		buttonController.SetBaseSprite( atlas, isReverse ? "03_btn_chngquest_b_0" : "03_btn_chngquest_a_0", UISprite.Type.Simple);
 		buttonController.SetBatchNum(0);
 		buttonController.SetBatchEx(false);
 		//裏クエストの場合は表示する
@@ -930,7 +930,7 @@ public class CUIMMQuestList : CUIListRootV_Panel
 		UIAtlas atlas = CSingleton<CUIAtlasManager>.Instance.GetAtlas("UI/Atlas/MainMenu/atlasMMQuest");
 		GameObject go_BtnChange = uiPartsList[(int)PARTS.BTN_CHANGE];
 		CUIMenuButtonController buttonController = go_BtnChange.GetComponent<CUIMenuButtonController>();
-		buttonController.SetBaseSprite(isReverse ? "03_btn_chngquest_b_0" : "03_btn_chngquest_a_0");
+		buttonController.SetBaseSprite(isReverse ? "03_btn_chngquest_b_0" : "03_btn_chngquest_a_0", UISprite.Type.Simple);
 		buttonController.SetActive(CUIMapController.isHardArea(areaId));
 		
 		for(int j = 0; j < itemList.Count; j++){

@@ -221,7 +221,7 @@ public class CUIMMQuestSelectArea : CUIParts {
 		CUIMenuButtonController buttonCtrl = this.uiPartsList[(int)PARTS.BTN_EDIT].GetComponent<CUIMenuButtonController>();
 
 		bool isEnable = IsEnableEdit();
-		buttonCtrl.SetState(isEnable ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.MASK);
+		buttonCtrl.SetState(isEnable ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE);
 		buttonCtrl.SetEnableTouch(isEnable);
 	}
 
@@ -233,7 +233,7 @@ public class CUIMMQuestSelectArea : CUIParts {
 		CUIMenuButtonController buttonCtrl = this.uiPartsList[(int)PARTS.BTN_EVENT].GetComponent<CUIMenuButtonController>();
 		
 		bool isEnable = IsEnableEventQuest();
-		buttonCtrl.SetState(isEnable ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.MASK);
+		buttonCtrl.SetState(isEnable ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE);
 		buttonCtrl.SetEnableTouch(isEnable);
 	}
 

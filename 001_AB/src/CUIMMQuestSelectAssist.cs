@@ -79,7 +79,7 @@ public class CUIMMQuestSelectAssist : CUIListRootV_Panel {
 		// valid and allows colour charge; Create repeats the same check for row icons, list height
 		// and header icons.
 		Transform sprBase = this.uiPartsList[(int)PARTS.SELECT_ASSIST].transform;
-		if(CGameData.GetFixedParameterData((int)ParameterType.BONUS_COLOR).intValue == 1
+		if(CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.USE_COLOR_CHARGE).intValue == 1
 		&& CGameData.IsAreaIDValid(CGameData.GetActiveAreaID()) 
 		&& CGameData.GetFixedAreaData(CGameData.GetActiveAreaID()).IsColorChargeValid()
 		) {
@@ -158,7 +158,7 @@ public class CUIMMQuestSelectAssist : CUIListRootV_Panel {
 			(obj.transform.FindChild("SprFriend")).gameObject.SetActive(isFriend);
 
 			// バトルボーナスチェック
-			if(CGameData.GetFixedParameterData((int)ParameterType.BONUS_COLOR).intValue == 1
+			if(CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.USE_COLOR_CHARGE).intValue == 1
 			&& CGameData.IsAreaIDValid(CGameData.GetActiveAreaID()) 
 			&& CGameData.GetFixedAreaData(CGameData.GetActiveAreaID()).IsColorChargeValid()
 			) {
@@ -205,7 +205,7 @@ public class CUIMMQuestSelectAssist : CUIListRootV_Panel {
 		float panelHeight = 1120;
 		Transform sprBase = this.uiPartsList[(int)PARTS.SELECT_ASSIST].transform;
 
-		if(CGameData.GetFixedParameterData((int)ParameterType.BONUS_COLOR).intValue == 1
+		if(CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.USE_COLOR_CHARGE).intValue == 1
 		&& CGameData.IsAreaIDValid(CGameData.GetActiveAreaID()) 
 		&& CGameData.GetFixedAreaData(CGameData.GetActiveAreaID()).IsColorChargeValid()
 		) {
@@ -248,7 +248,7 @@ public class CUIMMQuestSelectAssist : CUIListRootV_Panel {
 		CUIUtl.AdjustDepthWidget(goReturn, (int)ITEM_DEPTH.SELECT_ASSIST);
 
 		// 属性
-		if(CGameData.GetFixedParameterData((int)ParameterType.BONUS_COLOR).intValue == 1
+		if(CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.USE_COLOR_CHARGE).intValue == 1
 		&& CGameData.IsAreaIDValid(CGameData.GetActiveAreaID()) 
 		&& CGameData.GetFixedAreaData(CGameData.GetActiveAreaID()).IsColorChargeValid()
 		) {

@@ -223,7 +223,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 
         // 色法のようアイテム使用中かつ、エリアの戦場にいるか、色法が配置されているならば
         // 初期値をずらす
-        if( ( CGameData.GetFixedParameterData( CGameData.FIXED_PARAMETER.COLOR_CHARGE_ITEM_USE ).intValue == 1 )&&
+        if( ( CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.USE_COLOR_CHARGE ).intValue == 1 )&&
             ( CGameData.IsAreaIDValid( CGameData.GetActiveAreaID() ) )&&
             ( CGameData.GetFixedAreaData( CGameData.GetActiveAreaID() ).IsColorChargeValid() ) ) {
             goBtnSelItem.transform.SetLocalPosY( -348 );
@@ -296,7 +296,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 		int itemY = 139;
 		// 色法のようアイテム使用中かつ、エリアの戦場にいるか、色法が配置されているならば
 		// 初期値をずらす
-        if( ( CGameData.GetFixedParameterData( CGameData.FIXED_PARAMETER.COLOR_CHARGE_ITEM_USE ).intValue == 1 )&&
+        if( ( CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.USE_COLOR_CHARGE ).intValue == 1 )&&
             ( CGameData.IsAreaIDValid( CGameData.GetActiveAreaID() ) )&&
             ( CGameData.GetFixedAreaData( CGameData.GetActiveAreaID() ).IsColorChargeValid() ) ) {
 		    itemY = 169;
@@ -334,7 +334,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
     
         // 色法のようアイテム使用中かつ、エリアの戦場にいるか、色法が配置されているならば
         // 初期値をずらす
-		if( ( CGameData.GetFixedParameterData( CGameData.FIXED_PARAMETER.COLOR_CHARGE_ITEM_USE ).intValue == 1 )&&
+		if( ( CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.USE_COLOR_CHARGE ).intValue == 1 )&&
 			( CGameData.IsAreaIDValid( CGameData.GetActiveAreaID() ) )&&
 			( CGameData.GetFixedAreaData( CGameData.GetActiveAreaID() ).IsColorChargeValid() ) ) {
 			goStartConfirm.transform.SetLocalPosY( -169 );
@@ -417,7 +417,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
     		            
     		            // --- 色法属性
     		            // 色法属性を使っていない場合には処理を飛ばす
-                        if( ( CGameData.GetFixedParameterData( CGameData.FIXED_PARAMETER.COLOR_CHARGE_ITEM_USE ).intValue == 1 )&&
+                        if( ( CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.USE_COLOR_CHARGE ).intValue == 1 )&&
                             ( CGameData.IsAreaIDValid( CGameData.GetActiveAreaID() ) )&&
                             ( CGameData.GetFixedAreaData( CGameData.GetActiveAreaID() ).IsColorChargeValid() ) ) {
     		                // その他キャラの場合には、色法属性はキャラと装備から算出
@@ -474,7 +474,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 		}
 
 		// 色属性表示
-        if( ( CGameData.GetFixedParameterData( CGameData.FIXED_PARAMETER.COLOR_CHARGE_ITEM_USE ).intValue == 1 )&&
+        if( ( CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.USE_COLOR_CHARGE ).intValue == 1 )&&
             ( CGameData.IsAreaIDValid( CGameData.GetActiveAreaID() ) )&&
             ( CGameData.GetFixedAreaData( CGameData.GetActiveAreaID() ).IsColorChargeValid() ) ) {
             GameObject goEquipKind = goStartConfirm.transform.FindChild("EquipKind").gameObject;
@@ -608,7 +608,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 					// A zero rate would make the cost free, so the fixed default is used instead.
 					if( lpRate == 0 ) {
 					        // 念のため
-					        lpRate = CGameData.GetFixedParameterData( CGameData.FIXED_PARAMETER.LP_SAVING_VALUE ).intValue;
+					        lpRate = CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LP_DECREMENT ).intValue;
                     }
 					itemLP = ( itemLP * lpRate ) / 100;
 					itemLP = Mathf.Max( 1,itemLP );
@@ -637,7 +637,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
         // limit. A member-limit breach is reported before cost-over.
         bool isLimitedTmp = cPartys[selPartyID].isCostOver;
         bool isCostOverTmp = cPartys[selPartyID].isLimited;
-		ctrlMenuBtn.SetState( ( isCostOverTmp || isLimitedTmp )? CUIMenuButtonController.STATE.LOCK : CUIMenuButtonController.STATE.IDLE );
+		ctrlMenuBtn.SetState( ( isCostOverTmp || isLimitedTmp )? CUIMenuButtonController.STATE.DISABLE : CUIMenuButtonController.STATE.NORMAL );
 		ctrlMenuBtn.SetEnableTouch(true);
         ctrlMenuBtn.SetPartsUserId( CUIManager.UI_PARTS_ID.MM_QUEST_START_CONFIRM ,
 			( isCostOverTmp )	? (int)COMMAND.NOT_START_LIMITED :
@@ -656,7 +656,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 			
             bool isLimitedTmpTmp = cPartys[index].isCostOver;
             bool isCostOverTmpTmp = cPartys[index].isLimited;
-			ctrlMenuBtn.SetState( ( isCostOverTmpTmp || isLimitedTmpTmp )? CUIMenuButtonController.STATE.LOCK : CUIMenuButtonController.STATE.IDLE );
+			ctrlMenuBtn.SetState( ( isCostOverTmpTmp || isLimitedTmpTmp )? CUIMenuButtonController.STATE.DISABLE : CUIMenuButtonController.STATE.NORMAL );
 			ctrlMenuBtn.SetEnableTouch(true);
             ctrlMenuBtn.SetPartsUserId( CUIManager.UI_PARTS_ID.MM_QUEST_START_CONFIRM ,
 				( isCostOverTmpTmp )	? (int)COMMAND.NOT_START_LIMITED :

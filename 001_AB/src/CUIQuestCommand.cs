@@ -1906,7 +1906,7 @@ public class CUIQuestCommand : CUIListRootV_Panel
 		}
 		
 		controller.SetEnableTouch( valid );
-		controller.SetState( valid ? CUIListElementControllerBase.STATE.NORMAL : CUIListElementControllerBase.STATE.NG );
+		controller.SetState( valid ? CUIListElementControllerBase.STATE.NORMAL : CUIListElementControllerBase.STATE.DISABLE );
 	}
 
 	public bool IsSelectingMember()
