@@ -3,6 +3,7 @@ using UnityEngine;
 public class CQuestGate {
 
 	public enum COLOR {
+		NONE = -1,	// 色なし（ゲートに関係しないマス）
 		RED = 0,
 		BLUE,
 		YELLOW,
