@@ -303,7 +303,7 @@ public class CMMMainScene : CMainMenuSceneBase
                      linkCategory == CFixedBannerData.LINK_CATEGORY.GUERRILLA_QUEST || 
                      linkCategory == CFixedBannerData.LINK_CATEGORY.WORLD )
             {
-                CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck( CSceneManager.SCENE.MM_QUEST, (int)CMMQuestScene.STATE.SUB_START );
+                CSingleton<CMainMenuManager>.Instance.ChangeMainMunuSceneNoEventCheck( CSceneManager.SCENE.MM_QUEST, (int)CMMQuestScene.STATE.SYNC_SERVER_GET_BANNER );
             }
             else if( linkCategory == CFixedBannerData.LINK_CATEGORY.SHOP )
             {

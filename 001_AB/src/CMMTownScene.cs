@@ -963,7 +963,7 @@ public class CMMTownScene : CMainMenuSceneBase
 				enableBalloonTouch.Invoke();
 
 				CSingleton<CMainMenuManager>.Instance.CleanupLoadScene();
-			});
+			}, null, false);
         }
     }
 
@@ -1704,7 +1704,7 @@ public class CMMTownScene : CMainMenuSceneBase
             for (int i = 0; i < itemIDs.Count; i++)
             {
                 CContainerData containerData = new CContainerData();
-                CGameData.SetRewardContainerData(containerData, fixedChallengeData.rewardID);
+                CGameData.SetRewardContainerData(containerData, fixedChallengeData.rewardID, false);
                 ulong containerID = CGameData.AddTemporaryContainerData(containerData);
 
                 containerData = CGameData.GetContainerData(containerID);
@@ -1821,7 +1821,7 @@ public class CMMTownScene : CMainMenuSceneBase
                     CSceneManager.SCENE.EVENT, ()=>
 				{
 					CSingleton<CMainMenuManager>.Instance.CleanupLoadScene();
-				});
+				}, null, false);
             }
         }
     }
@@ -3537,7 +3537,7 @@ public class CMMTownScene : CMainMenuSceneBase
         CSceneManager.Instance.LoadScene(CSceneManager.SCENE.EVENT, () =>
         {
             CSingleton<CMainMenuManager>.Instance.EndMainMenu();
-        }, null);
+        }, null, false);
     }
 
     private void CreateTownCompanionList()

@@ -49,7 +49,7 @@ public class CMainMenuManager : CSingleton<CMainMenuManager> {
 				CreateResource();
 				CleanupLoadScene();
 			}
-		});
+		}, null, false);
 	}
 
 	public void StartMainMenuAfterQuest(bool isQuestCleard) {
@@ -68,7 +68,7 @@ public class CMainMenuManager : CSingleton<CMainMenuManager> {
 				CreateResource();
 				CleanupLoadScene();
 				isStarted = true;
-			});
+			}, null, false);
 		} else {
 			if (CGameData.IsInterceptQuest() || CGameData.IsSubjugateQuest()) {
 				// [ライブイベント]カードクエスト／討伐クエストは、クエスト終了メニュー表示後、MMへ戻ります 
@@ -80,7 +80,7 @@ public class CMainMenuManager : CSingleton<CMainMenuManager> {
 					CreateResource();
 					CleanupLoadScene();
 					isStarted = true;
-				}, SetupLoadScene);
+				}, SetupLoadScene, false);
 			} else {
 				// No start state is carried into the menu screen opened after a plain quest end.
 				startState = -1;
@@ -91,7 +91,7 @@ public class CMainMenuManager : CSingleton<CMainMenuManager> {
 					CreateResource();
 					CleanupLoadScene();
 					isStarted = true;
-				}, SetupLoadScene);
+				}, SetupLoadScene, false);
 			}
 		}
 	}
@@ -100,7 +100,7 @@ public class CMainMenuManager : CSingleton<CMainMenuManager> {
 		CSceneManager.Instance.LoadScene(CSceneManager.SCENE.MM_SYSTEM, delegate () {
 			CreateResource();
 			CleanupLoadScene();
-		}, SetupLoadScene);
+		}, SetupLoadScene, false);
 	}
 
 	public void StartMainMenuMM() {
@@ -291,7 +291,7 @@ public class CMainMenuManager : CSingleton<CMainMenuManager> {
 	public void ReturnTitle() {
 		CSceneManager.Instance.LoadScene(CSceneManager.SCENE.TITLE, () => {
 			EndMainMenu();
-		});
+		}, null, false);
 	}
 
 	/// <summary>
@@ -428,9 +428,9 @@ public class CMainMenuManager : CSingleton<CMainMenuManager> {
 		if (CEventScene.Trigger != EVENT.TRIGGER_TYPE.NONE) {
 			// For the event-scene path SetupLoadScene is not passed, so the menu UI is not
 			// attached on this load.
-			CSceneManager.Instance.LoadScene(CSceneManager.SCENE.EVENT, CleanupLoadScene);
+			CSceneManager.Instance.LoadScene(CSceneManager.SCENE.EVENT, CleanupLoadScene, null, false);
 			return;
 		}
-		CSceneManager.Instance.LoadScene(mmScene, CleanupLoadScene, SetupLoadScene);
+		CSceneManager.Instance.LoadScene(mmScene, CleanupLoadScene, SetupLoadScene, false);
 	}
 }

@@ -1722,7 +1722,7 @@ public class CTown : MonoBehaviour
 						delegate()
 						{
 							CSingleton<CMainMenuManager>.Instance.CleanupLoadScene();
-						});
+						}, null, false);
 
 					phase = PHASE.PHASE_MAIN_LOOP_WAIT;
 				}

@@ -418,7 +418,7 @@ public class CUIDeliverResult : CUIParts
 		}
 
 		// ミッション解除チェック
-		CGameData.UnlockQuest();
+		CGameData.UnlockQuest(null);
 		//BOOSレシピの解放判定
 		CGameData.UnlockRecipeBoos();
 

@@ -1773,7 +1773,7 @@ public class CUITifanaItemList : CUIListRootV_Panel
 		string itemname					= CGameData.GetFixedItemData( TIFANA.CTifana.GetItemId( m_LastFocusID ) ).name;
 		CMessageManager.SetItem( TIFANA.CTifana.GetItemId( m_LastFocusID ) );
 		CMessageManager.SetNumber( (int)TIFANA.CTifana.GetItemPrice( m_LastFocusID ), (int)TIFANA.CTifana.GetItemNum( m_LastFocusID ) );
-		string text						= CMessageManager.GetMessage( TIFANA.CTifana.IsImmediateUse( m_LastFocusID )? MSG_ID.SYSTEM_TIFANAS_YN_03 : MSG_ID.SYSTEM_TIFANAS_YN_02 );
+		string text						= CMessageManager.GetMessage( TIFANA.CTifana.IsImmediateUse( m_LastFocusID )? MSG_ID.SYSTEM_TIFANAS_YN_02 : MSG_ID.SYSTEM_TIFANAS_YN_01 );
         // This is the only confirm dialog that passes true as the extra argument.
         m_dialogYesNo.OpenDialog( text, CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, (int)USER_ID.YES, (int)USER_ID.NO, true, (int _userId)=>{} );
 
