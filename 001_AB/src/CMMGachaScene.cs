@@ -2438,7 +2438,7 @@ public class CMMGachaScene : CMainMenuSceneBase
 		}
 		else
 		{
-			S_RECV_LOTTERY_DATA sRecv = _param as S_RECV_LOTTERY_DATA;
+			S_RECV_CHECK_LOTTERY_AVAILABLE_DATA sRecv = _param as S_RECV_CHECK_LOTTERY_AVAILABLE_DATA;
 			errorMessage = WebUtil.GetErrorString((int)_proto, sRecv.PROTO_RESULT);
 			serverState = (int)SERVER_STATE.ERROR_CRITICAL;
 		}

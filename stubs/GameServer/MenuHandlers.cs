@@ -1,0 +1,880 @@
+// Stand-in for the game's server: the protocols of part menu (party, gacha, shop, gem purchase,
+// friends, presents, serial codes, collaborations). Each reply is worked out from the request, the
+// master data (MasterData/*.json) and the players' records (Store.cs, and the fields below). The
+// gem purchase only credits gems for a payment the client reports as paid (the billing itself is
+// the Mobage stand-in's, which answers unpaid).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using LitJson;
+
+namespace GameServer
+{
+	/// <summary>One friend relation of a player (the other player's friend id and the state).</summary>
+	public sealed class FriendLink
+	{
+		/// <summary>The states of FRIEND_LIST_STATE.</summary>
+		public const int BeRequested = 0, Requested = 1, Friend = 2;
+		public string FriendId;
+		public int State;
+		public string Time;
+		public string ApprovalTime = string.Empty;
+	}
+
+	/// <summary>A character's equipment (container ids as text).</summary>
+	public sealed class CharacterEquipment
+	{
+		public int CharacterId;
+		public string Weapon = Equipment.None;
+		public string Protector = Equipment.None;
+		public string Accessory = Equipment.None;
+	}
+
+	/// <summary>A serial code handed to a player (by COLLABORATION) and the prize code it gives.</summary>
+	public sealed class SerialCode
+	{
+		public string Code;
+		public int PrizeCodeId;
+		public bool Used;
+	}
+
+	public sealed partial class User
+	{
+		public List<FriendLink> Friends = new List<FriendLink>();
+		public List<CharacterEquipment> Equipments = new List<CharacterEquipment>();
+		public int GachaTicket;
+		public int LPTicket;
+		/// <summary>Friend places bought in the shop (on top of FriendCapacity).</summary>
+		public int FriendCapacityExt;
+		public List<int> BoughtPacks = new List<int>();
+		public List<SerialCode> SerialCodes = new List<SerialCode>();
+		/// <summary>Purchase ids handed out by GET_PURCHASE_ID and not yet reported.</summary>
+		public List<string> PurchaseIds = new List<string>();
+
+		public CharacterEquipment EquipmentOf(int characterId)
+		{
+			CharacterEquipment equipment = Equipments.FirstOrDefault(e => e.CharacterId == characterId);
+			if (equipment == null)
+			{
+				equipment = new CharacterEquipment { CharacterId = characterId };
+				Equipments.Add(equipment);
+			}
+			return equipment;
+		}
+
+		public Container ContainerOf(string id)
+		{
+			return Containers.FirstOrDefault(c => c.Id == id);
+		}
+
+		public FriendLink LinkTo(string friendId)
+		{
+			return Friends.FirstOrDefault(f => f.FriendId == friendId);
+		}
+	}
+
+	/// <summary>Reading the master data's rows.</summary>
+	static class Master
+	{
+		public static JsonData Row(string table, int id)
+		{
+			JsonData rows = MasterData.Table(table).Rows;
+			return id >= 0 && rows != null && id < rows.Count ? rows[id] : null;
+		}
+
+		public static int Count(string table)
+		{
+			return MasterData.Table(table).Count;
+		}
+
+		public static int Int(JsonData row, string field)
+		{
+			return row != null && row.Keys.Contains(field) ? (int)MasterData.Build(typeof(int), row[field], null) : 0;
+		}
+
+		public static string Text(JsonData row, string field)
+		{
+			return row != null && row.Keys.Contains(field) ? (string)MasterData.Build(typeof(string), row[field], null) : string.Empty;
+		}
+
+		public static int[] Ints(JsonData row, string field)
+		{
+			return row != null && row.Keys.Contains(field) ? (int[])MasterData.Build(typeof(int[]), row[field], null) : new int[0];
+		}
+
+		public static T Enum<T>(JsonData row, string field)
+		{
+			return (T)MasterData.Build(typeof(T), row != null && row.Keys.Contains(field) ? row[field] : null, null);
+		}
+
+		public static DateTime Time(string text, DateTime otherwise)
+		{
+			DateTime time;
+			return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out time) ? time : otherwise;
+		}
+
+		/// <summary>The name of a reward category (CGameData.REWARD_CATEGORY) by its number.</summary>
+		public static string Reward(int category)
+		{
+			return System.Enum.GetName(MasterData.GameType("CGameData+REWARD_CATEGORY"), category) ?? string.Empty;
+		}
+
+		/// <summary>A purchase service row (DefsFixEnum.E_FIX_DEFS_SHOP).</summary>
+		public static JsonData Service(DefsFixEnum.E_FIX_DEFS_SHOP id)
+		{
+			return Row("FixedPurchaseServiceData", (int)id);
+		}
+
+		public static int Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID id, int otherwise)
+		{
+			JsonData row = Row("FixedParameterData", (int)id);
+			return row == null ? otherwise : Int(row, "intValue");
+		}
+
+		/// <summary>The player's LP limit: the LP growth curve at its rank (20 without one).</summary>
+		public static int MaxLP(User user)
+		{
+			int[] curve = Ints(Row("FixedGrowthCurveData", (int)DefsFixEnum.E_FIX_DEFS_GROWTHCURVE_ID.LP), "arrayExperience");
+			return user.Rank >= 1 && user.Rank < curve.Length ? curve[user.Rank - 1] : 20;
+		}
+	}
+
+	/// <summary>Party: the parties and each character's equipment (UPDATE_PARTY), and the characters
+	/// and tickets of the SYNC_PLAYER reply (after part net's handler, which fills the rest).</summary>
+	static class PartyHandlers
+	{
+		[Handles(E_PROTO.UPDATE_PARTY)]
+		static void UpdateParty(S_SEND_UPDATE_PARTY_DATA request, S_RECV_UPDATE_PARTY_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
+				return;
+			}
+			// Only the player's own characters and containers may be put in a party.
+			byte[][] members = { request.UPDATE_PARTY_ALL_CHARACTER_0, request.UPDATE_PARTY_ALL_CHARACTER_1, request.UPDATE_PARTY_ALL_CHARACTER_2 };
+			bool ownCharacters = members.All(m => m.All(id => id == 0 || user.Characters.Any(c => c.Id == id)))
+				&& request.UPDATE_PARTY_ALL_CHARACTER_ID.All(id => user.Characters.Any(c => c.Id == id));
+			bool ownContainers = request.UPDATE_PARTY_ALL_WEAPON.Concat(request.UPDATE_PARTY_ALL_PROTECTOR).Concat(request.UPDATE_PARTY_ALL_ACCESSORY)
+				.All(id => id == Equipment.None || user.ContainerOf(id) != null);
+			if (!ownCharacters || !ownContainers)
+			{
+				reply.PROTO_RESULT = (int)(ownCharacters ? E_PROTO_RESULT.INVALID_CONTANER_ID : E_PROTO_RESULT.INVALID_DATA);
+				return;
+			}
+
+			for (int i = 0; i < request.UPDATE_PARTY_ALL_CHARACTER_ID.Length; i++)
+			{
+				CharacterEquipment equipment = user.EquipmentOf(request.UPDATE_PARTY_ALL_CHARACTER_ID[i]);
+				equipment.Weapon = request.UPDATE_PARTY_ALL_WEAPON[i];
+				equipment.Protector = request.UPDATE_PARTY_ALL_PROTECTOR[i];
+				equipment.Accessory = request.UPDATE_PARTY_ALL_ACCESSORY[i];
+			}
+			for (int i = 0; i < request.UPDATE_PARTY_ALL_PARTY_ID.Length; i++)
+			{
+				int partyId = request.UPDATE_PARTY_ALL_PARTY_ID[i];
+				Party party = user.Parties.FirstOrDefault(p => p.Id == partyId);
+				if (party == null)
+				{
+					party = new Party { Id = partyId };
+					user.Parties.Add(party);
+				}
+				for (int m = 0; m < 3; m++)
+				{
+					party.Characters[m] = members[m][i];
+					CharacterEquipment equipment = user.EquipmentOf(party.Characters[m]);
+					party.Weapons[m] = equipment.Weapon;
+					party.Protectors[m] = equipment.Protector;
+					party.Accessories[m] = equipment.Accessory;
+				}
+			}
+			user.Parties.Sort((a, b) => a.Id.CompareTo(b.Id));
+			user.PartyId = request.UPDATE_PARTY_ALL_CURRENT_PARTY_ID;
+		}
+
+		[Handles(E_PROTO.SYNC_PLAYER)]
+		static void SyncPlayer(S_SEND_SYNC_PLAYER_DATA request, S_RECV_SYNC_PLAYER_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null) return;
+			// The player's characters have joined it (flag bit 0: DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED).
+			reply.CHARACTER_CORE_FLAG = user.Characters.Select(c => (byte)(1 << (int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED)).ToArray();
+			reply.CHARACTER_CORE_WEAPON = user.Characters.Select(c => user.EquipmentOf(c.Id).Weapon).ToArray();
+			reply.CHARACTER_CORE_PROTECTOR = user.Characters.Select(c => user.EquipmentOf(c.Id).Protector).ToArray();
+			reply.CHARACTER_CORE_ACCESSORY = user.Characters.Select(c => user.EquipmentOf(c.Id).Accessory).ToArray();
+			reply.PLAYER_BASE_FRIEND_CAPACITY_ADD = (ushort)user.FriendCapacityExt;
+			reply.PLAYER_FLUCTUATE_LOTTERY_TICKET = (ushort)user.GachaTicket;
+			reply.PLAYER_FLUCTUATE_LP_TICKET = (ushort)user.LPTicket;
+		}
+	}
+
+	/// <summary>Gacha: the draw (LOTTERY) and which special gachas are on (CHECK_LOTTERY_AVAILABLE).</summary>
+	static class GachaHandlers
+	{
+		static readonly Random random = new Random();
+
+		static bool OnSale(JsonData gacha, DateTime now)
+		{
+			return gacha != null && Master.Time(Master.Text(gacha, "startDate"), DateTime.MinValue) <= now && now <= Master.Time(Master.Text(gacha, "endDate"), DateTime.MaxValue);
+		}
+
+		/// <summary>What a draw costs in gems: a discounted ten, a ten at its own price, or n singles
+		/// (the client's own rule, CMMGachaScene.GetConsumedVirtualMoney).</summary>
+		static int GemCost(bool discount, int count, JsonData discountRow, JsonData normalRow)
+		{
+			int tenCost = Master.Int(normalRow, "effectValue");
+			if (discount) return Master.Int(discountRow, "costValue");
+			if (count == 10 && tenCost > 0) return tenCost;
+			return Master.Int(normalRow, "costValue") * count;
+		}
+
+		[Handles(E_PROTO.LOTTERY)]
+		static void Lottery(S_SEND_LOTTERY_DATA request, S_RECV_LOTTERY_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
+				return;
+			}
+			JsonData gacha = Master.Row("FixedGachaData", request.LOT_TYPE);
+			if (!OnSale(gacha, session.Now))
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.LOTTERY_OVER_TIME;
+				return;
+			}
+			int count = request.LOT_COUNT;
+			if (count < 1 || count > 10)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.LOTTERY_COUNT_OVER;
+				return;
+			}
+			if (user.Containers.Count + count > user.ContainerCapacity)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.CONTAINER_FULL;
+				return;
+			}
+
+			// The price by category, as the client shows it.
+			var category = Master.Enum<DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY>(gacha, "category");
+			DefsFixEnum.E_FIX_DEFS_SHOP normal, discount, ticket;
+			switch (category)
+			{
+			case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.GP: normal = discount = ticket = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_FREE; break;
+			case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.HIGH_GP: normal = discount = ticket = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_FREE_HIGH; break;
+			case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.PARTY:
+				normal = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID; discount = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_DISCOUNT; ticket = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID_TICKETCOST; break;
+			case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL:
+				normal = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL; discount = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL_DISCOUNT; ticket = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL_TICKETCOST; break;
+			case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL1:
+			case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL2:
+			case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL3:
+			case DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL4:
+				int n = category - DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.SPECIAL1;
+				normal = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1 + n;
+				discount = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1_DISCOUNT + n;
+				ticket = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_SPECIAL1_TICKETCOST + n;
+				break;
+			default:	// GEM, TUTORIAL, DAILY
+				normal = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID; discount = normal; ticket = DefsFixEnum.E_FIX_DEFS_SHOP.GACHA_PAID_TICKETCOST; break;
+			}
+			if (category == DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.GP || category == DefsFixEnum.E_FIX_DEFS_GACHA_CATEGORY.HIGH_GP)
+			{
+				int cost = Master.Int(Master.Service(normal), "costValue") * count;
+				if (user.GachaPoint < cost)
+				{
+					reply.PROTO_RESULT = (int)E_PROTO_RESULT.SHORT_GACHA_POINT;
+					return;
+				}
+				user.GachaPoint -= cost;
+				reply.COST_TYPE = 1;
+				reply.CURRENT_CURRENCY = user.GachaPoint;
+			}
+			else if (request.LOT_USE_TICKET)
+			{
+				int cost = Master.Int(Master.Service(ticket), "costValue");
+				if (user.GachaTicket < cost)
+				{
+					reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_COST_TYPE;
+					return;
+				}
+				user.GachaTicket -= cost;
+				reply.COST_TYPE = 2;
+				reply.CURRENT_CURRENCY = user.GachaTicket;
+			}
+			else
+			{
+				int cost = GemCost(request.LOT_DISCOUNT, count, Master.Service(discount), Master.Service(normal));
+				if (user.VirtualMoney < cost)
+				{
+					reply.PROTO_RESULT = (int)E_PROTO_RESULT.SHORT_VIRTUAL_MONEY;
+					return;
+				}
+				user.VirtualMoney -= cost;
+				reply.COST_TYPE = 0;
+				reply.CURRENT_CURRENCY = user.VirtualMoney;
+			}
+
+			// Each draw: one of the gacha's items by their weights.
+			int[] items = Master.Ints(gacha, "arrayItemID");
+			int[] weights = Master.Ints(gacha, "arrayItemProbability");
+			var drawn = new List<Container>();
+			for (int i = 0; i < count; i++)
+			{
+				int total = 0;
+				for (int k = 0; k < items.Length && k < weights.Length; k++) if (items[k] > 0) total += weights[k];
+				int pick = total > 0 ? random.Next(total) : 0, item = items.FirstOrDefault(id => id > 0);
+				for (int k = 0; k < items.Length && k < weights.Length; k++)
+				{
+					if (items[k] <= 0) continue;
+					if (pick < weights[k]) { item = items[k]; break; }
+					pick -= weights[k];
+				}
+				if (item <= 0)
+				{
+					reply.PROTO_RESULT = (int)E_PROTO_RESULT.NOT_FOUND_LOTTERY_ITEM;
+					return;
+				}
+				drawn.Add(user.AddContainer(item, session.Now));
+			}
+			reply.LOT_CONTAINER_ID = drawn.Select(c => c.Id).ToArray();
+			reply.LOT_ITEM_ID = drawn.Select(c => (ushort)c.ItemId).ToArray();
+			reply.LOT_LEVEL = drawn.Select(c => (byte)c.Level).ToArray();
+			reply.LOT_PROPERTY_0 = drawn.Select(c => (ushort)c.Properties[0]).ToArray();
+			reply.LOT_PROPERTY_1 = drawn.Select(c => (ushort)c.Properties[1]).ToArray();
+			reply.LOT_PROPERTY_2 = drawn.Select(c => (ushort)c.Properties[2]).ToArray();
+			reply.LOT_PROPERTY_3 = drawn.Select(c => (ushort)c.Properties[3]).ToArray();
+			reply.LOT_PROPERTY_4 = drawn.Select(c => (ushort)c.Properties[4]).ToArray();
+			reply.LOT_COSTUME_ID = drawn.Select(c => (byte)c.CostumeId).ToArray();
+			reply.LOT_EXT_EXPERIENCE = drawn.Select(c => (uint)c.Experience).ToArray();
+			reply.LOT_EXT_LIMIT_BREAK = drawn.Select(c => (byte)c.LimitBreak).ToArray();
+			reply.EXTRA_MSG = "-1";
+		}
+
+		[Handles(E_PROTO.CHECK_LOTTERY_AVAILABLE)]
+		static void CheckLotteryAvailable(S_SEND_CHECK_LOTTERY_AVAILABLE_DATA request, S_RECV_CHECK_LOTTERY_AVAILABLE_DATA reply, Session session)
+		{
+			reply.IS_AVAILABLE = request.LOT_TYPE.Select(id => (byte)(OnSale(Master.Row("FixedGachaData", id), session.Now) ? 1 : 0)).ToArray();
+		}
+	}
+
+	/// <summary>Shop: gem services (SHOP_COMMAND), packs (LIMITED_SHOP, and which packs a player
+	/// sees at LOG_IN), and the gem purchase (GET_PURCHASE_ID, BUY_VIRTUAL_MONEY).</summary>
+	static class ShopHandlers
+	{
+		static readonly Random random = new Random();
+
+		[Handles(E_PROTO.SHOP_COMMAND)]
+		static void ShopCommand(S_SEND_SHOP_COMMAND_DATA request, S_RECV_SHOP_COMMAND_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
+				return;
+			}
+			var command = (DefsFixEnum.E_FIX_DEFS_SHOP)request.COMMAND_ID;
+			JsonData service = Master.Service(command);
+			int count = Math.Max(1, request.COUNT);
+			int cost = Master.Int(service, "costValue") * count;
+			int effect = Master.Int(service, "effectValue") * count;
+			if (service == null)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
+				return;
+			}
+			if (command == DefsFixEnum.E_FIX_DEFS_SHOP.RECOVER_LP && request.USE_TICKET)
+			{
+				if (user.LPTicket < 1 || user.LP >= Master.MaxLP(user))
+				{
+					reply.PROTO_RESULT = (int)(user.LPTicket < 1 ? E_PROTO_RESULT.INVALID_COST_TYPE : E_PROTO_RESULT.LP_ALREADY_FULL);
+					return;
+				}
+				user.LPTicket--;
+				user.LP = Master.MaxLP(user);
+				reply.CURRENT_VIRTUAL_MONEY = user.LPTicket;	// the client reads the tickets left here
+				return;
+			}
+			if (user.VirtualMoney < cost)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.SHORT_VIRTUAL_MONEY;
+				return;
+			}
+			switch (command)
+			{
+			case DefsFixEnum.E_FIX_DEFS_SHOP.RECOVER_LP:
+				if (user.LP >= Master.MaxLP(user))
+				{
+					reply.PROTO_RESULT = (int)E_PROTO_RESULT.LP_ALREADY_FULL;
+					return;
+				}
+				user.LP = Master.MaxLP(user);
+				reply.CURRENT_NUM = user.LP;
+				break;
+			case DefsFixEnum.E_FIX_DEFS_SHOP.EXPAND_CONTAINER:
+				if (user.ContainerCapacity + effect > Master.Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_CONTAINER_CAPACITY, int.MaxValue))
+				{
+					reply.PROTO_RESULT = (int)E_PROTO_RESULT.CONTAINER_FULL;
+					return;
+				}
+				user.ContainerCapacity += effect;
+				reply.CURRENT_NUM = user.ContainerCapacity;
+				break;
+			case DefsFixEnum.E_FIX_DEFS_SHOP.EXPAND_FRIEND:
+				if (user.FriendCapacityExt + effect > Master.Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_FRIEND_CAPACITY_ADD, int.MaxValue))
+				{
+					reply.PROTO_RESULT = (int)E_PROTO_RESULT.FRIEND_O_FULL;
+					return;
+				}
+				user.FriendCapacityExt += effect;
+				reply.CURRENT_NUM = user.FriendCapacityExt;
+				break;
+			default:
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
+				return;
+			}
+			user.VirtualMoney -= cost;
+			reply.CURRENT_VIRTUAL_MONEY = user.VirtualMoney;
+		}
+
+		/// <summary>The packs a player sees (bit n: pack n): on sale, and not bought unless it may be
+		/// bought again.</summary>
+		static byte PackFlags(User user, DateTime now)
+		{
+			int flags = 0;
+			for (int id = 0; id < Math.Min(8, Master.Count("FixedPurchaseLimitedData")); id++)
+			{
+				JsonData pack = Master.Row("FixedPurchaseLimitedData", id);
+				if (pack == null) continue;
+				bool onSale = Master.Int(pack, "category") == 0
+					? now < Master.Time(user.EntryTime, now).AddDays(Master.Int(pack, "term"))
+					: Master.Time(Master.Text(pack, "startTime"), DateTime.MaxValue) <= now && now <= Master.Time(Master.Text(pack, "endTime"), DateTime.MinValue);
+				bool repeat = pack.Keys.Contains("repeatFlag") && (bool)MasterData.Build(typeof(bool), pack["repeatFlag"], null);
+				if (onSale && (repeat || !user.BoughtPacks.Contains(id))) flags |= 1 << id;
+			}
+			return (byte)flags;
+		}
+
+		[Handles(E_PROTO.LOG_IN)]
+		static void LogIn(S_SEND_LOG_IN_DATA request, S_RECV_LOG_IN_DATA reply, Session session)
+		{
+			User user = session.Users.Find(reply.PROTO_LLID);
+			if (user != null) reply.LIMITED_SHOP_FLAG = PackFlags(user, session.Now);
+		}
+
+		[Handles(E_PROTO.LIMITED_SHOP)]
+		static void LimitedShop(S_SEND_LIMITED_SHOP_DATA request, S_RECV_LIMITED_SHOP_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
+				return;
+			}
+			int id = request.LIMITED_SHOP_ID;
+			JsonData pack = Master.Row("FixedPurchaseLimitedData", id);
+			if (pack == null || ((PackFlags(user, session.Now) >> id) & 1) == 0)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
+				return;
+			}
+			if (user.VirtualMoney < Master.Int(pack, "cost"))
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.SHORT_VIRTUAL_MONEY;
+				return;
+			}
+			user.VirtualMoney -= Master.Int(pack, "cost");
+			user.ContainerCapacity += Master.Int(pack, "container");
+			user.BoughtPacks.Add(id);
+			foreach (int prizeCode in Master.Ints(pack, "arrayPresentCodeID").Where(c => c > 0))
+				SystemHandlers.GivePrizeCode(user, prizeCode, 4, session.Now);
+
+			reply.LIMITED_SHOP_FLAG = PackFlags(user, session.Now);
+			reply.CONTAINER_CAPACITY = (ushort)user.ContainerCapacity;
+			reply.PRESENT_SERVER_TIME = Session.Time(session.Now);
+			reply.PRESENT_TIME = user.Presents.Select(p => p.Time).ToArray();
+			reply.PRESENT_NAME = user.Presents.Select(p => p.Name).ToArray();
+			reply.PRESENT_TYPE = user.Presents.Select(p => (byte)p.Type).ToArray();
+			reply.PRESENT_SLOT_ID = user.Presents.Select(p => (uint)p.SlotId).ToArray();
+			reply.PRESENT_PARAM0 = user.Presents.Select(p => (ushort)p.Param0).ToArray();
+			reply.PRESENT_AMOUNT = user.Presents.Select(p => (uint)p.Amount).ToArray();
+			reply.PRESENT_TABLE_ID = user.Presents.Select(p => p.TableId).ToArray();
+			reply.PRESENT_COMMENT = user.Presents.Select(p => p.Comment).ToArray();
+			reply.PROTO_PRESENT = user.Presents.Count;
+		}
+
+		[Handles(E_PROTO.GET_PURCHASE_ID)]
+		static void GetPurchaseId(JSONPack request, S_RECV_GET_PURCHASE_ID_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
+				return;
+			}
+			reply.IAID = "IA" + random.Next(100000000, int.MaxValue);
+			user.PurchaseIds.Add(reply.IAID);
+		}
+
+		/// <summary>A purchase's end: gems only for a purchase id handed out here and a payment the
+		/// client reports as paid, with the store's receipt.</summary>
+		[Handles(E_PROTO.BUY_VIRTUAL_MONEY)]
+		static void BuyVirtualMoney(S_SEND_BUY_VIRTUAL_MONEY_DATA request, S_RECV_BUY_VIRTUAL_MONEY_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null || !user.PurchaseIds.Remove(request.IAID ?? string.Empty))
+			{
+				reply.PROTO_RESULT = (int)(user == null ? E_PROTO_RESULT.INVALID_USER : E_PROTO_RESULT.INVALID_TRANSACTION);
+				return;
+			}
+			JsonData item = Master.Row("FixedPurchaseItemData", request.VIRTUAL_MONEY_ID);
+			if (request.RESULT != (int)DefsFixEnum.E_FIX_DEFS_PURCHASE_SEND.SUCCESS || string.IsNullOrEmpty(request.RECEIPT) || item == null)
+			{
+				reply.RESULT = (int)(request.RESULT == (int)DefsFixEnum.E_FIX_DEFS_PURCHASE_SEND.CANCEL ? DefsFixEnum.E_FIX_DEFS_PURCHASE_RECV.CANCEL : DefsFixEnum.E_FIX_DEFS_PURCHASE_RECV.ERROR);
+				reply.CURRENT_VIRTUAL_MONEY = user.VirtualMoney;
+				return;
+			}
+			user.VirtualMoney += Master.Int(item, "amount");
+			reply.RESULT = (int)DefsFixEnum.E_FIX_DEFS_PURCHASE_RECV.SUCCESS;
+			reply.CURRENT_VIRTUAL_MONEY = user.VirtualMoney;
+		}
+	}
+
+	/// <summary>Friends: the list, search by friend id, and the commands between two players.</summary>
+	static class FriendHandlers
+	{
+		/// <summary>The places a player has for friends and requests.</summary>
+		static int Capacity(User user) { return user.FriendCapacity + user.FriendCapacityExt; }
+
+		/// <summary>Fills every FRIEND_LIST_* and FRIEND_CHARACTER_* array of a reply, one entry a
+		/// row: the other player, and its relation to the asking player.</summary>
+		static void Fill(JSONPack reply, List<KeyValuePair<User, FriendLink>> rows)
+		{
+			foreach (FieldInfo field in reply.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			{
+				if (!field.FieldType.IsArray || !(field.Name.StartsWith("FRIEND_LIST_") || field.Name.StartsWith("FRIEND_CHARACTER_"))) continue;
+				Type element = field.FieldType.GetElementType();
+				Array values = Array.CreateInstance(element, rows.Count);
+				for (int i = 0; i < rows.Count; i++)
+					values.SetValue(Convert.ChangeType(Value(field.Name, rows[i].Key, rows[i].Value), element, CultureInfo.InvariantCulture), i);
+				field.SetValue(reply, values);
+			}
+		}
+
+		static object Value(string name, User friend, FriendLink link)
+		{
+			switch (name)
+			{
+			case "FRIEND_LIST_FRIEND_ID": return friend.FriendId;
+			case "FRIEND_LIST_NAME": return friend.Name ?? string.Empty;
+			case "FRIEND_LIST_RANK": return friend.Rank;
+			case "FRIEND_LIST_TIME": return link.Time;
+			case "FRIEND_LIST_STATE": return link.State;
+			case "FRIEND_LIST_APPROVAL_TIME": return string.IsNullOrEmpty(link.ApprovalTime) ? link.Time : link.ApprovalTime;
+			case "FRIEND_LIST_LOGIN_TIME": return friend.LoginTime ?? friend.EntryTime;
+			case "FRIEND_LIST_COUNT": return friend.Friends.Count(f => f.State == FriendLink.Friend);
+			case "FRIEND_LIST_CAPACITY": return Capacity(friend);
+			}
+			if (!name.StartsWith("FRIEND_CHARACTER_")) return 0;
+
+			// The friend's current party: member 0 has no suffix, members 1 and 2 end in _1 and _2.
+			int member = name.EndsWith("_1") ? 1 : name.EndsWith("_2") ? 2 : 0;
+			string key = member == 0 ? name.Substring(17) : name.Substring(17, name.Length - 19);
+			Party party = friend.Parties.FirstOrDefault(p => p.Id == friend.PartyId) ?? friend.Parties.FirstOrDefault();
+			int characterId = party == null ? 0 : party.Characters[member];
+			if (key == "CHARACTER_ID") return characterId;
+			Character character = friend.Characters.FirstOrDefault(c => c.Id == characterId);
+			if (key == "LEVEL") return character == null ? 0 : character.Level;
+			CharacterEquipment equipment = friend.EquipmentOf(characterId);
+			if (key == "COSTUME_ID")
+			{
+				Container protector = friend.ContainerOf(equipment.Protector);
+				return protector == null ? 0 : protector.CostumeId;
+			}
+			if (!key.StartsWith("CONTAINER_")) return 0;
+			// CONTAINER_<what>_<W|P|A>[n]
+			string[] parts = key.Split('_');
+			string slot = parts[parts.Length - 1];
+			Container container = friend.ContainerOf(slot[0] == 'W' ? equipment.Weapon : slot[0] == 'P' ? equipment.Protector : equipment.Accessory);
+			if (container == null) return 0;
+			switch (parts[1])
+			{
+			case "ITEM": return container.ItemId;
+			case "LEVEL": return container.Level;
+			case "EXP": return container.Experience;
+			case "LIMITBREAK": return container.LimitBreak;
+			case "PROPERTY": return container.Properties[slot[1] - '0'];
+			}
+			return 0;
+		}
+
+		[Handles(E_PROTO.FRIEND_LIST)]
+		static void FriendList(JSONPack request, S_RECV_FRIEND_LIST_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
+				return;
+			}
+			var rows = new List<KeyValuePair<User, FriendLink>>();
+			foreach (FriendLink link in user.Friends)
+			{
+				User other = session.Users.All.FirstOrDefault(u => u.FriendId == link.FriendId);
+				if (other != null) rows.Add(new KeyValuePair<User, FriendLink>(other, link));
+			}
+			Fill(reply, rows);
+		}
+
+		[Handles(E_PROTO.FRIEND_SEARCH)]
+		static void FriendSearch(S_SEND_FRIEND_SEARCH_DATA request, S_RECV_FRIEND_SEARCH_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
+				return;
+			}
+			User other = string.IsNullOrEmpty(request.FRIEND_ID) ? null : session.Users.All.FirstOrDefault(u => u.FriendId == request.FRIEND_ID);
+			if (other == null || other == user)
+			{
+				reply.PROTO_RESULT = 13;	// not found (CMMFriendScene.CB_FRIEND_SEARCH_FAILURE)
+				return;
+			}
+			FriendLink link = user.LinkTo(other.FriendId) ?? new FriendLink { FriendId = other.FriendId, State = -1, Time = Session.Time(session.Now) };
+			Fill(reply, new List<KeyValuePair<User, FriendLink>> { new KeyValuePair<User, FriendLink>(other, link) });
+		}
+
+		[Handles(E_PROTO.FRIEND_COMMAND)]
+		static void FriendCommand(S_SEND_FRIEND_COMMAND_DATA request, S_RECV_FRIEND_COMMAND_DATA reply, Session session)
+		{
+			User user = session.User;
+			User other = session.Users.All.FirstOrDefault(u => u.FriendId == request.FRIEND_ID);
+			if (user == null || other == null || other == user)
+			{
+				reply.PROTO_RESULT = (int)(user == null ? E_PROTO_RESULT.INVALID_USER : E_PROTO_RESULT.INVALID_DATA);
+				return;
+			}
+			FriendLink mine = user.LinkTo(other.FriendId);
+			FriendLink theirs = other.LinkTo(user.FriendId);
+			string now = Session.Time(session.Now);
+			switch ((DefsFixEnum.E_FIX_DEFS_FRIEND_COMMAND)request.COMMAND)
+			{
+			case DefsFixEnum.E_FIX_DEFS_FRIEND_COMMAND.REQUEST:
+				if (mine != null)
+				{
+					reply.PROTO_RESULT = (int)(mine.State == FriendLink.Friend ? E_PROTO_RESULT.ALREADY_APPROVED : E_PROTO_RESULT.ALREADY_REQUESTED);
+					return;
+				}
+				if (user.Friends.Count >= Capacity(user) || other.Friends.Count >= Capacity(other))
+				{
+					reply.PROTO_RESULT = (int)(user.Friends.Count >= Capacity(user) ? E_PROTO_RESULT.FRIEND_O_FULL : E_PROTO_RESULT.FRIEND_T_FULL);
+					return;
+				}
+				user.Friends.Add(new FriendLink { FriendId = other.FriendId, State = FriendLink.Requested, Time = now });
+				other.Friends.Add(new FriendLink { FriendId = user.FriendId, State = FriendLink.BeRequested, Time = now });
+				break;
+			case DefsFixEnum.E_FIX_DEFS_FRIEND_COMMAND.APPROVE:
+				if (mine == null || mine.State != FriendLink.BeRequested || theirs == null)
+				{
+					reply.PROTO_RESULT = (int)(mine != null && mine.State == FriendLink.Friend ? E_PROTO_RESULT.ALREADY_APPROVED : E_PROTO_RESULT.NOT_IN_FRIEND_YET);
+					return;
+				}
+				mine.State = theirs.State = FriendLink.Friend;
+				mine.ApprovalTime = theirs.ApprovalTime = now;
+				break;
+			case DefsFixEnum.E_FIX_DEFS_FRIEND_COMMAND.REJECT:
+			case DefsFixEnum.E_FIX_DEFS_FRIEND_COMMAND.CANCEL:
+			case DefsFixEnum.E_FIX_DEFS_FRIEND_COMMAND.LIFTING:
+				// Refusing a request received, taking back a request sent, ending a friendship.
+				int expected = request.COMMAND == (int)DefsFixEnum.E_FIX_DEFS_FRIEND_COMMAND.REJECT ? FriendLink.BeRequested
+					: request.COMMAND == (int)DefsFixEnum.E_FIX_DEFS_FRIEND_COMMAND.CANCEL ? FriendLink.Requested : FriendLink.Friend;
+				if (mine == null || mine.State != expected)
+				{
+					reply.PROTO_RESULT = (int)E_PROTO_RESULT.NOT_IN_FRIEND_YET;
+					return;
+				}
+				user.Friends.Remove(mine);
+				if (theirs != null) other.Friends.Remove(theirs);
+				break;
+			default:
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
+				return;
+			}
+		}
+	}
+
+	/// <summary>Presents: taking presents out of the box into the player's belongings (PRESENT_GET;
+	/// the list itself is part net's PRESENT_LIST).</summary>
+	static class PresentHandlers
+	{
+		[Handles(E_PROTO.PRESENT_GET)]
+		static void PresentGet(S_SEND_PRESENT_GET_DATA request, S_RECV_PRESENT_GET_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
+				return;
+			}
+			List<Present> taken = request.PRESENT_INDEX.Select(slot => user.Presents.FirstOrDefault(p => p.SlotId == slot)).ToList();
+			if (taken.Any(p => p == null))
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.EXPIRATION_PRESENT;
+				return;
+			}
+			int newContainers = taken.Where(p => Master.Reward(p.Type) == "ITEM").Sum(p => Math.Max(1, p.Amount));
+			if (user.Containers.Count + newContainers > user.ContainerCapacity)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.CONTAINER_FULL;
+				return;
+			}
+
+			var containers = new List<Container>();
+			foreach (Present present in taken)
+			{
+				switch (Master.Reward(present.Type))
+				{
+				case "ITEM":
+					// Param0 names the reward row whose item is given, one container a unit.
+					int item = Master.Int(Master.Row("FixedRewardData", present.Param0), "regularItemID");
+					for (int i = 0; i < Math.Max(1, present.Amount); i++) containers.Add(user.AddContainer(item, session.Now));
+					break;
+				case "MONEY": user.GameMoney += present.Amount; break;
+				case "GEM": user.VirtualMoney += present.Amount; break;
+				case "GP": user.GachaPoint += present.Amount; break;
+				case "LOTTRY_TICKET": user.GachaTicket += present.Amount; break;
+				case "LP_TICKET": user.LPTicket += present.Amount; break;
+				}
+				user.Presents.Remove(present);
+			}
+			reply.SUPPLY_GAME_MONEY = user.GameMoney;
+			reply.SUPPLY_VIRTUAL_MONEY = user.VirtualMoney;
+			reply.SUPPLY_GACHA_POINT = user.GachaPoint;
+			reply.CONTAINER_CORE_CONTAINER_ID = containers.Select(c => c.Id).ToArray();
+			reply.CONTAINER_CORE_ITEM_ID = containers.Select(c => (ushort)c.ItemId).ToArray();
+			reply.CONTAINER_CORE_LEVEL = containers.Select(c => (byte)c.Level).ToArray();
+			reply.CONTAINER_CORE_EXPERIENCE = containers.Select(c => (uint)c.Experience).ToArray();
+			reply.CONTAINER_CORE_LIMIT_BREAK = containers.Select(c => (byte)c.LimitBreak).ToArray();
+			reply.CONTAINER_CORE_PROPERTY_0 = containers.Select(c => (ushort)c.Properties[0]).ToArray();
+			reply.CONTAINER_CORE_PROPERTY_1 = containers.Select(c => (ushort)c.Properties[1]).ToArray();
+			reply.CONTAINER_CORE_PROPERTY_2 = containers.Select(c => (ushort)c.Properties[2]).ToArray();
+			reply.CONTAINER_CORE_PROPERTY_3 = containers.Select(c => (ushort)c.Properties[3]).ToArray();
+			reply.CONTAINER_CORE_PROPERTY_4 = containers.Select(c => (ushort)c.Properties[4]).ToArray();
+			reply.CONTAINER_CORE_ACQUIRED = containers.Select(c => c.Acquired).ToArray();
+			reply.CONTAINER_CORE_FAVORITE_FLAG = containers.Select(c => (byte)0).ToArray();
+			reply.CONTAINER_CORE_COSTUME_ID = containers.Select(c => (byte)c.CostumeId).ToArray();
+			reply.PROTO_PRESENT = user.Presents.Count;
+		}
+	}
+
+	/// <summary>System menu: serial codes (SERIAL_NUMBER) and the collaborations with the codes they
+	/// hand the player (COLLABORATION).</summary>
+	static class SystemHandlers
+	{
+		static readonly Random random = new Random();
+
+		/// <summary>The SERIAL_NUMBER results (CUIMMSystemSerialCode.ERROR).</summary>
+		const int InvalidSerial = 5, AlreadyUsed = 7, MissingFixedData = 8;
+
+		/// <summary>Puts a prize code's rewards into the player's present box; the rewards given.</summary>
+		public static List<Present> GivePrizeCode(User user, int prizeCode, int tableId, DateTime now)
+		{
+			var given = new List<Present>();
+			JsonData row = Master.Row("FixedPrizeCodeData", prizeCode);
+			if (row == null) return given;
+			Type rewardType = MasterData.GameType("CGameData+REWARD_CATEGORY");
+			int[] categories = row.Keys.Contains("arrayRewardCategory")
+				? ((Array)MasterData.Build(rewardType.MakeArrayType(), row["arrayRewardCategory"], null)).Cast<object>().Select(c => Convert.ToInt32(c)).ToArray()
+				: new int[0];
+			int[] ids = Master.Ints(row, "arrayRewardID");
+			int[] nums = Master.Ints(row, "arrayRewardNum");
+			for (int i = 0; i < categories.Length && i < nums.Length; i++)
+			{
+				if (categories[i] <= 0 || nums[i] <= 0) continue;
+				given.Add(user.AddPresent(categories[i], i < ids.Length ? ids[i] : 0, nums[i], tableId, Master.Text(row, "explanation"), Master.Text(row, "comment"), now));
+			}
+			return given;
+		}
+
+		[Handles(E_PROTO.SERIAL_NUMBER)]
+		static void SerialNumber(S_SEND_SERIAL_NUMBER_DATA request, S_RECV_SERIAL_NUMBER_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
+				return;
+			}
+			SerialCode code = user.SerialCodes.FirstOrDefault(c => c.Code == request.SERIAL);
+			if (code == null || code.Used)
+			{
+				reply.PROTO_RESULT = code == null ? InvalidSerial : AlreadyUsed;
+				return;
+			}
+			List<Present> given = GivePrizeCode(user, code.PrizeCodeId, 2, session.Now);
+			if (given.Count == 0)
+			{
+				reply.PROTO_RESULT = MissingFixedData;
+				return;
+			}
+			code.Used = true;
+			reply.PRIZE_PRIZE_TYPE = given.Select(p => p.Type).ToArray();
+			reply.PRIZE_TABLE_ID = given.Select(p => p.TableId).ToArray();
+			reply.PRIZE_TABLE_ROW = given.Select(p => p.Param0).ToArray();
+			reply.PRIZE_MESSAGE = given.Select(p => p.Comment).ToArray();
+			reply.PROTO_PRESENT = user.Presents.Count;
+		}
+
+		/// <summary>The collaborations on now, and for each of their serial codes the player's own code
+		/// ("-2" once the code's time is over). A code gives the prize code of the same number.</summary>
+		[Handles(E_PROTO.COLLABORATION)]
+		static void Collaboration(JSONPack request, S_RECV_COLLABORATION_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
+				return;
+			}
+			var collaborations = new List<int>();
+			for (int id = 0; id < Master.Count("FixedCollaborationData"); id++)
+			{
+				JsonData row = Master.Row("FixedCollaborationData", id);
+				if (row != null && Master.Time(Master.Text(row, "startTime"), DateTime.MaxValue) <= session.Now && session.Now <= Master.Time(Master.Text(row, "endTime"), DateTime.MinValue))
+					collaborations.Add(id);
+			}
+			var serialIds = new List<ushort>();
+			var keys = new List<string>();
+			for (int id = 0; id < Master.Count("FixedCollaborationSerialCodeData"); id++)
+			{
+				JsonData row = Master.Row("FixedCollaborationSerialCodeData", id);
+				if (row == null || !collaborations.Contains(Master.Int(row, "collaborationID"))) continue;
+				if (Master.Time(Master.Text(row, "startTime"), DateTime.MaxValue) > session.Now) continue;
+				serialIds.Add((ushort)id);
+				if (session.Now > Master.Time(Master.Text(row, "endTime"), DateTime.MaxValue))
+				{
+					keys.Add("-2");
+					continue;
+				}
+				SerialCode code = user.SerialCodes.FirstOrDefault(c => c.PrizeCodeId == id);
+				if (code == null)
+				{
+					// Ten capital letters and five digits, as the serial code screen takes them.
+					char[] text = new char[15];
+					for (int i = 0; i < 10; i++) text[i] = (char)('A' + random.Next(26));
+					for (int i = 10; i < 15; i++) text[i] = (char)('0' + random.Next(10));
+					code = new SerialCode { Code = new string(text), PrizeCodeId = id };
+					user.SerialCodes.Add(code);
+				}
+				keys.Add(code.Code);
+			}
+			reply.BANNER_ID = collaborations.ToArray();
+			reply.COLLABO_SERIAL_ID = serialIds.ToArray();
+			reply.COLLABO_SERIAL_KEY = keys.ToArray();
+		}
+	}
+}
