@@ -264,9 +264,9 @@ public partial class CMix : MonoBehaviour
 		{
 			CCharacterData characterData = CGameData.GetCharacterData(characterIndex);
 
-			// Only characters flagged JOINED are checked. An item equipped on a character outside
+			// Only characters flagged PARTY are checked. An item equipped on a character outside
 			// the party counts as not equipped.
-			if (!characterData.GetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED))
+			if (!characterData.GetFlag(CCharacterData.CHARABASE_FLAG.PARTY))
 				continue;
 
 			// This walks every equipment slot from WEAPON up to, but not including, NUM.

@@ -88,7 +88,7 @@ namespace MIX
             {
                 UILabel labelName = GetUILabel( objCategory, "Name_" + i );
                 // 効果カテゴリー
-                if( materialCategoryTbl[i] < CFixedItemData.MATERIAL_CATEGORY_TAG.MAX_ITEM_CATEGORY )
+                if( materialCategoryTbl[i] < CFixedItemData.MATERIAL_CATEGORY_TAG.NUM )
                 {
                     labelName.text = CFixedItemData.MaterialCategoryName[ (int)materialCategoryTbl[i] ];
                 }
@@ -599,7 +599,7 @@ namespace MIX
 					int materialLevel = recipeData.arrayMaterialQuality[i];
 					// The equipment material category gets the same +1 level display. It is the
 					// only category without a help button.
-					bool bSpecial = (recipeData.arrayMaterialID[i] == (int)CFixedItemData.MATERIAL_CATEGORY_TAG.ITEM_CATEGORY_ACCE);
+					bool bSpecial = (recipeData.arrayMaterialID[i] == (int)CFixedItemData.MATERIAL_CATEGORY_TAG.EQUIPMENT);
 					if( bSpecial )
 					{
 						materialLevel++;
