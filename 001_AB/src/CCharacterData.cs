@@ -44,6 +44,21 @@ public class CCharacterData
 		public const int PARTY		= (int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED;
 	}
 
+	/// <summary>パーティの空きを埋めるキャラクターと、人形と閻魔のモデルも使うキャラクター(E_FIX_DEFS_PERSON_ID).</summary>
+	public enum CID
+	{
+		CACTUART	= DefsFixEnum.E_FIX_DEFS_PERSON_ID.STEREKE,
+		POMVOLGER	= DefsFixEnum.E_FIX_DEFS_PERSON_ID.CUDERIA,
+		BAEL		= DefsFixEnum.E_FIX_DEFS_PERSON_ID.ALICE_PVP,
+	}
+
+	/// <summary>イベントポイントの種類(DIVEはイベントの切り替えでポイントを消す).</summary>
+	public enum EVENT_POINT_TYPE
+	{
+		NONE = 0,
+		DIVE,
+	}
+
 	public CCharacterData()
 	{
 		// The arrays are sized here, before Clear fills them, so Clear can index them safely.

@@ -12,6 +12,12 @@ public class CContainerData
 	/// ones and leaves the remaining entries untouched.
 	/// </summary>
 	public const int NUM_CONTAINER_PROPERTY = 5;	// プロパティの数
+
+	/// <summary>チュートリアルで一時的に渡すアイテム(アイテムID).</summary>
+	public enum TEMPORARY_CONTAINER_ITEM
+	{
+		TUTORIAL1_Potion1 = 7,	// ヒーリングサルヴ
+	}
 	public const byte STANDARD_QUALITY = 50;		// 品質５０は標準品質
 	public const byte NORMAL_MAX_QUALITY = 100;		// 通常最大品質
 	public const byte MAX_QUALITY = 120;			// 最大品質

@@ -7,6 +7,12 @@ public class CFixedCharacterData
 
 	public const int NUM_SKILL_EFFECT = 4;
 
+	/// <summary>町のNPCのキャラクターID(E_FIX_DEFS_PERSON_ID の予備の番号).</summary>
+	public enum CHARACTER_ID
+	{
+		PRIEST = DefsFixEnum.E_FIX_DEFS_PERSON_ID.DUMMY_26,	// アレス
+	}
+
 	public string name;
 
 	public string explanation;

@@ -22,6 +22,16 @@ public class CFixedItemData
 		ACCE = ACCESSORY,
 	};
 
+	/// <summary>カテゴリのビット(1 &lt;&lt; ITEM_CATEGORY_TAG): 一覧のタブで絞り込むときに使う.</summary>
+	public enum ITEM_CATEGORY_FLAG
+	{
+		EQUIPMENT_ARMS_FLAG		= 1 << ITEM_CATEGORY_TAG.WEAPON,
+		EQUIPMENT_SHIELD_FLAG	= 1 << ITEM_CATEGORY_TAG.PROTECTOR,
+		EQUIPMENT_ARMOR_FLAG	= 1 << ITEM_CATEGORY_TAG.ACCESSORY,
+		SUPPLY_FLAG				= 1 << ITEM_CATEGORY_TAG.SUPPLY,
+		OTHER_FLAG				= 1 << ITEM_CATEGORY_TAG.OTHER,
+	}
+
 	public static bool IsItemCategoryValid(ITEM_CATEGORY_TAG tag)
 	{
 		return ((int)tag >= (int)ITEM_CATEGORY_TAG.NONE && (int)tag < (int)ITEM_CATEGORY_TAG.NUM);

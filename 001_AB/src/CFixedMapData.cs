@@ -178,9 +178,12 @@ public class CFixedMapData
 		REACT_ONCE	 							= 77,
 		// ゴ−ル（消えたままの状態ｗ）
 		CLOSED_GOAL	 							= 78,
+
+		// 町の施設を置くマス
+		FACILITY								= 79,
 		
 		/// <summary>
-		/// NUM is 79, one past CLOSED_GOAL, so IsMapPartTypeValid accepts 0 through 78.
+		/// NUM is 80, one past FACILITY, so IsMapPartTypeValid accepts 0 through 79.
 		/// </summary>
 		NUM,
 	}

@@ -635,6 +635,15 @@ public class DefsFixEnum
 		DUMMY_45 = 62,									// #ダミー45
 		DUMMY_46 = 63,									// #ダミー46
 
+		// 予備の番号に入るキャラクター
+		HAKUBI = DUMMY_19,
+		LUPIN = DUMMY_20,
+		IV_PVP = DUMMY_21,
+		PAPERIN_PVP = DUMMY_22,
+		ACTFORCE_PVP = DUMMY_23,
+		NIKOLA_PVP = DUMMY_24,
+		ALICE_PVP = DUMMY_25,							// 人形(9800)と閻魔(9900)のモデルを使う
+
 		NUM
 	};
 	// プレイヤー・フラグIDの

@@ -583,8 +583,8 @@ public enum MSG_ID
 	//調合等のメッセージ .*MIX_*.
 	MIX_START=3000 ,
 	/// <summary>
-	/// Same value as MIX_START, 3000. The 60 entries from here through MIX_RECIPE_INFO_7 run
-	/// 3000..3059, putting MIX_END at 3060.
+	/// Same value as MIX_START, 3000. The 65 entries from here through MIX_STRENGTH_PICKUP_2 run
+	/// 3000..3064, putting MIX_END at 3065.
 	/// </summary>
 	MIX_ATELIER_ONE = MIX_START,						//アトリエメイン画面	
 	MIX_RECIPESHOP_CONFIRM_YN,							//レシピ購入時の確認文章
@@ -661,8 +661,13 @@ public enum MSG_ID
 	/// Placed last in the group so that the IDs before it keep their values.
 	/// </summary>
 	MIX_RECIPE_INFO_7,									//加工品対象かどうか
+	MIX_RECIPE_INFO_HAVE_COSTUMEITEM_ERROR_0,			//着せ替えアイテムを持っているので作れない(0)
+	MIX_RECIPE_INFO_HAVE_COSTUMEITEM_ERROR_1,			//着せ替えアイテムを持っているので作れない(1)
+	MIX_RECIPE_INFO_HAVE_COSTUMEITEM_ERROR_2,			//着せ替えアイテムを持っているので作れない(2)
+	MIX_STRENGTH_PICKUP_1,								//錬磨ボーナスを持った装備をストック欄の上部に表示
+	MIX_STRENGTH_PICKUP_2,								//錬磨ボーナスを持った装備が材料にある
 	/// <summary>
-	/// One past the last MIX message (3060), and it must stay below 4000.
+	/// One past the last MIX message (3065), and it must stay below 4000.
 	/// </summary>
 	MIX_END,
 
