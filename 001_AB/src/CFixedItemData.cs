@@ -22,6 +22,14 @@ public class CFixedItemData
 		ACCE = ACCESSORY,
 	};
 
+	/// <summary>
+	/// 素材カテゴリのうち調合で特別に扱うもの. 潤水晶のカテゴリは素材カテゴリ表にないので、どの素材も持たない番号.
+	/// </summary>
+	public enum ITEM_CATEGORY
+	{
+		ALCHEMY_CRYSTAL_JUN = MATERIAL_CATEGORY_TAG.MAX_ITEM_CATEGORY,
+	}
+
 	/// <summary>カテゴリのビット(1 &lt;&lt; ITEM_CATEGORY_TAG): 一覧のタブで絞り込むときに使う.</summary>
 	public enum ITEM_CATEGORY_FLAG
 	{

@@ -568,6 +568,12 @@ public static partial class CGameData
         NUM,
     }
 
+	// アイテムのカテゴリ(CFixedItemData.ITEM_CATEGORY_TAG)
+	public static class ITEM_CATEGORY
+	{
+		public const CFixedItemData.ITEM_CATEGORY_TAG NONE = CFixedItemData.ITEM_CATEGORY_TAG.NONE;
+	}
+
 	//	イベントコードとマッチング
 	public class CEventRequestIDLink
 	{

@@ -153,12 +153,20 @@ public class DefsFixEnum
 		USE_COLOR_CHARGE,				// 色チャージを使うか(ビット)			116
 		EXP_BOOST_RATE,					// 経験値ブーストの倍率			117
 		LP_SAVING_RATE,					// LP節約の割合				118
+		SELL_EXP,						// 売却時の経験値の係数				119
 
 		/// <summary>
-		/// NUM equals the member count (119 here), so it can size arrays indexed by parameter ID.
+		/// NUM equals the member count (120 here), so it can size arrays indexed by parameter ID.
 		/// It is never a valid ID itself.
 		/// </summary>
 		NUM
+	};
+	/// <summary>
+	/// 調合のパラメータ(E_FIX_DEFS_ADJUST_PARAM_ID の行).
+	/// </summary>
+	public enum E_FIX_PARAMETER
+	{
+		MIX_SALE_EXP_COEF = E_FIX_DEFS_ADJUST_PARAM_ID.SELL_EXP,
 	};
 	/// <summary>
 	/// INVALID (0xFF) sits outside the 0..NUM-1 range, so a range check against NUM rejects it.
