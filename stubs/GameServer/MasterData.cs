@@ -34,6 +34,7 @@ namespace GameServer
 	public static class MasterData
 	{
 		const string ResourcePrefix = "GameServer.MasterData.";
+		static readonly object sync = new object();	// the server answers on several threads
 		static Dictionary<string, MasterTable> tables;
 		static JsonData documents;
 
@@ -42,7 +43,7 @@ namespace GameServer
 		{
 			get
 			{
-				if (tables == null) Read();
+				lock (sync) if (tables == null) Read();
 				return tables;
 			}
 		}
@@ -51,7 +52,7 @@ namespace GameServer
 		public static MasterTable Table(string name)
 		{
 			MasterTable table;
-			if (!Tables.TryGetValue(name, out table))
+			lock (sync) if (!Tables.TryGetValue(name, out table))
 			{
 				JsonData rows = new JsonData();
 				rows.SetJsonType(JsonType.Array);
@@ -65,7 +66,7 @@ namespace GameServer
 		/// <summary>A data file that is not a table (Messages, Versions).</summary>
 		public static JsonData Document(string name)
 		{
-			if (tables == null) Read();
+			lock (sync) if (tables == null) Read();
 			return documents.Keys.Contains(name) ? documents[name] : null;
 		}
 
