@@ -19,8 +19,9 @@
 // (PROTO_RESULT 0, versions, server time, LP...) is filled before the handler runs; set
 // reply.PROTO_RESULT to refuse. A protocol without a handler gets that default reply. The server
 // finds the methods itself: nothing else to register. A protocol may have several handlers (each
-// part fills its own fields of a reply, e.g. of SYNC_PLAYER): they run in the order of their
-// classes' and methods' names and share the request type and reply type. Parts keep their own
+// part fills its own fields of a reply, e.g. of SYNC_PLAYER): part net's (NetHandlers.cs, the
+// player's base record) run first, the others in the order of their classes' and methods' names;
+// they share the request type and reply type. Parts keep their own
 // player fields in a partial of User (Store.cs). Handlers run one at a time on the server's
 // thread; Server.Received lists what the server was sent (for tests).
 using System;
@@ -151,7 +152,7 @@ namespace GameServer
 		static Dictionary<E_PROTO, List<MethodInfo>> FindHandlers()
 		{
 			var found = new Dictionary<E_PROTO, List<MethodInfo>>();
-			foreach (Type type in typeof(Server).Assembly.GetTypes().OrderBy(t => t.FullName, StringComparer.Ordinal))
+			foreach (Type type in typeof(Server).Assembly.GetTypes().OrderBy(t => t == typeof(NetHandlers) ? 0 : 1).ThenBy(t => t.FullName, StringComparer.Ordinal))
 				foreach (MethodInfo method in type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).OrderBy(m => m.Name, StringComparer.Ordinal))
 					foreach (HandlesAttribute mark in method.GetCustomAttributes(typeof(HandlesAttribute), false))
 					{
