@@ -1993,20 +1993,48 @@ public class CQuest : MonoBehaviour
 			sendData.CONTAINER_CORE_COSTUME_ID[i] = container.GetCostumeID();
 		}
 
-		// お金（拾ったお金・宝箱のお金・クリア報酬）
-		int money = CGameData.GetQuestBootyMoney() + fixedQuestData.GetRewardMoney(isExtended);
+		// お金・ジェム・ガチャポイント（CPostQuest.Apply が足すものと同じ：拾ったお金・クリア報酬・新たに達成した目標の報酬・宝箱）
+		int[] arrayBooty = new int[(int)CGameData.REWARD_CATEGORY.NUM];
+		AddBooty(arrayBooty, CGameData.REWARD_CATEGORY.MONEY, CGameData.GetQuestBootyMoney());
+		AddBooty(arrayBooty, CGameData.REWARD_CATEGORY.MONEY, fixedQuestData.GetRewardMoney(isExtended));
+		CQuestData oldQuestData = CGameData.GetQuestData(questID);
+		int clearedRank = (!CGameData.IsSubjugateQuest() && isExtended) ? (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED : (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED;
+		if ((int)oldQuestData.GetClearRank() < clearedRank || (int)oldQuestData.GetReplyClearRank() < clearedRank)
+		{
+			AddBooty(arrayBooty, fixedQuestData.GetClearRewardType(0, isExtended), fixedQuestData.GetClearRewardValue(0, isExtended));
+		}
+		for (int i = 0; i < CFixedQuestData.NUM_SUB_QUEST; ++i)
+		{
+			if (CGameData.IsSubQuestCleared(i) && (!oldQuestData.IsSubQuestCleared(i, isExtended) || !oldQuestData.IsReplySubQuestCleared(i, isExtended)))
+			{
+				AddBooty(arrayBooty, fixedQuestData.GetClearRewardType(1 + i, isExtended), fixedQuestData.GetClearRewardValue(1 + i, isExtended));
+			}
+		}
+		for (int i = 0; i < CGameData.GetQuestBootyGatherHiddenTreasureNum(); ++i)
+		{
+			AddBooty(arrayBooty, CGameData.GetQuestBootyGatherHiddenTreasureCategory(i), CGameData.GetQuestBootyGatherHiddenTreasureValue(i));
+		}
 		for (int i = 0; i < CGameData.GetQuestBootyGatherTreasureNum(); ++i)
 		{
-			money += CGameData.GetQuestBootyGatherTreasureValue(i);
+			AddBooty(arrayBooty, CGameData.GetQuestBootyGatherTreasureCategory(i), CGameData.GetQuestBootyGatherTreasureValue(i));
 		}
-		sendData.BOOTY_GAME_MONEY = money;
-		sendData.BOOTY_VIRTUAL_MONEY = 0;
-		sendData.BOOTY_GACHA_POINT = 0;
+		sendData.BOOTY_GAME_MONEY = arrayBooty[(int)CGameData.REWARD_CATEGORY.MONEY];
+		sendData.BOOTY_VIRTUAL_MONEY = arrayBooty[(int)CGameData.REWARD_CATEGORY.GEM];
+		sendData.BOOTY_GACHA_POINT = arrayBooty[(int)CGameData.REWARD_CATEGORY.GP];
 		sendData.REMAIN_MONSTER = remainMonster;
 		sendData.DEFEATED_MONSTER = listDefeatedMonster.ToArray();
 		sendData.GOT_TREASURE_BOX = listGotTreasureBox.ToArray();
 		sendData.BOOTY_QP_VALUES = new ushort[0];
 		return sendData;
+	}
+
+	//! @brief 報酬をカテゴリごとに足す（値が正のものだけ）
+	static void AddBooty(int[] arrayBooty, CGameData.REWARD_CATEGORY category, int value)
+	{
+		if (category > CGameData.REWARD_CATEGORY.NONE && category < CGameData.REWARD_CATEGORY.NUM && value > 0)
+		{
+			arrayBooty[(int)category] += value;
+		}
 	}
 
 	protected bool CB_QUEST_END_S(E_PROTO _proto, object _param)

@@ -1,0 +1,593 @@
+// Stand-in for the game's server: the protocols of part quest (quest select, start, result, hunts).
+// Plain: the player's progress (quests, areas, worlds, baskets, hunt records) kept beside the rest
+// of its record (Store.cs), changed by the same rules the client applies to its own copy, so that
+// the player sync after a quest (CMMPostQuestScene) finds both sides alike:
+//   SYNC_PLAYER        the progress records (a new player starts as CGameData's new game does:
+//                      quests and areas unlocked by default, world 1), the baskets, the hunt points;
+//   AREA_OPEN          the areas a cleared quest unlocked that were not announced yet;
+//   FRIEND_CANDIDACY   the other players of the server as assist candidates;
+//   START_CAMPAIGN     the area and world banners live now;
+//   UPDATE_BASKET      the items taken on the next quest;
+//   START_QUEST        refused when the quest is not open or LP is short, else LP is spent (as
+//                      CMMQuestScene.DoStartQuest does) and the quest becomes the one played;
+//   HUNT_START         the same for a hunt request (gems instead of LP unless free);
+//   QUEST_CLEAR        the result the client sends (clear record, items, money, baskets), with
+//                      the rank points, quest/area/character unlocks worked out here as
+//                      CPostQuest.Apply does; a hunt's clear is recorded with its hunt points;
+//   QUEST_INTERRUPT    the baskets used up on a failed or given-up quest;
+//   HUNT_HISTORY       the player's last five hunts;  HUNT_RANKING  the players by hunt points.
+// The master data is read as the game's own row classes (MasterData.Rows), by member name.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using static DefsFixEnum;
+
+namespace GameServer
+{
+	/// <summary>A quest's progress, as QUEST_CORE carries it.</summary>
+	public sealed class QuestRecord
+	{
+		public int Id;
+		public int ClearRank;
+		public int SubQuestState;
+		/// <summary>A quest with no replay yet reads as replayed through (CQuestData.Clear).</summary>
+		public int ReplyClearRank = (int)E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED;
+		public int ReplySubQuestState = Global.REPLY_SUB_QUEST_NUM_MAX_TRUE_FLAG;
+	}
+
+	/// <summary>An area's or a world's state.</summary>
+	public sealed class StateRecord
+	{
+		public int Id;
+		public int State;
+	}
+
+	/// <summary>One hunt played through.</summary>
+	public sealed class HuntRecord
+	{
+		public int QuestId;
+		public int Point;
+		public int[] Characters = new int[3];
+		public string Date;
+	}
+
+	public sealed partial class User
+	{
+		/// <summary>Whether the progress records were started (the first sync after sign-in).</summary>
+		public bool ProgressStarted;
+		public List<QuestRecord> Quests = new List<QuestRecord>();
+		public List<StateRecord> Areas = new List<StateRecord>();
+		public List<StateRecord> Worlds = new List<StateRecord>();
+		/// <summary>Areas AREA_OPEN has announced.</summary>
+		public List<int> AnnouncedAreas = new List<int>();
+		/// <summary>Container ids (as text) in the five baskets.</summary>
+		public string[] Baskets = Enumerable.Repeat(Equipment.None, DefsConst.MAX_BASKET_DATA).ToArray();
+		/// <summary>The quest being played (0: none), its mode, party and hunt request.</summary>
+		public int PlayingQuestId;
+		public bool PlayingExtended;
+		public int PlayingPartyId;
+		public int PlayingHuntRequestId;
+		public int HuntPoint;
+		public List<HuntRecord> Hunts = new List<HuntRecord>();
+	}
+
+	static class QuestHandlers
+	{
+		// CGameData.UNLOCK_CONDITION
+		const int UnlockNone = 0, UnlockQuest = 1, UnlockRank = 2;
+		// CFixedBannerData.LINK_CATEGORY
+		const int LinkArea = 2, LinkWorld = 8;
+		/// <summary>LP is spent once the tutorial count (event value 3) reaches its end (CMMQuestScene.DoStartQuest).</summary>
+		const int TutorialCountEnd = 240;
+		/// <summary>The result START_QUEST gives when LP is short (the client names it in CB_START_QUEST_F).</summary>
+		const int ShortLP = 1000;
+		/// <summary>CHuntRequestHistoryData.MAX_HISTORY_NUM: the client always reads five entries.</summary>
+		const int HistoryNum = 5;
+		const int CandidateNum = 10;
+
+		//------------------------------------------------------------------
+		// Master data
+		//------------------------------------------------------------------
+
+		static Array Rows(string table, string rowType)
+		{
+			Type type = MasterData.GameType(rowType);
+			return type == null ? Array.CreateInstance(typeof(object), 0) : MasterData.Rows(table, type);
+		}
+
+		static object Row(string table, string rowType, int id)
+		{
+			Array rows = Rows(table, rowType);
+			return id >= 0 && id < rows.Length ? rows.GetValue(id) : null;
+		}
+
+		static object Value(object row, string name)
+		{
+			if (row == null) return null;
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			FieldInfo field = row.GetType().GetField(name, flags);
+			if (field != null) return field.GetValue(row);
+			PropertyInfo property = row.GetType().GetProperty(name, flags);
+			return property == null ? null : property.GetValue(row, null);
+		}
+
+		static int Int(object row, string name)
+		{
+			object value = Value(row, name);
+			return value == null ? 0 : Convert.ToInt32(value);
+		}
+
+		static int Parameter(E_FIX_DEFS_ADJUST_PARAM_ID id)
+		{
+			return Int(Row("FixedParameterData", "CFixedParameterData", (int)id), "intValue");
+		}
+
+		static int[] Curve(E_FIX_DEFS_GROWTHCURVE_ID id)
+		{
+			return Value(Row("FixedGrowthCurveData", "CFixedGrowthCurveData", (int)id), "arrayExperience") as int[] ?? new int[0];
+		}
+
+		//------------------------------------------------------------------
+		// Progress
+		//------------------------------------------------------------------
+
+		static QuestRecord Quest(User user, int id)
+		{
+			QuestRecord record = user.Quests.FirstOrDefault(q => q.Id == id);
+			if (record == null) user.Quests.Add(record = new QuestRecord { Id = id });
+			return record;
+		}
+
+		static int ClearRank(User user, int id)
+		{
+			QuestRecord record = user.Quests.FirstOrDefault(q => q.Id == id);
+			return record == null ? (int)E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED : record.ClearRank;
+		}
+
+		static int AreaState(User user, int id)
+		{
+			StateRecord record = user.Areas.FirstOrDefault(a => a.Id == id);
+			return record == null ? (int)E_FIX_DEFS_AREA_STATE.HIDDEN : record.State;
+		}
+
+		static void SetState(List<StateRecord> records, int id, int state)
+		{
+			StateRecord record = records.FirstOrDefault(a => a.Id == id);
+			if (record == null) records.Add(record = new StateRecord { Id = id });
+			record.State = state;
+		}
+
+		/// <summary>A new player's progress, as CGameData starts a new game: the quests and areas
+		/// unlocked by default, area 1 and world 1 open.</summary>
+		static void StartProgress(User user)
+		{
+			if (user.ProgressStarted) return;
+			user.ProgressStarted = true;
+			Array quests = Rows("FixedQuestData", "CFixedQuestData");
+			for (int id = 1; id < quests.Length; id++)
+				if (quests.GetValue(id) != null && Int(quests.GetValue(id), "unlockCondition") == UnlockNone)
+					Quest(user, id).ClearRank = (int)E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED;
+			Array areas = Rows("FixedAreaData", "CFixedAreaData");
+			for (int id = 1; id < areas.Length; id++)
+				if (id == 1 || (areas.GetValue(id) != null && Int(areas.GetValue(id), "unlockCondition") == UnlockNone))
+					SetState(user.Areas, id, (int)E_FIX_DEFS_AREA_STATE.UNLOCKED);
+			SetState(user.Worlds, 1, (int)E_FIX_DEFS_WORLD_STATE.UNLOCKED);
+		}
+
+		/// <summary>Quests whose unlock condition is now met (CGameData.UnlockQuest).</summary>
+		static void UnlockQuests(User user)
+		{
+			Array quests = Rows("FixedQuestData", "CFixedQuestData");
+			for (int id = 1; id < quests.Length; id++)
+			{
+				object row = quests.GetValue(id);
+				if (row == null || ClearRank(user, id) != (int)E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED) continue;
+				int condition = Int(row, "unlockCondition");
+				bool met = condition == UnlockQuest ? ClearRank(user, Int(row, "unlockConditionTargetID")) >= (int)E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED
+					: condition == UnlockRank && user.Rank >= Int(row, "unlockConditionTargetNumber");
+				if (!met) continue;
+				QuestRecord record = Quest(user, id);
+				record.ClearRank = (int)E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED;
+				if (record.ReplyClearRank == (int)E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED) record.ReplyClearRank = (int)E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED;
+			}
+		}
+
+		static bool Refused(User user, JSONPack reply)
+		{
+			if (user != null) return false;
+			reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
+			return true;
+		}
+
+		//------------------------------------------------------------------
+		// Protocols
+		//------------------------------------------------------------------
+
+		[Handles(E_PROTO.SYNC_PLAYER)]
+		static void SyncPlayer(S_SEND_SYNC_PLAYER_DATA request, S_RECV_SYNC_PLAYER_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null) return;
+			StartProgress(user);
+			List<QuestRecord> quests = user.Quests.OrderBy(q => q.Id).ToList();
+			reply.QUEST_CORE_QUEST_ID = quests.Select(q => (short)q.Id).ToArray();
+			reply.QUEST_CORE_CLEAR_RANK = quests.Select(q => (byte)q.ClearRank).ToArray();
+			reply.QUEST_CORE_SUBQUEST_STATE = quests.Select(q => (byte)q.SubQuestState).ToArray();
+			reply.QUEST_CORE_REPLY_CLEAR_RANK = quests.Select(q => (byte)q.ReplyClearRank).ToArray();
+			reply.QUEST_CORE_REPLY_SUBQUEST_STATE = quests.Select(q => (byte)q.ReplySubQuestState).ToArray();
+			reply.AREA_CORE_AREA_ID = user.Areas.Select(a => (ushort)a.Id).ToArray();
+			reply.AREA_CORE_STATE = user.Areas.Select(a => (byte)a.State).ToArray();
+			reply.WORLD_CORE_WORLD_ID = user.Worlds.Select(w => (byte)w.Id).ToArray();
+			reply.WORLD_CORE_STATE = user.Worlds.Select(w => (byte)w.State).ToArray();
+			reply.BASKET_CORE_BASKET_ID = Enumerable.Range(0, user.Baskets.Length).Select(i => (byte)i).ToArray();
+			reply.BASKET_CORE_CONTAINER_ID = user.Baskets.ToArray();
+			reply.HUNT_POINT = user.HuntPoint;
+			reply.HUNT_RANK = HuntRanking(session.Users).IndexOf(user) + 1;
+			reply.HUNT_REQUEST_CORE_REQUEST_POINT = (uint)user.HuntPoint;
+		}
+
+		/// <summary>The areas a cleared quest unlocked (LOCKED: reachable, not yet announced).</summary>
+		[Handles(E_PROTO.AREA_OPEN)]
+		static void AreaOpen(JSONPack request, S_RECV_AREA_OPEN_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (Refused(user, reply)) return;
+			StartProgress(user);
+			List<int> opened = user.Areas.Where(a => a.State == (int)E_FIX_DEFS_AREA_STATE.LOCKED && !user.AnnouncedAreas.Contains(a.Id)).Select(a => a.Id).OrderBy(id => id).ToList();
+			user.AnnouncedAreas.AddRange(opened);
+			reply.AREA_ID = opened.Select(id => (ushort)id).ToArray();
+		}
+
+		/// <summary>The other players, most recently logged in first, as the friend list lays them out.</summary>
+		[Handles(E_PROTO.FRIEND_CANDIDACY)]
+		static void FriendCandidacy(JSONPack request, S_RECV_FRIEND_CANDIDACY_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (Refused(user, reply)) return;
+			List<User> candidates = session.Users.All.Where(u => u != user && u.Name != null)
+				.OrderByDescending(u => u.LoginTime ?? u.EntryTime, StringComparer.Ordinal).Take(CandidateNum).ToList();
+			int count = candidates.Count;
+			foreach (FieldInfo field in reply.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+				if (field.FieldType.IsArray && (field.Name.StartsWith("FRIEND_LIST_") || field.Name.StartsWith("FRIEND_CHARACTER_")))
+					field.SetValue(reply, Array.CreateInstance(field.FieldType.GetElementType(), count));
+			for (int i = 0; i < count; i++)
+			{
+				User candidate = candidates[i];
+				string time = candidate.LoginTime ?? candidate.EntryTime;
+				reply.FRIEND_LIST_FRIEND_ID[i] = candidate.FriendId;
+				reply.FRIEND_LIST_NAME[i] = candidate.Name;
+				reply.FRIEND_LIST_RANK[i] = (byte)candidate.Rank;
+				reply.FRIEND_LIST_TIME[i] = time;
+				reply.FRIEND_LIST_APPROVAL_TIME[i] = time;
+				reply.FRIEND_LIST_LOGIN_TIME[i] = time;
+				reply.FRIEND_LIST_CAPACITY[i] = (ushort)candidate.FriendCapacity;
+				Party party = candidate.Parties.FirstOrDefault(p => p.Id == candidate.PartyId) ?? candidate.Parties.FirstOrDefault() ?? new Party();
+				for (int member = 0; member < 3; member++) Member(reply, i, member, candidate, party);
+			}
+		}
+
+		/// <summary>One party member of a candidate: FRIEND_CHARACTER_*, *_1, *_2.</summary>
+		static void Member(S_RECV_FRIEND_CANDIDACY_DATA reply, int index, int member, User candidate, Party party)
+		{
+			string suffix = member == 0 ? "" : "_" + member;
+			Character character = candidate.Characters.FirstOrDefault(c => c.Id == party.Characters[member]);
+			Set(reply, "FRIEND_CHARACTER_CHARACTER_ID" + suffix, index, party.Characters[member]);
+			Set(reply, "FRIEND_CHARACTER_LEVEL" + suffix, index, character == null ? 0 : character.Level);
+			string[] slots = { party.Weapons[member], party.Protectors[member], party.Accessories[member] };
+			string[] letters = { "W", "P", "A" };
+			for (int s = 0; s < 3; s++)
+			{
+				Container container = candidate.Containers.FirstOrDefault(c => c.Id == slots[s]);
+				if (container == null) continue;
+				Set(reply, "FRIEND_CHARACTER_CONTAINER_ITEM_ID_" + letters[s] + suffix, index, container.ItemId);
+				Set(reply, "FRIEND_CHARACTER_CONTAINER_LEVEL_" + letters[s] + suffix, index, container.Level);
+				Set(reply, "FRIEND_CHARACTER_CONTAINER_EXP_" + letters[s] + suffix, index, container.Experience);
+				Set(reply, "FRIEND_CHARACTER_CONTAINER_LIMITBREAK_" + letters[s] + suffix, index, container.LimitBreak);
+				for (int p = 0; p < 5; p++)
+					Set(reply, "FRIEND_CHARACTER_CONTAINER_PROPERTY_" + letters[s] + p + suffix, index, container.Properties[p]);
+			}
+			Set(reply, "FRIEND_CHARACTER_COSTUME_ID" + suffix, index, 0);
+		}
+
+		static void Set(object reply, string field, int index, int value)
+		{
+			Array array = (Array)reply.GetType().GetField(field).GetValue(reply);
+			array.SetValue(Convert.ChangeType(value, array.GetType().GetElementType()), index);
+		}
+
+		/// <summary>The area and world banners live now (their time and, for a day banner, today's
+		/// weekday bit as CMMQuestScene builds it: Monday 1 to Saturday 6, Sunday 7).</summary>
+		[Handles(E_PROTO.START_CAMPAIGN)]
+		static void StartCampaign(JSONPack request, S_RECV_START_CAMPAIGN_DATA reply, Session session)
+		{
+			Array banners = Rows("FixedBannerData", "CFixedBannerData");
+			int day = session.Now.DayOfWeek == DayOfWeek.Sunday ? 1 << 7 : 1 << (int)session.Now.DayOfWeek;
+			var live = new List<int>();
+			for (int id = 0; id < banners.Length; id++)
+			{
+				object banner = banners.GetValue(id);
+				int link = Int(banner, "linkCategory");
+				if (banner == null || (link != LinkArea && link != LinkWorld)) continue;
+				DateTime start, end;
+				if (!Time((string)Value(banner, "startTime"), out start) || !Time((string)Value(banner, "endTime"), out end)) continue;
+				if (session.Now < start || end < session.Now || (Int(banner, "dayLimit") & day) == 0) continue;
+				live.Add(id);
+			}
+			reply.TOP_BANNER = live.ToArray();
+		}
+
+		static bool Time(string text, out DateTime time)
+		{
+			return DateTime.TryParseExact(text, new[] { "yyyy-MM-dd HH:mm:ss", "yyyy/MM/dd HH:mm:ss" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out time);
+		}
+
+		[Handles(E_PROTO.UPDATE_BASKET)]
+		static void UpdateBasket(S_SEND_UPDATE_BASKET_DATA request, S_RECV_UPDATE_BASKET_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (Refused(user, reply)) return;
+			string[] baskets;
+			reply.PROTO_RESULT = (int)Baskets(user, request.BASKET_CORE_BASKET_ID, request.BASKET_CORE_CONTAINER_ID, out baskets);
+			if (reply.PROTO_RESULT == (int)E_PROTO_RESULT.SUCCESS) user.Baskets = baskets;
+		}
+
+		/// <summary>The baskets a request names, each empty or one of the player's containers.</summary>
+		static E_PROTO_RESULT Baskets(User user, byte[] ids, string[] containers, out string[] baskets)
+		{
+			baskets = user.Baskets.ToArray();
+			if (ids == null || containers == null || ids.Length != containers.Length) return E_PROTO_RESULT.LESS_PARAMETER;
+			for (int i = 0; i < ids.Length; i++)
+			{
+				if (ids[i] >= baskets.Length) return E_PROTO_RESULT.INVALID_DATA;
+				if (containers[i] != Equipment.None && user.Containers.All(c => c.Id != containers[i])) return E_PROTO_RESULT.INVALID_CONTANER_ID;
+				baskets[ids[i]] = containers[i];
+			}
+			return E_PROTO_RESULT.SUCCESS;
+		}
+
+		/// <summary>The baskets after a quest: the containers taken out of them were used up.</summary>
+		static E_PROTO_RESULT UseBaskets(User user, byte[] ids, string[] containers)
+		{
+			string[] baskets;
+			E_PROTO_RESULT result = Baskets(user, ids, containers, out baskets);
+			if (result != E_PROTO_RESULT.SUCCESS) return result;
+			foreach (string used in user.Baskets.Where(id => id != Equipment.None && !baskets.Contains(id)))
+				user.Containers.RemoveAll(c => c.Id == used);
+			user.Baskets = baskets;
+			return result;
+		}
+
+		[Handles(E_PROTO.START_QUEST)]
+		static void StartQuest(S_SEND_START_QUEST_DATA request, S_RECV_START_QUEST_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (Refused(user, reply)) return;
+			StartProgress(user);
+			object quest = Row("FixedQuestData", "CFixedQuestData", request.QUEST_ID);
+			if (quest == null || request.QUEST_ID == 0 || ClearRank(user, request.QUEST_ID) == (int)E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED
+				|| AreaState(user, Int(quest, "areaID")) == (int)E_FIX_DEFS_AREA_STATE.HIDDEN)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
+				return;
+			}
+			if (user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] >= TutorialCountEnd)
+			{
+				int cost = Int(quest, "lpCost") + (request.IS_REVERSE ? Parameter((E_FIX_DEFS_ADJUST_PARAM_ID)61) : 0);
+				if (user.LP < cost)
+				{
+					reply.PROTO_RESULT = ShortLP;
+					return;
+				}
+				user.LP -= cost;
+			}
+			// Played: unlocked becomes uncleared, and a cleared quest played extended hard-uncleared.
+			QuestRecord record = Quest(user, request.QUEST_ID);
+			record.ClearRank = Started(record.ClearRank, request.IS_REVERSE);
+			record.ReplyClearRank = Started(record.ReplyClearRank, request.IS_REVERSE);
+			Play(user, request.QUEST_ID, request.IS_REVERSE, request.PARTY_ID, 0, request.FRIEND_ID, session);
+		}
+
+		static int Started(int rank, bool extended)
+		{
+			if (rank == (int)E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED) return (int)E_FIX_DEFS_QUEST_CLEAR_RANK.UNCLEARED;
+			if (extended && rank == (int)E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED) return (int)E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_UNCLEARED;
+			return rank;
+		}
+
+		/// <summary>The quest now played; an assist brings gacha points (the not-a-friend amount:
+		/// this server keeps no friend list).</summary>
+		static void Play(User user, int questId, bool extended, int partyId, int huntRequestId, string assistId, Session session)
+		{
+			user.PlayingQuestId = questId;
+			user.PlayingExtended = extended;
+			user.PlayingPartyId = partyId;
+			user.PlayingHuntRequestId = huntRequestId;
+			if (!string.IsNullOrEmpty(assistId) && assistId != "0" && session.Users.All.Any(u => u != user && u.FriendId == assistId))
+				user.GachaPoint += Parameter(E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_POINT_GET);
+		}
+
+		/// <summary>A hunt request's quest: its gems are spent unless the hunt is free.</summary>
+		[Handles(E_PROTO.HUNT_START)]
+		static void HuntStart(S_SEND_HUNT_START_DATA request, S_RECV_HUNT_START_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (Refused(user, reply)) return;
+			object hunt = Row("FixedHuntData", "CFixedHuntData", request.HUNT_REQUEST_ID);
+			if (hunt == null || request.HUNT_REQUEST_ID == 0 || Row("FixedQuestData", "CFixedQuestData", request.QUEST_ID) == null)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
+				return;
+			}
+			if (!request.IS_HUNT_FREE && Int(hunt, "costType") == 1)
+			{
+				int cost = Int(hunt, "cost");
+				if (user.VirtualMoney < cost)
+				{
+					reply.PROTO_RESULT = (int)E_PROTO_RESULT.SHORT_VIRTUAL_MONEY;
+					return;
+				}
+				user.VirtualMoney -= cost;
+			}
+			Play(user, request.QUEST_ID, false, request.PARTY_ID, request.HUNT_REQUEST_ID, request.FRIEND_ID, session);
+		}
+
+		[Handles(E_PROTO.QUEST_INTERRUPT)]
+		static void QuestInterrupt(S_SEND_QUEST_INTERRUPT_DATA request, S_RECV_QUEST_INTERRUPT_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (Refused(user, reply)) return;
+			if (user.PlayingQuestId == 0)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
+				return;
+			}
+			reply.PROTO_RESULT = (int)UseBaskets(user, request.BASKET_CORE_BASKET_ID, request.BASKET_CORE_CONTAINER_ID);
+			if (reply.PROTO_RESULT == (int)E_PROTO_RESULT.SUCCESS) user.PlayingQuestId = 0;
+		}
+
+		[Handles(E_PROTO.QUEST_CLEAR)]
+		static void QuestClear(S_SEND_QUEST_CLEAR_DATA request, S_RECV_QUEST_CLEAR_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (Refused(user, reply)) return;
+			int questId = user.PlayingQuestId;
+			object quest = Row("FixedQuestData", "CFixedQuestData", questId);
+			if (quest == null || questId == 0 || request.QUEST_CORE_QUEST_ID == null || request.QUEST_CORE_QUEST_ID.Length != 1 || request.QUEST_CORE_QUEST_ID[0] != questId)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
+				return;
+			}
+			reply.PROTO_RESULT = (int)UseBaskets(user, request.BASKET_CORE_BASKET_ID, request.BASKET_CORE_CONTAINER_ID);
+			if (reply.PROTO_RESULT != (int)E_PROTO_RESULT.SUCCESS) return;
+
+			// The quest's clear record, as the client worked it out.
+			QuestRecord record = Quest(user, questId);
+			record.ClearRank = request.QUEST_CORE_CLEAR_RANK[0];
+			record.SubQuestState = request.QUEST_CORE_SUBQUEST_STATE[0];
+			record.ReplyClearRank = request.QUEST_CORE_REPLY_CLEAR_RANK[0];
+			record.ReplySubQuestState = request.QUEST_CORE_REPLY_SUBQUEST_STATE[0];
+
+			// What was found: new containers of the items, money, gems, gacha points.
+			for (int i = 0; request.CONTAINER_CORE_ITEM_ID != null && i < request.CONTAINER_CORE_ITEM_ID.Length; i++)
+			{
+				Container container = user.AddContainer(request.CONTAINER_CORE_ITEM_ID[i], session.Now);
+				container.Level = request.CONTAINER_CORE_LEVEL[i];
+				container.Experience = (int)request.CONTAINER_CORE_EXPERIENCE[i];
+				container.LimitBreak = request.CONTAINER_CORE_LIMIT_BREAK[i];
+				container.Properties = new int[] { request.CONTAINER_CORE_PROPERTY_0[i], request.CONTAINER_CORE_PROPERTY_1[i], request.CONTAINER_CORE_PROPERTY_2[i], request.CONTAINER_CORE_PROPERTY_3[i], request.CONTAINER_CORE_PROPERTY_4[i] };
+				container.CostumeId = request.CONTAINER_CORE_COSTUME_ID[i];
+			}
+			user.GameMoney += Math.Max(0, request.BOOTY_GAME_MONEY);
+			user.VirtualMoney += Math.Max(0, request.BOOTY_VIRTUAL_MONEY);
+			user.GachaPoint += Math.Max(0, request.BOOTY_GACHA_POINT);
+
+			GainRankPoints(user, quest);
+			UnlockQuests(user);
+			UnlockAreas(user, questId);
+			UnlockCharacters(user, questId);
+
+			if (user.PlayingHuntRequestId != 0)
+			{
+				// This server's hunt points: the quest's rank points and one a defeated monster.
+				int point = Int(quest, "rewardRankPoint") + (request.DEFEATED_MONSTER == null ? 0 : request.DEFEATED_MONSTER.Length);
+				Party party = user.Parties.FirstOrDefault(p => p.Id == user.PlayingPartyId) ?? new Party();
+				user.Hunts.Insert(0, new HuntRecord { QuestId = questId, Point = point, Characters = party.Characters.ToArray(), Date = Session.Time(session.Now) });
+				user.HuntPoint += point;
+			}
+			user.PlayingQuestId = 0;
+			reply.NEXT_QUEST = Int(quest, "nextQuestID");
+			reply.PRESENT_NUM = user.Presents.Count;
+		}
+
+		/// <summary>The quest's rank points (CPostQuest.Apply): experience capped at the maximum, the
+		/// rank from the player-rank curve, LP refilled on a rank up.</summary>
+		static void GainRankPoints(User user, object quest)
+		{
+			int points = Int(quest, "rewardRankPoint");
+			if (user.PlayingExtended) points = Global.GetPercentage(points, Parameter((E_FIX_DEFS_ADJUST_PARAM_ID)58));
+			int[] curve = Curve(E_FIX_DEFS_GROWTHCURVE_ID.PLAYER_RANK);
+			if (points <= 0 || user.Rank < 1 || user.Rank >= curve.Length) return;
+			int oldRank = user.Rank;
+			long experience = Math.Min((long)user.Exp + points, Parameter(E_FIX_DEFS_ADJUST_PARAM_ID.MAX_PLAYER_EXP));
+			while (user.Rank < curve.Length - 1 && experience >= curve[user.Rank]) user.Rank++;
+			user.Exp = (int)experience;
+			int[] lp = Curve(E_FIX_DEFS_GROWTHCURVE_ID.LP);
+			if (user.Rank > oldRank && user.Rank - 1 < lp.Length) user.LP = lp[user.Rank - 1];
+		}
+
+		/// <summary>Areas still hidden that this quest unlocks become LOCKED (reachable).</summary>
+		static void UnlockAreas(User user, int questId)
+		{
+			Array areas = Rows("FixedAreaData", "CFixedAreaData");
+			for (int id = 1; id < areas.Length; id++)
+			{
+				object area = areas.GetValue(id);
+				if (area != null && AreaState(user, id) == (int)E_FIX_DEFS_AREA_STATE.HIDDEN
+					&& Int(area, "unlockCondition") == UnlockQuest && Int(area, "unlockConditionTargetValue") == questId)
+					SetState(user.Areas, id, (int)E_FIX_DEFS_AREA_STATE.LOCKED);
+			}
+		}
+
+		/// <summary>Characters this quest or the rank reached unlocks join; characters 3 and 4 also
+		/// take the first empty place of each party that lacks them.</summary>
+		static void UnlockCharacters(User user, int questId)
+		{
+			Array characters = Rows("FixedCharacterData", "CFixedCharacterData");
+			for (int id = 1; id < characters.Length; id++)
+			{
+				object character = characters.GetValue(id);
+				int condition = Int(character, "unlockCondition");
+				int target = Int(character, "unlockConditionTargetValue");
+				if (character == null || !((condition == UnlockQuest && target == questId) || (condition == UnlockRank && target == user.Rank))) continue;
+				if (user.Characters.All(c => c.Id != id)) user.Characters.Add(new Character { Id = id });
+				if (id != 3 && id != 4) continue;
+				foreach (Party party in user.Parties.Where(p => !p.Characters.Contains(id)))
+				{
+					int slot = Array.IndexOf(party.Characters, 0);
+					if (slot >= 0) party.Characters[slot] = id;
+				}
+			}
+		}
+
+		/// <summary>Players with hunt points, most first.</summary>
+		static List<User> HuntRanking(Users users)
+		{
+			return users.All.Where(u => u.HuntPoint > 0).OrderByDescending(u => u.HuntPoint).ToList();
+		}
+
+		[Handles(E_PROTO.HUNT_RANKING)]
+		static void HuntRankingList(JSONPack request, S_RECV_HUNT_RANKING_DATA reply, Session session)
+		{
+			if (Refused(session.User, reply)) return;
+			List<User> ranking = HuntRanking(session.Users);
+			int[][] parties = ranking.Select(u => u.Hunts.Count > 0 ? u.Hunts[0].Characters : new int[3]).ToArray();
+			reply.NAME = ranking.Select(u => u.Name).ToArray();
+			reply.RANK = ranking.Select(u => (ushort)u.Rank).ToArray();
+			reply.HUNT_POINT = ranking.Select(u => u.HuntPoint).ToArray();
+			reply.RANKING = ranking.Select((u, i) => (ushort)(i + 1)).ToArray();
+			reply.BEST_FLAG = ranking.Select(u => (byte)(u == session.User ? 1 : 0)).ToArray();
+			reply.MY_RANKING = (ushort)(ranking.IndexOf(session.User) + 1);
+			reply.PARTY_MEMBER0 = parties.Select(p => (ushort)p[0]).ToArray();
+			reply.PARTY_MEMBER1 = parties.Select(p => (ushort)p[1]).ToArray();
+			reply.PARTY_MEMBER2 = parties.Select(p => (ushort)p[2]).ToArray();
+		}
+
+		/// <summary>The last five hunts, newest first; missing ones are blank (quest 0, no date).</summary>
+		[Handles(E_PROTO.HUNT_HISTORY)]
+		static void HuntHistory(JSONPack request, S_RECV_HUNT_HISTORY_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (Refused(user, reply)) return;
+			HuntRecord[] hunts = Enumerable.Range(0, HistoryNum).Select(i => i < user.Hunts.Count ? user.Hunts[i] : new HuntRecord { Date = string.Empty }).ToArray();
+			reply.QUEST_ID = hunts.Select(h => (ushort)h.QuestId).ToArray();
+			reply.HUNT_POINT = hunts.Select(h => (ushort)h.Point).ToArray();
+			reply.CHARACTER0 = hunts.Select(h => (byte)h.Characters[0]).ToArray();
+			reply.CHARACTER1 = hunts.Select(h => (byte)h.Characters[1]).ToArray();
+			reply.CHARACTER2 = hunts.Select(h => (byte)h.Characters[2]).ToArray();
+			reply.DATE = hunts.Select(h => h.Date).ToArray();
+		}
+	}
+}
