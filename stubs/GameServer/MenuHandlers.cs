@@ -432,6 +432,19 @@ namespace GameServer
 				user.FriendCapacityExt += effect;
 				reply.CURRENT_NUM = user.FriendCapacityExt;
 				break;
+			case DefsFixEnum.E_FIX_DEFS_SHOP.ADD_POT:
+				// One more pot (part mix's pots: the default ones first, then one a purchase).
+				int defaultPots = Master.Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.DEFAULT_POT_NUM, 0);
+				int maxPots = Master.Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MIXPOT_MAX, 0);
+				for (int id = user.Pots.Count; id < Math.Min(defaultPots, maxPots); id++) user.Pots.Add(new Pot { Id = id });
+				if (user.Pots.Count >= maxPots)
+				{
+					reply.PROTO_RESULT = (int)E_PROTO_RESULT.POT_FULL;
+					return;
+				}
+				user.Pots.Add(new Pot { Id = user.Pots.Count });
+				reply.CURRENT_NUM = user.Pots.Count;
+				break;
 			default:
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 				return;
