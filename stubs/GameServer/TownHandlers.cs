@@ -50,15 +50,6 @@ namespace GameServer
 		public string Date = string.Empty;
 	}
 
-	/// <summary>One hunt (subjugate) quest the player played: HUNT_HISTORY lists them.</summary>
-	public sealed class HuntPlay
-	{
-		public int QuestId;
-		public int Point;
-		public int[] Characters = new int[3];
-		public string Date = string.Empty;
-	}
-
 	public sealed partial class User
 	{
 		public List<TownCustomer> Customers = new List<TownCustomer>();
@@ -74,8 +65,6 @@ namespace GameServer
 		/// <summary>The event request running in each of the three slots (-1: none).</summary>
 		public int[] EventRequests = { -1, -1, -1 };
 		/// <summary>Hunt points of the running hunt event, and the hunts played (added by the hunt's end).</summary>
-		public int HuntPoint;
-		public List<HuntPlay> HuntPlays = new List<HuntPlay>();
 		/// <summary>End times of the effects bought in the stores (exp boost, LP saving, quality up).</summary>
 		public string ExpBoostEnd = string.Empty;
 		public string LPSavingEnd = string.Empty;
@@ -205,9 +194,6 @@ namespace GameServer
 			reply.PLAYER_FLUCTUATE_CHALLENGE_CLEAR_NUM = (short)user.Challenges.Count(c => c.State == (int)DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.CLEARED);
 			reply.PLAYER_FLUCTUATE_PAMELA_POINT = (uint)user.PamelaPoint;
 			reply.PLAYER_FLUCTUATE_QP = (uint)user.QP;
-			reply.HUNT_REQUEST_CORE_REQUEST_POINT = (uint)user.HuntPoint;
-			reply.HUNT_POINT = user.HuntPoint;
-			reply.HUNT_RANK = HuntRanking(session.Users).IndexOf(user) + 1;
 			reply.HUNT_PARTITION = 1;
 		}
 
@@ -376,12 +362,6 @@ namespace GameServer
 		//------------------------------------------------------------------
 		// 討伐依頼
 
-		/// <summary>The players with hunt points, most first.</summary>
-		static List<User> HuntRanking(Users users)
-		{
-			return users.All.Where(u => u.HuntPoint > 0).OrderByDescending(u => u.HuntPoint).ToList();
-		}
-
 		/// <summary>Whether the hunt may start now (its term) and whether it is free (paid in LP, not gems).</summary>
 		[Handles(E_PROTO.HUNT_FREE_CHECK)]
 		static void HuntFreeCheck(S_SEND_HUNT_FREE_CHECK_DATA request, S_RECV_HUNT_FREE_CHECK_DATA reply, Session session)
@@ -395,41 +375,6 @@ namespace GameServer
 			}
 			reply.IS_HUNT_TIME_OVER = !InTerm(hunt, "startTime", "endTime", session.Now);
 			reply.IS_HUNT_FREE = Master.Int(hunt, "costType") == (int)CFixedHuntData.COST_TYPE.LP;
-		}
-
-		[Handles(E_PROTO.HUNT_RANKING)]
-		static void HuntRanking(JSONPack request, S_RECV_HUNT_RANKING_DATA reply, Session session)
-		{
-			if (!Ok(session, reply)) return;
-			List<User> ranking = HuntRanking(session.Users);
-			reply.NAME = ranking.Select(u => u.Name).ToArray();
-			reply.RANK = ranking.Select(u => (ushort)u.Rank).ToArray();
-			reply.HUNT_POINT = ranking.Select(u => u.HuntPoint).ToArray();
-			reply.RANKING = ranking.Select((u, i) => (ushort)(i + 1)).ToArray();
-			reply.BEST_FLAG = ranking.Select(u => (byte)1).ToArray();
-			reply.PARTY_MEMBER0 = ranking.Select(u => (ushort)PartyMember(u, 0)).ToArray();
-			reply.PARTY_MEMBER1 = ranking.Select(u => (ushort)PartyMember(u, 1)).ToArray();
-			reply.PARTY_MEMBER2 = ranking.Select(u => (ushort)PartyMember(u, 2)).ToArray();
-			reply.MY_RANKING = (ushort)(ranking.IndexOf(session.User) + 1);
-		}
-
-		static int PartyMember(User user, int member)
-		{
-			Party party = user.Parties.FirstOrDefault(p => p.Id == user.PartyId);
-			return party == null ? 0 : party.Characters[member];
-		}
-
-		[Handles(E_PROTO.HUNT_HISTORY)]
-		static void HuntHistory(JSONPack request, S_RECV_HUNT_HISTORY_DATA reply, Session session)
-		{
-			if (!Ok(session, reply)) return;
-			List<HuntPlay> plays = session.User.HuntPlays;
-			reply.QUEST_ID = plays.Select(p => (ushort)p.QuestId).ToArray();
-			reply.HUNT_POINT = plays.Select(p => (ushort)p.Point).ToArray();
-			reply.CHARACTER0 = plays.Select(p => (byte)p.Characters[0]).ToArray();
-			reply.CHARACTER1 = plays.Select(p => (byte)p.Characters[1]).ToArray();
-			reply.CHARACTER2 = plays.Select(p => (byte)p.Characters[2]).ToArray();
-			reply.DATE = plays.Select(p => p.Date).ToArray();
 		}
 
 		//------------------------------------------------------------------
