@@ -143,7 +143,7 @@ public class CUIGalleryList : CUIParts
 		};
 		for( int i=0;i<(int)BTN.NUM;++i )
 		{
-			ctrlMenuBtn[i].SetState( activeMenu[i] ? CUIMenuButtonController.STATE.ACTIVE : CUIMenuButtonController.STATE.INACTIVE1 );
+			ctrlMenuBtn[i].SetState( activeMenu[i] ? CUIMenuButtonController.STATE.NORMAL : CUIMenuButtonController.STATE.DISABLE );
 			ctrlMenuBtn[i].SetEnableTouch( activeMenu[i] );
 		}
 		prog[(int)BTN.ITEM].lblLblNum.text = itemGalleryGet.ToString();

@@ -121,7 +121,8 @@ namespace GameServer
 		/// <summary>The rows of a table as an array of the game's row class.</summary>
 		public static Array Rows(string table, Type elementType)
 		{
-			return (Array)Build(elementType.MakeArrayType(), Table(table).Rows, null);
+			try { return (Array)Build(elementType.MakeArrayType(), Table(table).Rows, null); }
+			catch (InvalidDataException e) { throw new InvalidDataException(table + ".json: " + e.Message); }
 		}
 
 		/// <summary>The game's table manager (CFixed*DataManager) holding the rows of a table.</summary>
@@ -189,7 +190,10 @@ namespace GameServer
 			{
 				object current = field.GetValue(value);
 				if (json != null && json.IsObject && json.Keys.Contains(field.Name))
-					field.SetValue(value, Build(field.FieldType, json[field.Name], current));
+				{
+					try { field.SetValue(value, Build(field.FieldType, json[field.Name], current)); }
+					catch (Exception e) when (!(e is InvalidDataException)) { throw new InvalidDataException(type.Name + "." + field.Name + ": " + e.Message + " (" + json[field.Name].ToJson() + ")"); }
+				}
 				else if (current == null && (field.FieldType == typeof(string) || field.FieldType.IsArray))
 					field.SetValue(value, field.FieldType == typeof(string) ? "" : Array.CreateInstance(field.FieldType.GetElementType(), new int[field.FieldType.GetArrayRank()]));
 			}

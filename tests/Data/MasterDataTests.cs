@@ -1,0 +1,60 @@
+using System.IO;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+// Job 1, master data on start: after the VERSION check every table downloads from the server
+// stand-in, decodes and is cached under the persistent data path; a second start reads the cache
+// for the tables whose version is unchanged and downloads again the one whose version changed.
+public class MasterDataTests
+{
+	[Fact]
+	public void TablesAreCachedAndOnlyAChangedOneDownloadsAgain()
+	{
+		string folder = LogIn(null);
+		string cache = Path.Combine(Application.persistentDataPath, "AssetBundle");
+		int itemVersion = MasterData.Table("FixedItemData").Version;
+		Assert.True(File.Exists(Path.Combine(cache, "ItemData." + itemVersion.ToString("000"))));
+		Assert.True(File.Exists(Path.Combine(cache, "QuestDataAll." + MasterData.Table("FixedQuestData").Version.ToString("000"))));
+		Assert.Equal("ロロナ", CGameData.GetFixedCharacterData(1).name);
+		Assert.Equal(7, AB.CLoginBonusDataManager.dataNum);
+
+		int before = TableDownloads().Length;
+		LogIn(folder);
+		Assert.Equal(before, TableDownloads().Length);
+
+		MasterData.Table("FixedItemData").Version = itemVersion + 1;
+		try
+		{
+			before = TableDownloads().Length;
+			LogIn(folder);
+			Assert.Equal(new[] { "/ab/FixedData/ItemData.unity3d" }, TableDownloads().Skip(before).ToArray());
+			Assert.True(File.Exists(Path.Combine(cache, "ItemData." + (itemVersion + 1).ToString("000"))));
+			Assert.False(File.Exists(Path.Combine(cache, "ItemData." + itemVersion.ToString("000"))));
+		}
+		finally
+		{
+			MasterData.Table("FixedItemData").Version = itemVersion;
+		}
+	}
+
+	/// <summary>Starts the Player (a new data folder, or the given one), starts the game from the
+	/// title as a player who has agreed to the terms, and runs until every table is read.</summary>
+	public static string LogIn(string folder)
+	{
+		folder = Session.Start(dataFolder: folder);
+		PlayerPrefsManager.SetPPInt("USER_POLICY", 1);
+		Assert.True(Session.RunUntil(() =>
+		{
+			if (GameObject.Find("CTitle") != null) Player.Host.Tap("CTitle");
+			return CGameData.IsInitialized() && !AB.CManager.IsWaiting && !AB.CManager.IsLoading && AB.CWorldDataManager.dataNum > 0;
+		}), "the log-in did not read every table");
+		return folder;
+	}
+
+	static string[] TableDownloads()
+	{
+		return Server.Received.Select(r => r.Path).Where(p => p.StartsWith("/ab/FixedData/")).ToArray();
+	}
+}
