@@ -128,7 +128,7 @@ namespace GameServer
 			{
 				listener.Start();
 			}
-			catch (HttpListenerException e)
+			catch (Exception e) when (e is HttpListenerException || e is System.Net.Sockets.SocketException)
 			{
 				Console.WriteLine("[GameServer] cannot listen at 127.0.0.1:" + Port + ": " + e.Message);
 				listener = null;
