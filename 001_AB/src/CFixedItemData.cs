@@ -102,6 +102,13 @@ public class CFixedItemData
 		EQUIPMENT = ITEM_CATEGORY_ACCE,
 		NUM = MAX_ITEM_CATEGORY,
 	};
+	/// <summary>
+	/// 素材カテゴリーのうち、MATERIAL_CATEGORY_TAGの後に続くもの(どのアイテムもまだ持たない)
+	/// </summary>
+	public enum ITEM_CATEGORY
+	{
+		ALCHEMY_CRYSTAL_JUN = (int)MATERIAL_CATEGORY_TAG.MAX_ITEM_CATEGORY,	// 潤水晶(水泡空晶)
+	};
 	public static readonly string[] MaterialCategoryName = new string[]
 	{
 		 "（なし）"

@@ -153,9 +153,10 @@ public class DefsFixEnum
 		USE_COLOR_CHARGE,				// 色チャージを使うか(ビット)			116
 		EXP_BOOST_RATE,					// 経験値ブーストの倍率			117
 		LP_SAVING_RATE,					// LP節約の割合				118
+		MIX_SALE_EXP_COEF,				// 売却経験値の係数(100で等倍)		119
 
 		/// <summary>
-		/// NUM equals the member count (119 here), so it can size arrays indexed by parameter ID.
+		/// NUM equals the member count (120 here), so it can size arrays indexed by parameter ID.
 		/// It is never a valid ID itself.
 		/// </summary>
 		NUM

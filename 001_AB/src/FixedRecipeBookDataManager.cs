@@ -24,6 +24,7 @@ public class CFixedRecipeBookData
 	/// Bounds IsUnlockConditionIndexValid and the length of both unlock-condition arrays.
 	/// </summary>
 	public const int					NUM_UNLOCK_CONDITION			= 2;
+	public const int					RECIPE_NUM						= 6;	// 情報に出すレシピ名の数
 	public string						name;				// 名前
 	public string						explanation;		// 説明
 	public int							price;				// 解放費用

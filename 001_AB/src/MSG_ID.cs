@@ -584,7 +584,7 @@ public enum MSG_ID
 	MIX_START=3000 ,
 	/// <summary>
 	/// Same value as MIX_START, 3000. The 60 entries from here through MIX_RECIPE_INFO_7 run
-	/// 3000..3059, putting MIX_END at 3060.
+	/// 3000..3059; the three costume-item errors follow, putting MIX_END at 3063.
 	/// </summary>
 	MIX_ATELIER_ONE = MIX_START,						//アトリエメイン画面	
 	MIX_RECIPESHOP_CONFIRM_YN,							//レシピ購入時の確認文章
@@ -661,8 +661,11 @@ public enum MSG_ID
 	/// Placed last in the group so that the IDs before it keep their values.
 	/// </summary>
 	MIX_RECIPE_INFO_7,									//加工品対象かどうか
+	MIX_RECIPE_INFO_HAVE_COSTUMEITEM_ERROR_0,			//着せ替えのある装備を持っているので作れない
+	MIX_RECIPE_INFO_HAVE_COSTUMEITEM_ERROR_1,
+	MIX_RECIPE_INFO_HAVE_COSTUMEITEM_ERROR_2,
 	/// <summary>
-	/// One past the last MIX message (3060), and it must stay below 4000.
+	/// One past the last MIX message (3063), and it must stay below 4000.
 	/// </summary>
 	MIX_END,
 

@@ -50,9 +50,9 @@ namespace MIX
 					//「錬磨ボーナス」を持った装備をストック欄の上部に表示させます。\n引き継ぐプロパティを選択してください
 					MSG_ID	msg_id;
 					if(IsQUPropertyBonusItemInMaterialList()){
-						msg_id = MSG_ID.MIX_STRENGTH_PICKUP_2;
+						msg_id = MSG_ID.MIX_STRENGTH_BONUS2;
 					}else{
-						msg_id = MSG_ID.MIX_STRENGTH_PICKUP_1;
+						msg_id = MSG_ID.MIX_STRENGTH_BONUS;
 					}
 					SetMsgDialogOK(CUIManager.UI_PARTS_ID.MIX_QUALITY_UP, CMessageManager.GetMessage(msg_id));
 					CSoundManager.Instance.PlaySE(SE_ID.GET_SOMETHING01);
@@ -219,9 +219,9 @@ namespace MIX
 							//「錬磨ボーナス」を持った装備をストック欄の上部に表示させます。\n引き継ぐプロパティを選択してください
 							MSG_ID		msg_id;
 							if(IsQUPropertyBonusItemInMaterialList()){
-								msg_id=MSG_ID.MIX_STRENGTH_PICKUP_2;
+								msg_id=MSG_ID.MIX_STRENGTH_BONUS2;
 							}else{
-								msg_id=MSG_ID.MIX_STRENGTH_PICKUP_1;
+								msg_id=MSG_ID.MIX_STRENGTH_BONUS;
 							}
 							SetMsgDialogOK(CUIManager.UI_PARTS_ID.MIX_QUALITY_UP,
 							               CMessageManager.GetMessage(msg_id));

@@ -666,7 +666,7 @@ public const int LIMIT_BREAK_ITEM_ID = 754;		/**< 格上げアイテムのID */
 			if( CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.SELL_PRICE).intValue < DEFAULT_SALE_COEF ){
 				obj0.GetComponent<UISprite>().spriteName = "06_font_sale_kyouka";
 				bBonus0 = true;
-			}else if( DEFAULT_SALE_COEF < CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_PARAMETER.MIX_SALE_EXP_COEF).intValue ){
+			}else if( DEFAULT_SALE_COEF < CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MIX_SALE_EXP_COEF).intValue ){
 				obj0.GetComponent<UISprite>().spriteName = "06_font_sale_exp";
 				bBonus0 = true;
 			}
