@@ -5,8 +5,9 @@ namespace Player
 	{
 		static readonly Scene[] mixScenes =
 		{
-			// CMix is in namespace MIX; its Start looks up the scene's "TopMenu" (BtnBaseL/R, Menu_0..8, PotArrow).
-			new Scene("Mix", "MIX.CMix", "TopMenu="),
+			// "UI Root (2D)" holds the screens (CUIManager's parts); CMix (namespace MIX) runs the
+			// atelier and finds the scene's "TopMenu" (BtnBaseL/R, Menu_0..8 with their badges, PotArrow).
+			new Scene("Mix", "UI Root (2D)=", "Mix=MIX.CMix", "TopMenu="),
 		};
 	}
 }
