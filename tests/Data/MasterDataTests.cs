@@ -17,8 +17,8 @@ public class MasterDataTests
 		int itemVersion = MasterData.Table("FixedItemData").Version;
 		Assert.True(File.Exists(Path.Combine(cache, "ItemData." + itemVersion.ToString("000"))));
 		Assert.True(File.Exists(Path.Combine(cache, "QuestDataAll." + MasterData.Table("FixedQuestData").Version.ToString("000"))));
-		Assert.Equal("ロロナ", CGameData.GetFixedCharacterData(1).name);
-		Assert.Equal(7, AB.CLoginBonusDataManager.dataNum);
+		Assert.Equal((string)MasterData.Table("FixedCharacterData").Rows[1]["name"], CGameData.GetFixedCharacterData(1).name);
+		Assert.Equal(MasterData.Table("FixedLoginBonusData").Count, AB.CLoginBonusDataManager.dataNum);
 
 		int before = TableDownloads().Length;
 		LogIn(folder);
