@@ -2,7 +2,7 @@
 // inventory, balance), the bank and document screens, the balance button. Billing answers unpaid:
 // the user cancels every purchase and the balance is 0, unless a test's own call sets
 // MobageBankDebit.Paid (and Mobage.Bank.Account.Balance). No screen is drawn; a screen opened is
-// closed at once.
+// closed on the next frame, when the answers come back.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

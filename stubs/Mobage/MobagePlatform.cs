@@ -1,6 +1,7 @@
 // Stand-in for the Mobage SDK (sign-in): the platform, its login listeners, the signed-in user and
 // token authorization. There is no Mobage service here: one local user is always signed in, its id
-// from the MOBAGE_USER_ID environment variable (default "10000001") or set by a test.
+// from the MOBAGE_USER_ID environment variable (default "10000001") or set by a test. Answers come
+// back on the next frame, as the native SDK's do (MobageDispatcher).
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 // Stand-in for the Mobage SDK (social): remote notifications and leaderboards. Nothing is shown or
 // delivered to a device; a notification sent to the local user is raised as received, and the
-// leaderboards keep the local user's scores in memory.
+// leaderboards keep the local user's scores in memory. Answers come back on the next frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
