@@ -176,7 +176,8 @@ public class CUIListRootV_Panel : CUIParts {
 
 		uiParts.transform.SetLocalPosXY(description.scr.pos.x, description.scr.pos.y);
 
-		// 表示範囲
+		// 表示範囲(範囲外のアイテムは切り取る)
+		dragUIPanel.clipping = UIDrawCall.Clipping.SoftClip;
 		dragUIPanel.clipSoftness = new Vector2(1f, 1f);
 		dragUIPanel.clipRange = new Vector4(0, 0,
 		                                       description.scr.size.x + dragUIPanel.clipSoftness.x * 2f,
