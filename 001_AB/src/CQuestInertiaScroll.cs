@@ -130,6 +130,12 @@ public partial class CQuestInertiaScroll : CInertiaScrollBase<CQuestInertiaScrol
 	private	Vector3						minDomain = CSingleton<CQuestInertiaScroll.value>.Instance.INITIALIZE_POSITION;			// 位置の最小値
 	private	Vector3						maxDomain = CSingleton<CQuestInertiaScroll.value>.Instance.INITIALIZE_POSITION;			// 位置の最大値
 
+	/// The component itself, as AddComponent makes it (Unity builds components through the
+	/// parameterless constructor; the one below only wraps the component it adds).
+	private CQuestInertiaScroll()
+	{
+	}
+
 	///	UnityEngine上のスタートのようなもの
 	public CQuestInertiaScroll(GameObject touchEvent, CQuestMap questMap)
 	{

@@ -3,7 +3,7 @@
 // of its record (Store.cs), changed by the same rules the client applies to its own copy, so that
 // the player sync after a quest (CMMPostQuestScene) finds both sides alike:
 //   SYNC_PLAYER        the progress records (a new player starts as CGameData's new game does:
-//                      quests and areas unlocked by default, world 1), the baskets, the hunt points;
+//                      quests and areas unlocked by default, world 1) and the baskets;
 //   AREA_OPEN          the areas a cleared quest unlocked that were not announced yet;
 //   FRIEND_CANDIDACY   the other players of the server as assist candidates;
 //   START_CAMPAIGN     the area and world banners live now;
@@ -13,9 +13,8 @@
 //   HUNT_START         the same for a hunt request (gems instead of LP unless free);
 //   QUEST_CLEAR        the result the client sends (clear record, items, money, baskets), with
 //                      the rank points, quest/area/character unlocks worked out here as
-//                      CPostQuest.Apply does; a hunt's clear is recorded with its hunt points;
-//   QUEST_INTERRUPT    the baskets used up on a failed or given-up quest;
-//   HUNT_HISTORY       the player's last five hunts;  HUNT_RANKING  the players by hunt points.
+//                      CPostQuest.Apply does;
+//   QUEST_INTERRUPT    the baskets used up on a failed or given-up quest.
 // The master data is read as the game's own row classes (MasterData.Rows), by member name.
 using System;
 using System.Collections;
@@ -45,15 +44,6 @@ namespace GameServer
 		public int State;
 	}
 
-	/// <summary>One hunt played through.</summary>
-	public sealed class HuntRecord
-	{
-		public int QuestId;
-		public int Point;
-		public int[] Characters = new int[3];
-		public string Date;
-	}
-
 	public sealed partial class User
 	{
 		/// <summary>Whether the progress records were started (the first sync after sign-in).</summary>
@@ -70,8 +60,6 @@ namespace GameServer
 		public bool PlayingExtended;
 		public int PlayingPartyId;
 		public int PlayingHuntRequestId;
-		public int HuntPoint;
-		public List<HuntRecord> Hunts = new List<HuntRecord>();
 	}
 
 	static class QuestHandlers
@@ -84,8 +72,6 @@ namespace GameServer
 		const int TutorialCountEnd = 240;
 		/// <summary>The result START_QUEST gives when LP is short (the client names it in CB_START_QUEST_F).</summary>
 		const int ShortLP = 1000;
-		/// <summary>CHuntRequestHistoryData.MAX_HISTORY_NUM: the client always reads five entries.</summary>
-		const int HistoryNum = 5;
 		const int CandidateNum = 10;
 
 		//------------------------------------------------------------------
@@ -134,6 +120,12 @@ namespace GameServer
 		// Progress
 		//------------------------------------------------------------------
 
+		/// <summary>A row of the quest table that is a quest (the table's unused IDs have no area).</summary>
+		static bool IsQuest(object row)
+		{
+			return row != null && Int(row, "areaID") != 0;
+		}
+
 		static QuestRecord Quest(User user, int id)
 		{
 			QuestRecord record = user.Quests.FirstOrDefault(q => q.Id == id);
@@ -168,7 +160,7 @@ namespace GameServer
 			user.ProgressStarted = true;
 			Array quests = Rows("FixedQuestData", "CFixedQuestData");
 			for (int id = 1; id < quests.Length; id++)
-				if (quests.GetValue(id) != null && Int(quests.GetValue(id), "unlockCondition") == UnlockNone)
+				if (IsQuest(quests.GetValue(id)) && Int(quests.GetValue(id), "unlockCondition") == UnlockNone)
 					Quest(user, id).ClearRank = (int)E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED;
 			Array areas = Rows("FixedAreaData", "CFixedAreaData");
 			for (int id = 1; id < areas.Length; id++)
@@ -184,7 +176,7 @@ namespace GameServer
 			for (int id = 1; id < quests.Length; id++)
 			{
 				object row = quests.GetValue(id);
-				if (row == null || ClearRank(user, id) != (int)E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED) continue;
+				if (!IsQuest(row) || ClearRank(user, id) != (int)E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED) continue;
 				int condition = Int(row, "unlockCondition");
 				bool met = condition == UnlockQuest ? ClearRank(user, Int(row, "unlockConditionTargetID")) >= (int)E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED
 					: condition == UnlockRank && user.Rank >= Int(row, "unlockConditionTargetNumber");
@@ -224,9 +216,6 @@ namespace GameServer
 			reply.WORLD_CORE_STATE = user.Worlds.Select(w => (byte)w.State).ToArray();
 			reply.BASKET_CORE_BASKET_ID = Enumerable.Range(0, user.Baskets.Length).Select(i => (byte)i).ToArray();
 			reply.BASKET_CORE_CONTAINER_ID = user.Baskets.ToArray();
-			reply.HUNT_POINT = user.HuntPoint;
-			reply.HUNT_RANK = HuntRanking(session.Users).IndexOf(user) + 1;
-			reply.HUNT_REQUEST_CORE_REQUEST_POINT = (uint)user.HuntPoint;
 		}
 
 		/// <summary>The areas a cleared quest unlocked (LOCKED: reachable, not yet announced).</summary>
@@ -489,14 +478,6 @@ namespace GameServer
 			UnlockAreas(user, questId);
 			UnlockCharacters(user, questId);
 
-			if (user.PlayingHuntRequestId != 0)
-			{
-				// This server's hunt points: the quest's rank points and one a defeated monster.
-				int point = Int(quest, "rewardRankPoint") + (request.DEFEATED_MONSTER == null ? 0 : request.DEFEATED_MONSTER.Length);
-				Party party = user.Parties.FirstOrDefault(p => p.Id == user.PlayingPartyId) ?? new Party();
-				user.Hunts.Insert(0, new HuntRecord { QuestId = questId, Point = point, Characters = party.Characters.ToArray(), Date = Session.Time(session.Now) });
-				user.HuntPoint += point;
-			}
 			user.PlayingQuestId = 0;
 			reply.NEXT_QUEST = Int(quest, "nextQuestID");
 			reply.PRESENT_NUM = user.Presents.Count;
@@ -550,44 +531,6 @@ namespace GameServer
 					if (slot >= 0) party.Characters[slot] = id;
 				}
 			}
-		}
-
-		/// <summary>Players with hunt points, most first.</summary>
-		static List<User> HuntRanking(Users users)
-		{
-			return users.All.Where(u => u.HuntPoint > 0).OrderByDescending(u => u.HuntPoint).ToList();
-		}
-
-		[Handles(E_PROTO.HUNT_RANKING)]
-		static void HuntRankingList(JSONPack request, S_RECV_HUNT_RANKING_DATA reply, Session session)
-		{
-			if (Refused(session.User, reply)) return;
-			List<User> ranking = HuntRanking(session.Users);
-			int[][] parties = ranking.Select(u => u.Hunts.Count > 0 ? u.Hunts[0].Characters : new int[3]).ToArray();
-			reply.NAME = ranking.Select(u => u.Name).ToArray();
-			reply.RANK = ranking.Select(u => (ushort)u.Rank).ToArray();
-			reply.HUNT_POINT = ranking.Select(u => u.HuntPoint).ToArray();
-			reply.RANKING = ranking.Select((u, i) => (ushort)(i + 1)).ToArray();
-			reply.BEST_FLAG = ranking.Select(u => (byte)(u == session.User ? 1 : 0)).ToArray();
-			reply.MY_RANKING = (ushort)(ranking.IndexOf(session.User) + 1);
-			reply.PARTY_MEMBER0 = parties.Select(p => (ushort)p[0]).ToArray();
-			reply.PARTY_MEMBER1 = parties.Select(p => (ushort)p[1]).ToArray();
-			reply.PARTY_MEMBER2 = parties.Select(p => (ushort)p[2]).ToArray();
-		}
-
-		/// <summary>The last five hunts, newest first; missing ones are blank (quest 0, no date).</summary>
-		[Handles(E_PROTO.HUNT_HISTORY)]
-		static void HuntHistory(JSONPack request, S_RECV_HUNT_HISTORY_DATA reply, Session session)
-		{
-			User user = session.User;
-			if (Refused(user, reply)) return;
-			HuntRecord[] hunts = Enumerable.Range(0, HistoryNum).Select(i => i < user.Hunts.Count ? user.Hunts[i] : new HuntRecord { Date = string.Empty }).ToArray();
-			reply.QUEST_ID = hunts.Select(h => (ushort)h.QuestId).ToArray();
-			reply.HUNT_POINT = hunts.Select(h => (ushort)h.Point).ToArray();
-			reply.CHARACTER0 = hunts.Select(h => (byte)h.Characters[0]).ToArray();
-			reply.CHARACTER1 = hunts.Select(h => (byte)h.Characters[1]).ToArray();
-			reply.CHARACTER2 = hunts.Select(h => (byte)h.Characters[2]).ToArray();
-			reply.DATE = hunts.Select(h => h.Date).ToArray();
 		}
 	}
 }
