@@ -108,6 +108,12 @@ public class CMapInertiaScroll : CInertiaScrollBase<CMapInertiaScroll>
 	private	Vector2						minDomain = CSingleton<CMapInertiaScroll.value>.Instance.INITIALIZE_DISTANCE;			// 位置の最小値
 	private	Vector2						maxDomain = CSingleton<CMapInertiaScroll.value>.Instance.INITIALIZE_DISTANCE;			// 位置の最大値
 
+	/// The component itself, as AddComponent makes it (Unity builds components through the
+	/// parameterless constructor; the one below only wraps the component it adds).
+	private CMapInertiaScroll()
+	{
+	}
+
 	///	UnityEngine上のスタートのようなもの
 	public CMapInertiaScroll(GameObject mapPanel, Action<Vector2> edgeAction)
 	{
