@@ -153,12 +153,20 @@ public class DefsFixEnum
 		USE_COLOR_CHARGE,				// 色チャージを使うか(ビット)			116
 		EXP_BOOST_RATE,					// 経験値ブーストの倍率			117
 		LP_SAVING_RATE,					// LP節約の割合				118
+		SELL_EXP,						// 売却時の経験値の係数				119
 
 		/// <summary>
-		/// NUM equals the member count (119 here), so it can size arrays indexed by parameter ID.
+		/// NUM equals the member count (120 here), so it can size arrays indexed by parameter ID.
 		/// It is never a valid ID itself.
 		/// </summary>
 		NUM
+	};
+	/// <summary>
+	/// 調合のパラメータ(E_FIX_DEFS_ADJUST_PARAM_ID の行).
+	/// </summary>
+	public enum E_FIX_PARAMETER
+	{
+		MIX_SALE_EXP_COEF = E_FIX_DEFS_ADJUST_PARAM_ID.SELL_EXP,
 	};
 	/// <summary>
 	/// INVALID (0xFF) sits outside the 0..NUM-1 range, so a range check against NUM rejects it.
@@ -634,6 +642,15 @@ public class DefsFixEnum
 		DUMMY_44 = 61,									// #ダミー44
 		DUMMY_45 = 62,									// #ダミー45
 		DUMMY_46 = 63,									// #ダミー46
+
+		// 予備の番号に入るキャラクター
+		HAKUBI = DUMMY_19,
+		LUPIN = DUMMY_20,
+		IV_PVP = DUMMY_21,
+		PAPERIN_PVP = DUMMY_22,
+		ACTFORCE_PVP = DUMMY_23,
+		NIKOLA_PVP = DUMMY_24,
+		ALICE_PVP = DUMMY_25,							// 人形(9800)と閻魔(9900)のモデルを使う
 
 		NUM
 	};
