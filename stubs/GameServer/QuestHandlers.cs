@@ -13,7 +13,7 @@
 //   HUNT_START         the same for a hunt request (gems instead of LP unless free);
 //   QUEST_CLEAR        the result the client sends (clear record, items, money, baskets), with
 //                      the rank points, quest/area/character unlocks worked out here as
-//                      CPostQuest.Apply does;
+//                      CPostQuest.Apply does; a hunt's clear goes to the hunts played (part town's);
 //   QUEST_INTERRUPT    the baskets used up on a failed or given-up quest.
 // The master data is read as the game's own row classes (MasterData.Rows), by member name.
 using System;
@@ -478,6 +478,15 @@ namespace GameServer
 			UnlockAreas(user, questId);
 			UnlockCharacters(user, questId);
 
+			if (user.PlayingHuntRequestId != 0)
+			{
+				// A hunt's end (part town's records): this server's hunt points are the quest's rank
+				// points and one a defeated monster.
+				int point = Int(quest, "rewardRankPoint") + (request.DEFEATED_MONSTER == null ? 0 : request.DEFEATED_MONSTER.Length);
+				Party party = user.Parties.FirstOrDefault(p => p.Id == user.PlayingPartyId) ?? new Party();
+				user.HuntPlays.Insert(0, new HuntPlay { QuestId = questId, Point = point, Characters = party.Characters.ToArray(), Date = Session.Time(session.Now) });
+				user.HuntPoint += point;
+			}
 			user.PlayingQuestId = 0;
 			reply.NEXT_QUEST = Int(quest, "nextQuestID");
 			reply.PRESENT_NUM = user.Presents.Count;
