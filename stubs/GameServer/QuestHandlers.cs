@@ -3,7 +3,7 @@
 // of its record (Store.cs), changed by the same rules the client applies to its own copy, so that
 // the player sync after a quest (CMMPostQuestScene) finds both sides alike:
 //   SYNC_PLAYER        the progress records (a new player starts as CGameData's new game does:
-//                      quests and areas unlocked by default, world 1) and the baskets;
+//                      quests and areas unlocked by default, world 1), the baskets, the hunt points;
 //   AREA_OPEN          the areas a cleared quest unlocked that were not announced yet;
 //   FRIEND_CANDIDACY   the other players of the server as assist candidates;
 //   START_CAMPAIGN     the area and world banners live now;
@@ -13,8 +13,9 @@
 //   HUNT_START         the same for a hunt request (gems instead of LP unless free);
 //   QUEST_CLEAR        the result the client sends (clear record, items, money, baskets), with
 //                      the rank points, quest/area/character unlocks worked out here as
-//                      CPostQuest.Apply does; a hunt's clear goes to the hunts played (part town's);
-//   QUEST_INTERRUPT    the baskets used up on a failed or given-up quest.
+//                      CPostQuest.Apply does; a hunt's clear is recorded with its hunt points;
+//   QUEST_INTERRUPT    the baskets used up on a failed or given-up quest;
+//   HUNT_HISTORY       the player's last five hunts;  HUNT_RANKING  the players by hunt points.
 // The master data is read as the game's own row classes (MasterData.Rows), by member name.
 using System;
 using System.Collections;
@@ -44,6 +45,15 @@ namespace GameServer
 		public int State;
 	}
 
+	/// <summary>One hunt played through.</summary>
+	public sealed class HuntRecord
+	{
+		public int QuestId;
+		public int Point;
+		public int[] Characters = new int[3];
+		public string Date;
+	}
+
 	public sealed partial class User
 	{
 		/// <summary>Whether the progress records were started (the first sync after sign-in).</summary>
@@ -60,6 +70,8 @@ namespace GameServer
 		public bool PlayingExtended;
 		public int PlayingPartyId;
 		public int PlayingHuntRequestId;
+		public int HuntPoint;
+		public List<HuntRecord> Hunts = new List<HuntRecord>();
 	}
 
 	static class QuestHandlers
@@ -73,6 +85,8 @@ namespace GameServer
 		/// <summary>The result START_QUEST gives when LP is short (the client names it in CB_START_QUEST_F).</summary>
 		const int ShortLP = 1000;
 		const int CandidateNum = 10;
+		/// <summary>CHuntRequestHistoryData.MAX_HISTORY_NUM: the client always reads five entries.</summary>
+		const int HistoryNum = 5;
 
 		//------------------------------------------------------------------
 		// Master data
@@ -216,6 +230,9 @@ namespace GameServer
 			reply.WORLD_CORE_STATE = user.Worlds.Select(w => (byte)w.State).ToArray();
 			reply.BASKET_CORE_BASKET_ID = Enumerable.Range(0, user.Baskets.Length).Select(i => (byte)i).ToArray();
 			reply.BASKET_CORE_CONTAINER_ID = user.Baskets.ToArray();
+			reply.HUNT_POINT = user.HuntPoint;
+			reply.HUNT_RANK = HuntRanking(session.Users).IndexOf(user) + 1;
+			reply.HUNT_REQUEST_CORE_REQUEST_POINT = (uint)user.HuntPoint;
 		}
 
 		/// <summary>The areas a cleared quest unlocked (LOCKED: reachable, not yet announced).</summary>
@@ -480,11 +497,10 @@ namespace GameServer
 
 			if (user.PlayingHuntRequestId != 0)
 			{
-				// A hunt's end (part town's records): this server's hunt points are the quest's rank
-				// points and one a defeated monster.
+				// This server's hunt points: the quest's rank points and one a defeated monster.
 				int point = Int(quest, "rewardRankPoint") + (request.DEFEATED_MONSTER == null ? 0 : request.DEFEATED_MONSTER.Length);
 				Party party = user.Parties.FirstOrDefault(p => p.Id == user.PlayingPartyId) ?? new Party();
-				user.HuntPlays.Insert(0, new HuntPlay { QuestId = questId, Point = point, Characters = party.Characters.ToArray(), Date = Session.Time(session.Now) });
+				user.Hunts.Insert(0, new HuntRecord { QuestId = questId, Point = point, Characters = party.Characters.ToArray(), Date = Session.Time(session.Now) });
 				user.HuntPoint += point;
 			}
 			user.PlayingQuestId = 0;
@@ -540,6 +556,44 @@ namespace GameServer
 					if (slot >= 0) party.Characters[slot] = id;
 				}
 			}
+		}
+
+		/// <summary>Players with hunt points, most first.</summary>
+		static List<User> HuntRanking(Users users)
+		{
+			return users.All.Where(u => u.HuntPoint > 0).OrderByDescending(u => u.HuntPoint).ToList();
+		}
+
+		[Handles(E_PROTO.HUNT_RANKING)]
+		static void HuntRankingList(JSONPack request, S_RECV_HUNT_RANKING_DATA reply, Session session)
+		{
+			if (Refused(session.User, reply)) return;
+			List<User> ranking = HuntRanking(session.Users);
+			int[][] parties = ranking.Select(u => u.Hunts.Count > 0 ? u.Hunts[0].Characters : new int[3]).ToArray();
+			reply.NAME = ranking.Select(u => u.Name).ToArray();
+			reply.RANK = ranking.Select(u => (ushort)u.Rank).ToArray();
+			reply.HUNT_POINT = ranking.Select(u => u.HuntPoint).ToArray();
+			reply.RANKING = ranking.Select((u, i) => (ushort)(i + 1)).ToArray();
+			reply.BEST_FLAG = ranking.Select(u => (byte)(u == session.User ? 1 : 0)).ToArray();
+			reply.MY_RANKING = (ushort)(ranking.IndexOf(session.User) + 1);
+			reply.PARTY_MEMBER0 = parties.Select(p => (ushort)p[0]).ToArray();
+			reply.PARTY_MEMBER1 = parties.Select(p => (ushort)p[1]).ToArray();
+			reply.PARTY_MEMBER2 = parties.Select(p => (ushort)p[2]).ToArray();
+		}
+
+		/// <summary>The last five hunts, newest first; missing ones are blank (quest 0, no date).</summary>
+		[Handles(E_PROTO.HUNT_HISTORY)]
+		static void HuntHistory(JSONPack request, S_RECV_HUNT_HISTORY_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (Refused(user, reply)) return;
+			HuntRecord[] hunts = Enumerable.Range(0, HistoryNum).Select(i => i < user.Hunts.Count ? user.Hunts[i] : new HuntRecord { Date = string.Empty }).ToArray();
+			reply.QUEST_ID = hunts.Select(h => (ushort)h.QuestId).ToArray();
+			reply.HUNT_POINT = hunts.Select(h => (ushort)h.Point).ToArray();
+			reply.CHARACTER0 = hunts.Select(h => (byte)h.Characters[0]).ToArray();
+			reply.CHARACTER1 = hunts.Select(h => (byte)h.Characters[1]).ToArray();
+			reply.CHARACTER2 = hunts.Select(h => (byte)h.Characters[2]).ToArray();
+			reply.DATE = hunts.Select(h => h.Date).ToArray();
 		}
 	}
 }
