@@ -84,9 +84,9 @@ namespace GameServer
 		const int TutorialCountEnd = 240;
 		/// <summary>The result START_QUEST gives when LP is short (the client names it in CB_START_QUEST_F).</summary>
 		const int ShortLP = 1000;
+		const int CandidateNum = 10;
 		/// <summary>CHuntRequestHistoryData.MAX_HISTORY_NUM: the client always reads five entries.</summary>
 		const int HistoryNum = 5;
-		const int CandidateNum = 10;
 
 		//------------------------------------------------------------------
 		// Master data
@@ -134,6 +134,12 @@ namespace GameServer
 		// Progress
 		//------------------------------------------------------------------
 
+		/// <summary>A row of the quest table that is a quest (the table's unused IDs have no area).</summary>
+		static bool IsQuest(object row)
+		{
+			return row != null && Int(row, "areaID") != 0;
+		}
+
 		static QuestRecord Quest(User user, int id)
 		{
 			QuestRecord record = user.Quests.FirstOrDefault(q => q.Id == id);
@@ -168,7 +174,7 @@ namespace GameServer
 			user.ProgressStarted = true;
 			Array quests = Rows("FixedQuestData", "CFixedQuestData");
 			for (int id = 1; id < quests.Length; id++)
-				if (quests.GetValue(id) != null && Int(quests.GetValue(id), "unlockCondition") == UnlockNone)
+				if (IsQuest(quests.GetValue(id)) && Int(quests.GetValue(id), "unlockCondition") == UnlockNone)
 					Quest(user, id).ClearRank = (int)E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED;
 			Array areas = Rows("FixedAreaData", "CFixedAreaData");
 			for (int id = 1; id < areas.Length; id++)
@@ -184,7 +190,7 @@ namespace GameServer
 			for (int id = 1; id < quests.Length; id++)
 			{
 				object row = quests.GetValue(id);
-				if (row == null || ClearRank(user, id) != (int)E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED) continue;
+				if (!IsQuest(row) || ClearRank(user, id) != (int)E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED) continue;
 				int condition = Int(row, "unlockCondition");
 				bool met = condition == UnlockQuest ? ClearRank(user, Int(row, "unlockConditionTargetID")) >= (int)E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED
 					: condition == UnlockRank && user.Rank >= Int(row, "unlockConditionTargetNumber");
