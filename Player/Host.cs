@@ -35,7 +35,8 @@ namespace Player
 		}
 
 		/// <summary>Finds an active object by its path from a root ("UI Root/Panel/Button"), without
-		/// making anything; a name alone finds the first active object of that name.</summary>
+		/// making anything; a name alone finds the first active object of that name. "Name#n" in a
+		/// path is the n-th (from 0) active object of that name there.</summary>
 		public static GameObject Find(string path)
 		{
 			string[] parts = path.Trim('/').Split('/');
@@ -44,7 +45,9 @@ namespace Player
 			GameObject found = null;
 			foreach (string part in parts)
 			{
-				found = level.FirstOrDefault(g => g.activeInHierarchy && g.name == part);
+				int hash = part.LastIndexOf('#'), nth = 0;
+				string name = hash > 0 && int.TryParse(part.Substring(hash + 1), out nth) ? part.Substring(0, hash) : part;
+				found = level.Where(g => g.activeInHierarchy && g.name == name).Skip(nth).FirstOrDefault();
 				if (found == null) return null;
 				level = found.transform.Cast<Transform>().Select(t => t.gameObject);
 			}
