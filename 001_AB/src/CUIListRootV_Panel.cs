@@ -220,6 +220,11 @@ public class CUIListRootV_Panel : CUIParts {
 		dragUIPanel.clipRange = new Vector4(dragUIPanel.clipRange.x, -posY, dragUIPanel.clipRange.z, dragUIPanel.clipRange.w);
 	}
 
+	// ドラッグパネルを先頭の位置に戻す(並べ直して中身が減った時など)
+	protected void ResetPositionDraggablePanel() {
+		SetScrollbarValue(0f);
+	}
+
 	// 次のLateUpdateでスクロール位置を設定する(並べ直した後の大きさで設定するため)
 	public void SetScrollbarValueLate(float value) {
 		surrogate.callbackLateUpdateFuncOnce += () => {
