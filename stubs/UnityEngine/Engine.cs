@@ -73,7 +73,8 @@ namespace UnityEngine
 				try { t = a.GetType(name, false); } catch { continue; }
 				if (t != null) return t;
 			}
-			return null;
+			// As in Unity, an engine class goes by its plain name too (GetComponent("BoxCollider")).
+			return name.Contains(".") ? null : typeof(Engine).Assembly.GetType("UnityEngine." + name, false);
 		}
 
 		internal static bool CanMake(Type type)

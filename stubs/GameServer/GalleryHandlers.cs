@@ -1,0 +1,51 @@
+// Stand-in for the game's server: the galleries' records (part gallery). The item gallery reads
+// the item flags of the SYNC_PLAYER reply (ITEM_CORE_FLAG: an item the player has had, one bit an
+// item ID), the skill card gallery reads the same flags, the costume gallery the costume flags
+// (COSTUME_GALLERY_CORE_FLAG: one bit a costume ID). The server marks an item when the player has
+// held it in a container and a costume when one of the player's containers has worn it; a mark
+// stays when the container is gone (sold, used as a material).
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+	public sealed partial class User
+	{
+		/// <summary>The item IDs the player has had (the item gallery's flags).</summary>
+		public List<int> GalleryItems = new List<int>();
+		/// <summary>The costume IDs the player has had (the costume gallery's flags).</summary>
+		public List<int> GalleryCostumes = new List<int>();
+	}
+
+	public static class GalleryHandlers
+	{
+		const int ItemFlagBytes = 250;			// CItemData.NUM_ITEM_FLAG_BYTE
+		const int CostumeFlagBytes = 38;		// CCostumeGalleryData.NUM_COSTUME_FLAG_BYTE
+
+		[Handles(E_PROTO.SYNC_PLAYER)]
+		static void SyncPlayer(S_SEND_SYNC_PLAYER_DATA request, S_RECV_SYNC_PLAYER_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (user == null) return;
+			Mark(user.GalleryItems, user.Containers.Select(c => c.ItemId));
+			Mark(user.GalleryCostumes, user.Containers.Select(c => c.CostumeId));
+			reply.ITEM_CORE_FLAG = Flags(user.GalleryItems, ItemFlagBytes);
+			reply.COSTUME_GALLERY_CORE_FLAG = Flags(user.GalleryCostumes, CostumeFlagBytes);
+		}
+
+		static void Mark(List<int> marked, IEnumerable<int> ids)
+		{
+			foreach (int id in ids)
+				if (id > 0 && !marked.Contains(id)) marked.Add(id);
+		}
+
+		/// <summary>The IDs as the client's flag bytes: ID n is bit n % 8 of byte n / 8.</summary>
+		public static byte[] Flags(IEnumerable<int> ids, int length)
+		{
+			var flags = new byte[length];
+			foreach (int id in ids)
+				if (id >> 3 < length) flags[id >> 3] |= (byte)(1 << (id & 7));
+			return flags;
+		}
+	}
+}
