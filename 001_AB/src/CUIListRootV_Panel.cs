@@ -220,6 +220,12 @@ public class CUIListRootV_Panel : CUIParts {
 		dragUIPanel.clipRange = new Vector4(dragUIPanel.clipRange.x, -posY, dragUIPanel.clipRange.z, dragUIPanel.clipRange.w);
 	}
 
+	// ドラッグパネルを先頭の位置に戻す(並べ直した後、スクロールしていない位置から表示する)
+	protected void ResetPositionDraggablePanel() {
+		dragPanel.transform.SetLocalPosY(0f);
+		dragUIPanel.clipRange = new Vector4(dragUIPanel.clipRange.x, 0f, dragUIPanel.clipRange.z, dragUIPanel.clipRange.w);
+	}
+
 	// 次のLateUpdateでスクロール位置を設定する(並べ直した後の大きさで設定するため)
 	public void SetScrollbarValueLate(float value) {
 		surrogate.callbackLateUpdateFuncOnce += () => {
