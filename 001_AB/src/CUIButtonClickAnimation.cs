@@ -84,6 +84,14 @@ public class CUIButtonClickAnimation : MonoBehaviour
         clickSE = SE_ID.CURSOR01;
 
         isAnimBigToNormal = false;
+
+        // The button prefabs have their CUIButton's click call OnClickAnimation; a button whose
+        // CUIButton has no click yet gets that link here.
+        CUIButton button = GetComponent<CUIButton>();
+        if (button != null && button.onClick.Count == 0)
+        {
+            button.onClick.Add(new EventDelegate(this, "OnClickAnimation"));
+        }
     }
 
     // アニメーションの更新
