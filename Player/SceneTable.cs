@@ -1,6 +1,7 @@
 // The host's scene table: each scene name the game loads, mapped to the objects the scene holds.
 // An entry is "Class" (a root object of that name holding that component), "Name=ClassA+ClassB"
-// (a named root object holding those components) or "Name=" (a named blank object). The scenes
+// (a named root object holding those components), "Name=" (a named blank object) or "-Root/Path"
+// (the object at that path under an earlier root, saved inactive in the scene). The scenes
 // themselves were not written: their objects are placeholders (see shared/DESIGN.md).
 // Each part lists its scenes in its own file under Scenes/.
 using System;
@@ -44,7 +45,7 @@ namespace Player
 		/// <summary>The classes a scene names that the build does not hold.</summary>
 		public static IEnumerable<string> MissingClasses(Scene scene)
 		{
-			return scene.entries.SelectMany(Classes).Where(c => FindClass(c) == null);
+			return scene.entries.Where(e => !e.StartsWith("-")).SelectMany(Classes).Where(c => FindClass(c) == null);
 		}
 
 		static IEnumerable<string> Classes(string entry)
@@ -62,6 +63,12 @@ namespace Player
 			if (missing.Length > 0) Console.WriteLine("[Player] scene " + sceneName + ": classes not in the build: " + string.Join(", ", missing));
 			foreach (string entry in scene.entries)
 			{
+				if (entry.StartsWith("-"))
+				{
+					GameObject inactive = GameObject.Find(entry.Substring(1));
+					if (inactive != null) inactive.SetActive(false);
+					continue;
+				}
 				int eq = entry.IndexOf('=');
 				string objectName = eq < 0 ? entry : entry.Substring(0, eq);
 				Type[] types = Classes(entry).Select(FindClass).Where(t => t != null).ToArray();

@@ -6,17 +6,20 @@ namespace Player
 {
 	public static partial class SceneTable
 	{
+		/// <summary>The screen mask (CUIScreenMask) the scenes hold, off until a screen puts it on.</summary>
+		const string ScreenMask = "-UI Root (2D)/Camera/Anchor/Panel/ScreenMask";
+
 		static readonly Scene[] menuScenes =
 		{
-			new Scene("MMPartyScene", "MMScene=CMMPartyScene", "UI Root (2D)="),
-			new Scene("MMGachaScene", "MMScene=CMMGachaScene", "UI Root (2D)="),
-			new Scene("MMGachaMachineScene", "MMScene=CMMGachaMachineScene", "UI Root (2D)=", "Main Camera=", "BG="),
-			new Scene("MMShopScene", "MMScene=CMMShopScene", "UI Root (2D)="),
-			new Scene("MMFriendScene", "MMScene=CMMFriendScene", "UI Root (2D)="),
-			new Scene("MMInfoScene", "MMScene=CMMInfoScene", "UI Root (2D)="),
-			new Scene("MMPresentScene", "MMScene=CMMPresentScene", "UI Root (2D)="),
-			new Scene("MMSystemScene", "MMScene=CMMSystemScene", "UI Root (2D)="),
-			new Scene("MMMedalExchangeScene", "MMScene=CMMMedalExchangeScene", "UI Root (2D)="),
+			new Scene("MMPartyScene", "MMScene=CMMPartyScene", "UI Root (2D)=", ScreenMask),
+			new Scene("MMGachaScene", "MMScene=CMMGachaScene", "UI Root (2D)=", ScreenMask),
+			new Scene("MMGachaMachineScene", "MMScene=CMMGachaMachineScene", "UI Root (2D)=", ScreenMask, "Main Camera=", "BG="),
+			new Scene("MMShopScene", "MMScene=CMMShopScene", "UI Root (2D)=", ScreenMask),
+			new Scene("MMFriendScene", "MMScene=CMMFriendScene", "UI Root (2D)=", ScreenMask),
+			new Scene("MMInfoScene", "MMScene=CMMInfoScene", "UI Root (2D)=", ScreenMask),
+			new Scene("MMPresentScene", "MMScene=CMMPresentScene", "UI Root (2D)=", ScreenMask),
+			new Scene("MMSystemScene", "MMScene=CMMSystemScene", "UI Root (2D)=", ScreenMask),
+			new Scene("MMMedalExchangeScene", "MMScene=CMMMedalExchangeScene", "UI Root (2D)=", ScreenMask),
 		};
 	}
 }
