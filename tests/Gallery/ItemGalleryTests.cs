@@ -1,0 +1,64 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Job 1: the item gallery ("ItemGallery") shows each category's count of items had out of all, pages
+// through a category's items (25 a page), shows the detail of an item the player has had and hides
+// the others; the page buttons stop at the ends.
+public class ItemGalleryTests
+{
+	const string Page = "ListRoot_Page(Clone)/";
+
+	static GameObject[] Cells()
+	{
+		return Player.Host.Find(GalleryFlow.Panel + "ListRoot_Page(Clone)").transform.Cast<Transform>()
+			.Where(t => t.name == "ItemCell(Clone)" && t.gameObject.activeInHierarchy).Select(t => t.gameObject).ToArray();
+	}
+
+	static bool Hidden(GameObject cell) { return cell.transform.Find("SprHide").gameObject.activeSelf; }
+
+	[Fact]
+	public void PagesThroughACategoryAndShowsTheItemsThePlayerHasHad()
+	{
+		GalleryFlow.LogIn(new[] { 4, 9, 31, 1 });
+		GalleryFlow.Open("ItemGallery");
+		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "アイテム"), NetFlow.Screen());
+		// Columns: materials, supplies, weapons, protectors, accessories, partners.
+		Assert.Equal(new[] { "3", "0", "1", "0", "0", "0" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblMyCount"));
+		Assert.Equal(new[] { "26", "1", "5", "1", "1", "0" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblAllCount"));
+
+		// The materials' column (a category the player has items of) opens its first page.
+		Player.Host.Tap(GalleryFlow.Panel + "ListRootV_Panel(Clone)/DragPanel/ItemGalleryColumn(Clone)#0");
+		Assert.True(Session.RunUntil(() => GalleryFlow.Label(Page + "Page/BtnPage/LblPage") == "1/2"), NetFlow.Screen());
+		Assert.Equal("3", GalleryFlow.Label("GalleryBack(Clone)/Complete/LblMyCount"));
+		GameObject[] cells = Cells();
+		Assert.Equal(25, cells.Length);
+		Assert.Equal(new[] { false, true, true, false }, cells.Take(4).Select(Hidden).ToArray());	// items 4, 5, 6, 9
+
+		// An item never had shows nothing; one had shows its detail, closed by a tap beside it.
+		Player.Host.Tap(GalleryFlow.Panel + Page + "ItemCell(Clone)#1");
+		Player.Host.Frames(30);
+		Assert.Null(Player.Host.Find(GalleryFlow.Panel + "DialogItemDetail(Clone)"));
+		Player.Host.Tap(GalleryFlow.Panel + Page + "ItemCell(Clone)#0");
+		Assert.True(Session.RunUntil(() => GalleryFlow.Label("DialogItemDetail(Clone)/Item/LblName") == "ニューズ"), NetFlow.Screen());
+		Assert.Equal("木の実", GalleryFlow.Label("DialogItemDetail(Clone)/Detail/NotEquipment/LblExplain"));
+		Player.Host.Tap(GalleryFlow.Panel + "DialogItemDetail(Clone)/ScreenMask");
+		Assert.True(Session.RunUntil(() => Player.Host.Find(GalleryFlow.Panel + "DialogItemDetail(Clone)") == null), NetFlow.Screen());
+
+		// The last page holds the 26th material; there the buttons onward are gone, and a page
+		// turn past the end stays.
+		Assert.Null(GalleryFlow.Button(CUIManager.UI_PARTS_ID.MM_ITEM_GALLERY_LIST, (int)CUIListRoot_Page<CItemGalleryPageElement>.COMMAND.LEFT));
+		GalleryFlow.Press(CUIManager.UI_PARTS_ID.MM_ITEM_GALLERY_LIST, (int)CUIListRoot_Page<CItemGalleryPageElement>.COMMAND.RIGHT);
+		Assert.Equal("2/2", GalleryFlow.Label(Page + "Page/BtnPage/LblPage"));
+		cells = Cells();
+		Assert.Single(cells);
+		Assert.False(Hidden(cells[0]));		// item 31, the player's
+		Assert.Null(GalleryFlow.Button(CUIManager.UI_PARTS_ID.MM_ITEM_GALLERY_LIST, (int)CUIListRoot_Page<CItemGalleryPageElement>.COMMAND.RIGHT));
+		CSingleton<CUIManager>.Instance.CallOnClick(CUIManager.UI_PARTS_ID.MM_ITEM_GALLERY_LIST, (int)CUIListRoot_Page<CItemGalleryPageElement>.COMMAND.RIGHT);
+		Player.Host.Frames(1);
+		Assert.Equal("2/2", GalleryFlow.Label(Page + "Page/BtnPage/LblPage"));
+		GalleryFlow.Press(CUIManager.UI_PARTS_ID.MM_ITEM_GALLERY_LIST, (int)CUIListRoot_Page<CItemGalleryPageElement>.COMMAND.TOP);
+		Assert.Equal("1/2", GalleryFlow.Label(Page + "Page/BtnPage/LblPage"));
+		Assert.Equal(25, Cells().Length);
+	}
+}

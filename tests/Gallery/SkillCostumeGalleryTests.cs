@@ -1,0 +1,64 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Job 2: the skill card gallery ("SkillGallery") lists each character's skill cards the player has
+// had (through the items that carry them) and opens a card's information.
+// Job 3: the costume gallery ("CostumeGallery") lists the costumes the player has had
+// (COSTUME_GALLERY_CORE) and dresses the character in the one chosen.
+public class SkillCostumeGalleryTests
+{
+	[Fact]
+	public void TheSkillGalleryListsTheCardsHadAndOpensOne()
+	{
+		GalleryFlow.LogIn(new[] { 32, 34 });	// the weapons with skill cards 1 (ロロナ's) and 3 (ステルク's)
+		GalleryFlow.Open("SkillGallery");
+		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "スキルカード"), NetFlow.Screen());
+		// Only the characters of the master data are listed: ロロナ (cards 1, 2), ステルク (card 3).
+		Assert.Equal(new[] { "1", "1" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblMyCount"));
+		Assert.Equal(new[] { "2", "1" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblAllCount"));
+
+		GalleryFlow.PressMenu(0);
+		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "ロロナ"), NetFlow.Screen());
+		Assert.Equal("1", GalleryFlow.Label("GalleryBack(Clone)/Complete/LblMyCount"));
+		Assert.Equal("2", GalleryFlow.Label("GalleryBack(Clone)/Complete/LblAllCount"));
+
+		// The card not had opens nothing; the one had shows its information, closed by its button.
+		GalleryFlow.Press(CUIManager.UI_PARTS_ID.SELECT_SKILL, 1);
+		Assert.Null(Player.Host.Find(GalleryFlow.Panel + "SkillCardInformation(Clone)"));
+		GalleryFlow.Press(CUIManager.UI_PARTS_ID.SELECT_SKILL, 0);
+		Assert.Equal("炎の弾で敵を攻撃する", GalleryFlow.Label("SkillCardInformation(Clone)/SkillLabel"));
+		CSingleton<CUIManager>.Instance.CallOnClick(CUIManager.UI_PARTS_ID.SELECT_SKILL, (int)CUISelectSkill.COMMAND.CLOSE);
+		Assert.True(Session.RunUntil(() => Player.Host.Find(GalleryFlow.Panel + "SkillCardInformation(Clone)") == null), NetFlow.Screen());
+
+		// Back to the characters.
+		GalleryFlow.Press(CUIManager.UI_PARTS_ID.SELECT_SKILL, (int)CUISelectSkill.COMMAND.CANCEL);
+		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "スキルカード"), NetFlow.Screen());
+	}
+
+	[Fact]
+	public void TheCostumeGalleryListsTheCostumesHadAndDressesTheCharacter()
+	{
+		GalleryFlow.LogIn(new int[0], new[] { 3 });	// ロロナ's second costume, worn by a protector
+		GalleryFlow.Open("CostumeGallery");
+		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "ドレスアップ"), NetFlow.Screen());
+		Assert.Equal(new[] { "1", "0" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblMyCount"));
+		Assert.Equal(new[] { "2", "1" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblAllCount"));
+
+		GalleryFlow.PressMenu(0);
+		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "ロロナ"), NetFlow.Screen());
+		Assert.Equal("1", GalleryFlow.Label("GalleryBack(Clone)/Complete/LblMyCount"));
+
+		// Her first costume is not had: nothing opens. The second dresses her model.
+		GalleryFlow.Press(CUIManager.UI_PARTS_ID.SELECT_COSTUME, 0);
+		Assert.Null(Player.Host.Find(GalleryFlow.Panel + "DressUpModel(Clone)"));
+		GalleryFlow.Press(CUIManager.UI_PARTS_ID.SELECT_COSTUME, 1);
+		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "よそいきの服"), NetFlow.Screen());
+		Assert.True(Session.RunUntil(() => UnityEngine.Object.FindObjectsOfType<CModel>().Any()), NetFlow.Screen());
+		Assert.Equal("charamdl_0102(Clone)", UnityEngine.Object.FindObjectsOfType<CModel>().Single().name);
+
+		// The dress-up's return goes back to her costumes.
+		CSingleton<CUIManager>.Instance.CallOnClick(CUIManager.UI_PARTS_ID.SELECT_COSTUME, (int)CUISelectCostume.COMMAND.CLOSE);
+		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "ロロナ"), NetFlow.Screen());
+	}
+}
