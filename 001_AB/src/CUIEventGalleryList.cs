@@ -76,6 +76,14 @@ public class CUIEventGalleryList : CUIListRootV_Panel
 			// The row index becomes the click id. The controller maps it back through its event ID
 			// list.
 			go.GetComponent<CUIOnClick>().userId = i;
+			// 行のクリックはこのリストへ届く（行のプレハブが持つつながり）
+			CUIOnClick onClick = go.GetComponent<CUIOnClick>();
+			CUIButton button = go.GetComponent<CUIButton>();
+			if( button != null && button.onClick.Count == 0 )
+			{
+				onClick.uiPartsId = uiPartsId;
+				button.onClick.Add( new EventDelegate( onClick, "UIOnClick" ) );
+			}
 			itemList.Add( go );
 		}
 		

@@ -199,6 +199,14 @@ public class CUIEventGalleryMenuList : CUIListRootV_Panel
 			// userId keeps the table index even when earlier rows were skipped, so clicks map back
 			// to the original data.
 			buttonTransform.GetComponent<CUIOnClick>().userId = i;
+			// ボタンのクリックはこのリストへ届く（ボタンのプレハブが持つつながり）
+			CUIOnClick onClick = buttonTransform.GetComponent<CUIOnClick>();
+			CUIButton button = buttonTransform.GetComponent<CUIButton>();
+			if( button != null && button.onClick.Count == 0 )
+			{
+				onClick.uiPartsId = uiPartsId;
+				button.onClick.Add( new EventDelegate( onClick, "UIOnClick" ) );
+			}
 
 			Transform numTransform = go.transform.FindChild("Complete");
 			bool bCollider = false;

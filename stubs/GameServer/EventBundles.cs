@@ -61,6 +61,8 @@ namespace GameServer
 			for (int i = 0; i < CharacterNum; i++) fixedData.CharacterData.SimpleList.Add(new CEventFixedCharacterData.Simple { FixedID = i, bBUC = true });
 			fixedData.StillTexData.FileNameList.Add("dummy");
 			fixedData.StillData.SimpleList.Add(new CEventFixedStillData.Simple());
+			// The still gallery's one still (part gallery): shown once the plain event was seen.
+			fixedData.StillData.SimpleList.Add(new CEventFixedStillData.Simple { TriggerEventID = PlainEventID, SortNo = 1 });
 
 			var fixedCheck = ScriptableObject.CreateInstance<CEventFixedCheckData>();
 			fixedCheck.MainStoryData.EpisodeNameList.AddRange(new[] { "", "第1話" });

@@ -28,7 +28,7 @@ public class ItemGalleryTests
 		Assert.Equal(new[] { "26", "1", "5", "1", "1", "0" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblAllCount"));
 
 		// The materials' column (a category the player has items of) opens its first page.
-		Player.Host.Tap(GalleryFlow.Panel + "ListRootV_Panel(Clone)/DragPanel/ItemGalleryColumn(Clone)#0");
+		GalleryFlow.Tap("ListRootV_Panel(Clone)/DragPanel/ItemGalleryColumn(Clone)#0");
 		Assert.True(Session.RunUntil(() => GalleryFlow.Label(Page + "Page/BtnPage/LblPage") == "1/2"), NetFlow.Screen());
 		Assert.Equal("3", GalleryFlow.Label("GalleryBack(Clone)/Complete/LblMyCount"));
 		GameObject[] cells = Cells();
@@ -36,28 +36,28 @@ public class ItemGalleryTests
 		Assert.Equal(new[] { false, true, true, false }, cells.Take(4).Select(Hidden).ToArray());	// items 4, 5, 6, 9
 
 		// An item never had shows nothing; one had shows its detail, closed by a tap beside it.
-		Player.Host.Tap(GalleryFlow.Panel + Page + "ItemCell(Clone)#1");
-		Player.Host.Frames(30);
-		Assert.Null(Player.Host.Find(GalleryFlow.Panel + "DialogItemDetail(Clone)"));
-		Player.Host.Tap(GalleryFlow.Panel + Page + "ItemCell(Clone)#0");
+		GalleryFlow.Tap(Page + "ItemCell(Clone)#1");
+		Assert.False(GalleryFlow.Shown("DialogItemDetail(Clone)"));
+		GalleryFlow.Tap(Page + "ItemCell(Clone)#0");
 		Assert.True(Session.RunUntil(() => GalleryFlow.Label("DialogItemDetail(Clone)/Item/LblName") == "ニューズ"), NetFlow.Screen());
 		Assert.Equal("木の実", GalleryFlow.Label("DialogItemDetail(Clone)/Detail/NotEquipment/LblExplain"));
-		Player.Host.Tap(GalleryFlow.Panel + "DialogItemDetail(Clone)/ScreenMask");
-		Assert.True(Session.RunUntil(() => Player.Host.Find(GalleryFlow.Panel + "DialogItemDetail(Clone)") == null), NetFlow.Screen());
+		GalleryFlow.Tap("DialogItemDetail(Clone)/ScreenMask");
+		Assert.True(Session.RunUntil(() => !GalleryFlow.Shown("DialogItemDetail(Clone)")), NetFlow.Screen());
 
-		// The last page holds the 26th material; there the buttons onward are gone, and a page
-		// turn past the end stays.
-		Assert.Null(GalleryFlow.Button(CUIManager.UI_PARTS_ID.MM_ITEM_GALLERY_LIST, (int)CUIListRoot_Page<CItemGalleryPageElement>.COMMAND.LEFT));
-		GalleryFlow.Press(CUIManager.UI_PARTS_ID.MM_ITEM_GALLERY_LIST, (int)CUIListRoot_Page<CItemGalleryPageElement>.COMMAND.RIGHT);
+		// The last page holds the 26th material; there the buttons onward are gone, and the page
+		// stays when turned past the end.
+		Assert.False(GalleryFlow.Shown(Page + "Page/BtnLeft"));
+		GalleryFlow.Tap(Page + "Page/BtnRight");
 		Assert.Equal("2/2", GalleryFlow.Label(Page + "Page/BtnPage/LblPage"));
 		cells = Cells();
 		Assert.Single(cells);
 		Assert.False(Hidden(cells[0]));		// item 31, the player's
-		Assert.Null(GalleryFlow.Button(CUIManager.UI_PARTS_ID.MM_ITEM_GALLERY_LIST, (int)CUIListRoot_Page<CItemGalleryPageElement>.COMMAND.RIGHT));
+		Assert.False(GalleryFlow.Shown(Page + "Page/BtnRight"));
+		Assert.False(GalleryFlow.Shown(Page + "Page/BtnLast"));
 		CSingleton<CUIManager>.Instance.CallOnClick(CUIManager.UI_PARTS_ID.MM_ITEM_GALLERY_LIST, (int)CUIListRoot_Page<CItemGalleryPageElement>.COMMAND.RIGHT);
 		Player.Host.Frames(1);
 		Assert.Equal("2/2", GalleryFlow.Label(Page + "Page/BtnPage/LblPage"));
-		GalleryFlow.Press(CUIManager.UI_PARTS_ID.MM_ITEM_GALLERY_LIST, (int)CUIListRoot_Page<CItemGalleryPageElement>.COMMAND.TOP);
+		GalleryFlow.Tap(Page + "Page/BtnTop");
 		Assert.Equal("1/2", GalleryFlow.Label(Page + "Page/BtnPage/LblPage"));
 		Assert.Equal(25, Cells().Length);
 	}

@@ -18,21 +18,22 @@ public class SkillCostumeGalleryTests
 		Assert.Equal(new[] { "1", "1" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblMyCount"));
 		Assert.Equal(new[] { "2", "1" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblAllCount"));
 
-		GalleryFlow.PressMenu(0);
+		GalleryFlow.Tap("ListRootV_Panel(Clone)/DragPanel/GalleryCommand(Clone)#0/Button");
 		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "ロロナ"), NetFlow.Screen());
 		Assert.Equal("1", GalleryFlow.Label("GalleryBack(Clone)/Complete/LblMyCount"));
 		Assert.Equal("2", GalleryFlow.Label("GalleryBack(Clone)/Complete/LblAllCount"));
 
 		// The card not had opens nothing; the one had shows its information, closed by its button.
-		GalleryFlow.Press(CUIManager.UI_PARTS_ID.SELECT_SKILL, 1);
-		Assert.Null(Player.Host.Find(GalleryFlow.Panel + "SkillCardInformation(Clone)"));
-		GalleryFlow.Press(CUIManager.UI_PARTS_ID.SELECT_SKILL, 0);
+		GalleryFlow.Tap("ListRootV_Panel(Clone)/DragPanel/SkillListItem(Clone)#1");
+		Assert.False(GalleryFlow.Shown("SkillCardInformation(Clone)"));
+		GalleryFlow.Tap("ListRootV_Panel(Clone)/DragPanel/SkillListItem(Clone)#0");
 		Assert.Equal("炎の弾で敵を攻撃する", GalleryFlow.Label("SkillCardInformation(Clone)/SkillLabel"));
+		// (the card's prefab has its touch report CLOSE; the placeholder holds no such link)
 		CSingleton<CUIManager>.Instance.CallOnClick(CUIManager.UI_PARTS_ID.SELECT_SKILL, (int)CUISelectSkill.COMMAND.CLOSE);
-		Assert.True(Session.RunUntil(() => Player.Host.Find(GalleryFlow.Panel + "SkillCardInformation(Clone)") == null), NetFlow.Screen());
+		Assert.True(Session.RunUntil(() => !GalleryFlow.Shown("SkillCardInformation(Clone)")), NetFlow.Screen());
 
 		// Back to the characters.
-		GalleryFlow.Press(CUIManager.UI_PARTS_ID.SELECT_SKILL, (int)CUISelectSkill.COMMAND.CANCEL);
+		GalleryFlow.Tap("MainHeader(Clone)/BtnLeft");
 		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "スキルカード"), NetFlow.Screen());
 	}
 
@@ -45,20 +46,20 @@ public class SkillCostumeGalleryTests
 		Assert.Equal(new[] { "1", "0" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblMyCount"));
 		Assert.Equal(new[] { "2", "1" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblAllCount"));
 
-		GalleryFlow.PressMenu(0);
+		GalleryFlow.Tap("ListRootV_Panel(Clone)/DragPanel/GalleryCommand(Clone)#0/Button");
 		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "ロロナ"), NetFlow.Screen());
 		Assert.Equal("1", GalleryFlow.Label("GalleryBack(Clone)/Complete/LblMyCount"));
 
 		// Her first costume is not had: nothing opens. The second dresses her model.
-		GalleryFlow.Press(CUIManager.UI_PARTS_ID.SELECT_COSTUME, 0);
-		Assert.Null(Player.Host.Find(GalleryFlow.Panel + "DressUpModel(Clone)"));
-		GalleryFlow.Press(CUIManager.UI_PARTS_ID.SELECT_COSTUME, 1);
+		GalleryFlow.Tap("ListRootV_Panel(Clone)/DragPanel/CostumeListItem(Clone)#0");
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<CModel>());
+		GalleryFlow.Tap("ListRootV_Panel(Clone)/DragPanel/CostumeListItem(Clone)#1");
 		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "よそいきの服"), NetFlow.Screen());
 		Assert.True(Session.RunUntil(() => UnityEngine.Object.FindObjectsOfType<CModel>().Any()), NetFlow.Screen());
 		Assert.Equal("charamdl_0102(Clone)", UnityEngine.Object.FindObjectsOfType<CModel>().Single().name);
 
 		// The dress-up's return goes back to her costumes.
-		CSingleton<CUIManager>.Instance.CallOnClick(CUIManager.UI_PARTS_ID.SELECT_COSTUME, (int)CUISelectCostume.COMMAND.CLOSE);
+		GalleryFlow.Tap("MainHeader(Clone)/BtnLeft");
 		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "ロロナ"), NetFlow.Screen());
 	}
 }
