@@ -4,22 +4,10 @@ using System.Linq;
 using GameServer;
 using UnityEngine;
 
-// Test helper of part net: the title, sign-in and log-in screens' controls, and a data folder as
+// Test helper of part net: the title's touch, a press on a screen's button, and a data folder as
 // an earlier start leaves it.
 static class NetFlow
 {
-	const string Panel = "UI Root (2D)/Camera/Anchor/Panel/";
-	/// <summary>The user-policy screen's buttons: read the policy, agree, disagree (the first
-	/// active one is tapped).</summary>
-	public const string PolicyPanel = Panel + "UserPolicyNotification(Clone)";
-	public const string PolicyButton = PolicyPanel + "/MenuButton(Clone)";
-	/// <summary>A message dialog's buttons (yes first).</summary>
-	public const string Dialog = Panel + "MsgDialog_Panel(Clone)";
-	public const string DialogButton = Dialog + "/Window/DialogButton(Clone)";
-	/// <summary>The name entry's buttons: decide, then yes and no to confirm.</summary>
-	public const string Keyboard = Panel + "ScreenKeyboardInput(Clone)";
-	public const string KeyboardButton = Keyboard + "/MenuButton(Clone)";
-
 	public static string Scene { get { return Application.loadedLevelName; } }
 
 	/// <summary>The scene and what it shows (a failed wait's message).</summary>
@@ -50,36 +38,26 @@ static class NetFlow
 		PlayerPrefsManager.PPSave();
 	}
 
-	/// <summary>Whether the screen part at the path is there and its tweens (opening, a button's
-	/// click) have ended, so that it takes a tap.</summary>
-	public static bool Settled(string path)
+	/// <summary>The active button of the screen part that reports that user id, or null.</summary>
+	public static CUIButtonClickAnimation Button(CUIManager.UI_PARTS_ID parts, int userId)
 	{
-		GameObject go = Player.Host.Find(path);
-		return go != null && go.GetComponentsInChildren<UITweener>().All(t => !t.enabled);
+		return UnityEngine.Object.FindObjectsOfType<CUIButtonClickAnimation>().FirstOrDefault(b =>
+			b.gameObject.activeInHierarchy && b.onClick != null && b.onClick.uiPartsId == parts && b.onClick.userId == userId);
 	}
 
-	/// <summary>Waits until the part at the path takes a tap (its tweens start on the frame after it
-	/// opens), then taps it.</summary>
-	public static bool TapWhenSettled(string path, string at = null)
+	/// <summary>A press on the screen part's button that reports that user id, once the part has
+	/// opened: the button's click (what its prefab wires NGUI's click to: the placeholders hold no
+	/// such wiring), or, where the placeholder part holds no such button, the report its CUIOnClick
+	/// makes.</summary>
+	public static bool Press(CUIManager.UI_PARTS_ID parts, int userId)
 	{
 		Player.Host.Frames(2);
-		bool settled = Session.RunUntil(() => Settled(path));
-		Player.Host.Tap(at ?? path);
-		return settled;
-	}
-
-	/// <summary>Taps the n-th (0 first) active child of that name under the parent path.</summary>
-	public static void TapNth(string parent, string name, int n)
-	{
-		GameObject go = Player.Host.Find(parent).transform.Cast<Transform>()
-			.Where(t => t.gameObject.activeInHierarchy && t.name == name).ElementAt(n).gameObject;
-		UICamera.Tap(go);
+		bool opened = Session.RunUntil(() => Button(parts, userId) != null
+			&& Button(parts, userId).transform.root.GetComponentsInChildren<UITweener>().All(t => !t.enabled), 60);
+		CUIButtonClickAnimation button = Button(parts, userId);
+		if (button != null) button.OnClickAnimation();
+		else CSingleton<CUIManager>.Instance.CallOnClick(parts, userId);
 		Player.Host.Frames(1);
-	}
-
-	public static int ActiveChildren(string path)
-	{
-		GameObject go = Player.Host.Find(path);
-		return go == null ? 0 : go.transform.Cast<Transform>().Count(t => t.gameObject.activeInHierarchy && t.name == "MenuButton(Clone)");
+		return opened || button == null;
 	}
 }
