@@ -1,0 +1,74 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Part ui, job "fade, loading overlay, sound": the title's fade-out runs CFade over its 0.3 s
+// before the version check shows the connecting overlay; a scene change through CSceneManager
+// takes the free path (no Pro licence: no fade); the volumes set on the options screen
+// (CUIMMSystemOption, saved by CSoundManager when the screen is left) are kept across a restart.
+public class FadeSoundTests
+{
+	[Fact]
+	public void TheTitleFadesOutOverItsTimeThenShowsConnecting()
+	{
+		Session.Start();
+		PlayerPrefsManager.SetPPInt("USER_POLICY", 1);
+		// Touches until the title takes one: its fade-out starts (from clear).
+		Assert.True(Session.RunUntil(() => Player.Host.Tap("CTitle") && CFade.Instance.IsFadeOut() && CFade.Instance.IsFade(), 300));
+		UISprite fade = CUIRoot2DTop.Instance.GetGoUIRoot2DTopPanel().transform.FindChild("SprFade").GetComponent<UISprite>();
+		Assert.True(fade.color.a < 0.5f);
+
+		// 0.3 s at 30 frames a second: still fading after 8 frames, done (black) after 10.
+		Player.Host.Frames(8);
+		Assert.True(CFade.Instance.IsFade());
+		Player.Host.Frames(2);
+		Assert.False(CFade.Instance.IsFade());
+		Assert.True(CFade.Instance.IsFadeOut());
+		Assert.Equal(1f, fade.color.a);
+
+		CUILoadingController loading = CUIRoot2DTop.Instance.GetUILoading();
+		Assert.True(Session.RunUntil(() => loading.IsActive() && loading.currentType == CUILoadingController.TYPE.CONNECTING, 30));
+	}
+
+	[Fact]
+	public void ASceneChangeTakesTheFreePathWithoutAFade()
+	{
+		Session.Start();
+		// The title's own fade-in first; then the change: with a fade CSceneManager would start
+		// one at once (LoadScene fades out before it activates the scene).
+		Assert.True(Session.RunUntil(() => CFade.Instance.IsFade(), 30));
+		Assert.True(Session.RunUntil(() => !CFade.Instance.IsFade(), 60));
+		CSceneManager.Instance.LoadScene(CSceneManager.SCENE.LOGIN_BONUS);
+		Assert.False(CFade.Instance.IsFade());
+		Player.Host.Frames(1);
+		Assert.Equal("LoginBonus", Application.loadedLevelName);
+		Assert.Equal(CSceneManager.SCENE.LOGIN_BONUS, CSceneManager.Instance.GetCurrentScene());
+	}
+
+	[Fact]
+	public void TheOptionScreensVolumesAreKeptAcrossARestart()
+	{
+		string data = Session.Start();
+		Assert.Equal(VOLUME.MAX, CSoundManager.Instance.GetVolumeBGM());
+		var option = CSingleton<CUIManager>.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.MM_SYSTEM_OPTION) as CUIMMSystemOption;
+		option.Create(new CUIMMSystemOption.Description());
+		// The menu scenes update their screen each frame (CMainMenuSceneBase.Update).
+		System.Action frame = () => { option.Update(); Player.Host.Frames(1); };
+		Transform sliders = option.uiPartsList[1].transform.FindChild("BaseSprite");
+		sliders.FindChild("BGMVolumeSlider").GetComponent<UISlider>().value = 0.3f;
+		sliders.FindChild("SEVolumeSlider").GetComponent<UISlider>().value = 0f;
+		frame();
+		Assert.Equal("3", sliders.FindChild("BGMValueLabel").GetComponent<UILabel>().text);
+		Assert.Equal("OFF", sliders.FindChild("SEValueLabel").GetComponent<UILabel>().text);
+		Assert.Equal(VOLUME.LV_3, CSoundManager.Instance.GetVolumeBGM());
+
+		// Leaving the screen (the header's return) saves the volumes.
+		Assert.True(Session.RunUntil(() => UiPress.Press(CUIManager.UI_PARTS_ID.MM_SYSTEM_OPTION, -1), 30));
+		Player.Host.Frames(15);
+
+		Session.Start(dataFolder: data);
+		Assert.Equal(VOLUME.LV_3, CSoundManager.Instance.GetVolumeBGM());
+		Assert.Equal(VOLUME.MUTE, CSoundManager.Instance.GetVolumeSE());
+		Assert.Equal(VOLUME.MAX, CSoundManager.Instance.GetVolumeVoice());
+	}
+}
