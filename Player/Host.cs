@@ -66,7 +66,7 @@ namespace Player
 		public static bool Tap(string target)
 		{
 			GameObject go = Find(target);
-			if (go != null) { if (UICamera.Tap(go)) ButtonPrefabs.Clicked(go); }
+			if (go != null) UICamera.Tap(go);
 			else GUIHost.Tap(target);
 			Frames(1);
 			return go != null || GUIHost.Shown.Contains("[button] " + target);
