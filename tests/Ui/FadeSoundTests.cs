@@ -1,11 +1,11 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 // Part ui, job "fade, loading overlay, sound": the title's fade-out runs CFade over its 0.3 s
-// before the version check shows the connecting overlay; a scene change through CSceneManager
-// takes the free path (no Pro licence: no fade); the volumes set on the options screen
-// (CUIMMSystemOption, saved by CSoundManager when the screen is left) are kept across a restart.
+// before the version check shows the connecting overlay, which CNetMgr then shows while a request
+// is out; a scene change through CSceneManager takes the free path (no Pro licence: no fade); the
+// volumes set on the options screen (CUIMMSystemOption, saved by CSoundManager when the screen is
+// left) are kept across a restart.
 public class FadeSoundTests
 {
 	[Fact]
@@ -28,6 +28,13 @@ public class FadeSoundTests
 
 		CUILoadingController loading = CUIRoot2DTop.Instance.GetUILoading();
 		Assert.True(Session.RunUntil(() => loading.IsActive() && loading.currentType == CUILoadingController.TYPE.CONNECTING, 30));
+
+		// Once the version reply has let the game in, the overlay is CNetMgr's: put away when no
+		// request is out, shown again while the title's next one (the sign-in's) is.
+		Assert.True(Session.RunUntil(() => CNetMgr.Instance.IsAppEntry() && !loading.IsActive(), 120));
+		Assert.True(Session.RunUntil(() => loading.IsActive() || Application.loadedLevelName != "Title", 120));
+		Assert.Equal("Title", Application.loadedLevelName);
+		Assert.Equal(CUILoadingController.TYPE.CONNECTING, loading.currentType);
 	}
 
 	[Fact]
