@@ -10,7 +10,6 @@ public class CUIListRootV_Panel : CUIParts {
 
 	public class Description {
 		public List<GameObject>		item;
-		public bool					disableScrollbar	= false;
 
 		public CUIDescriptionPosSize	scr					= new CUIDescriptionPosSize(0f, 0f, 300f, 200f);
 		public CUIDescriptionVec2		padding				= new CUIDescriptionVec2(0f, 0f);
@@ -68,16 +67,8 @@ public class CUIListRootV_Panel : CUIParts {
 			scrollbarWhiteBase = true;
 			return this;
 		}
-		public Description DisableScrollbar() {
-			disableScrollbar = true;
-			return this;
-		}
 		public Description AnimIn(UI.ANIM_IN a) {
 			animIn = a;
-			return this;
-		}
-		public Description AnimOut(UI.ANIM_OUT a) {
-			animOut = a;
 			return this;
 		}
 	}
@@ -93,7 +84,6 @@ public class CUIListRootV_Panel : CUIParts {
 	protected UISprite				scrollbarBgUISprite;
 
 	protected List<GameObject>		itemList			= null;
-	protected bool					disableScrollbar	= false;
 	protected bool					variableVSize		= false;
 
 	protected Vector2				itemSize			= Vector2.zero;
@@ -195,7 +185,6 @@ public class CUIListRootV_Panel : CUIParts {
 
 		Reposition();
 
-		disableScrollbar = description.disableScrollbar;
 		SetScrollbarValue(description.initScrollbarValue);
 
 		animIn = description.animIn;
@@ -203,7 +192,7 @@ public class CUIListRootV_Panel : CUIParts {
 		this.SelfClassSetupAnimationIn(typeof(CUIListRootV_Panel));
 
 		surrogate.callbackLateUpdateFuncOnce = () => {
-			scrollbar.SetActive(!disableScrollbar && draggablePanel.shouldMoveVertically);
+			scrollbar.SetActive(draggablePanel.shouldMoveVertically);
 		};
 	}
 
@@ -328,12 +317,10 @@ public class CUIListRootV_Panel : CUIParts {
 		tpa.PlayForward();
 		tweenerMgr.tweenerList.Add(tpa);
 
-		if(!disableScrollbar) {
-			var tps2 = TweenScrollbarAlpha.Begin(scrollbar, time, toAlpha);
-			tps2.from = draggablePanel.shouldMoveVertically ? 1f : 0f;
-			if(isOpen) CUIUtl.Swap(ref tps2.from, ref tps2.to);
-			tps2.PlayForward();
-			tweenerMgr.tweenerList.Add(tps2);
-		}
+		var tps2 = TweenScrollbarAlpha.Begin(scrollbar, time, toAlpha);
+		tps2.from = draggablePanel.shouldMoveVertically ? 1f : 0f;
+		if(isOpen) CUIUtl.Swap(ref tps2.from, ref tps2.to);
+		tps2.PlayForward();
+		tweenerMgr.tweenerList.Add(tps2);
 	}
 }
