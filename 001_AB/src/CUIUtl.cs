@@ -289,7 +289,8 @@ public static class CUIUtl
 	public static Transform GetChildTransform( this Transform trans, string name )
 	{
 		// Depth-first search: each child is matched, and then its own subtree is searched before
-		// its next sibling. Returns null when nothing matches.
+		// its next sibling. When nothing matches, Find answers (null for an object that has no
+		// such child; the engine stand-in's placeholder prefab hands out the child it would hold).
 		foreach( Transform child in trans )
 		{
 			if( child.name == name ) return child;
@@ -301,7 +302,7 @@ public static class CUIUtl
 			}
 		}
 		
-		return null;
+		return trans.Find( name );
 	}
 	
 	/************/

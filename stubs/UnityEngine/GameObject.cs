@@ -101,7 +101,11 @@ namespace UnityEngine
 		{
 			foreach (Component c in components)
 				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-			if (placeholder && Engine.CanMake(type)) return Engine.AddComponent(this, type, true);
+			// Unity's Collider is abstract: a prefab holds a concrete one (the box). A component
+			// class with no public parameterless constructor is made only by the code (its wrapper
+			// adds it), never held by a prefab.
+			if (placeholder && type == typeof(Collider)) type = typeof(BoxCollider);
+			if (placeholder && Engine.CanMake(type) && type.GetConstructor(Type.EmptyTypes) != null) return Engine.AddComponent(this, type, true);
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
@@ -123,7 +127,8 @@ namespace UnityEngine
 				Component found = child.gameObject.GetComponentInChildren(type);
 				if (found != null) return found;
 			}
-			return null;
+			// A placeholder hands out what its prefab would have held, here or below.
+			return placeholder ? GetComponent(type) : null;
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
