@@ -81,11 +81,19 @@ namespace Player
 			Frames(2);
 		}
 
-		/// <summary>Types text into the input field at the path and submits it.</summary>
+		/// <summary>Types text into the input field at the path and submits it. A path that goes on
+		/// from the input to a child names the label the input shows its text on (a prefab's
+		/// label, which a placeholder input does not hold).</summary>
 		public static bool Type(string path, string text)
 		{
 			GameObject go = Find(path);
 			UIInput input = go == null ? null : go.GetComponentInChildren<UIInput>();
+			GameObject label = go != null || path.IndexOf('/') < 0 ? null : GameObject.Find(path);
+			if (input == null && label != null && label.transform.parent != null)
+			{
+				input = label.transform.parent.GetComponents<UIInput>().FirstOrDefault();
+				if (input != null) input.label = label.GetComponent<UILabel>();
+			}
 			if (input == null) return false;
 			input.value = text;
 			Frames(1);

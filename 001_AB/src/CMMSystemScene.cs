@@ -34,6 +34,8 @@ public class CMMSystemScene : CMainMenuSceneBase
 	private List<int> serialCodeIDList = new List<int>();
 	private List<string> serialCodeList = new List<string>();
 	private int selectCollaborationIndex = 0;
+	// コラボのバナー（読み込み中は null でない）
+	private List<int> loadingBannerIDList = null;
 
 	private bool legalOpened = false;
 
@@ -54,6 +56,13 @@ public class CMMSystemScene : CMainMenuSceneBase
 	void Update()
 	{
 		base.Update();
+
+		// コラボのバナーを読み込んでから一覧へ
+		if (loadingBannerIDList != null && !CUIBannerStlLoader.Load(loadingBannerIDList))
+		{
+			loadingBannerIDList = null;
+			TransitionsState((int)STATE.COLLABORATION_LIST);
+		}
 
 		// コラボ一覧（残り時間の更新、告知無しのダイアログを閉じたらトップへ）
 		if (currentState == (int)STATE.COLLABORATION_LIST && mainParts != null && requestState == INVALID_STATE)
@@ -272,7 +281,18 @@ public class CMMSystemScene : CMainMenuSceneBase
 			serialCodeIDList.Add(id);
 		}
 		serialCodeList = new List<string>(recv.COLLABO_SERIAL_KEY);
-		TransitionsState((int)STATE.COLLABORATION_LIST);
+
+		// The list shows each collaboration's banner (and releases the loader when it closes).
+		CUIBannerStlLoader.Initialize();
+		loadingBannerIDList = new List<int>();
+		foreach (int id in collaborationIDList)
+		{
+			CFixedCollaborationData data = CGameData.GetFixedCollaborationData(id);
+			if (data != null)
+			{
+				loadingBannerIDList.Add(data.bannerID);
+			}
+		}
 		return true;
 	}
 
