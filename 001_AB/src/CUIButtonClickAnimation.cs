@@ -85,8 +85,14 @@ public class CUIButtonClickAnimation : MonoBehaviour
 
         isAnimBigToNormal = false;
 
-        // The button prefabs have their CUIButton's click call OnClickAnimation; a button whose
-        // CUIButton has no click yet gets that link here.
+        // The button prefabs link the click to the button's own CUIOnClick (when it holds one) and
+        // have their CUIButton's click call OnClickAnimation; a button without those links gets
+        // them here.
+        CUIOnClick own = GetComponents<CUIOnClick>().Length > 0 ? GetComponents<CUIOnClick>()[0] : null;
+        if (own != null)
+        {
+            onClick = own;
+        }
         CUIButton button = GetComponent<CUIButton>();
         if (button != null && button.onClick.Count == 0)
         {

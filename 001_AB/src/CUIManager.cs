@@ -833,6 +833,22 @@ public class CUIManager : CSingleton<CUIManager> {
 		parts.DestroyUIPartsInternal();
 	}
 	
+	/// <summary>
+	/// The id of the live part whose objects hold the given one (NUM when none does).
+	/// </summary>
+	public UI_PARTS_ID FindPartsId( GameObject go ) {
+		for( Transform t = go.transform; t != null; t = t.parent ) {
+			foreach( System.Action<int> func in onClickFunc ) {
+				if( func == null ) continue;
+				foreach( System.Delegate d in func.GetInvocationList() ) {
+					CUIParts parts = d.Target as CUIParts;
+					if( parts != null && parts.uiPartsList.Contains( t.gameObject ) ) return parts.uiPartsId;
+				}
+			}
+		}
+		return UI_PARTS_ID.NUM;
+	}
+
 	// OnClick呼び出し
 	public void CallOnClick( UI_PARTS_ID partsId, int userId ) {
 		// Clicks that arrive during a fade are dropped entirely. Neither the stale-handler cleanup

@@ -21,6 +21,9 @@ public class CUIOnClick : MonoBehaviour
     //------------------------
     public void UIOnClick()
     {
-        CSingleton<CUIManager>.Instance.CallOnClick(uiPartsId, userId);
+        // The prefabs give a clickable the id of the part it belongs to; one left at NUM (a
+        // placeholder prefab's) takes the part whose objects it was made under.
+        CUIManager.UI_PARTS_ID partsId = uiPartsId != CUIManager.UI_PARTS_ID.NUM ? uiPartsId : CSingleton<CUIManager>.Instance.FindPartsId(gameObject);
+        CSingleton<CUIManager>.Instance.CallOnClick(partsId, userId);
     }
 }
