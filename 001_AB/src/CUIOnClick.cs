@@ -16,6 +16,17 @@ public class CUIOnClick : MonoBehaviour
 
     public int userId;
     public CUIManager.UI_PARTS_ID uiPartsId = CUIManager.UI_PARTS_ID.NUM;
+    void Awake()
+    {
+        // The prefabs put a clickable's CUIOnClick behind a button that calls it; a placeholder's
+        // gets its CUIButton calling it (a click animation on the object links its own call).
+        CUIButton button = GetComponent<CUIButton>();
+        if (button != null && button.onClick.Count == 0 && GetComponents<CUIButtonClickAnimation>().Length == 0)
+        {
+            button.onClick.Add(new EventDelegate(this, "UIOnClick"));
+        }
+    }
+
     //------------------------
     // クリック時に呼ば れる
     //------------------------
