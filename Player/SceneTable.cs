@@ -1,7 +1,9 @@
 // The host's scene table: each scene name the game loads, mapped to the objects the scene holds.
 // An entry is "Class" (a root object of that name holding that component), "Name=ClassA+ClassB"
-// (a named root object holding those components), "Name=" (a named blank object) or "-Root/Path"
-// (the object at that path under an earlier root, saved inactive in the scene). The scenes
+// (a named root object holding those components), "Name=" (a named blank object), "-Root/Path"
+// (the object at that path under an earlier root, saved inactive in the scene) or
+// "@Root/Path:Class.field=Value" (a value the scene saved in a field of that object's component,
+// e.g. the part id of a scene button's CUIOnClick). The scenes
 // themselves were not written: their objects are placeholders (see shared/DESIGN.md).
 // Each part lists its scenes in its own file under Scenes/.
 using System;
@@ -45,7 +47,7 @@ namespace Player
 		/// <summary>The classes a scene names that the build does not hold.</summary>
 		public static IEnumerable<string> MissingClasses(Scene scene)
 		{
-			return scene.entries.Where(e => !e.StartsWith("-")).SelectMany(Classes).Where(c => FindClass(c) == null);
+			return scene.entries.Where(e => !e.StartsWith("-") && !e.StartsWith("@")).SelectMany(Classes).Where(c => FindClass(c) == null);
 		}
 
 		static IEnumerable<string> Classes(string entry)
@@ -67,6 +69,17 @@ namespace Player
 				{
 					GameObject inactive = GameObject.Find(entry.Substring(1));
 					if (inactive != null) inactive.SetActive(false);
+					continue;
+				}
+				if (entry.StartsWith("@"))
+				{
+					int colon = entry.IndexOf(':'), set = entry.IndexOf('='), dot = entry.LastIndexOf('.', set);
+					GameObject holder = GameObject.Find(entry.Substring(1, colon - 1));
+					Type type = FindClass(entry.Substring(colon + 1, dot - colon - 1));
+					Component component = holder.GetComponent(type) ?? holder.AddComponent(type);
+					FieldInfo field = type.GetField(entry.Substring(dot + 1, set - dot - 1));
+					string value = entry.Substring(set + 1);
+					field.SetValue(component, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value) : Convert.ChangeType(value, field.FieldType));
 					continue;
 				}
 				int eq = entry.IndexOf('=');

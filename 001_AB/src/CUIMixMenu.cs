@@ -419,9 +419,12 @@ public class CUIMixMenu : CUIListRootH_Panel
 		UISprite sprite = buttonObj.GetComponent<UISprite>();
 		string spriteName = sprite.spriteName;
 		// Relies on the sprite name ending in a single state digit: "0" is the enabled look and
-		// "3" the disabled one.
-		spriteName = spriteName.Remove(spriteName.Length - 1);
-		spriteName += bEnable ? "0" : "3";
+		// "3" the disabled one. A sprite left unnamed (no art set) has none to swap.
+		if (0 < spriteName.Length)
+		{
+			spriteName = spriteName.Remove(spriteName.Length - 1);
+			spriteName += bEnable ? "0" : "3";
+		}
 		sprite.spriteName = spriteName;
 
 		//button

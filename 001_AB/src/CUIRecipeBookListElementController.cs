@@ -69,7 +69,8 @@ public class CUIRecipeBookListElementController : CUIListElementControllerBase
 	{
 		// Swaps the last character of the sprite name for the state number, so sprite names must
 		// end in exactly one digit per state. For example, "btn_list0" with state 2 becomes
-		// "btn_list2".
+		// "btn_list2". A sprite left unnamed (no art set) has none to swap.
+		if (sprName.Length == 0) return sprName;
 		return sprName.Substring(0, sprName.Length-1) + ((int)m_State);
 	}
 	

@@ -6,8 +6,15 @@ namespace Player
 		static readonly Scene[] mixScenes =
 		{
 			// "UI Root (2D)" holds the screens (CUIManager's parts); CMix (namespace MIX) runs the
-			// atelier and finds the scene's "TopMenu" (BtnBaseL/R, Menu_0..8 with their badges, PotArrow).
-			new Scene("Mix", "UI Root (2D)=", "Mix=MIX.CMix", "TopMenu="),
+			// atelier, finds the scene's "TopMenu" (BtnBaseL/R, Menu_0..8 with their badges, PotArrow)
+			// and its event manager takes the event controller's parts from "EventController".
+			// The top menu's buttons (Menu_0..8) report to the atelier's menu (part MIX_MENU).
+			new Scene("Mix", "UI Root (2D)=", "EventController=", "Mix=MIX.CMix", "TopMenu=",
+				"@TopMenu/Menu_0:CUIOnClick.uiPartsId=MIX_MENU", "@TopMenu/Menu_1:CUIOnClick.uiPartsId=MIX_MENU",
+				"@TopMenu/Menu_2:CUIOnClick.uiPartsId=MIX_MENU", "@TopMenu/Menu_3:CUIOnClick.uiPartsId=MIX_MENU",
+				"@TopMenu/Menu_4:CUIOnClick.uiPartsId=MIX_MENU", "@TopMenu/Menu_5:CUIOnClick.uiPartsId=MIX_MENU",
+				"@TopMenu/Menu_6:CUIOnClick.uiPartsId=MIX_MENU", "@TopMenu/Menu_7:CUIOnClick.uiPartsId=MIX_MENU",
+				"@TopMenu/Menu_8:CUIOnClick.uiPartsId=MIX_MENU"),
 		};
 	}
 }
