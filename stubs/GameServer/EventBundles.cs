@@ -4,10 +4,10 @@
 // stills from Event/BUC, Event/BG and Event/Still (art: served as empty bundles, the textures are
 // placeholders). The bundles hold the client's own ScriptableObject classes, built here.
 //
-// The events served: 49 (the opening: CEventManager hands it to the "Monologue" scene) and one
-// plain event, 50, due at the main menu once the opening has been seen: a few message lines, a
-// character sliding in and out, one choice that branches the script; its end process sets its
-// own flag (seen) and gives money.
+// The events served: 49 (the opening: CEventManager hands it to the "Monologue" scene, which then
+// reserves 50) and one plain event, 50, due at the next opening check (the game's start, before the
+// main menu) once the opening has been seen: a few message lines, a character sliding in and out,
+// one choice that branches the script; its end process sets its own flag (seen) and gives money.
 using System.Collections.Generic;
 using EVENT;
 using UnityEngine;
@@ -42,12 +42,12 @@ namespace GameServer
 		{
 			var check = ScriptableObject.CreateInstance<CEventCheckData3>();
 			check.CheckList.Add(Check(OpeningEventID, TRIGGER_TYPE.OPENING, "オープニング", false));
-			CEventCheckData3.CheckData plain = Check(PlainEventID, TRIGGER_TYPE.MAIN_MENU, "はじめての依頼", true);
+			CEventCheckData3.CheckData plain = Check(PlainEventID, TRIGGER_TYPE.OPENING, "はじめての依頼", true);
 			plain.ConditionData.ConditionList.Add(new CEventConditionData.Condition { ConditioID = (int)CHECK_ID.FLAG_ON, Param_0 = OpeningEventID });
 			check.CheckList.Add(plain);
 
 			var process = ScriptableObject.CreateInstance<CEventProcessData>();
-			var processData = new CEventProcessData.ProcessData { EventID = PlainEventID, Trigger = TRIGGER_TYPE.MAIN_MENU };
+			var processData = new CEventProcessData.ProcessData { EventID = PlainEventID, Trigger = TRIGGER_TYPE.OPENING };
 			processData.SimpleData.SimpleList.Add(new CEventProcessSimpleData.Simple { ProcessID = (int)PROCESS_ID.FLAG_ON, Param_0 = PlainEventID });
 			processData.SimpleData.SimpleList.Add(new CEventProcessSimpleData.Simple { ProcessID = (int)PROCESS_ID.MONEY_GET, Param_0 = PlainEventMoney });
 			process.ProcessList.Add(processData);

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine.dll): what Unity's serialization does for scenes
 // and prefabs. Instantiate copies a tree's serialized fields (references inside the tree point
 // at the copies); a placeholder's component (the scenes and prefabs were not written) gets its
-// null serialized references filled with blank objects, as the scene or prefab held them.
+// null serialized references filled with blank objects, as the scene or prefab held them (data
+// assets, ScriptableObjects, excepted: those stay null).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -80,7 +81,9 @@ namespace UnityEngine
 				if (t == typeof(Transform)) return child.transform;
 				return Engine.AddComponent(child, t, true);
 			}
-			if (typeof(ScriptableObject).IsAssignableFrom(t)) return t.IsAbstract ? null : ScriptableObject.CreateInstance(t);
+			// A data asset (ScriptableObject) holds data that a blank cannot stand for: the field
+			// stays unassigned (null), and the code loads the asset itself.
+			if (typeof(ScriptableObject).IsAssignableFrom(t)) return null;
 			if (typeof(Object).IsAssignableFrom(t))
 			{
 				if (t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
