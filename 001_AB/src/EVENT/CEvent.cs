@@ -3726,6 +3726,16 @@ namespace EVENT
 				
 				objButton.SetActive( true );
 				objButton.transform.FindChild( "Label" ).GetComponent<UILabel>().text = strLine;
+
+				// ボタン i のクリックは UserID i+1 でイベントUIへ届く（ボタンのプレハブが持つつながり）
+				CUIOnClick onClick = objButton.GetComponent<CUIOnClick>();
+				CUIButton button = objButton.GetComponent<CUIButton>();
+				if( onClick != null && button != null && button.onClick.Count == 0 )
+				{
+					onClick.uiPartsId = CUIManager.UI_PARTS_ID.EVENT;
+					onClick.userId = i + 1;
+					button.onClick.Add( new EventDelegate( onClick, "UIOnClick" ) );
+				}
 			}
 			
 			SetNextCursor( WINDOW_TYPE.HIDE, false );
