@@ -195,6 +195,17 @@ namespace GameServer
 			reply.PLAYER_FLUCTUATE_PAMELA_POINT = (uint)user.PamelaPoint;
 			reply.PLAYER_FLUCTUATE_QP = (uint)user.QP;
 			reply.HUNT_PARTITION = 1;
+
+			// The main menu's top banners: those shown now (in their term, on today's day bits).
+			var banners = new List<int>();
+			for (int id = 0; id < Master.Count("FixedBannerData"); id++)
+			{
+				JsonData banner = Master.Row("FixedBannerData", id);
+				if (banner == null || !InTerm(banner, "startTime", "endTime", session.Now)) continue;
+				if (banner.Keys.Contains("dayLimit") && (Master.Int(banner, "dayLimit") & DayBit(session.Now)) == 0) continue;
+				banners.Add(id);
+			}
+			reply.TOP_BANNER = banners.ToArray();
 		}
 
 		//------------------------------------------------------------------

@@ -101,7 +101,8 @@ namespace UnityEngine
 		{
 			foreach (Component c in components)
 				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-			if (placeholder && Engine.CanMake(type)) return Engine.AddComponent(this, type, true);
+			// Collider stands for its kinds, as in Unity: a placeholder's is the box NGUI's controls use.
+			if (placeholder && Engine.CanMake(type)) return Engine.AddComponent(this, type == typeof(Collider) ? typeof(BoxCollider) : type, true);
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
