@@ -48,7 +48,9 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
+			// The mark is the object's own: it keeps the object while it is a root when a scene loads
+			// (objects detached before a load survive it; one still under a scene's root goes with it).
+			if (go != null) go.dontDestroyOnLoad = true;
 		}
 
 		internal virtual void OnEngineDestroy() { destroyed = true; }
