@@ -1,0 +1,32 @@
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+// Job 1, the main menu hub: MMMainScene shows the synced player in the header (name, rank, money,
+// gems, LP and the time to its next point) and the top banners; a command button moves to its scene
+// through CMainMenuManager (the event check's scene first) and the main button comes back.
+public class MainMenuTests
+{
+	[Fact]
+	public void TheHubShowsThePlayerAndItsCommandsLeadToTheirScenesAndBack()
+	{
+		TownSession.NewPlayer(u => { u.Rank = 3; u.GameMoney = 1234; u.VirtualMoney = 56; u.LP = 5; });
+		TownSession.ToMainMenu();
+
+		Assert.Equal("ロロナ", TownSession.Label("Big/SprHeader/LblName"));
+		Assert.Equal("3", TownSession.Label("Big/SprHeader/LblRankNum"));
+		Assert.Equal("1234", TownSession.Label("Big/GameMoney/LblNum"));
+		Assert.Equal("56", TownSession.Label("Big/VirtualMoney/LblNum"));
+		Assert.Matches(@"^\d+:\d\d$", TownSession.Label("Big/SprHeader/LblLPTime"));
+		// The one banner on show (and its two wrap-around copies of the carousel).
+		Assert.Equal(3, Object.FindObjectsOfType<CUIStlButtonController>().Length);
+
+		TownSession.Press(CUIManager.UI_PARTS_ID.MAIN_COMMAND, (int)MAIN_COMMAND.SHOP);
+		Assert.Equal(new[] { "MMMainScene", "Event", "MMShopScene" }, TownSession.RunToScene("MMShopScene").Distinct());
+
+		TownSession.Press(CUIManager.UI_PARTS_ID.MAIN_COMMAND, (int)MAIN_COMMAND.MAIN);
+		Assert.Contains("Event", TownSession.RunToScene("MMMainScene"));
+		Assert.Equal("ロロナ", TownSession.Label("Big/SprHeader/LblName"));
+	}
+}
