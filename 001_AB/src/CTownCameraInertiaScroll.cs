@@ -60,6 +60,14 @@ public partial class CTownCameraInertiaScroll : CInertiaScrollBase<CTownCameraIn
     private Vector3 maxDomain = value.Instance.INITIALIZE_POSITION;                     // 移動領域の最大値
 
     /// <summary>
+    /// The component itself, as AddComponent makes it (Unity builds components through the
+    /// parameterless constructor; the one below only wraps the component it adds).
+    /// </summary>
+    private CTownCameraInertiaScroll()
+    {
+    }
+
+    /// <summary>
     /// カメラの操作をするクラス
     /// </summary>
     public CTownCameraInertiaScroll(GameObject touchEvent)

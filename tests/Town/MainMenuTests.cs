@@ -19,8 +19,9 @@ public class MainMenuTests
 		Assert.Equal("1234", TownSession.Label("Big/GameMoney/LblNum"));
 		Assert.Equal("56", TownSession.Label("Big/VirtualMoney/LblNum"));
 		Assert.Matches(@"^\d+:\d\d$", TownSession.Label("Big/SprHeader/LblLPTime"));
-		// The one banner on show (and its two wrap-around copies of the carousel).
-		Assert.Equal(3, Object.FindObjectsOfType<CUIStlButtonController>().Length);
+		// The banners on show (the server's top banners), and the carousel's two wrap-around copies.
+		Assert.True(CNetMgr.TOP_BANNER.Count > 1);
+		Assert.Equal(CNetMgr.TOP_BANNER.Count + 2, Object.FindObjectsOfType<CUIStlButtonController>().Length);
 
 		TownSession.Press(CUIManager.UI_PARTS_ID.MAIN_COMMAND, (int)MAIN_COMMAND.SHOP);
 		Assert.Equal(new[] { "MMMainScene", "Event", "MMShopScene" }, TownSession.RunToScene("MMShopScene").Distinct());
