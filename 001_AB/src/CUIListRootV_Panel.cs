@@ -220,10 +220,9 @@ public class CUIListRootV_Panel : CUIParts {
 		dragUIPanel.clipRange = new Vector4(dragUIPanel.clipRange.x, -posY, dragUIPanel.clipRange.z, dragUIPanel.clipRange.w);
 	}
 
-	// ドラッグパネルを先頭の位置に戻す(並べ直した後、スクロールしていない位置から表示する)
+	// ドラッグパネルを先頭の位置に戻す(並べ直して中身が減った時など)
 	protected void ResetPositionDraggablePanel() {
-		dragPanel.transform.SetLocalPosY(0f);
-		dragUIPanel.clipRange = new Vector4(dragUIPanel.clipRange.x, 0f, dragUIPanel.clipRange.z, dragUIPanel.clipRange.w);
+		SetScrollbarValue(0f);
 	}
 
 	// 次のLateUpdateでスクロール位置を設定する(並べ直した後の大きさで設定するため)
@@ -231,6 +230,11 @@ public class CUIListRootV_Panel : CUIParts {
 		surrogate.callbackLateUpdateFuncOnce += () => {
 			SetScrollbarValue(value);
 		};
+	}
+
+	// ドラッグパネルを先頭の位置に戻す(並べ直して中身が減った時など)
+	protected void ResetPositionDraggablePanel() {
+		SetScrollbarValue(0f);
 	}
 
 	protected void AddUIDragPanelContents(GameObject itemObject) {
