@@ -232,11 +232,6 @@ public class CUIListRootV_Panel : CUIParts {
 		};
 	}
 
-	// ドラッグパネルを先頭の位置に戻す(並べ直して中身が減った時など)
-	protected void ResetPositionDraggablePanel() {
-		SetScrollbarValue(0f);
-	}
-
 	protected void AddUIDragPanelContents(GameObject itemObject) {
 		var dragPanelContentsList = itemObject.GetComponentsInChildren<UIDragPanelContents>();
 		if(dragPanelContentsList.Length > 0) {
