@@ -54,11 +54,20 @@ namespace Player
 			return found;
 		}
 
+		/// <summary>The path Find takes back to the object ("Name#n" where active siblings before it
+		/// share its name).</summary>
 		public static string PathOf(GameObject go)
 		{
 			var names = new List<string>();
-			for (Transform t = go.transform; t != null; t = t.parent) names.Insert(0, t.name);
+			for (Transform t = go.transform; t != null; t = t.parent) names.Insert(0, NameOf(t.gameObject));
 			return string.Join("/", names);
+		}
+
+		static string NameOf(GameObject go)
+		{
+			IEnumerable<GameObject> siblings = go.transform.parent == null ? Engine.RootGameObjects() : go.transform.parent.Cast<Transform>().Select(t => t.gameObject);
+			int before = siblings.TakeWhile(g => g != go).Count(g => g.activeInHierarchy && g.name == go.name);
+			return before == 0 ? go.name : go.name + "#" + before;
 		}
 
 		/// <summary>A tap: on the object at the path (NGUI's press and click), else on the OnGUI
@@ -120,11 +129,21 @@ namespace Player
 			return lines;
 		}
 
+		/// <summary>A component's class, with a sprite's name or a label's text where it has one.</summary>
+		static string Describe(Component c)
+		{
+			var sprite = c as UISprite;
+			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) return "UISprite:" + sprite.spriteName;
+			var label = c as UILabel;
+			if (label != null && !string.IsNullOrEmpty(label.text)) return "UILabel:" + label.text.Split('\n')[0];
+			return c.GetType().Name;
+		}
+
 		static void Walk(GameObject go, int depth, List<string> lines)
 		{
 			if (!go.activeInHierarchy) return;
-			string components = string.Join(",", go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name));
-			lines.Add(new string(' ', depth * 2) + go.name + (components.Length > 0 ? " [" + components + "]" : ""));
+			string components = string.Join(",", go.GetComponents<Component>().Where(c => !(c is Transform)).Select(Describe));
+			lines.Add(new string(' ', depth * 2) + NameOf(go) + (components.Length > 0 ? " [" + components + "]" : ""));
 			foreach (Transform child in go.transform) Walk(child.gameObject, depth + 1, lines);
 		}
 	}
