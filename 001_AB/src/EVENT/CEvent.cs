@@ -3730,10 +3730,13 @@ namespace EVENT
 				// ボタン i のクリックは UserID i+1 でイベントUIへ届く（ボタンのプレハブが持つつながり）
 				CUIOnClick onClick = objButton.GetComponent<CUIOnClick>();
 				CUIButton button = objButton.GetComponent<CUIButton>();
-				if( onClick != null && button != null && button.onClick.Count == 0 )
+				if( onClick != null )
 				{
 					onClick.uiPartsId = CUIManager.UI_PARTS_ID.EVENT;
 					onClick.userId = i + 1;
+				}
+				if( onClick != null && button != null && button.onClick.Count == 0 )
+				{
 					button.onClick.Add( new EventDelegate( onClick, "UIOnClick" ) );
 				}
 			}
