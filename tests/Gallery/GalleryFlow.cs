@@ -25,9 +25,7 @@ static class GalleryFlow
 		NetFlow.SignedIn(user.LLID);
 		Session.Start(Player.Host.FirstScene, folder);
 		if (!NetFlow.TapTitleUntil(() => NetFlow.Scene == "LoginBonus")) throw new Exception("no log-in: " + NetFlow.Screen());
-		// The tables are still downloading at the login bonus: the galleries read them, and a test
-		// ending mid-download would leave AB.CManager waiting for the next one. (When an earlier
-		// test left it so, this waits in vain and goes on.)
+		// The tables are still downloading at the login bonus, and the galleries read them.
 		Session.RunUntil(() => !AB.CManager.IsWaiting && !AB.CManager.IsLoading);
 		return user;
 	}

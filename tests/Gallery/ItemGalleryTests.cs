@@ -4,7 +4,7 @@ using Xunit;
 
 // Job 1: the item gallery ("ItemGallery") shows each category's count of items had out of all, pages
 // through a category's items (25 a page), shows the detail of an item the player has had and hides
-// the others; the page buttons stop at the ends.
+// the others, each cell its gallery number; the page buttons stop at the ends.
 public class ItemGalleryTests
 {
 	const string Page = "ListRoot_Page(Clone)/";
@@ -17,8 +17,16 @@ public class ItemGalleryTests
 
 	static bool Hidden(GameObject cell) { return cell.transform.Find("SprHide").gameObject.activeSelf; }
 
-	[Fact]
-	public void PagesThroughACategoryAndShowsTheItemsThePlayerHasHad()
+	/// <summary>The digits of the cell's gallery number shown (units, then tens), and where its "No." stands.</summary>
+	static string Number(GameObject cell, out float x)
+	{
+		Transform no = cell.transform.Find("NO");
+		x = no.Find("SprNO").localPosition.x;
+		return string.Join(" ", new[] { "SprOne", "SprTen", "SprHundred" }.Select(n => no.Find(n)).Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<UISprite>().spriteName));
+	}
+
+	[Fact] public void PagesThroughACategoryAndShowsTheItemsThePlayerHasHad() { Isolated.Run(PagesThroughACategoryAndShowsTheItemsThePlayerHasHadBody); }
+	static void PagesThroughACategoryAndShowsTheItemsThePlayerHasHadBody()
 	{
 		GalleryFlow.LogIn(new[] { 4, 9, 31, 1 });
 		GalleryFlow.Open("ItemGallery");
@@ -34,6 +42,8 @@ public class ItemGalleryTests
 		GameObject[] cells = Cells();
 		Assert.Equal(25, cells.Length);
 		Assert.Equal(new[] { false, true, true, false }, cells.Take(4).Select(Hidden).ToArray());	// items 4, 5, 6, 9
+		float x4, x;
+		Assert.Equal("90_font_lv_num4", Number(cells[0], out x4));
 
 		// An item never had shows nothing; one had shows its detail, closed by a tap beside it.
 		GalleryFlow.Tap(Page + "ItemCell(Clone)#1");
@@ -52,6 +62,9 @@ public class ItemGalleryTests
 		cells = Cells();
 		Assert.Single(cells);
 		Assert.False(Hidden(cells[0]));		// item 31, the player's
+		// The same cell now shows two digits: "No." moves one digit's width to the left.
+		Assert.Equal("90_font_lv_num1 90_font_lv_num3", Number(cells[0], out x));
+		Assert.Equal(x4 - 26f, x);
 		Assert.False(GalleryFlow.Shown(Page + "Page/BtnRight"));
 		Assert.False(GalleryFlow.Shown(Page + "Page/BtnLast"));
 		CSingleton<CUIManager>.Instance.CallOnClick(CUIManager.UI_PARTS_ID.MM_ITEM_GALLERY_LIST, (int)CUIListRoot_Page<CItemGalleryPageElement>.COMMAND.RIGHT);
@@ -60,5 +73,7 @@ public class ItemGalleryTests
 		GalleryFlow.Tap(Page + "Page/BtnTop");
 		Assert.Equal("1/2", GalleryFlow.Label(Page + "Page/BtnPage/LblPage"));
 		Assert.Equal(25, Cells().Length);
+		Assert.Equal("90_font_lv_num4", Number(Cells()[0], out x));
+		Assert.Equal(x4, x);
 	}
 }

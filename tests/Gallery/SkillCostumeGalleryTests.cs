@@ -8,8 +8,8 @@ using Xunit;
 // (COSTUME_GALLERY_CORE) and dresses the character in the one chosen.
 public class SkillCostumeGalleryTests
 {
-	[Fact]
-	public void TheSkillGalleryListsTheCardsHadAndOpensOne()
+	[Fact] public void TheSkillGalleryListsTheCardsHadAndOpensOne() { Isolated.Run(TheSkillGalleryListsTheCardsHadAndOpensOneBody); }
+	static void TheSkillGalleryListsTheCardsHadAndOpensOneBody()
 	{
 		GalleryFlow.LogIn(new[] { 32, 34 });	// the weapons with skill cards 1 (ロロナ's) and 3 (ステルク's)
 		GalleryFlow.Open("SkillGallery");
@@ -37,8 +37,8 @@ public class SkillCostumeGalleryTests
 		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "スキルカード"), NetFlow.Screen());
 	}
 
-	[Fact]
-	public void TheCostumeGalleryListsTheCostumesHadAndDressesTheCharacter()
+	[Fact] public void TheCostumeGalleryListsTheCostumesHadAndDressesTheCharacter() { Isolated.Run(TheCostumeGalleryListsTheCostumesHadAndDressesTheCharacterBody); }
+	static void TheCostumeGalleryListsTheCostumesHadAndDressesTheCharacterBody()
 	{
 		GalleryFlow.LogIn(new int[0], new[] { 3 });	// ロロナ's second costume, worn by a protector
 		GalleryFlow.Open("CostumeGallery");
