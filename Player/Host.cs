@@ -75,10 +75,11 @@ namespace Player
 		public static bool Tap(string target)
 		{
 			GameObject go = Find(target);
-			if (go != null) UICamera.Tap(go);
+			bool found = go != null;	// (a tap that closes its object leaves go == null)
+			if (found) UICamera.Tap(go);
 			else GUIHost.Tap(target);
 			Frames(1);
-			return go != null || GUIHost.Shown.Contains("[button] " + target);
+			return found || GUIHost.Shown.Contains("[button] " + target);
 		}
 
 		/// <summary>A touch on the screen (pressed in one frame, released in the next): what code
