@@ -11,7 +11,9 @@ using Object = UnityEngine.Object;
 public class LogInTests
 {
 	[Fact]
-	public void AReturningPlayerLogsInSyncsAndTakesTheDaysLoginBonus()
+	public void AReturningPlayerLogsInSyncsAndTakesTheDaysLoginBonus() { Isolated.Run(AReturningPlayerLogsInSyncsAndTakesTheDaysLoginBonusBody); }
+
+	static void AReturningPlayerLogsInSyncsAndTakesTheDaysLoginBonusBody()
 	{
 		string folder = NetFlow.Folder();
 		Users users = Users.Open();

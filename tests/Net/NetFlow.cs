@@ -45,19 +45,19 @@ static class NetFlow
 			b.gameObject.activeInHierarchy && b.onClick != null && b.onClick.uiPartsId == parts && b.onClick.userId == userId);
 	}
 
-	/// <summary>A press on the screen part's button that reports that user id, once the part has
-	/// opened: the button's click (what its prefab wires NGUI's click to: the placeholders hold no
-	/// such wiring), or, where the placeholder part holds no such button, the report its CUIOnClick
-	/// makes.</summary>
+	/// <summary>A tap on the screen part's button that reports that user id, once the part has
+	/// opened (its tweens start on the frame after it opens); where the placeholder part holds no
+	/// such button, the report its CUIOnClick makes. False when the button took no tap.</summary>
 	public static bool Press(CUIManager.UI_PARTS_ID parts, int userId)
 	{
 		Player.Host.Frames(2);
 		bool opened = Session.RunUntil(() => Button(parts, userId) != null
 			&& Button(parts, userId).transform.root.GetComponentsInChildren<UITweener>().All(t => !t.enabled), 60);
 		CUIButtonClickAnimation button = Button(parts, userId);
-		if (button != null) button.OnClickAnimation();
+		bool taken = true;
+		if (button != null) taken = UICamera.Tap(button.gameObject);
 		else CSingleton<CUIManager>.Instance.CallOnClick(parts, userId);
 		Player.Host.Frames(1);
-		return opened || button == null;
+		return (opened || button == null) && taken;
 	}
 }

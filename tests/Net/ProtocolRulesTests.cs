@@ -10,16 +10,16 @@ using Xunit;
 // with null.
 public class ProtocolRulesTests
 {
-	readonly List<string> calls = new List<string>();
-	readonly List<JSONPack> errors = new List<JSONPack>();
+	static readonly List<string> calls = new List<string>();
+	static readonly List<JSONPack> errors = new List<JSONPack>();
 
-	public ProtocolRulesTests()
+	static void Boot()
 	{
 		Engine.Reset();
 		Player.Host.Boot(Path.Combine(Path.GetTempPath(), "ab-tests-net-" + Path.GetRandomFileName()));
 	}
 
-	void Exchange(E_PROTO proto, JSONPack send)
+	static void Exchange(E_PROTO proto, JSONPack send)
 	{
 		calls.Clear();
 		errors.Clear();
@@ -31,55 +31,43 @@ public class ProtocolRulesTests
 	}
 
 	[Fact]
-	public void AnOldAppIsAskedToUpdateAndOnlyTheProtocolsThatMustNotRunOnItFail()
+	public void AnOldAppIsAskedToUpdateAndOnlyTheProtocolsThatMustNotRunOnItFail() { Isolated.Run(AnOldAppBody); }
+
+	static void AnOldAppBody()
 	{
+		Boot();
 		Server.AppMinorVersion = 491;
-		try
-		{
-			Exchange(E_PROTO.UPDATE_PARTY, new S_SEND_UPDATE_PARTY_DATA());
-			Assert.Equal("error", calls[0]);
-			Assert.Equal((int)E_PROTO_RESULT.INVALID_APP_VERSION, errors[0].PROTO_RESULT);
-			Assert.Equal(CNetMgr.E_APP_STATE.APP_UPDATE, CNetMgr.APP_STATE);
+		Exchange(E_PROTO.UPDATE_PARTY, new S_SEND_UPDATE_PARTY_DATA());
+		Assert.Equal("error", calls[0]);
+		Assert.Equal((int)E_PROTO_RESULT.INVALID_APP_VERSION, errors[0].PROTO_RESULT);
+		Assert.Equal(CNetMgr.E_APP_STATE.APP_UPDATE, CNetMgr.APP_STATE);
 
-			Exchange(E_PROTO.CHECK_USER, new JSONPack());
-			Assert.Equal("ok", calls[0]);
-		}
-		finally
-		{
-			Server.AppMinorVersion = 490;
-		}
+		Exchange(E_PROTO.CHECK_USER, new JSONPack());
+		Assert.Equal("ok", calls[0]);
 	}
 
 	[Fact]
-	public void MaintenanceFailsEveryProtocol()
+	public void MaintenanceFailsEveryProtocol() { Isolated.Run(MaintenanceBody); }
+
+	static void MaintenanceBody()
 	{
+		Boot();
 		Server.Maintenance = true;
-		try
-		{
-			Exchange(E_PROTO.VERSION, new S_SEND_VERSION_DATA());
-			Assert.Equal("error", calls[0]);
-			Assert.Equal((int)E_PROTO_RESULT.SERVER_MAINTENANCE, errors[0].PROTO_RESULT);
-			Assert.Equal(CNetMgr.E_APP_STATE.MAINTENANCE, CNetMgr.APP_STATE);
-		}
-		finally
-		{
-			Server.Maintenance = false;
-		}
+		Exchange(E_PROTO.VERSION, new S_SEND_VERSION_DATA());
+		Assert.Equal("error", calls[0]);
+		Assert.Equal((int)E_PROTO_RESULT.SERVER_MAINTENANCE, errors[0].PROTO_RESULT);
+		Assert.Equal(CNetMgr.E_APP_STATE.MAINTENANCE, CNetMgr.APP_STATE);
 	}
 
 	[Fact]
-	public void AnExchangeWithoutAReplyReachesTheErrorCallbackWithNull()
+	public void AnExchangeWithoutAReplyReachesTheErrorCallbackWithNull() { Isolated.Run(NoReplyBody); }
+
+	static void NoReplyBody()
 	{
+		Boot();
 		Server.Stop();
-		try
-		{
-			Exchange(E_PROTO.CHECK_USER, new JSONPack());
-			Assert.Equal("error", calls[0]);
-			Assert.Null(errors[0]);
-		}
-		finally
-		{
-			Server.Start();
-		}
+		Exchange(E_PROTO.CHECK_USER, new JSONPack());
+		Assert.Equal("error", calls[0]);
+		Assert.Null(errors[0]);
 	}
 }

@@ -12,7 +12,9 @@ public class TitleTests
 	const string Question = "利用規約を確認されましたか？";
 
 	[Fact]
-	public void AFirstStartAgreesToThePolicyChecksTheVersionSignsInAndLoadsTheMasterData()
+	public void AFirstStartAgreesToThePolicyChecksTheVersionSignsInAndLoadsTheMasterData() { Isolated.Run(AFirstStartAgreesToThePolicyChecksTheVersionSignsInAndLoadsTheMasterDataBody); }
+
+	static void AFirstStartAgreesToThePolicyChecksTheVersionSignsInAndLoadsTheMasterDataBody()
 	{
 		int versions = Server.Requests(E_PROTO.VERSION).Count, checks = Server.Requests(E_PROTO.CHECK_USER).Count;
 		Session.Start();
@@ -33,7 +35,9 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void APolicyNotAgreedToKeepsTheTitleAndAsksAgain()
+	public void APolicyNotAgreedToKeepsTheTitleAndAsksAgain() { Isolated.Run(APolicyNotAgreedToKeepsTheTitleAndAsksAgainBody); }
+
+	static void APolicyNotAgreedToKeepsTheTitleAndAsksAgainBody()
 	{
 		int versions = Server.Requests(E_PROTO.VERSION).Count;
 		Session.Start();
