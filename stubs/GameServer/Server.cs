@@ -24,6 +24,10 @@
 // they share the request type and reply type. Parts keep their own
 // player fields in a partial of User (Store.cs). Handlers run one at a time on the server's
 // thread; Server.Received lists what the server was sent (for tests).
+//
+// Settings for playing the client's rules in the Player (environment, read at the start):
+// GAMESERVER_APP_VERSION=1.491 (the app version the server expects), GAMESERVER_MAINTENANCE=1,
+// GAMESERVER_OFF=1 (nothing listens: every exchange fails).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -112,6 +116,14 @@ namespace GameServer
 		public static void Start()
 		{
 			if (listener != null) return;
+			string version = Environment.GetEnvironmentVariable("GAMESERVER_APP_VERSION");
+			if (version != null && version.Contains("."))
+			{
+				AppMajorVersion = int.Parse(version.Split('.')[0]);
+				AppMinorVersion = int.Parse(version.Split('.')[1]);
+			}
+			if (Environment.GetEnvironmentVariable("GAMESERVER_MAINTENANCE") == "1") Maintenance = true;
+			if (Environment.GetEnvironmentVariable("GAMESERVER_OFF") == "1") return;
 			var config = UnityEngine.Resources.Load("Net/External/NetConfig") as UnityEngine.TextAsset;
 			string url = config == null ? null : config.text.Split('\n').Select(l => l.Trim())
 				.Where(l => l.StartsWith("URL=")).Select(l => l.Substring(4)).FirstOrDefault();
