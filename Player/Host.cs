@@ -90,11 +90,14 @@ namespace Player
 			Frames(2);
 		}
 
-		/// <summary>Types text into the input field at the path and submits it. A path that goes on
+		/// <summary>Types text into the input field at the path and submits it (a number names the
+		/// OnGUI text field of that index, as `labels` lists them). A path that goes on
 		/// from the input to a child names the label the input shows its text on (a prefab's
 		/// label, which a placeholder input does not hold).</summary>
 		public static bool Type(string path, string text)
 		{
+			int field;
+			if (int.TryParse(path, out field)) { GUIHost.Type(field, text); Frames(1); return GUIHost.Shown.Contains("[field " + field + "] " + text); }
 			GameObject go = Find(path);
 			UIInput input = go == null ? null : go.GetComponentInChildren<UIInput>();
 			GameObject label = go != null || path.IndexOf('/') < 0 ? null : GameObject.Find(path);

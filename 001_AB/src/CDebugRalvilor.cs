@@ -80,7 +80,7 @@ public class CDebugRalvilor : MonoBehaviour
     // ================================================================================
     IEnumerator PingTest()
     {
-        Ping ping = new Ping("203.0.113.10");
+        Ping ping = new Ping( GetDebugHost() );
         
         // Yielding the Ping object resumes the coroutine on the next frame, not when the ping
         // finishes, so isDone may still be false and time may be unset.
@@ -112,7 +112,7 @@ public class CDebugRalvilor : MonoBehaviour
 		wfm.AddField( "id", 1 );
 		
 		// Passing form data makes this a POST request that carries the custom headers.
-		WWW www = new WWW( "http://203.0.113.10/phpinfo.php", wfm.data, headers );
+		WWW www = new WWW( "http://" + GetDebugHost() + "/phpinfo.php", wfm.data, headers );
         
         yield return www;
         
@@ -123,6 +123,14 @@ public class CDebugRalvilor : MonoBehaviour
         Debug.Log( www.text );
         Debug.Log( "PHPTest:END" );
 	}
+
+    // ================================================================================
+    // 接続先（設定ファイル Net/External/DebugHost）
+    // ================================================================================
+    string GetDebugHost()
+    {
+        return ( Resources.Load( "Net/External/DebugHost" ) as TextAsset ).text.Trim();
+    }
 
     void StartWebView()
     {
