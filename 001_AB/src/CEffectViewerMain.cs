@@ -52,6 +52,10 @@ public class CEffectViewerMain : MonoBehaviour {
 		CGameData.Initialize();
 		ResetCamera();
 
+		// モンスターモデルのロード（CreateMonsterModelはロード済みのプレハブを使う）
+		CMonsterModelLoader.Initialize();
+		CMonsterModelLoader.Add(1);
+		while(CMonsterModelLoader.Load()) {}
 		model=CSingleton<CModelManager>.Instance.CreateMonsterModel(1);
 		model.model.transform.SetLocalRotXY(0, 270);
 

@@ -168,9 +168,16 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
-		public static bool GetKeyDown(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKeyDown(k); }
-		public static bool GetKeyUp(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKeyUp(k); }
-		public static bool GetKey(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKey(k); }
+		public static bool GetKeyDown(string name) { return KeyNamed(name, out KeyCode k) && GetKeyDown(k); }
+		public static bool GetKeyUp(string name) { return KeyNamed(name, out KeyCode k) && GetKeyUp(k); }
+		public static bool GetKey(string name) { return KeyNamed(name, out KeyCode k) && GetKey(k); }
+		/// <summary>A key by its name ("a", "escape"); a digit names its key on the top row ("1" is Alpha1).</summary>
+		static bool KeyNamed(string name, out KeyCode key)
+		{
+			key = KeyCode.None;
+			if (name.Length == 1 && char.IsDigit(name[0])) { key = KeyCode.Alpha0 + (name[0] - '0'); return true; }
+			return name.Length > 0 && !char.IsDigit(name[0]) && Enum.TryParse(name, true, out key);
+		}
 		public static bool GetMouseButtonDown(int button) { return buttonsDown.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return buttonsUp.Contains(button); }
 		public static bool GetMouseButton(int button) { return buttonsHeld.Contains(button); }
