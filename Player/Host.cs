@@ -91,7 +91,8 @@ namespace Player
 		}
 
 		/// <summary>Types text into the input field at the path and submits it (a number names the
-		/// OnGUI text field of that index, as `labels` lists them). A path that goes on
+		/// OnGUI text field of that index, as `labels` lists them; on a popup list, TEXT is the item
+		/// chosen). A path that goes on
 		/// from the input to a child names the label the input shows its text on (a prefab's
 		/// label, which a placeholder input does not hold).</summary>
 		public static bool Type(string path, string text)
@@ -106,6 +107,8 @@ namespace Player
 				input = label.transform.parent.GetComponents<UIInput>().FirstOrDefault();
 				if (input != null) input.label = label.GetComponent<UILabel>();
 			}
+			UIPopupList popup = go == null ? null : go.GetComponent<UIPopupList>();
+			if (input == null && popup != null && popup.items.Contains(text)) { popup.value = text; Frames(1); return true; }
 			if (input == null) return false;
 			input.value = text;
 			Frames(1);

@@ -13,7 +13,7 @@ namespace Player
 			"commands: tap PATH|TEXT (click an object by path, or an OnGUI button by text; runs 1 frame)\n" +
 			"          touch (touch the screen: press, release; runs 2 frames)\n" +
 			"          frames N (run N frames, 30 a second)   labels (what the screen shows)\n" +
-			"          type PATH|N TEXT (type into an input field, or OnGUI field N)   key NAME (press a key, e.g. Escape)\n" +
+			"          type PATH|N TEXT (type into an input field, or choose a popup item; N: OnGUI field N)   key NAME (press a key, e.g. Escape)\n" +
 			"          tree [PATH] (active objects)   scene [NAME] (the loaded scene; NAME loads one)   quit";
 
 		public static int Main(string[] args)

@@ -164,6 +164,9 @@ public class CMMMainScene : CMainMenuSceneBase
         TransitionsState( 0 );
     }
 
+    // デバッグメニュー
+    private CUIMainMenuDebugMenu debugMenu = null;
+
     /// <summary>
     /// Creates the home UI and chooses the narration line, which is a greeting on the first visit
     /// or a random craftable recipe item otherwise.
@@ -185,6 +188,9 @@ public class CMMMainScene : CMainMenuSceneBase
 
         mmMain.Create( description );
         mainParts = mmMain;
+
+        // デバッグメニュー（デバッグビルドのみ。ダイアログのボタンはOnClickMainで受ける）
+        if( Debug.isDebugBuild ) { debugMenu = new CUIMainMenuDebugMenu(); debugMenu.Create( mmMain.uiParts, CUIManager.UI_PARTS_ID.MM_MAIN ); }
 
         stillLoadCondition = 0;
 
@@ -264,6 +270,7 @@ public class CMMMainScene : CMainMenuSceneBase
         {
             return;
         }
+        if( debugMenu != null ) debugMenu.OnClick( userId );
         if( userId == (int)CUIMMMain.COMMAND.QUEST )
         {
             CSingleton< CMainMenuManager >.Instance.ChangeMainMunuScene( CSceneManager.SCENE.MM_QUEST );

@@ -152,6 +152,9 @@ public class CTitle : MonoBehaviour
 			}
 		};
 		
+		// デバッグメニュー（デバッグビルドのみ）
+		if( Debug.isDebugBuild ) new CUITitleDebugMenu().Create( titleObject );
+
 		// WebView生成
 		webViewManager = new WebViewManager();
 

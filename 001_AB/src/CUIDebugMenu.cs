@@ -63,6 +63,8 @@ public class CUIDebugMenu : MonoBehaviour
         }
         itemFuncs = description.itemFuncs;
         uiList.position = description.position;
+        // A chosen entry runs its action (the link the prefab held).
+        EventDelegate.Add( uiList.onChange, OnValueChangeFunc );
     }
 
     public class Description
