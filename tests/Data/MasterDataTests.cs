@@ -10,7 +10,9 @@ using Xunit;
 public class MasterDataTests
 {
 	[Fact]
-	public void TablesAreCachedAndOnlyAChangedOneDownloadsAgain()
+	public void TablesAreCachedAndOnlyAChangedOneDownloadsAgain() { Isolated.Run(TablesAreCachedAndOnlyAChangedOneDownloadsAgainBody); }
+
+	static void TablesAreCachedAndOnlyAChangedOneDownloadsAgainBody()
 	{
 		string folder = LogIn(null);
 		string cache = Path.Combine(Application.persistentDataPath, "AssetBundle");

@@ -9,7 +9,9 @@ using Xunit;
 public class SaveDataTests
 {
 	[Fact]
-	public void QuestLevelsSurviveARestartAndADamagedSaveIsDropped()
+	public void QuestLevelsSurviveARestartAndADamagedSaveIsDropped() { Isolated.Run(QuestLevelsSurviveARestartAndADamagedSaveIsDroppedBody); }
+
+	static void QuestLevelsSurviveARestartAndADamagedSaveIsDroppedBody()
 	{
 		string folder = MasterDataTests.LogIn(null);
 		CGameData.SaveQuestLevel(100, 3);

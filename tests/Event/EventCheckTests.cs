@@ -9,7 +9,9 @@ using Xunit;
 public class EventCheckTests
 {
 	[Fact]
-	public void TheDueEventFollowsTheStepsAndASeenEventIsNotOfferedAgain()
+	public void TheDueEventFollowsTheStepsAndASeenEventIsNotOfferedAgain() { Isolated.Run(TheDueEventFollowsTheStepsAndASeenEventIsNotOfferedAgainBody); }
+
+	static void TheDueEventFollowsTheStepsAndASeenEventIsNotOfferedAgainBody()
 	{
 		EventFlow.SignedIn();
 		CEventScene.Clear();

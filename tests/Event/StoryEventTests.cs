@@ -11,7 +11,9 @@ using Xunit;
 public class StoryEventTests
 {
 	[Fact]
-	public void TheDueEventPlaysBranchesOnTheChoiceAndReportsItsProcesses()
+	public void TheDueEventPlaysBranchesOnTheChoiceAndReportsItsProcesses() { Isolated.Run(TheDueEventPlaysBranchesOnTheChoiceAndReportsItsProcessesBody); }
+
+	static void TheDueEventPlaysBranchesOnTheChoiceAndReportsItsProcessesBody()
 	{
 		User user = EventFlow.SignedIn(EventFlow.Opening);
 		EventFlow.OpenAtTheGamesStart();
@@ -41,7 +43,9 @@ public class StoryEventTests
 	}
 
 	[Fact]
-	public void TheOpeningGoesThroughTheMonologueIntoTheEventItReserves()
+	public void TheOpeningGoesThroughTheMonologueIntoTheEventItReserves() { Isolated.Run(TheOpeningGoesThroughTheMonologueIntoTheEventItReservesBody); }
+
+	static void TheOpeningGoesThroughTheMonologueIntoTheEventItReservesBody()
 	{
 		EventFlow.SignedIn();
 		EventFlow.OpenAtTheGamesStart();
