@@ -1,6 +1,7 @@
 // Stand-in for the Mobage SDK (ads): icon lists, pop-up dialogs, the offer wall and custom event
-// reports. Ads report ready (ReceiveAd on the next frame) and are shown nowhere; no offer is ever
-// available and nothing is granted.
+// reports. There is no ad server: loading an ad reports that there is no ad to show
+// (FailedToReceiveAd on the next frame, code Error.NO_AD); no offer is ever available and nothing
+// is granted.
 using System;
 using System.Collections.Generic;
 
@@ -10,11 +11,14 @@ namespace Mobage.Ad
 
 	public class Error : EventArgs
 	{
+		/// <summary>The code of a load that found no ad to show.</summary>
+		public const int NO_AD = 1;
+
 		public int Code { get; private set; }
 		public Error(int code) { Code = code; }
 	}
 
-	/// <summary>What every ad view shares: loading reports ready on the next frame.</summary>
+	/// <summary>What every ad view shares: loading reports, on the next frame, that there is no ad.</summary>
 	public abstract class AdView
 	{
 		public readonly FrameId Frame;
@@ -27,7 +31,7 @@ namespace Mobage.Ad
 
 		public void LoadAd()
 		{
-			MobageDispatcher.Later(() => { if (ReceiveAd != null) ReceiveAd(this, EventArgs.Empty); });
+			MobageDispatcher.Later(() => { if (FailedToReceiveAd != null) FailedToReceiveAd(this, new Error(Error.NO_AD)); });
 		}
 	}
 
