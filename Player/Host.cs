@@ -100,6 +100,8 @@ namespace Player
 			int field;
 			if (int.TryParse(path, out field)) { GUIHost.Type(field, text); Frames(1); return GUIHost.Shown.Contains("[field " + field + "] " + text); }
 			GameObject go = Find(path);
+			UIPopupList popup = go == null ? null : go.GetComponents<UIPopupList>().FirstOrDefault();
+			if (popup != null && popup.items.Contains(text)) { popup.value = text; Frames(1); return true; }
 			UIInput input = go == null ? null : go.GetComponentInChildren<UIInput>();
 			GameObject label = go != null || path.IndexOf('/') < 0 ? null : GameObject.Find(path);
 			if (input == null && label != null && label.transform.parent != null)
@@ -107,8 +109,6 @@ namespace Player
 				input = label.transform.parent.GetComponents<UIInput>().FirstOrDefault();
 				if (input != null) input.label = label.GetComponent<UILabel>();
 			}
-			UIPopupList popup = go == null ? null : go.GetComponent<UIPopupList>();
-			if (input == null && popup != null && popup.items.Contains(text)) { popup.value = text; Frames(1); return true; }
 			if (input == null) return false;
 			input.value = text;
 			Frames(1);
@@ -142,6 +142,8 @@ namespace Player
 			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) return "UISprite:" + sprite.spriteName;
 			var label = c as UILabel;
 			if (label != null && !string.IsNullOrEmpty(label.text)) return "UILabel:" + label.text.Split('\n')[0];
+			var popup = c as UIPopupList;
+			if (popup != null && popup.items.Count > 0) return "UIPopupList:" + string.Join("|", popup.items);
 			return c.GetType().Name;
 		}
 
