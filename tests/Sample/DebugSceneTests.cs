@@ -1,0 +1,47 @@
+using UnityEngine;
+using Xunit;
+
+// Job 4: the debug menus (a popup list on the title and two on the main menu, in a debug build)
+// run the entry chosen; the main menu's opens the "DebugEvent" scene, whose rows switch the event
+// flags, and its button goes back to the main menu.
+public class DebugSceneTests
+{
+	[Fact]
+	public void TheMainMenusDebugMenuAddsGemsAndOpensTheEventFlagsWhichARowSwitches() { Isolated.Run(MainMenuDebugBody); }
+
+	static void MainMenuDebugBody()
+	{
+		TownSession.NewPlayer();
+		TownSession.ToMainMenu();
+		uint gems = CGameData.GetPlayerData().GetVirtualMoney();
+		Assert.True(Player.Host.Type("DebugMenu(Clone)", "ｼﾞｪﾑ1回分増加"));
+		Assert.Equal(gems + (uint)CGameData.GetFixedPurchaseServiceData(8).costValue, CGameData.GetPlayerData().GetVirtualMoney());
+
+		Assert.True(Player.Host.Type("DebugMenu(Clone)", "ｲﾍﾞﾝﾄﾃﾞﾊﾞｯｸﾞを開く"));
+		Assert.True(Session.RunUntil(() => Application.loadedLevelName == "DebugEvent", 120), TownSession.Screen());
+		const int flag = 11;
+		Assert.False(CGameData.GetEventData().GetFlag(flag));
+		string row = flag.ToString("000") + "   " + (EVENT.ID)flag + "：";
+		Assert.True(Player.Host.Tap(row + "OFF"), TownSession.Screen());
+		Player.Host.Frames(1);
+		Assert.True(CGameData.GetEventData().GetFlag(flag));
+		Assert.True(Session.Shows("[button] " + row + "ON"));
+
+		Assert.True(Player.Host.Tap("メニューに戻る"));
+		Assert.True(Session.RunUntil(() => Application.loadedLevelName == "MMMainScene", 300), TownSession.Screen());
+	}
+
+	[Fact]
+	public void TheTitlesDebugMenuDeletesThePolicyFlagSoThePolicyIsAskedAgain() { Isolated.Run(TitleDebugBody); }
+
+	static void TitleDebugBody()
+	{
+		Session.Start(Player.Host.FirstScene, NetFlow.Folder());
+		Player.Host.Frames(30);
+		Assert.True(PlayerPrefsManager.IsPPExist("USER_POLICY"));
+
+		Assert.True(Player.Host.Type("TitleObject/DebugMenu(Clone)", "利用規約確認ﾌﾗｸﾞ削除"));
+		Assert.False(PlayerPrefsManager.IsPPExist("USER_POLICY"));
+		Assert.True(Session.RunUntil(() => { Player.Host.Tap("CTitle"); return Session.Shows("利用規約確認のお願い"); }, 60), string.Join(" | ", Session.Labels()));
+	}
+}
