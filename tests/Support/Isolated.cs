@@ -10,6 +10,7 @@ public static class Isolated
 	public static void Run(Action body)
 	{
 		if (body.Target != null) throw new ArgumentException("Isolated.Run takes a static method.");
+		GameServer.Server.Stop(); // a server that a test in this domain started holds the port
 		AppDomainSetup current = AppDomain.CurrentDomain.SetupInformation;
 		var setup = new AppDomainSetup { ApplicationBase = current.ApplicationBase, ConfigurationFile = current.ConfigurationFile };
 		AppDomain domain = AppDomain.CreateDomain("test " + body.Method.Name, null, setup);
