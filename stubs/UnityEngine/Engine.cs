@@ -93,6 +93,9 @@ namespace UnityEngine
 				if (deferredAwake != null) deferredAwake.Add(b);
 				else Awaken(b);
 			}
+			// A placeholder's component stands for one its prefab held: Unity woke that one when the
+			// object was first active (an inactive list element made active and put away at once).
+			else if (c is Behaviour held && fill && go.hasBeenActive) Awaken(held);
 			return c;
 		}
 
@@ -129,6 +132,7 @@ namespace UnityEngine
 			foreach (GameObject g in Subtree(go))
 			{
 				if (nowActive && !g.activeInHierarchy) continue;
+				if (nowActive) g.hasBeenActive = true;
 				foreach (Component c in g.components.ToList())
 				{
 					if (!(c is Behaviour b) || c.destroyed) continue;

@@ -15,6 +15,7 @@ namespace UnityEngine
 		internal bool dontDestroyOnLoad;
 		internal bool placeholder;
 		internal bool isAsset;
+		internal bool hasBeenActive;	// active in the hierarchy once (made so or activated)
 		bool selfActive = true;
 		Transform ownTransform;
 
@@ -124,7 +125,10 @@ namespace UnityEngine
 				Component found = child.gameObject.GetComponentInChildren(type);
 				if (found != null) return found;
 			}
-			return null;
+			// A model prefab's renderer is a skinned mesh's (Unity's Renderer is abstract).
+			if (placeholder && type == typeof(Renderer)) type = typeof(SkinnedMeshRenderer);
+			// A placeholder hands out what its prefab would have held, here or below.
+			return placeholder ? GetComponent(type) : null;
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)

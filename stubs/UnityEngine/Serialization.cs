@@ -122,7 +122,10 @@ namespace UnityEngine
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
 			if (root.activeInHierarchy)
 				foreach (GameObject g in Engine.Subtree(root).Where(x => x.activeInHierarchy).ToList())
+				{
+					g.hasBeenActive = true;
 					foreach (Behaviour b in g.components.OfType<Behaviour>().ToList()) Engine.Awaken(b);
+				}
 			return map[original];
 		}
 

@@ -11,6 +11,10 @@ using Xunit;
 // there; presses on the game's buttons; the scenes the game passed through.
 static class TownSession
 {
+	/// <summary>Frames to wait for the server's answers and the screens' animations (the server's
+	/// answers come in real time, frames run as fast as they can).</summary>
+	public const int Patience = 3000;
+
 	/// <summary>A new data folder and a player on the server, signed in before (its login id kept).</summary>
 	public static User NewPlayer(Action<User> setup = null)
 	{
@@ -37,9 +41,10 @@ static class TownSession
 		{
 			if (GameObject.Find("CTitle") != null) Player.Host.Tap("CTitle");
 			return Application.loadedLevelName == "LoginBonus";
-		}), Screen());
+		}, Patience), Screen());
 		CMainMenuManager.Instance.ChangeMainMunuSceneNoEventCheck(CSceneManager.SCENE.MM_MAIN);
-		Assert.True(Session.RunUntil(() => Application.loadedLevelName == "MMMainScene" && Button(CUIManager.UI_PARTS_ID.MM_MAIN, (int)CUIMMMain.COMMAND.QUEST) != null), Screen());
+		Assert.True(Session.RunUntil(() => Application.loadedLevelName == "MMMainScene" && Button(CUIManager.UI_PARTS_ID.MM_MAIN, (int)CUIMMMain.COMMAND.QUEST) != null
+			&& !string.IsNullOrEmpty(Label("Big/SprHeader/LblName")), Patience), Screen());
 		Player.Host.Frames(30);
 	}
 
@@ -57,7 +62,7 @@ static class TownSession
 	public static void Press(CUIManager.UI_PARTS_ID parts, int userId)
 	{
 		CUIButtonClickAnimation button = null;
-		Assert.True(Session.RunUntil(() => (button = Button(parts, userId)) != null && !CFade.Instance.IsFade(), 300), "no button " + parts + " " + userId + " in " + Screen());
+		Assert.True(Session.RunUntil(() => (button = Button(parts, userId)) != null && !CFade.Instance.IsFade(), Patience), "no button " + parts + " " + userId + " in " + Screen());
 		button.OnClickAnimation();
 	}
 
@@ -69,7 +74,7 @@ static class TownSession
 		{
 			if (scenes.Count == 0 || scenes.Last() != Application.loadedLevelName) scenes.Add(Application.loadedLevelName);
 			return Application.loadedLevelName == scene && CMainMenuManager.Instance.isMainMenu();
-		}), string.Join(" > ", scenes) + " | " + Screen());
+		}, Patience), string.Join(" > ", scenes) + " | " + Screen());
 		Player.Host.Frames(30);
 		return scenes;
 	}
@@ -78,5 +83,30 @@ static class TownSession
 	{
 		string line = Session.Labels().FirstOrDefault(l => l.Split(':')[0].EndsWith(pathEnd));
 		return line == null ? null : line.Substring(line.IndexOf(": ") + 2);
+	}
+
+	/// <summary>The active buttons: "PARTS userId" each.</summary>
+	public static List<string> Buttons()
+	{
+		return UnityEngine.Object.FindObjectsOfType<CUIButtonClickAnimation>().Where(b => b.gameObject.activeInHierarchy && b.onClick != null)
+			.Select(b => b.onClick.uiPartsId + " " + b.onClick.userId).ToList();
+	}
+
+	/// <summary>Presses the main menu's banner that links to that category (the carousel's first copy
+	/// of it: button BANNER + its place among the top banners + 1, after the wrap-around copy).</summary>
+	public static void PressBanner(CFixedBannerData.LINK_CATEGORY category)
+	{
+		int place = CNetMgr.TOP_BANNER.FindIndex(id => CGameData.GetFixedBannerData(id).linkCategory == category);
+		Assert.True(place >= 0, "no top banner of " + category);
+		Press(CUIManager.UI_PARTS_ID.MM_MAIN, (int)CUIMMMain.COMMAND.BANNER + place + 1);
+	}
+
+	/// <summary>Clicks a screen that takes a tap anywhere (its CUIOnClick with no click animation).</summary>
+	public static void Click(CUIManager.UI_PARTS_ID parts, int userId)
+	{
+		CUIOnClick click = null;
+		Assert.True(Session.RunUntil(() => (click = UnityEngine.Object.FindObjectsOfType<CUIOnClick>().FirstOrDefault(c => c.gameObject.activeInHierarchy
+			&& c.uiPartsId == parts && c.userId == userId)) != null && !CFade.Instance.IsFade(), Patience), "no " + parts + " " + userId + " to click in " + Screen());
+		click.UIOnClick();
 	}
 }
