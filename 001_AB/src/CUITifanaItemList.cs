@@ -435,6 +435,9 @@ public class CUITifanaItemList : CUIListRootV_Panel
 			CUIUtl.SetChild( objBuyBtn, item );
 
 			CUIMenuButtonController cls	= objBuyBtn.GetComponent< CUIMenuButtonController >();
+			// The button's click reports through its own CUIOnClick, which this class reads back
+			// from "PurchaseButton" (as the prefab holds it: a no-op there).
+			cls.onClick					= objBuyBtn.GetComponent< CUIOnClick >();
 			cls.SetPosition( 317, -119.0f );
 			cls.SetSizeBase( 160.0f, 96.0f );
 			// The commodity index doubles as the click user ID. OnClick's default branch treats

@@ -9,7 +9,9 @@ using Xunit;
 public class MainMenuTests
 {
 	[Fact]
-	public void TheHubShowsThePlayerAndItsCommandsLeadToTheirScenesAndBack()
+	public void TheHubShowsThePlayerAndItsCommandsLeadToTheirScenesAndBack() { Isolated.Run(HubBody); }
+
+	static void HubBody()
 	{
 		TownSession.NewPlayer(u => { u.Rank = 3; u.GameMoney = 1234; u.VirtualMoney = 56; u.LP = 5; });
 		TownSession.ToMainMenu();

@@ -1,0 +1,142 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+// Job 2, the town: the town banner opens the town (its map, facilities and a customer with a
+// request); the request is opened (what tapping its balloon does: the stand-in's physics hits
+// nothing), an item of the player's is delivered, the server books the reward; the challenge that
+// delivery fulfils is claimed from the atelier's list. And the server's rule on deliveries.
+public class TownTests
+{
+	/// <summary>A player past the delivery tutorial (event flag 21, which lets customers ask) whose
+	/// first customer (ロロナ, customer 1) is in town, holding what she asks for (中和剤, item 6).</summary>
+	internal static User PlayerWithACustomer(Action<User> more = null)
+	{
+		return TownSession.NewPlayer(u =>
+		{
+			u.EventFlags[21 >> 3] |= 1 << (21 & 7);
+			u.Customers.Add(new TownCustomer { Id = 1, State = (int)DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.LV1 });
+			u.AddContainer(6, DateTime.Now);
+			if (more != null) more(u);
+		});
+	}
+
+	static string Phase()
+	{
+		CTown town = UnityEngine.Object.FindObjectOfType<CTown>();
+		return town == null ? "" : typeof(CTown).GetField("phase", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(town).ToString();
+	}
+
+	/// <summary>From the main menu to the town, its set-up done (the main loop waits for taps).</summary>
+	internal static CMMTownScene ToTown()
+	{
+		TownSession.PressBanner(CFixedBannerData.LINK_CATEGORY.TOWN);
+		Assert.True(Session.RunUntil(() => Phase() == "PHASE_MAIN_LOOP_WAIT", TownSession.Patience), Phase() + " " + TownSession.Screen());
+		Player.Host.Frames(30);
+		// The first visit tells the hunt's grades (a message to close).
+		if (TownSession.Button(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0) != null)
+		{
+			TownSession.Press(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0);
+			Player.Host.Frames(30);
+		}
+		return UnityEngine.Object.FindObjectOfType<CMMTownScene>();
+	}
+
+	static bool Shows(string balloon) { return Player.Host.Tree("CreatureUI").Any(l => l.Trim() == balloon || l.Trim().StartsWith(balloon + " ")); }
+
+	[Fact]
+	public void ACustomersRequestIsDeliveredAndTheChallengeItFulfilsIsClaimed() { Isolated.Run(DeliveryBody); }
+
+	static void DeliveryBody()
+	{
+		User user = PlayerWithACustomer();
+		TownSession.ToMainMenu();
+		CMMTownScene town = ToTown();
+
+		// The town's facilities (the atelier's challenge list, the palace's hunt) and the customer's
+		// request, asked when the town opened (slot 0: ロロナ wants one 中和剤).
+		Assert.True(Shows("ChallengeListBalloon(Clone)"));
+		Assert.True(Shows("BattleBalloon(Clone)"));
+		Assert.True(Shows("ItemBalloon(Clone)"));
+		CCustomerAvailableData asked = CGameData.GetCustomerAvailableData(0);
+		Assert.Equal(1, (int)asked.GetCustomerID());
+		Assert.Equal(1, Users.Open().Find(user.LLID).RequestSlots.Count(s => s.CustomerId == 1));
+
+		bool delivered = false;
+		town.OpenRequest(0, () => delivered = true);
+		Assert.True(Session.RunUntil(() => TownSession.Label("DeliverMain(Clone)/LblItemNameNum") == "中和剤x1", TownSession.Patience), TownSession.Screen());
+		Assert.Equal("100", TownSession.Label("DeliverMain(Clone)/RewardMoney/LblMoneyNum"));
+
+		TownSession.Press(CUIManager.UI_PARTS_ID.DELIVER_REQUEST, 1);
+		// The items that meet the request: the player's one 中和剤.
+		TownSession.Press(CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM, 0);
+		Assert.True(Session.RunUntil(() => TownSession.Label("SelNum/LblSelectedNum") == "1", TownSession.Patience), TownSession.Screen());
+		TownSession.Press(CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM, -1000);
+		TownSession.Click(CUIManager.UI_PARTS_ID.DELIVER_RESULT, 0);
+		Assert.True(Session.RunUntil(() => delivered, TownSession.Patience), TownSession.Screen());
+
+		User after = Users.Open().Find(user.LLID);
+		Assert.Equal(1000 + 100, after.GameMoney);
+		Assert.DoesNotContain(after.Containers, c => c.ItemId == 6);
+		Assert.NotEqual("0000-00-00 00:00:00", after.RequestSlots.Single(s => s.SlotId == 0).ClearTime);
+		Assert.Equal("1100", TownSession.Label("Big/GameMoney/LblNum"));
+		// The selection screen is gone with the delivery.
+		Assert.Null(TownSession.Label("SelNum/LblSelectedNum"));
+
+		// One request done fulfils challenge 1 (reward: 500 money), claimed from the atelier's list.
+		Assert.Equal(1, CGameData.GetAchievableChallengeNum());
+		town.OpenChallenge(null);
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_EDIT_CHALLENGE_LIST, 1);
+		Assert.True(Session.RunUntil(() => Users.Open().Find(user.LLID).Challenges.Any(c => c.Id == 1), TownSession.Patience), TownSession.Screen());
+		after = Users.Open().Find(user.LLID);
+		Assert.Equal(1100 + 500, after.GameMoney);
+		Assert.Equal((int)DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.CLEARED, after.Challenges.Single(c => c.Id == 1).State);
+	}
+
+	[Fact]
+	public void TheServerTakesOnlyThePlayersContainersOfTheRequestedItem() { Isolated.Run(DeliveryRuleBody); }
+
+	static void DeliveryRuleBody()
+	{
+		User user = PlayerWithACustomer(u => u.AddContainer(7, DateTime.Now));
+		TownSession.ToMainMenu();
+		ToTown();
+		User now = Users.Open().Find(user.LLID);
+		string neutralizer = now.Containers.Single(c => c.ItemId == 6).Id;
+		string salve = now.Containers.Single(c => c.ItemId == 7).Id;
+		int deliverId = CGameData.GetCustomerAvailableData(0).GetDeliverID();
+
+		Assert.Equal((int)E_PROTO_RESULT.INVALID_CONTANER_ID, Deliver(deliverId, "999999"));
+		Assert.Equal((int)E_PROTO_RESULT.INVALID_CONTANER_DATA, Deliver(deliverId, salve));
+		now = Users.Open().Find(user.LLID);
+		Assert.Equal(1000, now.GameMoney);
+		Assert.Equal(2, now.Containers.Count);
+
+		Assert.Equal((int)E_PROTO_RESULT.SUCCESS, Deliver(deliverId, neutralizer));
+		now = Users.Open().Find(user.LLID);
+		Assert.Equal(1100, now.GameMoney);
+		Assert.Equal(new[] { 7 }, now.Containers.Select(c => c.ItemId));
+	}
+
+	/// <summary>Sends a delivery of request slot 0 with these containers; the reply's result.</summary>
+	static int Deliver(int deliverId, string container)
+	{
+		int? result = null;
+		CProtocolMgr.RegCallBack(E_PROTO.REQUEST_DELIVERY,
+			(p, param) => { result = (int)((JSONPack)param).PROTO_RESULT; return true; },
+			(p, param) => { result = param == null ? -1 : (int)((JSONPack)param).PROTO_RESULT; return true; });
+		CProtocolMgr.Send(E_PROTO.REQUEST_DELIVERY, new S_SEND_REQUEST_DELIVERY_DATA
+		{
+			CONTAINER_ID = new[] { container },
+			CUSTOMER_AVAILABLE_ID = 0,
+			DELIVER_ID = deliverId,
+			CONTAINER_CORE_CONTAINER_ID = new string[0],
+			CONTAINER_CORE_ITEM_ID = new ushort[0],
+		});
+		Assert.True(Session.RunUntil(() => result.HasValue, TownSession.Patience));
+		return result.Value;
+	}
+}
