@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using GameServer;
+using UnityEngine;
+
+// Test helper of part quest: a returning player who is past the opening and today's login bonus
+// (so the title leads to the main menu), the quest screens' controls, and the quest scene's state
+// (CQuest keeps its phase and its pieces to itself).
+static class QuestFlow
+{
+	const string Panel = "UI Root (2D)/Camera/Anchor/Panel/";
+	public const string DetailsButton = Panel + "QuestDetails(Clone)/MenuButton(Clone)";
+	public const string StartButton = Panel + "ListRootH_Panel(Clone)/StartConfirm(Clone)/MenuButton(Clone)";
+	const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+	public static string Scene { get { return Application.loadedLevelName; } }
+
+	/// <summary>The scene and what it shows (a failed wait's message).</summary>
+	public static string Screen() { return Scene + ": " + string.Join(" | ", Session.Labels()); }
+
+	/// <summary>A player of the server stand-in whose client has signed in before, past the
+	/// opening (event 49) and the tutorial count, with today's login bonus taken; the game is
+	/// started and run to the main menu. The setup may change the player first.</summary>
+	public static User ReturningPlayer(Action<User> setup = null)
+	{
+		Engine.Reset();
+		string folder = Path.Combine(Path.GetTempPath(), "ab-tests-quest-" + Path.GetRandomFileName());
+		Application.DataFolder = folder;
+		Users users = Users.Open();
+		User user = users.Add("クエスター", DateTime.Now);
+		user.Birthday = "2000-01-01";
+		user.LastBonusDay = DateTime.Now.ToString("yyyy-MM-dd");
+		user.EventFlags[49 >> 3] |= 1 << (49 & 7);
+		user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = 240;
+		if (setup != null) setup(user);
+		users.Save();
+		PlayerPrefsManager.SetPPInt("USER_POLICY", 1);
+		PlayerPrefsManager.SetPPInt("CHKVIAMYGC", 1);
+		PlayerPrefsManager.SetPPString("LoginID", user.LLID);
+		PlayerPrefsManager.PPSave();
+		Session.Start(Player.Host.FirstScene, folder);
+		Session.RunUntil(() => { Player.Host.Tap("CTitle"); return Scene == "MMMainScene"; }, 1500);
+		return Server(user.LLID);
+	}
+
+	/// <summary>What the player's client sent the server of one protocol, oldest first.</summary>
+	public static List<T> Sent<T>(E_PROTO proto, User user) where T : JSONPack
+	{
+		return GameServer.Server.Requests(proto).Where(r => r.PROTO_LLID == user.LLID).Cast<T>().ToList();
+	}
+
+	/// <summary>The server's record of the player (as saved after the last protocol).</summary>
+	public static User Server(string llid) { return Users.Open().Find(llid); }
+
+	public static T Field<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, Private).GetValue(owner);
+	}
+
+	public static int QuestSceneState()
+	{
+		CMMQuestScene scene = UnityEngine.Object.FindObjectOfType<CMMQuestScene>();
+		return scene == null ? -1 : (int)typeof(CMainMenuSceneBase).GetField("currentState", Private).GetValue(scene);
+	}
+
+	/// <summary>Waits until the part at the path is there and its tweens have ended, then taps it.</summary>
+	public static bool TapWhenSettled(string path)
+	{
+		Player.Host.Frames(2);
+		bool settled = Session.RunUntil(() =>
+		{
+			GameObject go = Player.Host.Find(path);
+			return go != null && go.GetComponentsInChildren<UITweener>().All(t => !t.enabled);
+		});
+		Player.Host.Tap(path);
+		return settled;
+	}
+
+	/// <summary>From the main menu (its quest command): the area's episode button on the map, the
+	/// quest of that name in the list, its details' button and the start; true once START_QUEST
+	/// went and the quest scene is there.</summary>
+	public static bool StartQuest(int areaId, string questName)
+	{
+		CSingleton<CMainMenuManager>.Instance.ChangeMainMunuScene(CSceneManager.SCENE.MM_QUEST);
+		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.SEL_AREA && CMMQuestScene.ctrlMap.dictCtrlEpiBtns.ContainsKey(areaId))) return false;
+		Player.Host.Frames(30);
+		UICamera.Tap(CMMQuestScene.ctrlMap.dictCtrlEpiBtns[areaId].transform.Find("Normal/Btn").gameObject);
+		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.QUEST_LIST)) return false;
+		GameObject item = null;
+		Session.RunUntil(() => (item = Engine.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == "QuestListItem(Clone)"
+			&& g.GetComponentsInChildren<UILabel>().Any(l => l.text == questName))) != null);
+		Player.Host.Frames(30);
+		UICamera.Tap(item);
+		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.QUEST_DETAILS)) return false;
+		TapWhenSettled(DetailsButton);
+		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.START_CONFIRM)) return false;
+		TapWhenSettled(StartButton);
+		return Session.RunUntil(() => Scene == "Quest" && Quest() != null, 1500);
+	}
+
+	public static CQuest Quest() { return UnityEngine.Object.FindObjectOfType<CQuest>(); }
+	public static string Phase() { CQuest quest = Quest(); return quest == null ? "" : Field<object>(quest, "phase").ToString(); }
+	public static CQuestPlayer QuestPlayer() { return Field<CQuestPlayer>(Quest(), "player"); }
+
+	/// <summary>Waits for the player's turn (a card to choose) or the quest's end.</summary>
+	public static bool WaitTurn()
+	{
+		return Session.RunUntil(() => Phase() == "SELECT_CARD" || Phase().StartsWith("END") || Quest() == null, 1500);
+	}
+
+	/// <summary>One turn: the first move card in hand, then the reachable panel the progress
+	/// function likes best.</summary>
+	public static SVectorI2 PlayTurn(Func<SVectorI2, int> progress)
+	{
+		GameObject card = Engine.AllGameObjects().First(g => g.activeInHierarchy && g.name.StartsWith("CardMOVE"));
+		UICamera.Tap(card);
+		Player.Host.Frames(1);
+		SVectorI2 best = Field<List<CQuestPath>>(Quest(), "listCandidatePath").Select(p => p.GetLocation(p.GetLength() - 1)).OrderByDescending(progress).First();
+		UICamera.Tap(GameObject.Find("QuestPanel/Panel" + best.x + "_" + best.y));
+		WaitTurn();
+		return best;
+	}
+
+	/// <summary>Round data's map 1 (a ring from the start at (2,2) to the goal at (8,8)), by its
+	/// left and lower sides.</summary>
+	public static int AlongLeftSide(SVectorI2 at) { return at.x == 2 ? at.y : at.y == 8 ? 8 + at.x : 0; }
+}
