@@ -22,7 +22,7 @@ static class QuestFlow
 	public static string Screen() { return Scene + ": " + string.Join(" | ", Session.Labels()); }
 
 	/// <summary>A player of the server stand-in whose client has signed in before, past the
-	/// opening (event 49) and the tutorial count, with today's login bonus taken; the game is
+	/// story events due so far and the tutorial count, with today's login bonus taken; the game is
 	/// started and run to the main menu. The setup may change the player first.</summary>
 	public static User ReturningPlayer(Action<User> setup = null)
 	{
@@ -33,7 +33,7 @@ static class QuestFlow
 		User user = users.Add("クエスター", DateTime.Now);
 		user.Birthday = "2000-01-01";
 		user.LastBonusDay = DateTime.Now.ToString("yyyy-MM-dd");
-		user.EventFlags[49 >> 3] |= 1 << (49 & 7);
+		foreach (int seen in new[] { EventBundles.OpeningEventID, EventBundles.PlainEventID }) user.EventFlags[seen >> 3] |= 1 << (seen & 7);
 		user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = 240;
 		if (setup != null) setup(user);
 		users.Save();
