@@ -88,7 +88,7 @@ namespace Player
 		{
 			GameObject go = Find(path);
 			UIInput input = go == null ? null : go.GetComponentInChildren<UIInput>();
-			GameObject label = go != null || path.IndexOf('/') < 0 ? null : GameObject.Find(path);
+			GameObject label = input != null || path.IndexOf('/') < 0 ? null : go ?? GameObject.Find(path);
 			if (input == null && label != null && label.transform.parent != null)
 			{
 				input = label.transform.parent.GetComponents<UIInput>().FirstOrDefault();

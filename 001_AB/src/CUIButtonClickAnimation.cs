@@ -88,11 +88,7 @@ public class CUIButtonClickAnimation : MonoBehaviour
         // The button prefabs link the click to the button's own CUIOnClick (when it holds one) and
         // have their CUIButton's click call OnClickAnimation; a button without those links gets
         // them here.
-        CUIOnClick own = GetComponents<CUIOnClick>().Length > 0 ? GetComponents<CUIOnClick>()[0] : null;
-        if (own != null)
-        {
-            onClick = own;
-        }
+        LinkOwnOnClick();
         CUIButton button = GetComponent<CUIButton>();
         if (button != null && button.onClick.Count == 0)
         {
@@ -180,11 +176,22 @@ public class CUIButtonClickAnimation : MonoBehaviour
     // UIOnClick関数を呼ぶ
     private void CallUIOnClick()
     {
+        // A placeholder button may get its own CUIOnClick after Awake (the screen sets it up later).
+        LinkOwnOnClick();
         if (onClick != null)
         {
             onClick.UIOnClick();
         }
 
         isAnimBigToNormal = false;
+    }
+
+    private void LinkOwnOnClick()
+    {
+        CUIOnClick own = GetComponents<CUIOnClick>().Length > 0 ? GetComponents<CUIOnClick>()[0] : null;
+        if (own != null)
+        {
+            onClick = own;
+        }
     }
 }

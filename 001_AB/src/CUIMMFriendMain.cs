@@ -89,13 +89,14 @@ public class CUIMMFriendMain : CUIParts {
 		string spriteName = sprite.spriteName;
 		// The last character of the sprite name is the state suffix: "0" enabled, "3" disabled.
 		// For example "btn_a0" becomes "btn_a3".
-		spriteName = spriteName.Remove(spriteName.Length - 1);
+		// A sprite left unnamed (no art set) has no state digit to swap.
+		if (spriteName.Length > 0) spriteName = spriteName.Remove(spriteName.Length - 1);
 		spriteName += bEnable ? "0" : "3";
 		sprite.spriteName = spriteName;
 
 		UISprite fontSprite = buttonGameObj.transform.FindChild("font").GetComponent<UISprite>();
 		string fontSpriteName = fontSprite.spriteName;
-		fontSpriteName = fontSpriteName.Remove(fontSpriteName.Length - 1);
+		if (fontSpriteName.Length > 0) fontSpriteName = fontSpriteName.Remove(fontSpriteName.Length - 1);
 		fontSpriteName += bEnable ? "0" : "3";
 		fontSprite.spriteName = fontSpriteName;
 

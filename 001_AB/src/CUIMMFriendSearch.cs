@@ -199,7 +199,8 @@ public class CUIMMFriendSearch : CUIParts {
 		// ボタン画像をdisableかenable切り替え
 		UISprite sprite = buttonGameObj.GetComponent<UISprite>();
 		string spriteName = sprite.spriteName;
-		spriteName = spriteName.Remove(spriteName.Length - 1);
+		// A sprite left unnamed (no art set) has no state digit to swap.
+		if (spriteName.Length > 0) spriteName = spriteName.Remove(spriteName.Length - 1);
 		spriteName += bEnable ? "0" : "3";
 		sprite.spriteName = spriteName;
 
