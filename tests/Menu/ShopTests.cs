@@ -1,0 +1,80 @@
+using System.Linq;
+using GameServer;
+using Xunit;
+
+// The shop: a gem service (more equipment places) bought with the player's gems, refused without
+// enough of them; buying gems goes to the billing stand-in, which answers unpaid unless the test
+// itself pays.
+public class ShopTests
+{
+	static CFixedPurchaseServiceData ExpandContainer()
+	{
+		return CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.EXPAND_CONTAINER);
+	}
+
+	[Fact] public void MoreEquipmentPlacesCostGemsOnTheServer() { Isolated.Run(MoreEquipmentPlacesCostGemsOnTheServerBody); }
+	static void MoreEquipmentPlacesCostGemsOnTheServerBody()
+	{
+		User user = MenuFlow.Login(u => u.VirtualMoney = 100);
+		MenuFlow.Open(CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.SHOP, "MMShopScene");
+		Assert.Equal("装備数を増やす", MenuFlow.Label("ShopItem6/LblName"));
+		int cost = ExpandContainer().costValue, effect = ExpandContainer().effectValue;
+
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_SHOP, (int)CUIMMShop.COMMAND.EXPAND_CONTAINER);
+		Assert.Equal(CMessageManager.GetMessage(MSG_ID.MENU_SHOP_BUY_CONTAINER_CAPACITY, cost, effect, 100), MenuFlow.Dialog());
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, -2001);	// はい
+
+		MenuFlow.RunToState((int)CMMShopScene.STATE.EXPAND_CONTAINER_RESULT);
+		Assert.Equal(CMessageManager.GetMessage(MSG_ID.MENU_SHOP_BUY_CONTAINER_CAPACITY_DONE, 100, 100 + effect), MenuFlow.Dialog());
+		Assert.Single(MenuFlow.Sent(user, E_PROTO.SHOP_COMMAND));
+		User server = MenuFlow.Server(user);
+		Assert.Equal(100 - cost, server.VirtualMoney);
+		Assert.Equal(100 + effect, server.ContainerCapacity);
+		Assert.Equal(100 - cost, (int)CGameData.GetPlayerData().GetVirtualMoney());
+	}
+
+	[Fact] public void WithoutEnoughGemsTheServiceIsNotBought() { Isolated.Run(WithoutEnoughGemsTheServiceIsNotBoughtBody); }
+	static void WithoutEnoughGemsTheServiceIsNotBoughtBody()
+	{
+		User user = MenuFlow.Login(u => u.VirtualMoney = 0);
+		MenuFlow.Open(CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.SHOP, "MMShopScene");
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_SHOP, (int)CUIMMShop.COMMAND.EXPAND_CONTAINER);
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, -2001);
+
+		MenuFlow.RunToState((int)CMMShopScene.STATE.GEM_SHORTAGE);
+		Assert.Empty(MenuFlow.Sent(user, E_PROTO.SHOP_COMMAND));
+		Assert.Equal(100, MenuFlow.Server(user).ContainerCapacity);
+	}
+
+	[Fact] public void BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaid() { Isolated.Run(BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaidBody); }
+	static void BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaidBody()
+	{
+		User user = MenuFlow.Login(u => u.VirtualMoney = 10);
+		MenuFlow.Open(CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.PURCHASE_GEM, "MMShopScene");
+		CFixedPurchaseItemData pack = CGameData.GetFixedPurchaseItemData(0);
+		Assert.Equal(pack.AndroidName, MenuFlow.Label("GemItem0/LblName"));
+
+		// The billing stand-in: the player cancels.
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_SHOP_PURCHASE_GEM, 0);
+		Assert.Equal(CMessageManager.GetMessage(MSG_ID.MENU_SHOP_GEMCANCEL_NAR), MenuFlow.Dialog());
+		Assert.Single(MenuFlow.Sent(user, E_PROTO.GET_PURCHASE_ID));
+		Assert.Empty(MenuFlow.Sent(user, E_PROTO.BUY_VIRTUAL_MONEY));
+		Assert.Equal(10, MenuFlow.Server(user).VirtualMoney);
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)CUIMMShopPurchaseGem.COMMAND.OK);
+
+		// This test's own payment.
+		MobageBankDebit.Paid = true;
+		try
+		{
+			MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_SHOP_PURCHASE_GEM, 0);
+		}
+		finally
+		{
+			MobageBankDebit.Paid = false;
+		}
+		Assert.Equal(CMessageManager.GetMessage(MSG_ID.MENU_SHOP_BUY_GEMFINISH_NAR), MenuFlow.Dialog());
+		Assert.Single(MenuFlow.Sent(user, E_PROTO.BUY_VIRTUAL_MONEY));
+		Assert.Equal(10 + pack.amount, MenuFlow.Server(user).VirtualMoney);
+		Assert.Equal(10 + pack.amount, (int)CGameData.GetPlayerData().GetVirtualMoney());
+	}
+}
