@@ -103,7 +103,7 @@ namespace Player
 			UIPopupList popup = go == null ? null : go.GetComponents<UIPopupList>().FirstOrDefault();
 			if (popup != null && popup.items.Contains(text)) { popup.value = text; Frames(1); return true; }
 			UIInput input = go == null ? null : go.GetComponentInChildren<UIInput>();
-			GameObject label = go != null || path.IndexOf('/') < 0 ? null : GameObject.Find(path);
+			GameObject label = input != null || path.IndexOf('/') < 0 ? null : go ?? GameObject.Find(path);
 			if (input == null && label != null && label.transform.parent != null)
 			{
 				input = label.transform.parent.GetComponents<UIInput>().FirstOrDefault();
