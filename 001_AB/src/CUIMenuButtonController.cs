@@ -278,7 +278,8 @@ public class CUIMenuButtonController : CUIButtonClickAnimation
 	private string GetSpriteNameState(string sprName)
 	{
 		// Swaps the last character for the state number, so "btn_0" in SELECTED becomes "btn_2".
-		// Names must end in a single digit and must not be empty.
+		// Names end in a single digit; a sprite left unnamed (no art set) has none to swap.
+		if (sprName.Length == 0) return sprName;
 		return sprName.Substring(0, sprName.Length - 1) + (int)state;
         }
 

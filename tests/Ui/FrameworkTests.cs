@@ -83,7 +83,7 @@ public class FrameworkTests
 		Assert.True(Session.Shows("一つ目"));
 		Assert.False(Session.Shows("二つ目"));
 		Assert.True(CUIScreenMask.IsActive());
-		Assert.Single(Object.FindObjectsOfType<CUIDialogButtonController>().Where(b => b.gameObject.activeInHierarchy));
+		Assert.Single(Object.FindObjectsOfType<CUIDialogButtonController>(), b => b.gameObject.activeInHierarchy);
 
 		dialog.CloseDialog();
 		Assert.False(dialog.IsOpenDialog());

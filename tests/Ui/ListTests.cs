@@ -1,12 +1,16 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
 // Part ui, job "lists": a vertical list part (CUIManager's LIST_ROOTV_TEST, CUIListRootV_Panel)
 // built the way the list screens build theirs (CUISelectItem: one ItemListItem per id, its button
 // reporting the row) shows one row per item top-down, scrolls over the rows that don't fit, and a
-// press on a row hands its id to the caller; an empty list has no scrollbar.
+// press on a row hands its id to the caller; an empty list has no scrollbar. The quest start's
+// item choice (CUIGeneralSelectItem, a CUISelectListPage on CUIListRoot_Page) pages the logged-in
+// player's items five by three, and a press on one picks that item.
 public class ListTests
 {
 	static CUIListRootV_Panel OpenList(int rows, System.Action<int> onClick)
@@ -37,7 +41,7 @@ public class ListTests
 		CUIListRootV_Panel list = OpenList(12, id => pressed = id);
 		Player.Host.Frames(15);
 
-		List<GameObject> rows = Enumerable.Range(0, 12).Select(i => Object.FindObjectsOfType<UILabel>().First(l => l.text == "row " + i).transform.parent.gameObject).ToList();
+		List<GameObject> rows = Enumerable.Range(0, 12).Select(i => UnityEngine.Object.FindObjectsOfType<UILabel>().First(l => l.text == "row " + i).transform.parent.gameObject).ToList();
 		Assert.All(rows, r => Assert.True(r.activeInHierarchy));
 		// Top-down, one row pitch (100 + 2 * 5) apart, the first at the top of the 500-high view.
 		Assert.Equal(250f - 55f, rows[0].transform.localPosition.y);
@@ -61,5 +65,71 @@ public class ListTests
 		OpenList(0, id => { });
 		Player.Host.Frames(15);
 		Assert.Null(Player.Host.Find("UI Root (2D)/Camera/Anchor/Panel/ListRootV_Panel(Clone)/Window/Scrollbar"));
+	}
+
+	const CUIManager.UI_PARTS_ID Select = CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM;
+
+	static string PageLabel() { return Player.Host.Find("UI Root (2D)/Camera/Anchor/Panel/ListRoot_Page(Clone)/Page/BtnPage/LblPage").GetComponent<UILabel>().text; }
+	static int Elements() { return UnityEngine.Object.FindObjectsOfType<CUIListElementController>().Count(e => e.gameObject.activeInHierarchy); }
+
+	/// <summary>A returning player (its tutorial done) holding that many healing salves, logged in.</summary>
+	static void LogInWithSalves(int salves)
+	{
+		string folder = NetFlow.Folder();
+		Users users = Users.Open();
+		User user = users.Add("ロロナ", DateTime.Now);
+		user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = (int)DefsConst.TUTORIAL_END_VALUE;
+		for (int i = 0; i < salves; i++) user.AddContainer(7, DateTime.Now);
+		users.Save();
+		NetFlow.SignedIn(user.LLID);
+		Session.Start(Player.Host.FirstScene, folder);
+		Assert.True(NetFlow.TapTitleUntil(() => NetFlow.Scene == "LoginBonus"), NetFlow.Screen());
+		// The item list keeps its 15 elements for the process's life; a new start has none.
+		((List<GameObject>)typeof(CUISelectItemListPage).GetField("goListElement", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+	}
+
+	/// <summary>The quest start's item choice over the player's supply items (CMMQuestScene's).</summary>
+	static CUIGeneralSelectItem OpenItemChoice(Action<int> onClick)
+	{
+		var select = CSingleton<CUIManager>.Instance.CreateUIParts(Select) as CUIGeneralSelectItem;
+		select.callbackOnClickFunc = onClick;
+		select.Create(new CUIGeneralSelectItem.Description(CGameData.GetContainerIDListSupplyItem())
+			.SelectedItem(CGameData.GetContainerIDListItemInBasket()).NumSelected(CGameData.GetUnlockedBasketNum())
+			.SetMultiSelect().SetEverDecide().IsBasket());
+		return select;
+	}
+
+	[Fact]
+	public void AnItemChoicePagesTheItemsAndPicksThePressedOne()
+	{
+		LogInWithSalves(20);
+		int pressed = -99;
+		OpenItemChoice(id => pressed = id);
+		Player.Host.Frames(15);
+		Assert.Equal("1/2", PageLabel());
+		Assert.Equal(15, Elements());
+
+		Assert.True(Session.RunUntil(() => UiPress.Press(Select, (int)CUIListRoot_Page<ulong>.COMMAND.RIGHT), 30));
+		Assert.True(Session.RunUntil(() => PageLabel() == "2/2", 15));
+		Assert.Equal(5, Elements());
+		Assert.Null(UiPress.Button(Select, (int)CUIListRoot_Page<ulong>.COMMAND.RIGHT));
+
+		// The third element of the second page (the 18th salve) is picked.
+		CUIListElementController element = UiPress.Button(Select, 2).GetComponent<CUIListElementController>();
+		Assert.Equal(CUIListElementControllerBase.STATE.NORMAL, element.GetState());
+		Assert.True(Session.RunUntil(() => UiPress.Press(Select, 2), 30));
+		Assert.True(Session.RunUntil(() => pressed == 2, 15));
+		Assert.Equal(CUIListElementControllerBase.STATE.SELECTED, element.GetState());
+	}
+
+	[Fact]
+	public void AnEmptyItemChoiceHasOnePageAndNoElements()
+	{
+		LogInWithSalves(0);
+		OpenItemChoice(id => { });
+		Player.Host.Frames(15);
+		Assert.Equal("1/1", PageLabel());
+		Assert.Equal(0, Elements());
+		Assert.Null(UiPress.Button(Select, (int)CUIListRoot_Page<ulong>.COMMAND.RIGHT));
 	}
 }
