@@ -15,8 +15,8 @@ public class DialogTests
 		return Session.RunUntil(() => UiPress.Press(parts, (int)command), 60);
 	}
 
-	[Fact]
-	public void TheUserPolicyQuestionRunsTheAnswerAndCloses()
+	[Fact] public void TheUserPolicyQuestionRunsTheAnswerAndCloses() { Isolated.Run(TheUserPolicyQuestionRunsTheAnswerAndClosesBody); }
+	static void TheUserPolicyQuestionRunsTheAnswerAndClosesBody()
 	{
 		Session.Start();
 		Assert.True(Session.RunUntil(() => Player.Host.Tap("CTitle") && Session.Shows(Notification), 300));

@@ -8,8 +8,8 @@ using Xunit;
 // left) are kept across a restart.
 public class FadeSoundTests
 {
-	[Fact]
-	public void TheTitleFadesOutOverItsTimeThenShowsConnecting()
+	[Fact] public void TheTitleFadesOutOverItsTimeThenShowsConnecting() { Isolated.Run(TheTitleFadesOutOverItsTimeThenShowsConnectingBody); }
+	static void TheTitleFadesOutOverItsTimeThenShowsConnectingBody()
 	{
 		Session.Start();
 		PlayerPrefsManager.SetPPInt("USER_POLICY", 1);
@@ -37,8 +37,8 @@ public class FadeSoundTests
 		Assert.Equal(CUILoadingController.TYPE.CONNECTING, loading.currentType);
 	}
 
-	[Fact]
-	public void ASceneChangeTakesTheFreePathWithoutAFade()
+	[Fact] public void ASceneChangeTakesTheFreePathWithoutAFade() { Isolated.Run(ASceneChangeTakesTheFreePathWithoutAFadeBody); }
+	static void ASceneChangeTakesTheFreePathWithoutAFadeBody()
 	{
 		Session.Start();
 		// The title's own fade-in first; then the change: with a fade CSceneManager would start
@@ -52,10 +52,14 @@ public class FadeSoundTests
 		Assert.Equal(CSceneManager.SCENE.LOGIN_BONUS, CSceneManager.Instance.GetCurrentScene());
 	}
 
-	[Fact]
-	public void TheOptionScreensVolumesAreKeptAcrossARestart()
+	// A data folder of this test's own (the two runs share it).
+	static string VolumeData { get { return System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "ui-volumes-data"); } }
+
+	[Fact] public void TheOptionScreensVolumesAreKeptAcrossARestart() { Isolated.Run(SetTheVolumesOnTheOptionScreen); Isolated.Run(TheVolumesAfterARestart); }
+	static void SetTheVolumesOnTheOptionScreen()
 	{
-		string data = Session.Start();
+		if (System.IO.Directory.Exists(VolumeData)) System.IO.Directory.Delete(VolumeData, true);
+		Session.Start(dataFolder: VolumeData);
 		Assert.Equal(VOLUME.MAX, CSoundManager.Instance.GetVolumeBGM());
 		var option = CSingleton<CUIManager>.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.MM_SYSTEM_OPTION) as CUIMMSystemOption;
 		option.Create(new CUIMMSystemOption.Description());
@@ -72,8 +76,12 @@ public class FadeSoundTests
 		// Leaving the screen (the header's return) saves the volumes.
 		Assert.True(Session.RunUntil(() => UiPress.Press(CUIManager.UI_PARTS_ID.MM_SYSTEM_OPTION, -1), 30));
 		Player.Host.Frames(15);
+	}
 
-		Session.Start(dataFolder: data);
+	// A new start of the program over the same data folder.
+	static void TheVolumesAfterARestart()
+	{
+		Session.Start(dataFolder: VolumeData);
 		Assert.Equal(VOLUME.LV_3, CSoundManager.Instance.GetVolumeBGM());
 		Assert.Equal(VOLUME.MUTE, CSoundManager.Instance.GetVolumeSE());
 		Assert.Equal(VOLUME.MAX, CSoundManager.Instance.GetVolumeVoice());

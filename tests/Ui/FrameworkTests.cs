@@ -11,8 +11,8 @@ public class FrameworkTests
 {
 	const string Panel = "UI Root (2D)/Camera/Anchor/Panel";
 
-	[Fact]
-	public void EachIdMakesTheClassItNamesUnderTheUIRoot()
+	[Fact] public void EachIdMakesTheClassItNamesUnderTheUIRoot() { Isolated.Run(EachIdMakesTheClassItNamesUnderTheUIRootBody); }
+	static void EachIdMakesTheClassItNamesUnderTheUIRootBody()
 	{
 		Session.Start();
 		CUIManager manager = CSingleton<CUIManager>.Instance;
@@ -25,8 +25,8 @@ public class FrameworkTests
 		Assert.Equal(Panel, Player.Host.PathOf(last.uiParts.transform.parent.gameObject));
 	}
 
-	[Fact]
-	public void AClosingPartIsDestroyedWhenItsTweenEnds()
+	[Fact] public void AClosingPartIsDestroyedWhenItsTweenEnds() { Isolated.Run(AClosingPartIsDestroyedWhenItsTweenEndsBody); }
+	static void AClosingPartIsDestroyedWhenItsTweenEndsBody()
 	{
 		Session.Start();
 		var dialog = CSingleton<CUIManager>.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL) as CUIMsgDialog_Panel;
@@ -50,8 +50,8 @@ public class FrameworkTests
 		Assert.False(Session.Shows("閉じます"));
 	}
 
-	[Fact]
-	public void AClickDuringAFadeIsDropped()
+	[Fact] public void AClickDuringAFadeIsDropped() { Isolated.Run(AClickDuringAFadeIsDroppedBody); }
+	static void AClickDuringAFadeIsDroppedBody()
 	{
 		Session.Start();
 		Assert.True(Session.RunUntil(() => CFade.Instance.IsFade(), 30));
@@ -65,8 +65,8 @@ public class FrameworkTests
 		Assert.Equal(1, clicks);
 	}
 
-	[Fact]
-	public void TheDialogHelpersKeepOneDialogAndShowItOverAFadedOutScreen()
+	[Fact] public void TheDialogHelpersKeepOneDialogAndShowItOverAFadedOutScreen() { Isolated.Run(TheDialogHelpersKeepOneDialogAndShowItOverAFadedOutScreenBody); }
+	static void TheDialogHelpersKeepOneDialogAndShowItOverAFadedOutScreenBody()
 	{
 		Session.Start();
 		Assert.True(Session.RunUntil(() => CFade.Instance.IsFade(), 30));

@@ -33,8 +33,8 @@ public class ListTests
 		return list;
 	}
 
-	[Fact]
-	public void ShowsARowAnItemScrollsAndHandsThePressedRow()
+	[Fact] public void ShowsARowAnItemScrollsAndHandsThePressedRow() { Isolated.Run(ShowsARowAnItemScrollsAndHandsThePressedRowBody); }
+	static void ShowsARowAnItemScrollsAndHandsThePressedRowBody()
 	{
 		Session.Start();
 		int pressed = -1;
@@ -58,8 +58,8 @@ public class ListTests
 		Assert.True(Session.RunUntil(() => pressed == 7, 30));
 	}
 
-	[Fact]
-	public void AnEmptyListHasNoScrollbar()
+	[Fact] public void AnEmptyListHasNoScrollbar() { Isolated.Run(AnEmptyListHasNoScrollbarBody); }
+	static void AnEmptyListHasNoScrollbarBody()
 	{
 		Session.Start();
 		OpenList(0, id => { });
@@ -84,8 +84,6 @@ public class ListTests
 		NetFlow.SignedIn(user.LLID);
 		Session.Start(Player.Host.FirstScene, folder);
 		Assert.True(NetFlow.TapTitleUntil(() => NetFlow.Scene == "LoginBonus"), NetFlow.Screen());
-		// The item list keeps its 15 elements for the process's life; a new start has none.
-		((List<GameObject>)typeof(CUISelectItemListPage).GetField("goListElement", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 	}
 
 	/// <summary>The quest start's item choice over the player's supply items (CMMQuestScene's).</summary>
@@ -99,8 +97,8 @@ public class ListTests
 		return select;
 	}
 
-	[Fact]
-	public void AnItemChoicePagesTheItemsAndPicksThePressedOne()
+	[Fact] public void AnItemChoicePagesTheItemsAndPicksThePressedOne() { Isolated.Run(AnItemChoicePagesTheItemsAndPicksThePressedOneBody); }
+	static void AnItemChoicePagesTheItemsAndPicksThePressedOneBody()
 	{
 		LogInWithSalves(20);
 		int pressed = -99;
@@ -122,8 +120,8 @@ public class ListTests
 		Assert.Equal(CUIListElementControllerBase.STATE.SELECTED, element.GetState());
 	}
 
-	[Fact]
-	public void AnEmptyItemChoiceHasOnePageAndNoElements()
+	[Fact] public void AnEmptyItemChoiceHasOnePageAndNoElements() { Isolated.Run(AnEmptyItemChoiceHasOnePageAndNoElementsBody); }
+	static void AnEmptyItemChoiceHasOnePageAndNoElementsBody()
 	{
 		LogInWithSalves(0);
 		OpenItemChoice(id => { });
