@@ -109,6 +109,17 @@ namespace Player
 			return true;
 		}
 
+		/// <summary>Moves the slider at the path to a value (0 to 1), as a drag would, then runs a frame.</summary>
+		public static bool Slide(string path, float value)
+		{
+			GameObject go = Find(path);
+			UISlider slider = go == null ? null : go.GetComponent<UISlider>();
+			if (slider == null) return false;
+			slider.value = value;
+			Frames(1);
+			return true;
+		}
+
 		/// <summary>What the screen shows: each active label ("path: text"), then the OnGUI controls.</summary>
 		public static List<string> Labels()
 		{
@@ -133,6 +144,8 @@ namespace Player
 		static string Describe(Component c)
 		{
 			var sprite = c as UISprite;
+			// A see-through sprite (a fade's screen cover) shows its alpha.
+			if (sprite != null && sprite.color.a < 1f) return "UISprite" + (string.IsNullOrEmpty(sprite.spriteName) ? "" : ":" + sprite.spriteName) + " alpha=" + sprite.color.a.ToString("0.00");
 			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) return "UISprite:" + sprite.spriteName;
 			var label = c as UILabel;
 			if (label != null && !string.IsNullOrEmpty(label.text)) return "UILabel:" + label.text.Split('\n')[0];

@@ -14,6 +14,7 @@ namespace Player
 			"          touch (touch the screen: press, release; runs 2 frames)\n" +
 			"          frames N (run N frames, 30 a second)   labels (what the screen shows)\n" +
 			"          type PATH TEXT (type into an input field)   key NAME (press a key, e.g. Escape)\n" +
+			"          slide PATH VALUE (move a slider to VALUE, 0 to 1)\n" +
 			"          tree [PATH] (active objects)   scene [NAME] (the loaded scene; NAME loads one)   quit";
 
 		public static int Main(string[] args)
@@ -57,6 +58,11 @@ namespace Player
 				case "type":
 					string[] pathText = rest.Split(new[] { ' ' }, 2);
 					if (!Host.Type(pathText[0], pathText.Length > 1 ? pathText[1] : "")) Console.WriteLine("[Player] no input field at: " + pathText[0]);
+					break;
+				case "slide":
+					int cut = rest.LastIndexOf(' ');
+					if (cut < 0 || !float.TryParse(rest.Substring(cut + 1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v) || !Host.Slide(rest.Substring(0, cut), v))
+						Console.WriteLine("[Player] no slider at: " + rest);
 					break;
 				case "key":
 					if (Enum.TryParse(rest, true, out KeyCode key)) { Input.SendKey(key); Host.Frames(1); }
