@@ -1,0 +1,76 @@
+using System.Linq;
+using GameServer;
+using Xunit;
+using MIX;
+
+// Part mix's jobs, each from the title through the main menu into the atelier.
+public class MixJobTests
+{
+	const CUIManager.UI_PARTS_ID Menu = CUIManager.UI_PARTS_ID.MIX_MENU;
+	const CUIManager.UI_PARTS_ID Recipes = CUIManager.UI_PARTS_ID.MIX_RECIPE_LIST;
+	const CUIManager.UI_PARTS_ID Categories = CUIManager.UI_PARTS_ID.MIX_CATEGORY_LIST;
+	const CUIManager.UI_PARTS_ID Properties = CUIManager.UI_PARTS_ID.MIX_PROPERTY_LIST;
+	const CUIManager.UI_PARTS_ID Result = CUIManager.UI_PARTS_ID.MIX_RESULT;
+	const int Ok = (int)USER_ID.YES, Yes = (int)USER_ID.YES2;
+
+	/// <summary>Job 1: pot, recipe, materials by おまかせ, a property, confirm; MIX takes the
+	/// recipe, pot, materials and property to the server; the pot's item comes out with its quality;
+	/// the materials are gone. The recipe whose material the player lacks is refused first.</summary>
+	[Fact]
+	public void MixAnItem()
+	{
+		Container nuts = null, herb = null;
+		User user = MixSession.NewPlayer(u =>
+		{
+			nuts = MixSession.Give(u, 4, 30, 1);		// ニューズ, 癒しの力
+			herb = MixSession.Give(u, 5, 50, 2, 4);	// 魔法の草, よい香り and 鋭い刃
+		});
+		MixSession.ToAtelier();
+
+		MixSession.Press(Menu, 0);					// pot 0
+		MixSession.WaitFor(CMix.STATE.RECIPE_SELECT);
+		MixSession.Press(Recipes, 2);				// ヒーリングサルヴ from 中和剤, which the player has not
+		MixSession.Press(Recipes, Ok);
+		MixSession.WaitFor(CMix.STATE.RECIPE_SELECT_DLG);
+		Assert.True(MixSession.Shows("調合できません"), MixSession.Screen());
+		MixSession.Press(Recipes, Ok);
+		MixSession.WaitFor(CMix.STATE.RECIPE_SELECT);
+
+		MixSession.Press(Recipes, 3);				// ヒーリングサルヴ from 魔法の草 and ニューズ
+		Assert.Equal(3, CMix.RecipeID);
+		MixSession.Press(Recipes, Ok);
+		MixSession.WaitFor(CMix.STATE.CATEGORY_SELECT);
+		MixSession.Press(Categories, (int)USER_ID.EASY_MIX);
+		Assert.Equal(new[] { ulong.Parse(herb.Id), ulong.Parse(nuts.Id) }, CMix.GetAllMaterialList());
+		MixSession.Press(Categories, Ok);
+		MixSession.WaitFor(CMix.STATE.PROPERTY_SELECT);
+		Assert.True(MixSession.Shows("聖なる癒し"), MixSession.Screen());	// 癒しの力 and よい香り combine; a salve takes no 鋭い刃
+		MixSession.Press(Properties, 0);
+		MixSession.Press(Properties, Ok);
+		MixSession.Press(Properties, Yes);
+		MixSession.WaitFor(CMix.STATE.MIX_START);
+
+		S_SEND_MIX_DATA start = Server.Requests(E_PROTO.MIX).Cast<S_SEND_MIX_DATA>().Last();
+		Assert.Equal((byte)SERVER_TYPE.MIX_START, start.MIX_ALL_TYPE);
+		Assert.Equal(0, start.MIX_ALL_POT_ID);
+		Assert.Equal(3, start.MIX_ALL_RECIPE_ID);
+		Assert.Equal(new[] { herb.Id, nuts.Id }, start.MIX_ALL_MATERIAL_ID);
+		Assert.Equal(new ushort[] { 3, 0, 0, 0, 0 }, start.MIX_ALL_PROPERTY_ID);
+		Assert.True(MixSession.Shows("錬成開始"), MixSession.Screen());
+
+		MixSession.Press(Result, CUIMixResult.LIST_INPUT.NEXT);
+		MixSession.WaitFor(CMix.STATE.TOP_MENU);
+		MixSession.Press(Menu, 0);					// the recipe takes no time: the pot is done
+		MixSession.WaitFor(CMix.STATE.RESULT);
+		Assert.True(MixSession.Shows("錬成完了"), MixSession.Screen());
+		Assert.True(MixSession.Shows("Type_Mix/Name: ヒーリングサルヴ"), MixSession.Screen());
+		Assert.True(MixSession.Shows("Type_Mix/Quality/Num: 60"), MixSession.Screen());	// (30 + 50) / 2, raised 50%
+
+		Container made = Users.Open().Find(user.LLID).Containers.Single(c => c.ItemId == 7);
+		Assert.Equal(60, made.Level);
+		Assert.Equal(7, CGameData.GetContainerData(ulong.Parse(made.Id)).GetItemID());
+		Assert.DoesNotContain(Users.Open().Find(user.LLID).Containers, c => c.Id == nuts.Id || c.Id == herb.Id);
+		Assert.Null(CGameData.GetContainerData(ulong.Parse(nuts.Id)));
+		Assert.Null(CGameData.GetContainerData(ulong.Parse(herb.Id)));
+	}
+}
