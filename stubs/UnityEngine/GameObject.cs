@@ -105,7 +105,14 @@ namespace UnityEngine
 			// class with no public parameterless constructor is made only by the code (its wrapper
 			// adds it), never held by a prefab.
 			if (placeholder && type == typeof(Collider)) type = typeof(BoxCollider);
-			if (placeholder && Engine.CanMake(type) && type.GetConstructor(Type.EmptyTypes) != null) return Engine.AddComponent(this, type, true);
+			if (placeholder && Engine.CanMake(type) && type.GetConstructor(Type.EmptyTypes) != null)
+			{
+				Component made = Engine.AddComponent(this, type, true);
+				// A prefab's components wake when it is instantiated; one handed out later, while the
+				// clone is put away inactive (a cached list element), wakes now as the prefab's did.
+				if (made is Behaviour b && !activeInHierarchy && !isAsset) Engine.Awaken(b);
+				return made;
+			}
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
