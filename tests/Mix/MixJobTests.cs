@@ -3,7 +3,8 @@ using GameServer;
 using Xunit;
 using MIX;
 
-// Part mix's jobs, each from the title through the main menu into the atelier.
+// Part mix's jobs, each from the title through the main menu into the atelier, each in a fresh
+// application domain (the main menu's manager is a singleton that would remember the first).
 public class MixJobTests
 {
 	const CUIManager.UI_PARTS_ID Menu = CUIManager.UI_PARTS_ID.MIX_MENU;
@@ -18,6 +19,11 @@ public class MixJobTests
 	/// the materials are gone. The recipe whose material the player lacks is refused first.</summary>
 	[Fact]
 	public void MixAnItem()
+	{
+		Isolated.Run(MixAnItemJob);
+	}
+
+	static void MixAnItemJob()
 	{
 		Container nuts = null, herb = null;
 		User user = MixSession.NewPlayer(u =>
@@ -72,5 +78,70 @@ public class MixJobTests
 		Assert.DoesNotContain(Users.Open().Find(user.LLID).Containers, c => c.Id == nuts.Id || c.Id == herb.Id);
 		Assert.Null(CGameData.GetContainerData(ulong.Parse(nuts.Id)));
 		Assert.Null(CGameData.GetContainerData(ulong.Parse(herb.Id)));
+	}
+
+	/// <summary>Job 2: the recipe book list opens from the top menu and sells the book on sale, and
+	/// quality up feeds the player's own equipment to its staff: the server's experience and level
+	/// are the ones the client works out, the materials are gone.</summary>
+	[Fact]
+	public void RecipeBookAndQualityUp()
+	{
+		Isolated.Run(RecipeBookAndQualityUpJob);
+	}
+
+	static void RecipeBookAndQualityUpJob()
+	{
+		Container staff = null, sword = null, clothes = null;
+		User user = MixSession.NewPlayer(u =>
+		{
+			staff = MixSession.Give(u, 1, 0);		// 木の杖
+			sword = MixSession.Give(u, 8, 0);		// 騎士の剣
+			clothes = MixSession.Give(u, 2, 0);		// 旅人の服
+		});
+		MixSession.ToAtelier();
+
+		MixSession.Press(Menu, (int)USER_ID.TOP_BUY_RECIPE_BOOK);
+		MixSession.WaitFor(CMix.STATE.BUY_RECIPE_BOOK);
+		Assert.True(MixSession.Shows("装身具の本"), MixSession.Screen());
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_RECIPEBOOK_LIST, Ok);
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_RECIPEBOOK_LIST, Yes);
+		MixSession.WaitFor(CMix.STATE.TOP_MENU);		// no other book is on sale
+		S_SEND_MIX_DATA buy = Server.Requests(E_PROTO.MIX).Cast<S_SEND_MIX_DATA>().Last();
+		Assert.Equal((byte)SERVER_TYPE.RECIPE_BOOK, buy.MIX_ALL_TYPE);
+		Assert.Equal(3, buy.MIX_ALL_BOOK_ID);
+		Assert.Equal(new[] { 3 }, Users.Open().Find(user.LLID).RecipeBooks);
+		Assert.Equal(700u, CGameData.GetPlayerData().GetGameMoney());
+		Assert.Equal(DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.UNLOCKED, CGameData.GetRecipeBookData(3).GetState());
+
+		MixSession.Press(Menu, (int)USER_ID.TOP_QUALITY_UP);
+		MixSession.WaitFor(CMix.STATE.QUALITY_UP_BASE);
+		Assert.True(MixSession.Shows("木の杖"), MixSession.Screen());
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, CUIMixItemList.LIST_INPUT.NEXT);
+		MixSession.WaitFor(CMix.STATE.QUALITY_UP);
+		Assert.Equal(ulong.Parse(staff.Id), CMix.BaseContainerID);
+		Assert.True(MixSession.Shows("MixQualityUpInfo(Clone)/Name: 木の杖"), MixSession.Screen());
+		MixSession.PressSlot(CUIManager.UI_PARTS_ID.MIX_QUALITY_UP, 0);	// the first material slot
+		MixSession.WaitFor(CMix.STATE.QUALITY_UP_MATERIAL);
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, 0);
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, 1);
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, CUIMixItemList.LIST_INPUT.NEXT);
+		MixSession.WaitFor(CMix.STATE.QUALITY_UP);
+		Assert.Equal(new[] { ulong.Parse(sword.Id), ulong.Parse(clothes.Id) }, CMix.GetQUValidMaterialList().OrderBy(id => id));
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_QUALITY_UP, Ok);
+		MixSession.WaitFor(CMix.STATE.QUALITY_UP_RESULT);
+		Assert.True(MixSession.Shows("錬磨"), MixSession.Screen());
+
+		S_SEND_MIX_DATA up = Server.Requests(E_PROTO.MIX).Cast<S_SEND_MIX_DATA>().Last();
+		Assert.Equal((byte)SERVER_TYPE.QUALITY_UP, up.MIX_ALL_TYPE);
+		Assert.Equal(ulong.Parse(staff.Id), up.MIX_ALL_BASE_ID);
+		Container served = Users.Open().Find(user.LLID).Containers.Single(c => c.Id == staff.Id);
+		CContainerData kept = CGameData.GetContainerData(ulong.Parse(staff.Id));
+		// 騎士の剣 (a weapon) and 旅人の服 (ロロナ's): 10 x 1.25 each; more on a great success.
+		Assert.True(24 <= served.Experience, "experience " + served.Experience);
+		Assert.Equal((uint)served.Experience, kept.GetExperience());
+		Assert.Equal(served.Level, kept.GetLevel());
+		Assert.True(1 <= served.Level);
+		Assert.DoesNotContain(Users.Open().Find(user.LLID).Containers, c => c.Id == sword.Id || c.Id == clothes.Id);
+		Assert.Null(CGameData.GetContainerData(ulong.Parse(sword.Id)));
 	}
 }
