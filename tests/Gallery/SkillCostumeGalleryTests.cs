@@ -23,13 +23,12 @@ public class SkillCostumeGalleryTests
 		Assert.Equal("1", GalleryFlow.Label("GalleryBack(Clone)/Complete/LblMyCount"));
 		Assert.Equal("2", GalleryFlow.Label("GalleryBack(Clone)/Complete/LblAllCount"));
 
-		// The card not had opens nothing; the one had shows its information, closed by its button.
+		// The card not had opens nothing; the one had shows its information, closed by a tap on it.
 		GalleryFlow.Tap("ListRootV_Panel(Clone)/DragPanel/SkillListItem(Clone)#1");
 		Assert.False(GalleryFlow.Shown("SkillCardInformation(Clone)"));
 		GalleryFlow.Tap("ListRootV_Panel(Clone)/DragPanel/SkillListItem(Clone)#0");
 		Assert.Equal("炎の弾で敵を攻撃する", GalleryFlow.Label("SkillCardInformation(Clone)/SkillLabel"));
-		// (the card's prefab has its touch report CLOSE; the placeholder holds no such link)
-		CSingleton<CUIManager>.Instance.CallOnClick(CUIManager.UI_PARTS_ID.SELECT_SKILL, (int)CUISelectSkill.COMMAND.CLOSE);
+		GalleryFlow.Tap("SkillCardInformation(Clone)");
 		Assert.True(Session.RunUntil(() => !GalleryFlow.Shown("SkillCardInformation(Clone)")), NetFlow.Screen());
 
 		// Back to the characters.
