@@ -72,14 +72,16 @@ public class ListTests
 	static string PageLabel() { return Player.Host.Find("UI Root (2D)/Camera/Anchor/Panel/ListRoot_Page(Clone)/Page/BtnPage/LblPage").GetComponent<UILabel>().text; }
 	static int Elements() { return UnityEngine.Object.FindObjectsOfType<CUIListElementController>().Count(e => e.gameObject.activeInHierarchy); }
 
-	/// <summary>A returning player (its tutorial done) holding that many healing salves, logged in.</summary>
-	static void LogInWithSalves(int salves)
+	/// <summary>A returning player (its tutorial done) holding that many healing salves and
+	/// wooden wands at the given levels, logged in.</summary>
+	static void LogInWithSalves(int salves, params int[] wandLevels)
 	{
 		string folder = NetFlow.Folder();
 		Users users = Users.Open();
 		User user = users.Add("ロロナ", DateTime.Now);
 		user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = (int)DefsConst.TUTORIAL_END_VALUE;
 		for (int i = 0; i < salves; i++) user.AddContainer(7, DateTime.Now);
+		foreach (int level in wandLevels) user.AddContainer(1, DateTime.Now).Level = level;
 		users.Save();
 		NetFlow.SignedIn(user.LLID);
 		Session.Start(Player.Host.FirstScene, folder);
@@ -129,5 +131,22 @@ public class ListTests
 		Assert.Equal("1/1", PageLabel());
 		Assert.Equal(0, Elements());
 		Assert.Null(UiPress.Button(Select, (int)CUIListRoot_Page<ulong>.COMMAND.RIGHT));
+	}
+
+	// An equipment element shows its level from 1 (stored from 0), or MAX at the rank's top level
+	// (CLevelParamExtention over CGameData's rank and growth-curve tables).
+	[Fact] public void AnEquipmentElementShowsItsLevelOrMax() { Isolated.Run(AnEquipmentElementShowsItsLevelOrMaxBody); }
+	static void AnEquipmentElementShowsItsLevelOrMaxBody()
+	{
+		LogInWithSalves(0, 4, 10);
+		var select = CSingleton<CUIManager>.Instance.CreateUIParts(Select) as CUIGeneralSelectItem;
+		select.Create(new CUIGeneralSelectItem.Description(new List<ulong> { 1, 2 }));
+		Player.Host.Frames(15);
+		Transform wand = UiPress.Button(Select, 0).transform, topWand = UiPress.Button(Select, 1).transform;
+		Assert.True(wand.FindChild("SprLv").gameObject.activeSelf);
+		Assert.Equal("90_font_lv_num5", wand.FindChild("SprNum0").GetComponent<UISprite>().spriteName);
+		Assert.False(wand.FindChild("SprLvMax").gameObject.activeSelf);
+		Assert.True(topWand.FindChild("SprLvMax").gameObject.activeSelf);
+		Assert.False(topWand.FindChild("SprLv").gameObject.activeSelf);
 	}
 }
