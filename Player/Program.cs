@@ -13,7 +13,7 @@ namespace Player
 			"commands: tap PATH|TEXT (click an object by path, or an OnGUI button by text; runs 1 frame)\n" +
 			"          touch (touch the screen: press, release; runs 2 frames)\n" +
 			"          frames N (run N frames, 30 a second)   labels (what the screen shows)\n" +
-			"          type PATH TEXT (type into an input field)   key NAME (press a key, e.g. Escape)\n" +
+			"          type PATH|N TEXT (type into an input field, or choose a popup item; N: OnGUI field N)   key NAME (press a key, e.g. Escape)\n" +
 			"          slide PATH VALUE (move a slider to VALUE, 0 to 1)\n" +
 			"          tree [PATH] (active objects)   scene [NAME] (the loaded scene; NAME loads one)   quit";
 
