@@ -90,14 +90,20 @@ namespace Player
 			Frames(2);
 		}
 
-		/// <summary>Types text into the input field at the path and submits it. A path that goes on
+		/// <summary>Types text into the input field at the path and submits it (a number names the
+		/// OnGUI text field of that index, as `labels` lists them; on a popup list, TEXT is the item
+		/// chosen). A path that goes on
 		/// from the input to a child names the label the input shows its text on (a prefab's
 		/// label, which a placeholder input does not hold).</summary>
 		public static bool Type(string path, string text)
 		{
+			int field;
+			if (int.TryParse(path, out field)) { GUIHost.Type(field, text); Frames(1); return GUIHost.Shown.Contains("[field " + field + "] " + text); }
 			GameObject go = Find(path);
+			UIPopupList popup = go == null ? null : go.GetComponents<UIPopupList>().FirstOrDefault();
+			if (popup != null && popup.items.Contains(text)) { popup.value = text; Frames(1); return true; }
 			UIInput input = go == null ? null : go.GetComponentInChildren<UIInput>();
-			GameObject label = go != null || path.IndexOf('/') < 0 ? null : GameObject.Find(path);
+			GameObject label = input != null || path.IndexOf('/') < 0 ? null : go ?? GameObject.Find(path);
 			if (input == null && label != null && label.transform.parent != null)
 			{
 				input = label.transform.parent.GetComponents<UIInput>().FirstOrDefault();
@@ -105,6 +111,17 @@ namespace Player
 			}
 			if (input == null) return false;
 			input.value = text;
+			Frames(1);
+			return true;
+		}
+
+		/// <summary>Moves the slider at the path to a value (0 to 1), as a drag would, then runs a frame.</summary>
+		public static bool Slide(string path, float value)
+		{
+			GameObject go = Find(path);
+			UISlider slider = go == null ? null : go.GetComponent<UISlider>();
+			if (slider == null) return false;
+			slider.value = value;
 			Frames(1);
 			return true;
 		}
@@ -133,9 +150,13 @@ namespace Player
 		static string Describe(Component c)
 		{
 			var sprite = c as UISprite;
+			// A see-through sprite (a fade's screen cover) shows its alpha.
+			if (sprite != null && sprite.color.a < 1f) return "UISprite" + (string.IsNullOrEmpty(sprite.spriteName) ? "" : ":" + sprite.spriteName) + " alpha=" + sprite.color.a.ToString("0.00");
 			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) return "UISprite:" + sprite.spriteName;
 			var label = c as UILabel;
 			if (label != null && !string.IsNullOrEmpty(label.text)) return "UILabel:" + label.text.Split('\n')[0];
+			var popup = c as UIPopupList;
+			if (popup != null && popup.items.Count > 0) return "UIPopupList:" + string.Join("|", popup.items);
 			return c.GetType().Name;
 		}
 

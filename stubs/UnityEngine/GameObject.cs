@@ -15,6 +15,7 @@ namespace UnityEngine
 		internal bool dontDestroyOnLoad;
 		internal bool placeholder;
 		internal bool isAsset;
+		internal bool hasBeenActive;	// active in the hierarchy once (made so or activated)
 		bool selfActive = true;
 		Transform ownTransform;
 
