@@ -1,9 +1,12 @@
+using System.Linq;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
 // Job 4: the debug menus (a popup list on the title and two on the main menu, in a debug build)
 // run the entry chosen; the main menu's opens the "DebugEvent" scene, whose rows switch the event
-// flags, and its button goes back to the main menu.
+// flags, and its button goes back to the main menu. The protocol test ("Start") sends the
+// protocol of the button pressed to the server stand-in.
 public class DebugSceneTests
 {
 	[Fact]
@@ -43,5 +46,20 @@ public class DebugSceneTests
 		Assert.True(Player.Host.Type("TitleObject/DebugMenu(Clone)", "利用規約確認ﾌﾗｸﾞ削除"));
 		Assert.False(PlayerPrefsManager.IsPPExist("USER_POLICY"));
 		Assert.True(Session.RunUntil(() => { Player.Host.Tap("CTitle"); return Session.Shows("利用規約確認のお願い"); }, 60), string.Join(" | ", Session.Labels()));
+	}
+
+	[Fact]
+	public void TheProtocolTestSendsThePressedProtocolToTheServer() { Isolated.Run(ProtocolTestBody); }
+
+	static void ProtocolTestBody()
+	{
+		User user = TownSession.NewPlayer();
+		Assert.True(Session.RunUntil(() => { Player.Host.Tap("CTitle"); return Application.loadedLevelName == "LoginBonus"; }), TownSession.Screen());
+		Application.LoadLevel("Start");
+		Player.Host.Frames(2);
+		Assert.True(Player.Host.Tap("NAME_CHANGE"), TownSession.Screen());
+		Assert.True(Session.RunUntil(() => Server.Requests(E_PROTO.NAME_CHANGE).Count == 1, 30));
+		Assert.Equal("ほげ", Server.Requests(E_PROTO.NAME_CHANGE).Cast<S_SEND_NAME_CHANGE_DATA>().Single().NAME);
+		Assert.Equal("ほげ", Users.Open().Find(user.LLID).Name);
 	}
 }
