@@ -103,7 +103,7 @@ namespace Player
 			UIPopupList popup = go == null ? null : go.GetComponents<UIPopupList>().FirstOrDefault();
 			if (popup != null && popup.items.Contains(text)) { popup.value = text; Frames(1); return true; }
 			UIInput input = go == null ? null : go.GetComponentInChildren<UIInput>();
-			GameObject label = go != null || path.IndexOf('/') < 0 ? null : GameObject.Find(path);
+			GameObject label = input != null || path.IndexOf('/') < 0 ? null : go ?? GameObject.Find(path);
 			if (input == null && label != null && label.transform.parent != null)
 			{
 				input = label.transform.parent.GetComponents<UIInput>().FirstOrDefault();
@@ -111,6 +111,17 @@ namespace Player
 			}
 			if (input == null) return false;
 			input.value = text;
+			Frames(1);
+			return true;
+		}
+
+		/// <summary>Moves the slider at the path to a value (0 to 1), as a drag would, then runs a frame.</summary>
+		public static bool Slide(string path, float value)
+		{
+			GameObject go = Find(path);
+			UISlider slider = go == null ? null : go.GetComponent<UISlider>();
+			if (slider == null) return false;
+			slider.value = value;
 			Frames(1);
 			return true;
 		}
@@ -139,6 +150,8 @@ namespace Player
 		static string Describe(Component c)
 		{
 			var sprite = c as UISprite;
+			// A see-through sprite (a fade's screen cover) shows its alpha.
+			if (sprite != null && sprite.color.a < 1f) return "UISprite" + (string.IsNullOrEmpty(sprite.spriteName) ? "" : ":" + sprite.spriteName) + " alpha=" + sprite.color.a.ToString("0.00");
 			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) return "UISprite:" + sprite.spriteName;
 			var label = c as UILabel;
 			if (label != null && !string.IsNullOrEmpty(label.text)) return "UILabel:" + label.text.Split('\n')[0];
