@@ -1,0 +1,48 @@
+using System;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+// Job 3, the hunt (subjugate) and event requests: the main menu's banners open their lists in the
+// town (MM_EDIT with their state): the hunt's quest, the player's grade and points, its ranking
+// asked of the server; the event request a customer of the player's asks (item, reward, time).
+public class RequestTests
+{
+	[Fact]
+	public void TheHuntListShowsThePlayersHuntAndAsksForItsRanking() { Isolated.Run(HuntBody); }
+
+	static void HuntBody()
+	{
+		TownSession.NewPlayer();
+		TownSession.ToMainMenu();
+		TownSession.PressBanner(CFixedBannerData.LINK_CATEGORY.HUNT_REQUEST);
+		Assert.True(Session.RunUntil(() => TownSession.Label("SubjugateRequestListItem(Clone)/LblQuestName") == "近くの森", TownSession.Patience), TownSession.Screen());
+		Assert.Equal("Town", Application.loadedLevelName);
+		Assert.Equal("ブロンズ", TownSession.Label("SubjugateRequestInfo(Clone)/LblGrade"));
+		Assert.Equal("0", TownSession.Label("SubjugateRequestInfo(Clone)/LblPoint"));
+
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_EDIT_SUBJUGATE_REQUEST_LIST, (int)CUIMMEditSubjugateRequestList.COMMAND.RANKING);
+		Assert.True(Session.RunUntil(() => Server.Requests(E_PROTO.HUNT_RANKING).Count == 1, TownSession.Patience), TownSession.Screen());
+	}
+
+	[Fact]
+	public void TheEventRequestListShowsWhatTheCustomerAsks() { Isolated.Run(EventBody); }
+
+	static void EventBody()
+	{
+		TownSession.NewPlayer(u =>
+		{
+			u.EventCustomers.Add(new TownCustomer { Id = 1, State = (int)DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.LV1 });
+			u.EventRequestSlots.Add(new TownRequestSlot { SlotId = 0, CustomerId = 1, AppearTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ClearTime = "0000-00-00 00:00:00", DeliverId = 1 });
+		});
+		TownSession.ToMainMenu();
+		TownSession.PressBanner(CFixedBannerData.LINK_CATEGORY.EVENT_REQUEST);
+		Assert.True(Session.RunUntil(() => TownSession.Label("EventRequestListItem(Clone)/LblItemNameNum") == "中和剤x1", TownSession.Patience), TownSession.Screen());
+		Assert.Equal("収穫祭の納品", TownSession.Label("MainHeader(Clone)/LblCaption"));
+		Assert.Equal("ロロナ", TownSession.Label("EventRequestListItem(Clone)/LblCharaName"));
+		Assert.Equal("0/100", TownSession.Label("EventRequestListItem(Clone)/LblEPNum"));
+		Assert.Equal("50", TownSession.Label("EventRequestListItem(Clone)/RewardMoney/LblMoneyNum"));
+		Assert.StartsWith("残り", TownSession.Label("EventRequestListItem(Clone)/LblLimitTime"));
+	}
+}

@@ -1,0 +1,76 @@
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+// Job 4, the stores: the Tifana store (the main menu's store banner) lists its goods with their
+// prices and sells one for gems (TIFANA_STORE: the server books it, the header shows the new
+// total); a player without the gems is sent to the gem shop, whose purchase goes to the billing
+// stand-in and ends unpaid (no gems given). The Pamela store (the same list part) lists its goods.
+public class StoreTests
+{
+	const int Yes = -997;   // CUITifanaItemList.USER_ID.YES
+	const int Ok = -999;     // CUITifanaItemList.USER_ID.OK
+	const int Return = -1000; // CUITifanaItemList.USER_ID.RETURN
+
+	static void ToStore(CFixedBannerData.LINK_CATEGORY banner, string firstGood)
+	{
+		TownSession.PressBanner(banner);
+		Assert.True(Session.RunUntil(() => Session.Labels().Any(l => l.EndsWith("/ItemInfo/Name: " + firstGood) || l.EndsWith("/RecipeBookInfo/Name: " + firstGood)), TownSession.Patience), TownSession.Screen());
+		Player.Host.Frames(30);
+	}
+
+	[Fact]
+	public void TheTifanaStoreSellsForGemsAndThePamelaStoreListsItsGoods() { Isolated.Run(SellBody); }
+
+	static void SellBody()
+	{
+		User user = TownSession.NewPlayer(u => { u.VirtualMoney = 500; u.PamelaPoint = 300; });
+		TownSession.ToMainMenu();
+		ToStore(CFixedBannerData.LINK_CATEGORY.GENERAL_STORE, "木の杖");
+		// Commodity 2 (木の杖, item 1) is on sale: 80 gems instead of 100.
+		Assert.Equal("80", TownSession.Label("ItemListCell(Clone)/Price"));
+
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, 2);
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, Yes);
+		Assert.True(Session.RunUntil(() => TownSession.Label("SprVirtualMoney/LblMoney") == "420", TownSession.Patience), TownSession.Screen());
+		User after = Users.Open().Find(user.LLID);
+		Assert.Equal(420, after.VirtualMoney);
+		Assert.Equal(new[] { 1 }, after.Containers.Select(c => c.ItemId));
+
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, Ok);
+		Assert.True(Session.RunUntil(() => TownSession.Label("MsgDialog_Panel(Clone)/DragPanel/Message/MsgLabel") == null, TownSession.Patience), TownSession.Screen());
+		Player.Host.Frames(30);
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, Return);
+		TownSession.RunToScene("MMMainScene");
+		ToStore(CFixedBannerData.LINK_CATEGORY.PAMELA_STORE, "装身具の本");
+		Assert.Equal("MMPamelaStoreScene", Application.loadedLevelName);
+		Assert.Equal("200", TownSession.Label("ItemListCell(Clone)/PricePoint"));
+		Assert.Equal("300", TownSession.Label("SprPamelaPoint/LblMoney"));
+	}
+
+	[Fact]
+	public void WithoutTheGemsThePurchaseLeadsToTheGemShopAndItsBillingEndsUnpaid() { Isolated.Run(UnpaidBody); }
+
+	static void UnpaidBody()
+	{
+		User user = TownSession.NewPlayer(u => u.VirtualMoney = 0);
+		TownSession.ToMainMenu();
+		ToStore(CFixedBannerData.LINK_CATEGORY.GENERAL_STORE, "木の杖");
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, 2);
+		Assert.True(Session.RunUntil(() => TownSession.Label("MsgDialog_Panel(Clone)/DragPanel/Message/MsgLabel") == "魔法金貨が足りません", TownSession.Patience), TownSession.Screen());
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, Yes);
+		TownSession.RunToScene("MMShopScene");
+
+		// The gem shop's second pack: a purchase id from the server, then the billing, which the
+		// stand-in cancels (no test here sets it paid).
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_SHOP_PURCHASE_GEM, 1);
+		Assert.True(Session.RunUntil(() => TownSession.Label("MsgDialog_Panel(Clone)/DragPanel/Message/MsgLabel") == CMessageManager.GetMessage(MSG_ID.MENU_SHOP_GEMCANCEL_NAR), TownSession.Patience), TownSession.Screen());
+		Assert.Single(Server.Requests(E_PROTO.GET_PURCHASE_ID));
+		Assert.Empty(Server.Requests(E_PROTO.BUY_VIRTUAL_MONEY));
+		User after = Users.Open().Find(user.LLID);
+		Assert.Equal(0, after.VirtualMoney);
+		Assert.Empty(after.Containers);
+		Assert.Equal("0", TownSession.Label("Big/VirtualMoney/LblNum"));
+	}
+}
