@@ -97,6 +97,34 @@ public class TownTests
 	}
 
 	[Fact]
+	public void AnOrderThePlayerCannotFillCannotBeDelivered() { Isolated.Run(UnfilledBody); }
+
+	/// <summary>The player holds a ヒーリングサルヴ (item 7), not what ロロナ asks for: the request's
+	/// deliver button says it can't be delivered, so pressing it sends nothing.</summary>
+	static void UnfilledBody()
+	{
+		User user = TownSession.NewPlayer(u =>
+		{
+			u.EventFlags[21 >> 3] |= 1 << (21 & 7);
+			u.Customers.Add(new TownCustomer { Id = 1, State = (int)DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.LV1 });
+			u.AddContainer(7, DateTime.Now);
+		});
+		TownSession.ToMainMenu();
+		ToTown().OpenRequest(0, null);
+		Assert.True(Session.RunUntil(() => TownSession.Label("DeliverMain(Clone)/LblItemNameNum") == "中和剤x1", TownSession.Patience), TownSession.Screen());
+		Player.Host.Frames(30);
+
+		// The deliver button reports NO_DELIVER, which the town does not act on: no item selection.
+		Assert.Null(TownSession.Button(CUIManager.UI_PARTS_ID.DELIVER_REQUEST, (int)CUIDeliverRequest.COMMAND.DELIVER));
+		TownSession.Press(CUIManager.UI_PARTS_ID.DELIVER_REQUEST, (int)CUIDeliverRequest.COMMAND.NO_DELIVER);
+		Player.Host.Frames(90);
+		Assert.Null(TownSession.Button(CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM, -1000));
+		Assert.Equal("中和剤x1", TownSession.Label("DeliverMain(Clone)/LblItemNameNum"));
+		Assert.Empty(Server.Requests(E_PROTO.REQUEST_DELIVERY));
+		Assert.Equal(new[] { 7 }, Users.Open().Find(user.LLID).Containers.Select(c => c.ItemId));
+	}
+
+	[Fact]
 	public void TheServerTakesOnlyThePlayersContainersOfTheRequestedItem() { Isolated.Run(DeliveryRuleBody); }
 
 	static void DeliveryRuleBody()
