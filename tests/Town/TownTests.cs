@@ -63,6 +63,8 @@ public class TownTests
 		Assert.True(Shows("ItemBalloon(Clone)"));
 		CCustomerAvailableData asked = CGameData.GetCustomerAvailableData(0);
 		Assert.Equal(1, (int)asked.GetCustomerID());
+		// The town sent what it worked out (UPDATE_EDIT); the server keeps the request.
+		Assert.Contains(Server.Requests(E_PROTO.UPDATE_EDIT), r => ((S_SEND_UPDATE_EDIT_DATA)r).CUSTOMER_AVAILABLE_CORE_CUSTOMER_ID.Contains((byte)1));
 		Assert.Equal(1, Users.Open().Find(user.LLID).RequestSlots.Count(s => s.CustomerId == 1));
 
 		bool delivered = false;
