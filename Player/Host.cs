@@ -83,12 +83,19 @@ namespace Player
 		}
 
 		/// <summary>A touch on the screen (pressed in one frame, released in the next): what code
-		/// reading Input's touches and mouse button sees; then those two frames run.</summary>
-		public static void Touch()
+		/// reading Input's touches and mouse button sees; then those two frames run. With a path,
+		/// the touch is at that object, mid-screen: a ray cast from it hits the object's collider.
+		/// False when no object stands at the path.</summary>
+		public static bool Touch(string path = null)
 		{
-			Input.SendTouches(new Touch { phase = TouchPhase.Began });
-			Input.SendTouches(new Touch { phase = TouchPhase.Ended });
+			GameObject at = path == null ? null : Find(path);
+			if (path != null && at == null) return false;
+			Physics.UnderTouch = at == null ? null : at.GetComponent<Collider>();
+			Vector2 point = at == null ? Vector2.zero : new Vector2(Screen.width / 2, Screen.height / 2);
+			Input.SendTouches(new Touch { phase = TouchPhase.Began, position = point });
+			Input.SendTouches(new Touch { phase = TouchPhase.Ended, position = point });
 			Frames(2);
+			return true;
 		}
 
 		/// <summary>Types text into the input field at the path and submits it (a number names the

@@ -11,7 +11,7 @@ namespace Player
 	{
 		const string Help =
 			"commands: tap PATH|TEXT (click an object by path, or an OnGUI button by text; runs 1 frame)\n" +
-			"          touch (touch the screen: press, release; runs 2 frames)\n" +
+			"          touch [PATH] (touch the screen, or the object at PATH: press, release; runs 2 frames)\n" +
 			"          frames N (run N frames, 30 a second)   labels (what the screen shows)\n" +
 			"          type PATH|N TEXT (type into an input field, or choose a popup item; N: OnGUI field N)   key NAME (press a key, e.g. Escape)\n" +
 			"          slide PATH VALUE (move a slider to VALUE, 0 to 1)\n" +
@@ -53,7 +53,7 @@ namespace Player
 					if (!Host.Tap(rest)) Console.WriteLine("[Player] nothing to tap at: " + rest);
 					break;
 				case "touch":
-					Host.Touch();
+					if (!Host.Touch(rest.Length > 0 ? rest : null)) Console.WriteLine("[Player] nothing to touch at: " + rest);
 					break;
 				case "type":
 					string[] pathText = rest.Split(new[] { ' ' }, 2);

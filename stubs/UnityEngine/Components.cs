@@ -69,12 +69,23 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		/// <summary>No physics scene: rays hit nothing.</summary>
-		public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity) { return false; }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = -1) { return new RaycastHit[0]; }
+		/// <summary>No physics scene: a ray hits only the collider the host put under the last
+		/// touch (Player's `touch PATH`), while it is active. The art that would place it on its
+		/// layer is not there, so the layer mask is not read.</summary>
+		public static Collider UnderTouch { get; set; }
+		static bool Hit(out RaycastHit hit)
+		{
+			hit = new RaycastHit();
+			Collider c = UnderTouch;
+			if (c == null || !c.enabled || !c.gameObject.activeInHierarchy) return false;
+			hit = new RaycastHit { collider = c, point = c.transform.position };
+			return true;
+		}
+		public static bool Raycast(Ray ray, out RaycastHit hit) { return Hit(out hit); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Hit(out hit); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { return Hit(out hit); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity) { return Hit(out RaycastHit hit); }
+		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = -1) { return Hit(out RaycastHit hit) ? new[] { hit } : new RaycastHit[0]; }
 	}
 
 	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }

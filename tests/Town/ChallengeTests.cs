@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 5, the challenges: the atelier's challenge list (opened from the town) shows each challenge
+// Job 5, the challenges: the atelier's challenge list (a touch on its balloon in the town) shows each challenge
 // and its reward. (Claiming one is part of the delivery test, TownTests.)
 public class ChallengeTests
 {
@@ -11,7 +11,8 @@ public class ChallengeTests
 	{
 		TownSession.NewPlayer();
 		TownSession.ToMainMenu();
-		TownTests.ToTown().OpenChallenge(null);
+		TownTests.ToTown();
+		TownTests.TouchBalloon("ChallengeListBalloon(Clone)");
 		Assert.True(Session.RunUntil(() => TownSession.Label("ChallengeListItem(Clone)#1/LblExp") != null, TownSession.Patience), TownSession.Screen());
 		Assert.Equal("調合書を1冊買う", TownSession.Label("ChallengeListItem(Clone)/LblExp"));
 		Assert.Equal("x100", TownSession.Label("ChallengeListItem(Clone)/LblRewardNumExp"));

@@ -6,8 +6,7 @@ using UnityEngine;
 using Xunit;
 
 // Job 2, the town: the town banner opens the town (its map, facilities and a customer with a
-// request); the request is opened (what tapping its balloon does: the stand-in's physics hits
-// nothing), an item of the player's is delivered, the server books the reward; the challenge that
+// request); a touch on its balloon opens the request, an item of the player's is delivered, the server books the reward; the challenge that
 // delivery fulfils is claimed from the atelier's list. And the server's rule on deliveries.
 public class TownTests
 {
@@ -47,6 +46,12 @@ public class TownTests
 
 	static bool Shows(string balloon) { return Player.Host.Tree("CreatureUI").Any(l => l.Trim() == balloon || l.Trim().StartsWith(balloon + " ")); }
 
+	/// <summary>A touch on a balloon over the town (the Player's `touch PATH`).</summary>
+	internal static void TouchBalloon(string balloon)
+	{
+		Assert.True(Player.Host.Touch(Player.Host.PathOf(GameObject.Find(balloon))), balloon);
+	}
+
 	[Fact]
 	public void ACustomersRequestIsDeliveredAndTheChallengeItFulfilsIsClaimed() { Isolated.Run(DeliveryBody); }
 
@@ -54,7 +59,7 @@ public class TownTests
 	{
 		User user = PlayerWithACustomer();
 		TownSession.ToMainMenu();
-		CMMTownScene town = ToTown();
+		ToTown();
 
 		// The town's facilities (the atelier's challenge list, the palace's hunt) and the customer's
 		// request, asked when the town opened (slot 0: ロロナ wants one 中和剤).
@@ -67,8 +72,7 @@ public class TownTests
 		Assert.Contains(Server.Requests(E_PROTO.UPDATE_EDIT), r => ((S_SEND_UPDATE_EDIT_DATA)r).CUSTOMER_AVAILABLE_CORE_CUSTOMER_ID.Contains((byte)1));
 		Assert.Equal(1, Users.Open().Find(user.LLID).RequestSlots.Count(s => s.CustomerId == 1));
 
-		bool delivered = false;
-		town.OpenRequest(0, () => delivered = true);
+		TouchBalloon("ItemBalloon(Clone)");
 		Assert.True(Session.RunUntil(() => TownSession.Label("DeliverMain(Clone)/LblItemNameNum") == "中和剤x1", TownSession.Patience), TownSession.Screen());
 		Assert.Equal("100", TownSession.Label("DeliverMain(Clone)/RewardMoney/LblMoneyNum"));
 
@@ -78,19 +82,18 @@ public class TownTests
 		Assert.True(Session.RunUntil(() => TownSession.Label("SelNum/LblSelectedNum") == "1", TownSession.Patience), TownSession.Screen());
 		TownSession.Press(CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM, -1000);
 		TownSession.Click(CUIManager.UI_PARTS_ID.DELIVER_RESULT, 0);
-		Assert.True(Session.RunUntil(() => delivered, TownSession.Patience), TownSession.Screen());
+		Assert.True(Session.RunUntil(() => TownSession.Label("Big/GameMoney/LblNum") == "1100" && Users.Open().Find(user.LLID).GameMoney == 1100, TownSession.Patience), TownSession.Screen());
 
 		User after = Users.Open().Find(user.LLID);
 		Assert.Equal(1000 + 100, after.GameMoney);
 		Assert.DoesNotContain(after.Containers, c => c.ItemId == 6);
 		Assert.NotEqual("0000-00-00 00:00:00", after.RequestSlots.Single(s => s.SlotId == 0).ClearTime);
-		Assert.Equal("1100", TownSession.Label("Big/GameMoney/LblNum"));
 		// The selection screen is gone with the delivery.
 		Assert.Null(TownSession.Label("SelNum/LblSelectedNum"));
 
 		// One request done fulfils challenge 1 (reward: 500 money), claimed from the atelier's list.
 		Assert.Equal(1, CGameData.GetAchievableChallengeNum());
-		town.OpenChallenge(null);
+		TouchBalloon("ChallengeListBalloon(Clone)");
 		TownSession.Press(CUIManager.UI_PARTS_ID.MM_EDIT_CHALLENGE_LIST, 1);
 		Assert.True(Session.RunUntil(() => Users.Open().Find(user.LLID).Challenges.Any(c => c.Id == 1), TownSession.Patience), TownSession.Screen());
 		after = Users.Open().Find(user.LLID);
@@ -112,7 +115,8 @@ public class TownTests
 			u.AddContainer(7, DateTime.Now);
 		});
 		TownSession.ToMainMenu();
-		ToTown().OpenRequest(0, null);
+		ToTown();
+		TouchBalloon("ItemBalloon(Clone)");
 		Assert.True(Session.RunUntil(() => TownSession.Label("DeliverMain(Clone)/LblItemNameNum") == "中和剤x1", TownSession.Patience), TownSession.Screen());
 		Player.Host.Frames(30);
 
