@@ -559,6 +559,14 @@ public class CUIMMPostQuest : CUIParts
 		//------------------------------
 		goPerfect = trUiParts.FindChild( "Perfect" ).gameObject;
 
+		// 各ウィンドウは表示するまで隠しておき（プレハブの状態）、画面のタップは userId 0 で届く
+		goDetailWindow.SetActive( false );
+		goRankUp.SetActive( false );
+		goPerfect.SetActive( false );
+		goBonusWindow.SetActive( false );
+		goTreasureWindow.SetActive( false );
+		uiParts.GetComponent<CUIOnClick>().userId = 0;
+
 		// The update hook is added to any existing callback rather than replacing it.
 		if( surrogate.callbackUpdateFunc == null )
 		{

@@ -27,8 +27,6 @@ static class QuestFlow
 	public static User ReturningPlayer(Action<User> setup = null)
 	{
 		Engine.Reset();
-		// A fresh start of the game has no event reserved or running (a static of the event scene).
-		CEventScene.Clear();
 		string folder = Path.Combine(Path.GetTempPath(), "ab-tests-quest-" + Path.GetRandomFileName());
 		Application.DataFolder = folder;
 		Users users = Users.Open();

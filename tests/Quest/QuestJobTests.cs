@@ -9,7 +9,9 @@ using Xunit;
 public class QuestJobTests
 {
 	[Fact]
-	public void ChoosingAQuestOnTheMapStartsItOnTheServer()
+	public void ChoosingAQuestOnTheMapStartsItOnTheServer() { Isolated.Run(ChoosingAQuestOnTheMapStartsItOnTheServerBody); }
+
+	static void ChoosingAQuestOnTheMapStartsItOnTheServerBody()
 	{
 		User user = QuestFlow.ReturningPlayer();
 		Assert.True(QuestFlow.Scene == "MMMainScene", QuestFlow.Screen());
@@ -28,7 +30,9 @@ public class QuestJobTests
 	}
 
 	[Fact]
-	public void PlayingToTheGoalClearsTheQuestAndTheResultMatchesTheServer()
+	public void PlayingToTheGoalClearsTheQuestAndTheResultMatchesTheServer() { Isolated.Run(PlayingToTheGoalClearsTheQuestAndTheResultMatchesTheServerBody); }
+
+	static void PlayingToTheGoalClearsTheQuestAndTheResultMatchesTheServerBody()
 	{
 		User user = QuestFlow.ReturningPlayer();
 		int money = user.GameMoney;

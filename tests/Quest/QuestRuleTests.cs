@@ -25,7 +25,9 @@ public class QuestRuleTests
 	/// <summary>Data's map 1 is a ring: the start (2,2), the goal (8,8) opposite, the quest's
 	/// monster at (8,5) on the right side.</summary>
 	[Fact]
-	public void AMoveGoesExactlyItsPowerWithoutTurningBackAndStopsAtAMonsterOrTheGoal()
+	public void AMoveGoesExactlyItsPowerWithoutTurningBackAndStopsAtAMonsterOrTheGoal() { Isolated.Run(AMoveGoesExactlyItsPowerWithoutTurningBackAndStopsAtAMonsterOrTheGoalBody); }
+
+	static void AMoveGoesExactlyItsPowerWithoutTurningBackAndStopsAtAMonsterOrTheGoalBody()
 	{
 		StartedQuest();
 		CQuest quest = QuestFlow.Quest();
@@ -38,7 +40,9 @@ public class QuestRuleTests
 	}
 
 	[Fact]
-	public void DamageIsAttackLessDefenseAtLeastOneRaisedByACriticalHalvedByAGuardAndNoneWhenEvaded()
+	public void DamageIsAttackLessDefenseAtLeastOneRaisedByACriticalHalvedByAGuardAndNoneWhenEvaded() { Isolated.Run(DamageIsAttackLessDefenseAtLeastOneRaisedByACriticalHalvedByAGuardAndNoneWhenEvadedBody); }
+
+	static void DamageIsAttackLessDefenseAtLeastOneRaisedByACriticalHalvedByAGuardAndNoneWhenEvadedBody()
 	{
 		StartedQuest();
 		CQuestCreature player = QuestFlow.QuestPlayer();
@@ -66,7 +70,9 @@ public class QuestRuleTests
 	}
 
 	[Fact]
-	public void GivingUpFromTheMenuEndsTheQuestWithAnInterrupt()
+	public void GivingUpFromTheMenuEndsTheQuestWithAnInterrupt() { Isolated.Run(GivingUpFromTheMenuEndsTheQuestWithAnInterruptBody); }
+
+	static void GivingUpFromTheMenuEndsTheQuestWithAnInterruptBody()
 	{
 		User user = StartedQuest();
 
@@ -98,7 +104,9 @@ public class QuestRuleTests
 	}
 
 	[Fact]
-	public void TheQuestListStartsNeitherALockedQuestNorOneThatCostsMoreLPThanThePlayerHas()
+	public void TheQuestListStartsNeitherALockedQuestNorOneThatCostsMoreLPThanThePlayerHas() { Isolated.Run(TheQuestListStartsNeitherALockedQuestNorOneThatCostsMoreLPThanThePlayerHasBody); }
+
+	static void TheQuestListStartsNeitherALockedQuestNorOneThatCostsMoreLPThanThePlayerHasBody()
 	{
 		User user = QuestFlow.ReturningPlayer(u => u.LP = 0);
 		CSingleton<CMainMenuManager>.Instance.ChangeMainMunuScene(CSceneManager.SCENE.MM_QUEST);
