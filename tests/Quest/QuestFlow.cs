@@ -13,6 +13,7 @@ static class QuestFlow
 {
 	const string Panel = "UI Root (2D)/Camera/Anchor/Panel/";
 	public const string DetailsButton = Panel + "QuestDetails(Clone)/MenuButton(Clone)";
+	public const string AssistItem = Panel + "ListRootV_Panel(Clone)/DragPanel/AssistListItem(Clone)";
 	public const string StartButton = Panel + "ListRootH_Panel(Clone)/StartConfirm(Clone)/MenuButton(Clone)";
 	const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
@@ -66,10 +67,11 @@ static class QuestFlow
 		return scene == null ? -1 : (int)typeof(CMainMenuSceneBase).GetField("currentState", Private).GetValue(scene);
 	}
 
-	/// <summary>Waits until the part at the path is there and its tweens have ended, then taps it.</summary>
+	/// <summary>Waits a second (a screen's parts slide in), until the part at the path is there and
+	/// its tweens have ended, then taps it.</summary>
 	public static bool TapWhenSettled(string path)
 	{
-		Player.Host.Frames(2);
+		Player.Host.Frames(30);
 		bool settled = Session.RunUntil(() =>
 		{
 			GameObject go = Player.Host.Find(path);
@@ -79,10 +81,27 @@ static class QuestFlow
 		return settled;
 	}
 
+	/// <summary>A player who has cleared quest 103 (so the quest screens ask for an assist) and
+	/// another player of the server, the assist candidate; the game is run to the main menu.</summary>
+	public static User ReturningPlayerWithAssist(out User assist)
+	{
+		User other = null;
+		User user = ReturningPlayer(u =>
+		{
+			u.Quests.Add(new QuestRecord { Id = 103, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED });
+			other = Users.Open().Add(AssistName, DateTime.Now);
+			other.LoginTime = GameServer.Session.Time(DateTime.Now);
+		});
+		assist = Server(other.LLID);
+		return user;
+	}
+
+	public const string AssistName = "助っ人";
+
 	/// <summary>From the main menu (its quest command): the area's episode button on the map, the
-	/// quest of that name in the list, its details' button and the start; true once START_QUEST
-	/// went and the quest scene is there.</summary>
-	public static bool StartQuest(int areaId, string questName)
+	/// quest of that name in the list, its details' button, the assist of that name (when the
+	/// screens ask for one) and the start; true once START_QUEST went and the quest scene is there.</summary>
+	public static bool StartQuest(int areaId, string questName, string assistName = null)
 	{
 		CSingleton<CMainMenuManager>.Instance.ChangeMainMunuScene(CSceneManager.SCENE.MM_QUEST);
 		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.SEL_AREA && CMMQuestScene.ctrlMap.dictCtrlEpiBtns.ContainsKey(areaId))) return false;
@@ -96,6 +115,11 @@ static class QuestFlow
 		UICamera.Tap(item);
 		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.QUEST_DETAILS)) return false;
 		TapWhenSettled(DetailsButton);
+		if (assistName != null)
+		{
+			if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.SELECT_ASSIST && Session.Shows("LblUserName: " + assistName))) return false;
+			TapWhenSettled(AssistItem);
+		}
 		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.START_CONFIRM)) return false;
 		TapWhenSettled(StartButton);
 		return Session.RunUntil(() => Scene == "Quest" && Quest() != null, 1500);
@@ -122,6 +146,15 @@ static class QuestFlow
 		UICamera.Tap(GameObject.Find("QuestPanel/Panel" + best.x + "_" + best.y));
 		WaitTurn();
 		return best;
+	}
+
+	/// <summary>Plays the started quest along map 1's left and lower sides to its goal; true once
+	/// QUEST_CLEAR went.</summary>
+	public static bool PlayToTheGoal(User user)
+	{
+		WaitTurn();
+		for (int turn = 0; turn < 12 && Phase() == "SELECT_CARD"; turn++) PlayTurn(AlongLeftSide);
+		return Session.RunUntil(() => Sent<JSONPack>(E_PROTO.QUEST_CLEAR, user).Count > 0);
 	}
 
 	/// <summary>Round data's map 1 (a ring from the start at (2,2) to the goal at (8,8)), by its

@@ -4,24 +4,30 @@ using UnityEngine;
 using Xunit;
 
 // The jobs of part quest, from the main menu of a returning player: choosing and starting a quest
-// (the area on the map, the quest in the list, its details, the start), playing it to its goal,
-// and its result.
+// (the area on the map, the quest in the list, its details, an assist, the start), playing it to
+// its goal, its result (rewards, the friend request to the assist, back to the menu), and the hunt
+// requests' list, ranking and history.
 public class QuestJobTests
 {
-	[Fact]
-	public void ChoosingAQuestOnTheMapStartsItOnTheServer() { Isolated.Run(ChoosingAQuestOnTheMapStartsItOnTheServerBody); }
+	const string Panel = "UI Root (2D)/Camera/Anchor/Panel/";
 
-	static void ChoosingAQuestOnTheMapStartsItOnTheServerBody()
+	[Fact]
+	public void ChoosingAQuestAndAnAssistStartsItOnTheServer() { Isolated.Run(ChoosingAQuestAndAnAssistStartsItOnTheServerBody); }
+
+	static void ChoosingAQuestAndAnAssistStartsItOnTheServerBody()
 	{
-		User user = QuestFlow.ReturningPlayer();
+		User assist;
+		User user = QuestFlow.ReturningPlayerWithAssist(out assist);
 		Assert.True(QuestFlow.Scene == "MMMainScene", QuestFlow.Screen());
 		int lp = user.LP;
 
-		Assert.True(QuestFlow.StartQuest(1, "はじめての採取"), QuestFlow.Screen());
+		Assert.True(QuestFlow.StartQuest(1, "はじめての採取", QuestFlow.AssistName), QuestFlow.Screen());
 
+		// The assist list came from FRIEND_CANDIDACY; START_QUEST names the quest and the assist.
+		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.FRIEND_CANDIDACY, user));
 		S_SEND_START_QUEST_DATA start = QuestFlow.Sent<S_SEND_START_QUEST_DATA>(E_PROTO.START_QUEST, user).Single();
 		Assert.Equal(100, start.QUEST_ID);
-		Assert.Equal("0", start.FRIEND_ID);
+		Assert.Equal(assist.FriendId, start.FRIEND_ID);
 		Assert.False(start.IS_REVERSE);
 		User after = QuestFlow.Server(user.LLID);
 		Assert.Equal(100, after.PlayingQuestId);
@@ -30,9 +36,9 @@ public class QuestJobTests
 	}
 
 	[Fact]
-	public void PlayingToTheGoalClearsTheQuestAndTheResultMatchesTheServer() { Isolated.Run(PlayingToTheGoalClearsTheQuestAndTheResultMatchesTheServerBody); }
+	public void PlayingToTheGoalClearsTheQuestOnTheServer() { Isolated.Run(PlayingToTheGoalClearsTheQuestOnTheServerBody); }
 
-	static void PlayingToTheGoalClearsTheQuestAndTheResultMatchesTheServerBody()
+	static void PlayingToTheGoalClearsTheQuestOnTheServerBody()
 	{
 		User user = QuestFlow.ReturningPlayer();
 		int money = user.GameMoney;
@@ -41,22 +47,16 @@ public class QuestJobTests
 		Assert.Equal(2, QuestFlow.QuestPlayer().GetLocation().x);
 		Assert.Equal(2, QuestFlow.QuestPlayer().GetLocation().y);
 
-		for (int turn = 0; turn < 12 && QuestFlow.Phase() == "SELECT_CARD"; turn++) QuestFlow.PlayTurn(QuestFlow.AlongLeftSide);
-		Assert.True(Session.RunUntil(() => QuestFlow.Sent<JSONPack>(E_PROTO.QUEST_CLEAR, user).Count > 0), QuestFlow.Phase() + " " + QuestFlow.Screen());
+		Assert.True(QuestFlow.PlayToTheGoal(user), QuestFlow.Phase() + " " + QuestFlow.Screen());
 
 		S_SEND_QUEST_CLEAR_DATA clear = QuestFlow.Sent<S_SEND_QUEST_CLEAR_DATA>(E_PROTO.QUEST_CLEAR, user).Single();
 		Assert.Equal(new short[] { 100 }, clear.QUEST_CORE_QUEST_ID);
 		Assert.Equal((byte)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED, clear.QUEST_CORE_CLEAR_RANK[0]);
 		Assert.True(clear.BOOTY_GAME_MONEY >= 100);
 
-		// The result: the quest, its reward money and rank points, then the player's sync.
-		Assert.True(Session.RunUntil(() => QuestFlow.Scene == "PostQuest" && Session.Shows("LblGetExpNum: 10"), 1500), QuestFlow.Screen());
-		Assert.True(Session.Shows("LblQuestName: はじめての採取"), QuestFlow.Screen());
-		Assert.True(Session.Shows("LblClearMoneyNum: 100"), QuestFlow.Screen());
-		Assert.True(Session.RunUntil(() => QuestFlow.Sent<JSONPack>(E_PROTO.SYNC_PLAYER, user).Count == 2), QuestFlow.Screen());
-
-		// Both sides worked the clear out alike: money, rank points, the next quest and area, the
-		// character the quest brings.
+		// Once the result screen has synced the player, both sides worked the clear out alike:
+		// money, rank points, the next quest and area, the character the quest brings.
+		Assert.True(Session.RunUntil(() => QuestFlow.Sent<JSONPack>(E_PROTO.SYNC_PLAYER, user).Count == 2, 1500), QuestFlow.Screen());
 		User after = QuestFlow.Server(user.LLID);
 		CPlayerData player = CGameData.GetPlayerData();
 		Assert.Equal(money + clear.BOOTY_GAME_MONEY, after.GameMoney);
@@ -70,5 +70,78 @@ public class QuestJobTests
 		Assert.Contains(after.Characters, c => c.Id == 2);
 		Assert.True(CGameData.GetCharacterData(2).IsValid());
 		Assert.Equal(0, after.PlayingQuestId);
+	}
+
+	[Fact]
+	public void TheResultShowsTheRewardsOffersTheAssistAFriendRequestAndReturnsToTheMenu() { Isolated.Run(TheResultShowsTheRewardsOffersTheAssistAFriendRequestAndReturnsToTheMenuBody); }
+
+	static void TheResultShowsTheRewardsOffersTheAssistAFriendRequestAndReturnsToTheMenuBody()
+	{
+		User assist;
+		User user = QuestFlow.ReturningPlayerWithAssist(out assist);
+		Assert.True(QuestFlow.StartQuest(1, "はじめての採取", QuestFlow.AssistName), QuestFlow.Screen());
+		Assert.True(QuestFlow.PlayToTheGoal(user), QuestFlow.Phase() + " " + QuestFlow.Screen());
+
+		// The rewards: the quest, its money and rank points.
+		Assert.True(Session.RunUntil(() => QuestFlow.Scene == "PostQuest" && Session.Shows("LblGetExpNum: 10"), 1500), QuestFlow.Screen());
+		Assert.True(Session.Shows("LblQuestName: はじめての採取"), QuestFlow.Screen());
+		Assert.True(Session.Shows("LblClearMoneyNum: 100"), QuestFlow.Screen());
+
+		// Taps on the result go on through its windows to the friend request to the assist.
+		string application = Panel + "FriendApplication(Clone)";
+		Assert.True(Session.RunUntil(() =>
+		{
+			if (Player.Host.Find(application) != null) return true;
+			Player.Host.Tap(Panel + "PostQuest(Clone)");
+			Player.Host.Frames(20);
+			return false;
+		}, 600), QuestFlow.Screen());
+		Assert.True(Session.Shows("FriendApplication(Clone)/LblName: " + QuestFlow.AssistName), QuestFlow.Screen());
+		Assert.Empty(QuestFlow.Sent<JSONPack>(E_PROTO.FRIEND_COMMAND, user));
+		int checks = QuestFlow.Sent<JSONPack>(E_PROTO.CHECK_EVENTREQUEST, user).Count;
+		QuestFlow.TapWhenSettled(application + "/SprBtnYes");
+
+		Assert.True(Session.RunUntil(() => QuestFlow.Scene == "MMMainScene", 1500), QuestFlow.Screen());
+		S_SEND_FRIEND_COMMAND_DATA request = QuestFlow.Sent<S_SEND_FRIEND_COMMAND_DATA>(E_PROTO.FRIEND_COMMAND, user).Single();
+		Assert.Equal((byte)DefsFixEnum.E_FIX_DEFS_FRIEND_COMMAND.REQUEST, request.COMMAND);
+		Assert.Equal(assist.FriendId, request.FRIEND_ID);
+		Assert.Equal(FriendLink.Requested, QuestFlow.Server(user.LLID).LinkTo(assist.FriendId).State);
+		Assert.Equal(checks + 1, QuestFlow.Sent<JSONPack>(E_PROTO.CHECK_EVENTREQUEST, user).Count);
+	}
+
+	[Fact]
+	public void TheHuntRequestListRankingAndHistoryShowThePlayersHunts() { Isolated.Run(TheHuntRequestListRankingAndHistoryShowThePlayersHuntsBody); }
+
+	static void TheHuntRequestListRankingAndHistoryShowThePlayersHuntsBody()
+	{
+		User user = QuestFlow.ReturningPlayer(u =>
+		{
+			u.HuntPoint = 150;
+			u.Hunts.Add(new HuntRecord { QuestId = 100, Point = 150, Characters = new[] { 1, 0, 0 }, Date = GameServer.Session.Time(System.DateTime.Now) });
+			User rival = Users.Open().Add("ライバル", System.DateTime.Now);
+			rival.HuntPoint = 300;
+		});
+		const string list = Panel + "ListRootV_Panel(Clone)/";
+		const string info = list + "SubjugateRequestInfo(Clone)/";
+
+		// The main menu's hunt banner opens the town's hunt request list.
+		QuestFlow.TapWhenSettled(Panel + "ListRootH_Panel(Clone)/DragPanel/StlButton(Clone)#3");
+		Assert.True(Session.RunUntil(() => Session.Shows("SubjugateRequestListItem(Clone)/LblQuestName: 近くの森"), 600), QuestFlow.Screen());
+		Assert.True(Session.Shows(info + "LblPoint: 150"), QuestFlow.Screen());
+
+		// The ranking: HUNT_RANKING's players by hunt points, the player second.
+		QuestFlow.TapWhenSettled(info + "MenuButton(Clone)#1");
+		Assert.True(Session.RunUntil(() => Session.Shows("RankingListItemNew(Clone)#1/SprBase/LblUserName: クエスター"), 600), QuestFlow.Screen());
+		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.HUNT_RANKING, user));
+		Assert.True(Session.Shows("RankingListItemNew(Clone)/SprBase/LblUserName: ライバル"), QuestFlow.Screen());
+		Assert.True(Session.Shows("RankingListItemNew(Clone)/SprBase/RequestPoint/LblRequestPoint: 300"), QuestFlow.Screen());
+		Assert.True(Session.Shows(info + "LblRank: 2"), QuestFlow.Screen());
+
+		// The history: HUNT_HISTORY's hunts of the player.
+		QuestFlow.TapWhenSettled(Panel + "MainHeader(Clone)/BtnLeft");
+		QuestFlow.TapWhenSettled(info + "MenuButton(Clone)#2");
+		Assert.True(Session.RunUntil(() => Session.Shows("SubjagateRequestHistoryItem(Clone)/SprBase/LblQuestName: [491B00]はじめての採取"), 600), QuestFlow.Screen());
+		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.HUNT_HISTORY, user));
+		Assert.True(Session.Shows("LblSubjagateRequestPoint: [491B00]150"), QuestFlow.Screen());
 	}
 }
