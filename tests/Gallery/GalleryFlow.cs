@@ -25,6 +25,8 @@ static class GalleryFlow
 		NetFlow.SignedIn(user.LLID);
 		Session.Start(Player.Host.FirstScene, folder);
 		if (!NetFlow.TapTitleUntil(() => NetFlow.Scene == "LoginBonus")) throw new Exception("no log-in: " + NetFlow.Screen());
+		// The tables are still downloading at the login bonus, and the galleries read them.
+		Session.RunUntil(() => !AB.CManager.IsWaiting && !AB.CManager.IsLoading);
 		return user;
 	}
 
