@@ -148,16 +148,19 @@ static class QuestFlow
 		return best;
 	}
 
-	/// <summary>Plays the started quest along map 1's left and lower sides to its goal; true once
-	/// QUEST_CLEAR went.</summary>
-	public static bool PlayToTheGoal(User user)
+	/// <summary>Plays the started quest along map 1's left and lower sides (or the way given) to its
+	/// goal; true once QUEST_CLEAR went.</summary>
+	public static bool PlayToTheGoal(User user, Func<SVectorI2, int> way = null)
 	{
 		WaitTurn();
-		for (int turn = 0; turn < 12 && Phase() == "SELECT_CARD"; turn++) PlayTurn(AlongLeftSide);
+		for (int turn = 0; turn < 20 && Phase() == "SELECT_CARD"; turn++) PlayTurn(way ?? AlongLeftSide);
 		return Session.RunUntil(() => Sent<JSONPack>(E_PROTO.QUEST_CLEAR, user).Count > 0);
 	}
 
 	/// <summary>Round data's map 1 (a ring from the start at (2,2) to the goal at (8,8)), by its
 	/// left and lower sides.</summary>
 	public static int AlongLeftSide(SVectorI2 at) { return at.x == 2 ? at.y : at.y == 8 ? 8 + at.x : 0; }
+
+	/// <summary>Map 1 by its upper and right sides, where the monster stands.</summary>
+	public static int AlongRightSide(SVectorI2 at) { return at.y == 2 ? at.x : at.x == 8 ? 8 + at.y : 0; }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -35,10 +36,12 @@ public class QuestJobTests
 		Assert.Equal(CGameData.GetPlayerData().GetLP(), after.LP);
 	}
 
+	/// <summary>Map 1's way by its right side passes the quest's monster (at (8,5)): the player
+	/// fights it on the way to the goal.</summary>
 	[Fact]
-	public void PlayingToTheGoalClearsTheQuestOnTheServer() { Isolated.Run(PlayingToTheGoalClearsTheQuestOnTheServerBody); }
+	public void PlayingPastTheMonsterToTheGoalClearsTheQuestOnTheServer() { Isolated.Run(PlayingPastTheMonsterToTheGoalClearsTheQuestOnTheServerBody); }
 
-	static void PlayingToTheGoalClearsTheQuestOnTheServerBody()
+	static void PlayingPastTheMonsterToTheGoalClearsTheQuestOnTheServerBody()
 	{
 		User user = QuestFlow.ReturningPlayer();
 		int money = user.GameMoney;
@@ -46,12 +49,19 @@ public class QuestJobTests
 		Assert.True(QuestFlow.WaitTurn(), QuestFlow.Phase());
 		Assert.Equal(2, QuestFlow.QuestPlayer().GetLocation().x);
 		Assert.Equal(2, QuestFlow.QuestPlayer().GetLocation().y);
+		CQuestMonster monster = QuestFlow.Field<List<CQuestMonster>>(QuestFlow.Quest(), "listMonster").Single();
+		int hp = QuestFlow.QuestPlayer().GetHitPoint();
 
-		Assert.True(QuestFlow.PlayToTheGoal(user), QuestFlow.Phase() + " " + QuestFlow.Screen());
+		Assert.True(QuestFlow.PlayToTheGoal(user, QuestFlow.AlongRightSide), QuestFlow.Phase() + " " + QuestFlow.Screen());
 
+		// The battles: the monster's blows lowered the player's HP, the player's beat the monster.
+		Assert.True(QuestFlow.QuestPlayer().GetHitPoint() < hp);
+		Assert.Equal(0, monster.GetHitPoint());
 		S_SEND_QUEST_CLEAR_DATA clear = QuestFlow.Sent<S_SEND_QUEST_CLEAR_DATA>(E_PROTO.QUEST_CLEAR, user).Single();
 		Assert.Equal(new short[] { 100 }, clear.QUEST_CORE_QUEST_ID);
 		Assert.Equal((byte)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED, clear.QUEST_CORE_CLEAR_RANK[0]);
+		Assert.Equal(new[] { (ushort)monster.GetCharacterID() }, clear.DEFEATED_MONSTER);
+		Assert.Equal(0, clear.REMAIN_MONSTER);
 		Assert.True(clear.BOOTY_GAME_MONEY >= 100);
 
 		// Once the result screen has synced the player, both sides worked the clear out alike:
