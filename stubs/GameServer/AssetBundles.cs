@@ -36,7 +36,7 @@ namespace GameServer
 		public static int LoginBonusDays { get { return MasterData.Table("FixedLoginBonusData").Count; } }
 
 		/// <summary>Other bundles (another part's) by the path they answer; null passes the path on.</summary>
-		public static readonly List<Func<string, byte[]>> Builders = new List<Func<string, byte[]>> { EventBundles.Serve };
+		public static readonly List<Func<string, byte[]>> Builders = new List<Func<string, byte[]>> { EventBundles.Serve, MenuBundles.Serve };
 
 		/// <summary>
 		/// Made at server start, and kept in the data folder so that the tables a client cached

@@ -64,6 +64,15 @@ static class MenuFlow
 		Settle();
 	}
 
+	/// <summary>Opens a menu scene from its own start (as the main command does) and runs until the
+	/// scene's state is that one.</summary>
+	public static void Open(CSceneManager.SCENE scene, string sceneName, int state)
+	{
+		CMainMenuManager.Instance.ChangeMainMunuSceneNoEventCheck(scene);
+		Assert.True(Session.RunUntil(() => Scene == sceneName && CMainMenuManager.Instance.isMainMenu(), Patience), Screen());
+		RunToState(state);
+	}
+
 	/// <summary>Runs until the scene's state is that one (its screen built).</summary>
 	public static void RunToState(int state)
 	{

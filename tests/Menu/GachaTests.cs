@@ -1,0 +1,38 @@
+using System.Linq;
+using GameServer;
+using Xunit;
+
+// The gacha: the point gacha is refused without the points (no LOTTERY goes out); the gem gacha
+// draws through LOTTERY, the machine scene shows what was won, and it is in the containers.
+public class GachaTests
+{
+	const string Windows = "ListRootV_Panel(Clone)/DragPanel/";
+
+	[Fact] public void AGemDrawShowsWhatWasWonAndKeepsIt() { Isolated.Run(AGemDrawShowsWhatWasWonAndKeepsItBody); }
+	static void AGemDrawShowsWhatWasWonAndKeepsItBody()
+	{
+		User user = MenuFlow.Login(u => u.VirtualMoney = 30);
+		MenuFlow.Open(CSceneManager.SCENE.MM_GACHA, "MMGachaScene", (int)CMMGachaScene.STATE.GACHA);
+		Assert.Equal("ジェムで引けるガチャ", MenuFlow.Label("RareGachaWindow(Clone)/ObjRoot/LblExplanation"));
+
+		// No gacha points: the point gacha says so and sends nothing.
+		MenuFlow.Tap(Windows + "GPGachaWindow(Clone)/MenuButton(Clone)");
+		Assert.Equal(CMessageManager.GetMessage(MSG_ID.MENU_GACHA_GPSHORTAGE, FONT_COLOR.NONE, true), MenuFlow.Dialog());
+		Assert.Empty(MenuFlow.Sent(user, E_PROTO.LOTTERY));
+		MenuFlow.Tap("MsgDialog_Panel(Clone)/Window/DialogButton(Clone)");
+
+		// One draw of the gem gacha (25 gems), confirmed.
+		int before = MenuFlow.Server(user).Containers.Count;
+		MenuFlow.Tap(Windows + "RareGachaWindow(Clone)/MenuButton(Clone)");
+		MenuFlow.Tap("MsgDialog_Panel(Clone)/Window/DialogButton(Clone)");
+		Assert.True(Session.RunUntil(() => MenuFlow.Scene == "MMGachaMachineScene" && MenuFlow.Label("GetItem(Clone)/SetRare/SetRareItemName/LblName") != null, MenuFlow.Patience), MenuFlow.Screen());
+
+		Assert.Single(MenuFlow.Sent(user, E_PROTO.LOTTERY));
+		User server = MenuFlow.Server(user);
+		Assert.Equal(5, server.VirtualMoney);
+		Assert.Equal(before + 1, server.Containers.Count);
+		Container won = server.Containers.Last();
+		Assert.Equal(CGameData.GetFixedItemData(won.ItemId).name, MenuFlow.Label("GetItem(Clone)/SetRare/SetRareItemName/LblName"));
+		Assert.Equal(won.ItemId, CGameData.GetContainerData(ulong.Parse(won.Id)).GetItemID());
+	}
+}
