@@ -25,6 +25,15 @@ public class CUIMMFriendMain : CUIParts {
 	public override void InitSub() {
 		base.InitSub();
 
+		// Each Menu_N button reports N (the user id CMMFriendScene.OnClickFriendMain reads; the link
+		// its prefab held).
+		for(int i = 0; i <= (int)BUTTON_ID.NUM; i++) {
+			Transform menu = uiPartsList[(int)PARTS.MENU].transform.FindChild("Menu_" + i);
+			if(menu != null && menu.GetComponent<CUIOnClick>() != null) {
+				menu.GetComponent<CUIOnClick>().userId = i;
+			}
+		}
+
 		// ボタンの有効無効設定
 		int reqNum = 0;    // とも一タイプが申請中の人数
 		int beReqNum = 0;  // とも一タイプが be_申請中の人数

@@ -1,0 +1,37 @@
+using System;
+using System.Linq;
+using GameServer;
+using Xunit;
+
+// Friends: search by id is refused while the id is empty; a search (FRIEND_SEARCH) shows the
+// player found, and applying (FRIEND_COMMAND) leaves a request on both players on the server.
+public class FriendTests
+{
+	const string Search = "FriendSearch(Clone)/";
+
+	[Fact] public void ASearchedPlayerIsAppliedTo() { Isolated.Run(ASearchedPlayerIsAppliedToBody); }
+	static void ASearchedPlayerIsAppliedToBody()
+	{
+		User other = null;
+		User user = MenuFlow.Login(u => other = Users.Open().Add("イクセル", DateTime.Now));
+		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
+		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_3");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.SEARCH);
+		Assert.Equal(user.FriendId, MenuFlow.Label(Search + "UserID"));
+
+		// No id typed: the search button takes no press.
+		UICamera.Tap(Player.Host.Find(MenuFlow.Panel + Search + "BtnSearch"));
+		MenuFlow.Settle();
+		Assert.Empty(MenuFlow.Sent(user, E_PROTO.FRIEND_SEARCH));
+
+		Assert.True(Player.Host.Type(Search + "Input/InputLabel", other.FriendId));
+		MenuFlow.Tap(Search + "BtnSearch");
+		Assert.Single(MenuFlow.Sent(user, E_PROTO.FRIEND_SEARCH));
+		Assert.Equal("イクセル", MenuFlow.Label("FriendApplication(Clone)/LblName"));
+
+		MenuFlow.Click(CUIManager.UI_PARTS_ID.MM_FRIEND_SEARCH, (int)CUIOnClick.E_DEFAULT_USER_ID.YES);
+		Assert.Single(MenuFlow.Sent(user, E_PROTO.FRIEND_COMMAND));
+		Assert.Equal(FriendLink.Requested, MenuFlow.Server(user).LinkTo(other.FriendId).State);
+		Assert.Equal(FriendLink.BeRequested, MenuFlow.Server(other).LinkTo(user.FriendId).State);
+	}
+}
