@@ -73,6 +73,14 @@ static class MenuFlow
 		RunToState(state);
 	}
 
+	/// <summary>Opens a menu scene from its own start and runs until a label whose path ends so shows.</summary>
+	public static void OpenShowing(CSceneManager.SCENE scene, string sceneName, string labelPathEnd)
+	{
+		CMainMenuManager.Instance.ChangeMainMunuSceneNoEventCheck(scene);
+		Assert.True(Session.RunUntil(() => Scene == sceneName && CMainMenuManager.Instance.isMainMenu() && Label(labelPathEnd) != null, Patience), Screen());
+		Settle();
+	}
+
 	/// <summary>Runs until the scene's state is that one (its screen built).</summary>
 	public static void RunToState(int state)
 	{
