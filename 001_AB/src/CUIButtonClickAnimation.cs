@@ -85,10 +85,14 @@ public class CUIButtonClickAnimation : MonoBehaviour
 
         isAnimBigToNormal = false;
 
-        // The button prefabs link the click to the button's own CUIOnClick (when it holds one) and
-        // have their CUIButton's click call OnClickAnimation; a button without those links gets
-        // them here.
-        LinkOwnOnClick();
+        // The button prefabs link the click to the button's own CUIOnClick (the one the screens set
+        // up through GetComponent, as a placeholder hands it out) and have their CUIButton's click
+        // call OnClickAnimation; a button without those links gets them here.
+        CUIOnClick own = GetComponent<CUIOnClick>();
+        if (own != null)
+        {
+            onClick = own;
+        }
         CUIButton button = GetComponent<CUIButton>();
         if (button != null && button.onClick.Count == 0)
         {
@@ -176,22 +180,11 @@ public class CUIButtonClickAnimation : MonoBehaviour
     // UIOnClick関数を呼ぶ
     private void CallUIOnClick()
     {
-        // A placeholder button may get its own CUIOnClick after Awake (the screen sets it up later).
-        LinkOwnOnClick();
         if (onClick != null)
         {
             onClick.UIOnClick();
         }
 
         isAnimBigToNormal = false;
-    }
-
-    private void LinkOwnOnClick()
-    {
-        CUIOnClick own = GetComponents<CUIOnClick>().Length > 0 ? GetComponents<CUIOnClick>()[0] : null;
-        if (own != null)
-        {
-            onClick = own;
-        }
     }
 }
