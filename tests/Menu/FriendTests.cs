@@ -4,7 +4,8 @@ using GameServer;
 using Xunit;
 
 // Friends: search by id is refused while the id is empty; a search (FRIEND_SEARCH) shows the
-// player found, and applying (FRIEND_COMMAND) leaves a request on both players on the server.
+// player found, and applying (FRIEND_COMMAND) leaves a request on both players on the server; a
+// request received (FRIEND_LIST) is accepted (FRIEND_COMMAND) and both are friends.
 public class FriendTests
 {
 	const string Search = "FriendSearch(Clone)/";
@@ -12,8 +13,15 @@ public class FriendTests
 	[Fact] public void ASearchedPlayerIsAppliedTo() { Isolated.Run(ASearchedPlayerIsAppliedToBody); }
 	static void ASearchedPlayerIsAppliedToBody()
 	{
-		User other = null;
-		User user = MenuFlow.Login(u => other = Users.Open().Add("イクセル", DateTime.Now));
+		User other = null, applicant = null;
+		User user = MenuFlow.Login(u =>
+		{
+			other = Users.Open().Add("イクセル", DateTime.Now);
+			applicant = Users.Open().Add("タントリス", DateTime.Now);
+			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+			applicant.Friends.Add(new FriendLink { FriendId = u.FriendId, State = FriendLink.Requested, Time = now });
+			u.Friends.Add(new FriendLink { FriendId = applicant.FriendId, State = FriendLink.BeRequested, Time = now });
+		});
 		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
 		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_3");
 		MenuFlow.RunToState((int)CMMFriendScene.STATE.SEARCH);
@@ -33,5 +41,16 @@ public class FriendTests
 		Assert.Single(MenuFlow.Sent(user, E_PROTO.FRIEND_COMMAND));
 		Assert.Equal(FriendLink.Requested, MenuFlow.Server(user).LinkTo(other.FriendId).State);
 		Assert.Equal(FriendLink.BeRequested, MenuFlow.Server(other).LinkTo(user.FriendId).State);
+
+		// The requests received: the applicant's row, its accept button (Btn_1: row 0, part 3), yes.
+		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
+		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_1");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.APPROVAL_LIST);
+		Assert.Contains(Session.Labels(), l => l.EndsWith(": タントリス"));
+		MenuFlow.Tap("ListRootV_Panel(Clone)/DragPanel/FriendList(Clone)/Btn_1");
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)CMMFriendScene.USER_ID.YES);
+		Assert.Equal(2, MenuFlow.Sent(user, E_PROTO.FRIEND_COMMAND).Count);
+		Assert.Equal(FriendLink.Friend, MenuFlow.Server(user).LinkTo(applicant.FriendId).State);
+		Assert.Equal(FriendLink.Friend, MenuFlow.Server(applicant).LinkTo(user.FriendId).State);
 	}
 }
