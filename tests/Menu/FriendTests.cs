@@ -5,7 +5,8 @@ using Xunit;
 
 // Friends: search by id is refused while the id is empty; a search (FRIEND_SEARCH) shows the
 // player found, and applying (FRIEND_COMMAND) leaves a request on both players on the server; a
-// request received (FRIEND_LIST) is accepted (FRIEND_COMMAND) and both are friends.
+// request received (FRIEND_LIST) is accepted (FRIEND_COMMAND) and both are friends; the ranking
+// lists the friend and the player; the friend's information shows the friend's equipment.
 public class FriendTests
 {
 	const string Search = "FriendSearch(Clone)/";
@@ -18,6 +19,7 @@ public class FriendTests
 		{
 			other = Users.Open().Add("イクセル", DateTime.Now);
 			applicant = Users.Open().Add("タントリス", DateTime.Now);
+			applicant.EquipmentOf(1).Weapon = applicant.AddContainer(32, DateTime.Now).Id;	// 炎の杖
 			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 			applicant.Friends.Add(new FriendLink { FriendId = u.FriendId, State = FriendLink.Requested, Time = now });
 			u.Friends.Add(new FriendLink { FriendId = applicant.FriendId, State = FriendLink.BeRequested, Time = now });
@@ -52,5 +54,23 @@ public class FriendTests
 		Assert.Equal(2, MenuFlow.Sent(user, E_PROTO.FRIEND_COMMAND).Count);
 		Assert.Equal(FriendLink.Friend, MenuFlow.Server(user).LinkTo(applicant.FriendId).State);
 		Assert.Equal(FriendLink.Friend, MenuFlow.Server(applicant).LinkTo(user.FriendId).State);
+
+		// The friend's ranking, and the friend's equipment (friend list row 0, member 0's weapon).
+		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
+		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_4");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.RANKING_LIST);
+		Assert.Equal("タントリス", MenuFlow.Label("FriendRanking(Clone)/Name"));
+		Assert.Equal("ロロナ", MenuFlow.Label("FriendRanking(Clone)#1/Name"));
+
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_FRIEND_RANKING, (int)CMMFriendScene.USER_ID.RETURN);
+		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_0");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_LIST);
+		MenuFlow.Tap("ListRootV_Panel(Clone)/DragPanel/FriendList(Clone)");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_INFO);
+		Assert.Equal("タントリス", MenuFlow.Label("FriendInfoOct(Clone)/LabelUserName"));
+		MenuFlow.Click(CUIManager.UI_PARTS_ID.MM_FRIEND_INFO, 0);
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.EQUIP_INFO);
+		Assert.Equal("炎の杖", MenuFlow.Label("FriendEquipInformation(Clone)/Equipment/LblEquipName"));
+		Assert.Equal("ロロナ", MenuFlow.Label("FriendEquipInformation(Clone)/Equipment/LblEquipCharaName"));
 	}
 }
