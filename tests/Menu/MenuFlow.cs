@@ -64,6 +64,23 @@ static class MenuFlow
 		Settle();
 	}
 
+	/// <summary>Opens a menu scene from its own start (as the main command does) and runs until the
+	/// scene's state is that one.</summary>
+	public static void Open(CSceneManager.SCENE scene, string sceneName, int state)
+	{
+		CMainMenuManager.Instance.ChangeMainMunuSceneNoEventCheck(scene);
+		Assert.True(Session.RunUntil(() => Scene == sceneName && CMainMenuManager.Instance.isMainMenu(), Patience), Screen());
+		RunToState(state);
+	}
+
+	/// <summary>Opens a menu scene from its own start and runs until a label whose path ends so shows.</summary>
+	public static void OpenShowing(CSceneManager.SCENE scene, string sceneName, string labelPathEnd)
+	{
+		CMainMenuManager.Instance.ChangeMainMunuSceneNoEventCheck(scene);
+		Assert.True(Session.RunUntil(() => Scene == sceneName && CMainMenuManager.Instance.isMainMenu() && Label(labelPathEnd) != null, Patience), Screen());
+		Settle();
+	}
+
 	/// <summary>Runs until the scene's state is that one (its screen built).</summary>
 	public static void RunToState(int state)
 	{
