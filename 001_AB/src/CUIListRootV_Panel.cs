@@ -317,10 +317,13 @@ public class CUIListRootV_Panel : CUIParts {
 		tpa.PlayForward();
 		tweenerMgr.tweenerList.Add(tpa);
 
-		var tps2 = TweenScrollbarAlpha.Begin(scrollbar, time, toAlpha);
-		tps2.from = draggablePanel.shouldMoveVertically ? 1f : 0f;
-		if(isOpen) CUIUtl.Swap(ref tps2.from, ref tps2.to);
-		tps2.PlayForward();
-		tweenerMgr.tweenerList.Add(tps2);
+		// スクロールバーのアニメーションは表示するときだけ(Create後のLateUpdateで非表示にしたスクロールバーのTweenは終わらない)
+		if(draggablePanel.shouldMoveVertically) {
+			var tps2 = TweenScrollbarAlpha.Begin(scrollbar, time, toAlpha);
+			tps2.from = draggablePanel.shouldMoveVertically ? 1f : 0f;
+			if(isOpen) CUIUtl.Swap(ref tps2.from, ref tps2.to);
+			tps2.PlayForward();
+			tweenerMgr.tweenerList.Add(tps2);
+		}
 	}
 }
