@@ -6,7 +6,8 @@ using Xunit;
 // Job 4, the stores: the Tifana store (the main menu's store banner) lists its goods with their
 // prices and sells one for gems (TIFANA_STORE: the server books it, the header shows the new
 // total); a player without the gems is sent to the gem shop, whose purchase goes to the billing
-// stand-in and ends unpaid (no gems given). The Pamela store (the same list part) lists its goods.
+// stand-in and ends unpaid (no gems given). The Pamela store (the same list part, too few goods to
+// scroll) lists its goods and sells one for Pamela points.
 public class StoreTests
 {
 	const int Yes = -997;   // CUITifanaItemList.USER_ID.YES
@@ -21,7 +22,7 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void TheTifanaStoreSellsForGemsAndThePamelaStoreListsItsGoods() { Isolated.Run(SellBody); }
+	public void TheTifanaStoreSellsForGemsAndThePamelaStoreForItsPoints() { Isolated.Run(SellBody); }
 
 	static void SellBody()
 	{
@@ -47,6 +48,15 @@ public class StoreTests
 		Assert.Equal("MMPamelaStoreScene", Application.loadedLevelName);
 		Assert.Equal("200", TownSession.Label("ItemListCell(Clone)/PricePoint"));
 		Assert.Equal("300", TownSession.Label("SprPamelaPoint/LblMoney"));
+
+		// Its list of two is too short to scroll, and still takes the press: commodity 1 (five
+		// 魔法の草) for 50 Pamela points.
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, 1);
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, Yes);
+		Assert.True(Session.RunUntil(() => TownSession.Label("SprPamelaPoint/LblMoney") == "250", TownSession.Patience), TownSession.Screen());
+		after = Users.Open().Find(user.LLID);
+		Assert.Equal(250, after.PamelaPoint);
+		Assert.Equal(new[] { 1, 5, 5, 5, 5, 5 }, after.Containers.Select(c => c.ItemId));
 	}
 
 	[Fact]
