@@ -93,6 +93,8 @@ public class CUILoginBonus : CUIParts {
 		//--------------------------------------------
 		// ダイアログ
 		uiPartsList[(int)PARTS.DIALOG].SetActive(false);
+		// ダイアログのタップはOKボタンのユーザーIDで届く（プレハブの状態）
+		uiPartsList[(int)PARTS.DIALOG].GetComponent<CUIOnClick>().userId = (int)E_USER_ID.BUTTON;
 		// バックグラウンド
 		CUIBgStlManager.Instance.SetupTexture(uiPartsList[(int)PARTS.DIALOG].transform.FindChild("TextureBG").GetComponent<UITexture>()
 											  , CUIBgStlManager.BG.ATELIER

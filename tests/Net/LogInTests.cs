@@ -32,9 +32,10 @@ public class LogInTests
 		Assert.True(Session.RunUntil(() => Users.Open().Find(user.LLID).BonusCount == 1), NetFlow.Screen());
 		Assert.Equal(user.LLID, Server.Requests(E_PROTO.LOGIN_BONUS).Last().PROTO_LLID);
 
-		// The bonus character speaks (a touch a line), then the first day's bonus is shown.
+		// The bonus character speaks (a touch a line), then the first day's bonus is shown; a tap
+		// on it goes on to the news.
 		Assert.True(Session.RunUntil(() => { Player.Host.Touch(); return Session.Shows(CGameData.GetFixedLoginBonusData(0).message); }), NetFlow.Screen());
-		NetFlow.Press(CUIManager.UI_PARTS_ID.LOGIN_BONUS, (int)CUILoginBonus.E_USER_ID.BUTTON);
+		Assert.True(Player.Host.Tap("UI Root (2D)/Camera/Anchor/Panel/LoginBonusDialog(Clone)"));
 		Assert.True(Session.RunUntil(() => Object.FindObjectOfType<UniWebView>() != null && Object.FindObjectOfType<UniWebView>().shown), NetFlow.Screen());
 		Assert.EndsWith("?LLID=" + user.LLID, Object.FindObjectOfType<UniWebView>().url);
 		Player.Host.Frames(10);
