@@ -1,5 +1,6 @@
 using System.Linq;
 using GameServer;
+using UnityEngine;
 using Xunit;
 using MIX;
 
@@ -120,7 +121,9 @@ public class MixJobTests
 		MixSession.WaitFor(CMix.STATE.QUALITY_UP);
 		Assert.Equal(ulong.Parse(staff.Id), CMix.BaseContainerID);
 		Assert.True(MixSession.Shows("MixQualityUpInfo(Clone)/Name: 木の杖"), MixSession.Screen());
-		MixSession.PressSlot(CUIManager.UI_PARTS_ID.MIX_QUALITY_UP, 0);	// the first material slot
+		Assert.True(Session.RunUntil(() => !CFade.Instance.IsFade() && GameObject.Find("QUMaterialMenu_0") != null, MixSession.Patience), MixSession.Screen());
+		Player.Host.Frames(30);
+		Assert.True(Player.Host.Tap(Player.Host.PathOf(GameObject.Find("QUMaterialMenu_0"))));	// the first material slot
 		MixSession.WaitFor(CMix.STATE.QUALITY_UP_MATERIAL);
 		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, 0);
 		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, 1);

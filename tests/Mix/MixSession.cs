@@ -90,15 +90,6 @@ static class MixSession
 		}
 	}
 
-	/// <summary>Presses a clickable whose ids only its prefab held (the quality-up material slots:
-	/// the placeholder's has none), once the screen has come to rest: what its CUIOnClick calls.</summary>
-	public static void PressSlot(CUIManager.UI_PARTS_ID parts, int userId)
-	{
-		Assert.True(Session.RunUntil(() => !CFade.Instance.IsFade() && !Animating(), Patience), Screen());
-		CSingleton<CUIManager>.Instance.CallOnClick(parts, userId);
-		Player.Host.Frames(2);
-	}
-
 	/// <summary>An active CUIOnClick with that user id, of that part or left at NUM (a placeholder
 	/// prefab's, which belongs to the part that made it).</summary>
 	static bool Clickable(CUIManager.UI_PARTS_ID parts, int userId)

@@ -438,6 +438,8 @@ namespace MIX
             {
                 string strQUMaterialButtonName = "QUMaterialMenu_" + i.ToString();
                 GameObject objQUMaterialMenu = objMenuBase.transform.FindChild(strQUMaterialButtonName).gameObject;
+                // スロットのタップはスロット番号で届く（プレハブの状態）
+                objQUMaterialMenu.GetComponent<CUIOnClick>().userId = i;
 
                 Global.Assert(strQUMaterialButtonName != null);
 
