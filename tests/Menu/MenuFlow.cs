@@ -25,18 +25,7 @@ static class MenuFlow
 	/// in from the title up to the login bonus; the player's record as the server holds it.</summary>
 	public static User Login(Action<User> setup = null)
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "ab-tests-menu-" + Path.GetRandomFileName());
-		Application.DataFolder = folder;
-		Users users = Users.Open();
-		User user = users.Add("ロロナ", DateTime.Now);
-		user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = (int)DefsConst.TUTORIAL_END_VALUE;
-		if (setup != null) setup(user);
-		users.Save();
-		PlayerPrefsManager.SetPPInt("USER_POLICY", 1);
-		PlayerPrefsManager.SetPPInt("CHKVIAMYGC", 1);
-		PlayerPrefsManager.SetPPString("LoginID", user.LLID);
-		PlayerPrefsManager.PPSave();
-		Session.Start(Player.Host.FirstScene, folder);
+		User user = TownSession.NewPlayer(setup);
 		Assert.True(Session.RunUntil(() =>
 		{
 			if (GameObject.Find("CTitle") != null) Player.Host.Tap("CTitle");
