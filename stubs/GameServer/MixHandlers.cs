@@ -74,22 +74,33 @@ namespace GameServer
 			}
 			reply.PROTO_RESULT = (int)result;
 
-			reply.MIX_CORE_MIX_ID = user.Pots.Select(p => (byte)p.Id).ToArray();
-			reply.MIX_CORE_KIND = user.Pots.Select(p => (byte)p.Kind).ToArray();
-			reply.MIX_CORE_STATE = user.Pots.Select(p => (byte)p.State).ToArray();
-			reply.MIX_CORE_RECIPE_ID = user.Pots.Select(p => (ushort)p.RecipeId).ToArray();
-			reply.MIX_CORE_START_TIME = user.Pots.Select(p => p.StartTime).ToArray();
-			reply.MIX_CORE_QUALITY = user.Pots.Select(p => (byte)p.Quality).ToArray();
-			reply.MIX_CORE_PROPERTY_0 = user.Pots.Select(p => (ushort)p.Properties[0]).ToArray();
-			reply.MIX_CORE_PROPERTY_1 = user.Pots.Select(p => (ushort)p.Properties[1]).ToArray();
-			reply.MIX_CORE_PROPERTY_2 = user.Pots.Select(p => (ushort)p.Properties[2]).ToArray();
-			reply.MIX_CORE_PROPERTY_3 = user.Pots.Select(p => (ushort)p.Properties[3]).ToArray();
-			reply.MIX_CORE_PROPERTY_4 = user.Pots.Select(p => (ushort)p.Properties[4]).ToArray();
-			reply.MIX_CORE_NUM = user.Pots.Select(p => (byte)p.Num).ToArray();
-			reply.MIX_CORE_SUCCESS = user.Pots.Select(p => (byte)p.Costume).ToArray();
+			SetPots(user, reply);
 			reply.CURRENT_GAME_MONEY = (uint)user.GameMoney;
 			reply.CURRENT_VIRTUAL_MONEY = user.VirtualMoney;
 			reply.CURRENT_PAMELA_POINT = user.PamelaPoint;
+		}
+
+		/// <summary>The player's pots as a reply's MIX_CORE_* arrays (the MIX and SYNC_PLAYER replies
+		/// hold the same fields).</summary>
+		static void SetPots(User user, object reply)
+		{
+			var arrays = new Dictionary<string, Array>
+			{
+				{ "MIX_ID", user.Pots.Select(p => (byte)p.Id).ToArray() },
+				{ "KIND", user.Pots.Select(p => (byte)p.Kind).ToArray() },
+				{ "STATE", user.Pots.Select(p => (byte)p.State).ToArray() },
+				{ "RECIPE_ID", user.Pots.Select(p => (ushort)p.RecipeId).ToArray() },
+				{ "START_TIME", user.Pots.Select(p => p.StartTime).ToArray() },
+				{ "QUALITY", user.Pots.Select(p => (byte)p.Quality).ToArray() },
+				{ "NUM", user.Pots.Select(p => (byte)p.Num).ToArray() },
+				{ "SUCCESS", user.Pots.Select(p => (byte)p.Costume).ToArray() },
+			};
+			for (int i = 0; i < 5; i++)
+			{
+				int property = i;
+				arrays["PROPERTY_" + property] = user.Pots.Select(p => (ushort)p.Properties[property]).ToArray();
+			}
+			foreach (KeyValuePair<string, Array> array in arrays) reply.GetType().GetField("MIX_CORE_" + array.Key).SetValue(reply, array.Value);
 		}
 
 		/// <summary>The favorite (lock) flag of one of the player's containers.</summary>
@@ -113,19 +124,7 @@ namespace GameServer
 			User user = session.User;
 			if (user == null) return;
 			OwnPots(user);
-			reply.MIX_CORE_MIX_ID = user.Pots.Select(p => (byte)p.Id).ToArray();
-			reply.MIX_CORE_KIND = user.Pots.Select(p => (byte)p.Kind).ToArray();
-			reply.MIX_CORE_STATE = user.Pots.Select(p => (byte)p.State).ToArray();
-			reply.MIX_CORE_RECIPE_ID = user.Pots.Select(p => (ushort)p.RecipeId).ToArray();
-			reply.MIX_CORE_START_TIME = user.Pots.Select(p => p.StartTime).ToArray();
-			reply.MIX_CORE_QUALITY = user.Pots.Select(p => (byte)p.Quality).ToArray();
-			reply.MIX_CORE_PROPERTY_0 = user.Pots.Select(p => (ushort)p.Properties[0]).ToArray();
-			reply.MIX_CORE_PROPERTY_1 = user.Pots.Select(p => (ushort)p.Properties[1]).ToArray();
-			reply.MIX_CORE_PROPERTY_2 = user.Pots.Select(p => (ushort)p.Properties[2]).ToArray();
-			reply.MIX_CORE_PROPERTY_3 = user.Pots.Select(p => (ushort)p.Properties[3]).ToArray();
-			reply.MIX_CORE_PROPERTY_4 = user.Pots.Select(p => (ushort)p.Properties[4]).ToArray();
-			reply.MIX_CORE_NUM = user.Pots.Select(p => (byte)p.Num).ToArray();
-			reply.MIX_CORE_SUCCESS = user.Pots.Select(p => (byte)p.Costume).ToArray();
+			SetPots(user, reply);
 
 			int books = MasterData.Table("FixedRecipeBookData").Count;
 			reply.RECIPE_BOOK_CORE_RECIPE_BOOK_ID = Enumerable.Range(1, Math.Max(0, books - 1)).Select(b => (ushort)b).ToArray();
