@@ -27,7 +27,7 @@ public class MixJobTests
 	static void MixAnItemJob()
 	{
 		Container nuts = null, herb = null;
-		User user = MixSession.NewPlayer(u =>
+		User user = TownSession.NewPlayer(u =>
 		{
 			nuts = MixSession.Give(u, 4, 30, 1);		// ニューズ, 癒しの力
 			herb = MixSession.Give(u, 5, 50, 2, 4);	// 魔法の草, よい香り and 鋭い刃
@@ -93,7 +93,7 @@ public class MixJobTests
 	static void RecipeBookAndQualityUpJob()
 	{
 		Container staff = null, sword = null, clothes = null;
-		User user = MixSession.NewPlayer(u =>
+		User user = TownSession.NewPlayer(u =>
 		{
 			staff = MixSession.Give(u, 1, 0);		// 木の杖
 			sword = MixSession.Give(u, 8, 0);		// 騎士の剣

@@ -17,7 +17,7 @@ public class MixRuleTests
 	static void RulesBody()
 	{
 		Container nuts = null, nuts90 = null, herb = null, herb100 = null, staff = null, sword = null, clothes = null;
-		MixSession.NewPlayer(u =>
+		TownSession.NewPlayer(u =>
 		{
 			u.GameMoney = 30;
 			nuts = MixSession.Give(u, 4, 30, 1);		// ニューズ, 癒しの力

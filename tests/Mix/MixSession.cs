@@ -1,36 +1,17 @@
 using System;
-using System.IO;
 using System.Linq;
 using GameServer;
 using UnityEngine;
 using Xunit;
 using MIX;
 
-// Test helper of part mix: a returning player (tutorial done) whose containers the test gives on
+// Test helper of part mix: a returning player (TownSession.NewPlayer) whose containers the test gives on
 // the server stand-in, logged in from the title and taken from the main menu into the atelier
 // (scene "Mix"); presses on the atelier's buttons.
 static class MixSession
 {
 	/// <summary>Frames to wait for the server's answers and the screens' animations.</summary>
 	public const int Patience = 3000;
-
-	/// <summary>A new data folder and a player on the server, signed in before (its login id kept).</summary>
-	public static User NewPlayer(Action<User> setup)
-	{
-		string folder = Path.Combine(Path.GetTempPath(), "ab-tests-mix-" + Path.GetRandomFileName());
-		Application.DataFolder = folder;
-		Users users = Users.Open();
-		User user = users.Add("ロロナ", DateTime.Now);
-		user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = (int)DefsConst.TUTORIAL_END_VALUE;
-		setup(user);
-		users.Save();
-		PlayerPrefsManager.SetPPInt("USER_POLICY", 1);
-		PlayerPrefsManager.SetPPInt("CHKVIAMYGC", 1);
-		PlayerPrefsManager.SetPPString("LoginID", user.LLID);
-		PlayerPrefsManager.PPSave();
-		Session.Start(Player.Host.FirstScene, folder);
-		return Users.Open().Find(user.LLID);
-	}
 
 	/// <summary>A container of the item with that quality (level) and properties.</summary>
 	public static Container Give(User user, int itemId, int level, params int[] properties)
@@ -45,14 +26,8 @@ static class MixSession
 	/// notices are closed) and from its command bar the atelier, up to its top menu.</summary>
 	public static void ToAtelier()
 	{
-		Assert.True(Session.RunUntil(() =>
-		{
-			if (GameObject.Find("CTitle") != null) Player.Host.Tap("CTitle");
-			return Application.loadedLevelName == "LoginBonus";
-		}, Patience), Screen());
-		CMainMenuManager.Instance.ChangeMainMunuSceneNoEventCheck(CSceneManager.SCENE.MM_MAIN);
-		Assert.True(Session.RunUntil(() => Application.loadedLevelName == "MMMainScene" && Button(CUIManager.UI_PARTS_ID.MAIN_COMMAND, (int)MAIN_COMMAND.MIX) != null, Patience), Screen());
-		Player.Host.Frames(30);
+		TownSession.ToMainMenu();
+		Assert.True(Session.RunUntil(() => TownSession.Button(CUIManager.UI_PARTS_ID.MAIN_COMMAND, (int)MAIN_COMMAND.MIX) != null, Patience), Screen());
 		Press(CUIManager.UI_PARTS_ID.MAIN_COMMAND, (int)MAIN_COMMAND.MIX);
 		WaitFor(CMix.STATE.TOP_MENU);
 		Assert.True(Session.RunUntil(() => Session.Shows("錬金釜1"), Patience), Screen());
@@ -63,13 +38,6 @@ static class MixSession
 		return Application.loadedLevelName + " " + CMix.State + ": " + string.Join(" | ", Session.Labels().Where(l => !l.Contains("MainPlayerInfo")));
 	}
 
-	/// <summary>The active button (a click animation) reporting that part and user id, or null.</summary>
-	static CUIButtonClickAnimation Button(CUIManager.UI_PARTS_ID parts, int userId)
-	{
-		return UnityEngine.Object.FindObjectsOfType<CUIButtonClickAnimation>().FirstOrDefault(b => b.gameObject.activeInHierarchy
-			&& b.onClick != null && b.onClick.uiPartsId == parts && b.onClick.userId == userId);
-	}
-
 	/// <summary>Presses what reports that part and user id, once it is there and the screen has come
 	/// to rest: a button is tapped (its click comes when its click animation ends); a plain clickable
 	/// (a pot, a list row, a top menu button) calls CUIManager with its ids as its CUIOnClick does.</summary>
@@ -77,7 +45,7 @@ static class MixSession
 	{
 		CUIButtonClickAnimation button = null;
 		Assert.True(Session.RunUntil(() => !CFade.Instance.IsFade() && !Animating()
-			&& ((button = Button(parts, userId)) != null || Clickable(parts, userId)), Patience), "no " + parts + " " + userId + " in " + Screen());
+			&& ((button = TownSession.Button(parts, userId)) != null || Clickable(parts, userId)), Patience), "no " + parts + " " + userId + " in " + Screen());
 		if (button != null)
 		{
 			Assert.True(UICamera.Tap(button.gameObject), "cannot tap " + parts + " " + userId);
