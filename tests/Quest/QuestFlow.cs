@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using GameServer;
@@ -27,22 +26,14 @@ static class QuestFlow
 	/// started and run to the main menu. The setup may change the player first.</summary>
 	public static User ReturningPlayer(Action<User> setup = null)
 	{
-		Engine.Reset();
-		string folder = Path.Combine(Path.GetTempPath(), "ab-tests-quest-" + Path.GetRandomFileName());
-		Application.DataFolder = folder;
-		Users users = Users.Open();
-		User user = users.Add("クエスター", DateTime.Now);
-		user.Birthday = "2000-01-01";
-		user.LastBonusDay = DateTime.Now.ToString("yyyy-MM-dd");
-		foreach (int seen in new[] { EventBundles.OpeningEventID, EventBundles.PlainEventID }) user.EventFlags[seen >> 3] |= 1 << (seen & 7);
-		user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = 240;
-		if (setup != null) setup(user);
-		users.Save();
-		PlayerPrefsManager.SetPPInt("USER_POLICY", 1);
-		PlayerPrefsManager.SetPPInt("CHKVIAMYGC", 1);
-		PlayerPrefsManager.SetPPString("LoginID", user.LLID);
-		PlayerPrefsManager.PPSave();
-		Session.Start(Player.Host.FirstScene, folder);
+		User user = TownSession.NewPlayer(u =>
+		{
+			u.Name = "クエスター";
+			u.Birthday = "2000-01-01";
+			u.LastBonusDay = DateTime.Now.ToString("yyyy-MM-dd");
+			foreach (int seen in new[] { EventBundles.OpeningEventID, EventBundles.PlainEventID }) u.EventFlags[seen >> 3] |= 1 << (seen & 7);
+			if (setup != null) setup(u);
+		});
 		Session.RunUntil(() => { Player.Host.Tap("CTitle"); return Scene == "MMMainScene"; }, 1500);
 		return Server(user.LLID);
 	}
