@@ -333,13 +333,7 @@ namespace GameServer
 		static uint MaterialExp(JsonData baseItem, Container material)
 		{
 			JsonData item = Item(material.ItemId);
-			int expProperty = 0;
-			foreach (int property in material.Properties.Where(p => 0 < p))
-			{
-				JsonData effect = Effect(property, 0);
-				if (effect != null && EnumValue(effect, "category", PropertyCategory) == Const(PropertyCategory, "EXPPLUS"))
-					expProperty += Int(effect, "param1");
-			}
+			int expProperty = PropertySum(material.Properties, "EXPPLUS");
 			float propertyBonus = 1.0f + expProperty / 100f;
 			int tmpExp = Int(item, "experience");
 			float expRate = Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.POWERUP_GAINED_EXP) / 100f;
@@ -361,6 +355,20 @@ namespace GameServer
 			float qualityBonus = 60 < level ? 1.0f + (level - 60f) / 20f : level == 60f ? 1.0f : 1.0f - (60f - level) / 100f;
 			uint bonusExp = (uint)Mathf.FloorToInt(tmpExp * qualityBonus * propertyBonus);
 			return (uint)Mathf.FloorToInt((int)bonusExp * expRate);
+		}
+
+		/// <summary>The sum of param1 over the properties (ids above 0) whose effect is of that
+		/// category.</summary>
+		static int PropertySum(IEnumerable<int> properties, string category)
+		{
+			int sum = 0;
+			foreach (int property in properties.Where(p => 0 < p))
+			{
+				JsonData effect = Effect(property, 0);
+				if (effect != null && EnumValue(effect, "category", PropertyCategory) == Const(PropertyCategory, category))
+					sum += Int(effect, "param1");
+			}
+			return sum;
 		}
 
 		static bool IsPartnerWildCard(int itemId, int rank)
@@ -389,13 +397,7 @@ namespace GameServer
 		static uint SalePrice(Container container)
 		{
 			JsonData item = Item(container.ItemId);
-			double rate = 0;
-			foreach (int property in container.Properties.Where(p => 0 < p))
-			{
-				JsonData effect = Effect(property, 0);
-				if (effect != null && EnumValue(effect, "category", PropertyCategory) == Const(PropertyCategory, "CHANGE_PRICE"))
-					rate += Int(effect, "param1");
-			}
+			double rate = PropertySum(container.Properties, "CHANGE_PRICE");
 			double price = Int(item, "price");
 			int category = Category(item);
 			double level = container.Level;
@@ -470,13 +472,7 @@ namespace GameServer
 			int category = Category(Item(itemId));
 			if (Equipment(category)) return 0;
 			float average = materials.Count == 0 ? 0 : (float)materials.Sum(m => m.Level) / materials.Count;
-			float raise = 0;
-			foreach (int property in properties.Where(p => 0 < p))
-			{
-				JsonData effect = Effect(property, 0);
-				if (effect != null && EnumValue(effect, "category", PropertyCategory) == Const(PropertyCategory, "CHANGE_QUALITY"))
-					raise += Int(effect, "param1");
-			}
+			float raise = PropertySum(properties, "CHANGE_QUALITY");
 			average *= 1.0f + Mathf.Clamp(raise, 0f, 100f) * 0.01f;
 			return Mathf.Clamp(Mathf.FloorToInt(average), 0, 100);
 		}
