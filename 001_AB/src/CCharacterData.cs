@@ -12,8 +12,7 @@ public class CCharacterData
 		PROTECTOR,	// 防具ID
 		ACCESSORY,	// アクセサリー
 		PARTNER_CHARA,	//パートナーモンスター
-		NUM,
-		ARMS = WEAPON,
+		NUM
 	};
 
 	/// <summary>
@@ -34,10 +33,6 @@ public class CCharacterData
 	public static class FLAG
 	{
 		public const int CHECK		= (int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED;
-	}
-	public static class FLAG_ID
-	{
-		public const int POSSESSION	= (int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED;
 	}
 	public static class CHARABASE_FLAG
 	{

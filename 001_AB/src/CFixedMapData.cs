@@ -25,7 +25,6 @@ public class CFixedMapData
 		/// too.
 		/// </summary>
 		NO_ENTRY								= 0,
-		INVALID									= NO_ENTRY,	// 何もないマス
 		START                                   = 1,	// スタート地点
 		PLANE                                   = 2,	// 平地
 
@@ -292,8 +291,6 @@ public class CFixedMapData
 	public const int NUM_RANDOM_MONSTER = 6;
 	public const int NUM_MAP_PARTS_X = 20;
 	public const int NUM_MAP_PARTS_Y = 20;
-	public const int FIELD_WIDTH = NUM_MAP_PARTS_X;
-	public const int FIELD_HEIGHT = NUM_MAP_PARTS_Y;
 	/// <summary>
 	/// The map is a fixed 20 × 20 grid, and 400 is 20 × 20.
 	/// </summary>

@@ -349,8 +349,6 @@ public static partial class CGameData
 		AT = ATTACK,
 		TP = GATHER,
 		NUM_ADD = NUM_SINGLE,
-		ST = CHANGEABLE_TOP,
-		BATTLE_ATTACK = CHANGEABLE_TOP,
 	}
 	private enum GROWTH_TYPE_OFFSET
 	{

@@ -22,16 +22,7 @@ public class CPartyData
 		MEMBER_FRIEND = NUM,				// パーティメンバーIDを表す定数 ※配列要素数には含めないフレンド用ID
 
 		NUM_VIRTUAL	= MEMBER_FRIEND + 1,	// フレンドを含めた要素数
-
-		FIRST = MEMBER_0,
-		SECOND = MEMBER_1,
-		THIRD = MEMBER_2,
-		NUM_ACTIVE_PLAYER = NUM,
-		EX_MEMBER = MEMBER_FRIEND,
-		NUM_VIRTUAL_SIZE = NUM_VIRTUAL,
 	}
-
-	public const int MEMBER_NUM = (int)MEMBER.NUM;	// パーティメンバー数
 
 	private byte	partyID;
 	private	byte[]	aMember;	// パーティメンバー ID
