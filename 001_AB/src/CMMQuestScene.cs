@@ -37,11 +37,6 @@ public class CMMQuestScene : CMainMenuSceneBase
 		/// must never be entered before those lists are built.
 		/// </summary>
 		TOP			= STATE.SYNC_SERVER_OPEN_AREA,								// 先頭ステート
-		/// <summary>
-		/// The entry a main-menu banner (area, world, guerrilla quest) asks for: it opens as the
-		/// quest button does, through the area-open sync, so the open-area lists are built.
-		/// </summary>
-		SUB_START	= STATE.TOP,
 	};
 
 	//==============================================
