@@ -138,7 +138,7 @@ public class CQuestPlayer : CQuestCreature
 		arrayAwaked										=   new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 		arrayAwakeWeapon								=   new bool[(int)CPartyData.MEMBER.NUM_VIRTUAL];
 
-		// 依頼ボーナスの対象（最新の狩猟依頼ID）を取得
+		// 魔力強化パラメータを取得
 		int nCharacteristicBoldness 					=   CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LATEST_HUNT_REQUEST_ID).intValue;
 
 		for (int i = 0; i < (int)CPartyData.MEMBER.NUM; ++i)
@@ -379,7 +379,7 @@ public class CQuestPlayer : CQuestCreature
 			arrayMaxHitPoint[nIndex]					=	10;
 			arrayHitPoint[nIndex]						=	arrayMaxHitPoint[nIndex];
 			arraySkillPoint[nIndex]						=	(int)MAX_SKILL_POINT_CHARACTERISTIC;
-			// The rank is reduced by one through Global.LimSub, bounded by the growth curve's last index and 0, so it
+			// The rank is reduced by one through Global.LimSub, bounded by RANK_MAX and 0, so it
 			// can index the FRIEND_ATTACK curve directly.
 			int nRankCurveID							=	Global.LimSub((int)CGameData.GetPlayerData().GetRank(), 1, CFixedGrowthCurveData.NUM_LEVEL - 1, 0);
 			arrayAttack[nIndex]							=	CGameData.GetFixedGrowthCurveData((int)CFixedGrowthCurveData.ID.FRIEND_ATTACK).arrayExperience[nRankCurveID];

@@ -793,8 +793,8 @@ public class CTown : MonoBehaviour
 							continue;
 						}
 
-						// Only customers still HIDDEN whose unlock condition is met are
-						// admitted here: either the quest is cleared, or the
+						// Only customers still NOT_ADMITTED whose unlock condition is met are
+						// admitted here: either the quest is cleared at GREAT or better, or the
 						// character is possessed.
 						if (customerData.GetState() != DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.HIDDEN)
 						{

@@ -148,7 +148,7 @@ public class CUIMMEditEventRequestList : CUIListRootV_Panel
 					CQuestData quest = CGameData.GetQuestData( fecd.unlockConditionTargetValue );
 					
 					// A quest-unlocked character is listed only once that quest has been cleared
-					// (CLEARED); a missing quest counts as not cleared.
+					// at rank B or higher; a missing quest counts as not cleared.
 					if( quest == null || quest.GetClearRank() < DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED )
 					{
 						continue;

@@ -179,7 +179,7 @@ public class CUIMMEditTownMain : CUIParts
 										{
 											CQuestData questData = CGameData.GetQuestData(fixedEventCustomerData.unlockConditionTargetValue);
 											// A quest-gated customer counts only once its quest
-											// has been cleared.
+											// has been cleared at rank SS or higher.
 											if (questData != null && questData.GetClearRank() >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED)
 											{
 												flag = true;

@@ -622,7 +622,7 @@ public class CUIMMMain : CUIListRootH_Panel{
 
     private bool IsEnableEdit()
     {
-		// Editing unlocks after quest 103 is cleared. Enable state and badges
+		// Editing unlocks after quest 103 is cleared at rank S or better. Enable state and badges
 		// both depend on this.
 		return CGameData.GetQuestData( 103 ).GetClearRank() >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED;
     }

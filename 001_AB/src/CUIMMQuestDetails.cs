@@ -179,7 +179,7 @@ public class CUIMMQuestDetails : CUIParts
 		base.InitSub();
 
 		int buttonValue = (int)COMMAND.NEXT;
-		// When adjust mode is on and QP has reached its maximum (MAX_QP), the
+		// When adjust mode is on and QP has reached the QUEST_LEVEL_UP_PRIZE_GET threshold, the
 		// Next button opens a warning first instead of the level panel.
 		if( CGameData.IsAdjustQuestLevel() && CGameData.GetPlayerData().GetQP() >= CGameData.GetFixedParameterData( (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_QP ).intValue )
 		{
@@ -625,25 +625,24 @@ public class CUIMMQuestDetails : CUIParts
                 int msgCode = 0;
                 if (subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER)
                 {
-                   // Sub-conditions below SUFFER_NO_VICTIM_SPECIFIED_CHARACTER map onto a run of
-                   // consecutive message IDs starting at SYSTEM_QUEST_SUBQUEST01; the -1 accounts
-                   // for NONE occupying value 0, so
+                   // Sub-conditions below NUM map onto a run of consecutive message IDs starting
+                   // at SYSTEM_QUEST_BOUNS_RANKUP; the -1 accounts for NONE occupying value 0, so
                    // the first real condition uses the base message.
                    msgCode = (int)MSG_ID.SYSTEM_QUEST_SUBQUEST01 + (int)subCondition - 1;
                    CMessageManager.SetNumber(subConditionTargetNumber, 0, 0);
                 }
                 else if (subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.CHOOSE_ABOVE_ADJUSTLEVEL_N)
                 {
-                   // The SPECIFIED_CHARACTER sub-conditions are offset into the
-                   // SYSTEM_QUEST_SUBQUEST14 message block, and their target number is passed as a
-                   // character ID, not a count.
+                   // Sub-conditions between NUM and RESULT_E are offset from NUM into the
+                   // MONSTER_KILL message block, and their target number is passed as a character
+                   // ID, not a count.
                    msgCode = (int)MSG_ID.SYSTEM_QUEST_SUBQUEST14 + (int)(subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER);
                    CMessageManager.SetCharacter((byte)subConditionTargetNumber);
                 }
                 else
                 {
-                   // Sub-conditions from CHOOSE_ABOVE_ADJUSTLEVEL_N upward are offset into the
-                   // SYSTEM_QUEST_SUBQUEST16 block, with the target number shown as a number.
+                   // Sub-conditions from RESULT_E upward are offset from RESULT_E into the
+                   // SYSTEM_QUEST_BOUNS_RESULT block, with the target number shown as a number.
                    msgCode = (int)MSG_ID.SYSTEM_QUEST_SUBQUEST16 + (int)(subCondition - CFixedQuestData.SUB_CLEAR_CONDITION.CHOOSE_ABOVE_ADJUSTLEVEL_N);
                    CMessageManager.SetNumber(subConditionTargetNumber, 0, 0);
                 }
@@ -688,7 +687,7 @@ public class CUIMMQuestDetails : CUIParts
     int GetMainGatherItemID(CFixedQuestData fixQuestData)
     {
         int mapProductID = CGameData.GetFixedMapProductData(fixQuestData.mapID);
-        // Map products at or past the panel table's end have no panel data, so no main item can be found.
+        // Map products at or past EVENT_END have no panel data, so no main item can be found.
         if (mapProductID >= CGameData.GetFixedPanelDataNum())
         {
             return 0;

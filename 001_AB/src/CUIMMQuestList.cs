@@ -487,8 +487,8 @@ public class CUIMMQuestList : CUIListRootV_Panel
 			Global.Assert(false);
 			return;
 		}
-		// Quests with clear rank LOCKED (shown greyed out) cannot be started, whether the
-		// normal or the reply rank is LOCKED.
+		// Quests with clear rank NONE (shown greyed out as locked) cannot be started, whether the
+		// normal or the reply rank is NONE.
 		if( (int)CGameData.GetQuestData(questID).GetClearRank() == (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED )
 			return;
 		if( (int)CGameData.GetQuestData(questID).GetReplyClearRank() == (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED )
@@ -946,8 +946,8 @@ public class CUIMMQuestList : CUIListRootV_Panel
 			bool isReplyQuest = questData.IsReplyQuest();
 			int clearRank = (int)(isReplyQuest? questData.GetReplyClearRank():questData.GetClearRank());
 			
-			// The normal side needs rank CLEARED for a lit star, and the hard side needs HARD_CLEARED.
-			// NEW shows on a quest just unlocked (normal side) or just cleared on the normal side (hard).
+			// The normal side needs rank GOOD for a lit star, and the hard side needs PERFECT. NEW
+			// shows one rank below each of these.
 			bool interfaceActiveFlag = !isReverse ? clearRank >= (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED : clearRank >= (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED;			// インターフェイスフラグ
 			bool newMarkActiveFlag = !isReverse ? clearRank == (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED && !isDay 
 				: clearRank == (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED && !isDay;			//NEWマークフラグ

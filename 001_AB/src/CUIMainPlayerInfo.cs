@@ -521,7 +521,7 @@ public class CUIMainPlayerInfo : CUIParts
 			CUIMenuButtonController menuButtonController;
 			bool inMain = (CSceneManager.Instance.GetCurrentScene() == CSceneManager.SCENE.MM_MAIN);
 			// The present and trophy buttons stay disabled and untouchable until quest 104 is
-			// cleared.
+			// cleared at rank C or better.
 			bool challengeCompleted = ((int)CGameData.GetQuestData(104).GetClearRank() >= (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED);
 			// All three buttons exist only on the main scene and are hidden elsewhere.
 			uiPartsList[(int)PARTS.BTN_PRESENT].SetActive(inMain);

@@ -95,10 +95,10 @@ public class CUIMixRecipeBookList : CUISelectList<int, CUIRecipeBookListElementC
 			CFixedRecipeBookData book_data = CGameData.GetFixedRecipeBookData(i);
 			CRecipeBookData book_possession_data = CGameData.GetRecipeBookData(i);
 			// A book with a nonzero first unlock condition stays hidden until its state is no
-			// longer HIDDEN; unlocked books are left out below, so only books still to buy
+			// longer UNKNOWN; unlocked books are left out below, so only books still to buy
 			// remain.
 			if(book_data.arrayUnlockCondition[0] != 0 &&
-				book_possession_data.GetState() == DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.HIDDEN) {
+				book_possession_data.GetState() == DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.UNKNOWN) {
 				continue;
 			}
 			

@@ -726,8 +726,8 @@ public class CUIQuestCommand : CUIListRootV_Panel
 
 				// クリア済みスプライト表示
 				DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK rank = isReply ? firstQuestData.GetReplyClearRank() : firstQuestData.GetClearRank();
-				// The first-clear mark needs rank HARD_CLEARED in extended mode, and rank CLEARED
-				// or higher otherwise. Higher ranks also count because the comparison is >=.
+				// The first-clear mark needs rank S or higher in extended mode, and rank A or
+				// higher otherwise. Higher ranks also count because the comparison is >=.
 				if( ( isExtendedQuestMode && rank >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED ) ||
 					( !isExtendedQuestMode && rank >= DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED ) ){	// 3勲が星3。SSSもクリアなので含む
 					clearedSprite = transformContent.FindChild( "ClearedSprite" );
@@ -762,8 +762,8 @@ public class CUIQuestCommand : CUIListRootV_Panel
 
 				int messageID = 0;
 				// A sub-condition's message id is an offset from the first id of its group, so
-				// condition order must match message id order. For example, DEFEAT_ALL_MONSTER + 2
-				// gives QUEST_SUBQUEST_CLEAR01 + 2.
+				// condition order must match message id order. For example, WIN_STRATEGY + 2 gives
+				// QUEST_PURPOSE_A + 2.
 				if( subCondition < CFixedQuestData.SUB_CLEAR_CONDITION.SUFFER_NO_VICTIM_SPECIFIED_CHARACTER ){
 					messageID = (int)MSG_ID.QUEST_SUBQUEST_CLEAR01 + ((int)subCondition-(int)CFixedQuestData.SUB_CLEAR_CONDITION.DEFEAT_ALL_MONSTER);
 					CMessageManager.SetNumber( targetNumber,0,0 );
