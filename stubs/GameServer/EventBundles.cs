@@ -7,7 +7,8 @@
 // The events served: 49 (the opening: CEventManager hands it to the "Monologue" scene, which then
 // reserves 50) and one plain event, 50, due at the next opening check (the game's start, before the
 // main menu) once the opening has been seen: a few message lines, a character sliding in and out,
-// one choice that branches the script; its end process sets its own flag (seen) and gives money.
+// one choice that branches the script; its end processes set its own flag (seen) and the opening's
+// (which the monologue sets on the client only) and give money.
 using System.Collections.Generic;
 using EVENT;
 using UnityEngine;
@@ -49,6 +50,8 @@ namespace GameServer
 			var process = ScriptableObject.CreateInstance<CEventProcessData>();
 			var processData = new CEventProcessData.ProcessData { EventID = PlainEventID, Trigger = TRIGGER_TYPE.OPENING };
 			processData.SimpleData.SimpleList.Add(new CEventProcessSimpleData.Simple { ProcessID = (int)PROCESS_ID.FLAG_ON, Param_0 = PlainEventID });
+			// The opening sets its flag on the client only (CMonologue): the server learns it here.
+			processData.SimpleData.SimpleList.Add(new CEventProcessSimpleData.Simple { ProcessID = (int)PROCESS_ID.FLAG_ON, Param_0 = OpeningEventID });
 			processData.SimpleData.SimpleList.Add(new CEventProcessSimpleData.Simple { ProcessID = (int)PROCESS_ID.MONEY_GET, Param_0 = PlainEventMoney });
 			process.ProcessList.Add(processData);
 

@@ -59,7 +59,7 @@ namespace GameServer
 			if (equipment == null)
 			{
 				equipment = new CharacterEquipment { CharacterId = characterId };
-				Equipments.Add(equipment);
+				if (characterId != 0) Equipments.Add(equipment);	// 0: an empty member slot
 			}
 			return equipment;
 		}
@@ -156,8 +156,8 @@ namespace GameServer
 			}
 			// Only the player's own characters and containers may be put in a party.
 			byte[][] members = { request.UPDATE_PARTY_ALL_CHARACTER_0, request.UPDATE_PARTY_ALL_CHARACTER_1, request.UPDATE_PARTY_ALL_CHARACTER_2 };
-			bool ownCharacters = members.All(m => m.All(id => id == 0 || user.Characters.Any(c => c.Id == id)))
-				&& request.UPDATE_PARTY_ALL_CHARACTER_ID.All(id => user.Characters.Any(c => c.Id == id));
+			bool ownCharacters = members.All(m => m.All(id => id == 0 || user.Characters.Any(c => c.Id == id && c.Joined)))
+				&& request.UPDATE_PARTY_ALL_CHARACTER_ID.All(id => user.Characters.Any(c => c.Id == id && c.Joined));
 			bool ownContainers = request.UPDATE_PARTY_ALL_WEAPON.Concat(request.UPDATE_PARTY_ALL_PROTECTOR).Concat(request.UPDATE_PARTY_ALL_ACCESSORY)
 				.All(id => id == Equipment.None || user.ContainerOf(id) != null);
 			if (!ownCharacters || !ownContainers)
@@ -200,8 +200,6 @@ namespace GameServer
 		{
 			User user = session.User;
 			if (user == null) return;
-			// The player's characters have joined it (flag bit 0: DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED).
-			reply.CHARACTER_CORE_FLAG = user.Characters.Select(c => (byte)(1 << (int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED)).ToArray();
 			reply.CHARACTER_CORE_WEAPON = user.Characters.Select(c => user.EquipmentOf(c.Id).Weapon).ToArray();
 			reply.CHARACTER_CORE_PROTECTOR = user.Characters.Select(c => user.EquipmentOf(c.Id).Protector).ToArray();
 			reply.CHARACTER_CORE_ACCESSORY = user.Characters.Select(c => user.EquipmentOf(c.Id).Accessory).ToArray();
@@ -756,11 +754,7 @@ namespace GameServer
 					int item = Master.Int(Master.Row("FixedRewardData", present.Param0), "regularItemID");
 					for (int i = 0; i < Math.Max(1, present.Amount); i++) containers.Add(user.AddContainer(item, session.Now));
 					break;
-				case "MONEY": user.GameMoney += present.Amount; break;
-				case "GEM": user.VirtualMoney += present.Amount; break;
-				case "GP": user.GachaPoint += present.Amount; break;
-				case "LOTTRY_TICKET": user.GachaTicket += present.Amount; break;
-				case "LP_TICKET": user.LPTicket += present.Amount; break;
+				default: TownHandlers.GiveReward(user, Master.Reward(present.Type), present.Amount); break;
 				}
 				user.Presents.Remove(present);
 			}

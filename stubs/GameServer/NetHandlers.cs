@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the protocols of the title, sign-in and log-in flow (part net):
 // the version check and the master data's key, the user check, sign-in, log-in, name and
-// birthday, the player sync, the present list and the login bonus. Plain: the player's record
+// birthday, the player sync, the present list and the login bonus (the day's row put into the
+// present box). Plain: the player's record
 // (Store.cs) in, the client's reply out, no game rules beyond what lets the client go on.
 using System;
 using System.Linq;
@@ -168,14 +169,14 @@ namespace GameServer
 
 			reply.CHARACTER_CORE_CHARACTER_ID = user.Characters.Select(c => (byte)c.Id).ToArray();
 			reply.CHARACTER_CORE_LEVEL = user.Characters.Select(c => (byte)c.Level).ToArray();
-			reply.CHARACTER_CORE_FLAG = user.Characters.Select(c => (byte)0).ToArray();
-			reply.CHARACTER_CORE_COMPANIONSHIP = user.Characters.Select(c => (ushort)0).ToArray();
+			reply.CHARACTER_CORE_FLAG = user.Characters.Select(c => (byte)(c.Joined ? 1 << (int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED : 0)).ToArray();
+			reply.CHARACTER_CORE_COMPANIONSHIP = user.Characters.Select(c => (ushort)c.Companionship).ToArray();
 			reply.CHARACTER_CORE_WEAPON = user.Characters.Select(c => Equipment.None).ToArray();
 			reply.CHARACTER_CORE_PROTECTOR = user.Characters.Select(c => Equipment.None).ToArray();
 			reply.CHARACTER_CORE_ACCESSORY = user.Characters.Select(c => Equipment.None).ToArray();
-			reply.CHARACTER_CORE_EVENT_POINT_0 = user.Characters.Select(c => (ushort)0).ToArray();
-			reply.CHARACTER_CORE_EVENT_POINT_1 = user.Characters.Select(c => (ushort)0).ToArray();
-			reply.CHARACTER_CORE_EVENT_POINT_2 = user.Characters.Select(c => (ushort)0).ToArray();
+			reply.CHARACTER_CORE_EVENT_POINT_0 = user.Characters.Select(c => (ushort)c.EventPoints[0]).ToArray();
+			reply.CHARACTER_CORE_EVENT_POINT_1 = user.Characters.Select(c => (ushort)c.EventPoints[1]).ToArray();
+			reply.CHARACTER_CORE_EVENT_POINT_2 = user.Characters.Select(c => (ushort)c.EventPoints[2]).ToArray();
 
 			// The flag sets the client reads whole: events (250 bytes, 16 values), recipes and items
 			// (250 bytes each), costumes (38 bytes).
@@ -224,6 +225,12 @@ namespace GameServer
 			reply.LOGIN_BONUS_TODAY_ID = user.BonusCount % AssetBundles.LoginBonusDays;
 			user.BonusCount++;
 			user.LastBonusDay = Day(session.Now);
+			// The day's row goes into the present box (the client reads the presents' count; table 1:
+			// login rewards, see CPresentList's read of PRESENT_TABLE_ID).
+			LitJson.JsonData bonus = Master.Row("FixedLoginBonusData", reply.LOGIN_BONUS_TODAY_ID);
+			user.AddPresent((int)Master.Enum<CGameData.REWARD_CATEGORY>(bonus, "rewardCategory"), Master.Int(bonus, "itemTable"), Master.Int(bonus, "rewardValue"), 1,
+				Master.Text(bonus, "explanation"), Master.Text(bonus, "message"), session.Now);
+			reply.PROTO_PRESENT = user.Presents.Count;
 		}
 	}
 }

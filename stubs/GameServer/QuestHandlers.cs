@@ -403,8 +403,8 @@ namespace GameServer
 			return rank;
 		}
 
-		/// <summary>The quest now played; an assist brings gacha points (the not-a-friend amount:
-		/// this server keeps no friend list).</summary>
+		/// <summary>The quest now played; an assist brings gacha points (more from a friend, as
+		/// CMMQuestScene counts them).</summary>
 		static void Play(User user, int questId, bool extended, int partyId, int huntRequestId, string assistId, Session session)
 		{
 			user.PlayingQuestId = questId;
@@ -412,7 +412,8 @@ namespace GameServer
 			user.PlayingPartyId = partyId;
 			user.PlayingHuntRequestId = huntRequestId;
 			if (!string.IsNullOrEmpty(assistId) && assistId != "0" && session.Users.All.Any(u => u != user && u.FriendId == assistId))
-				user.GachaPoint += Parameter(E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_POINT_GET);
+				user.GachaPoint += Parameter(user.Friends.Any(f => f.FriendId == assistId && f.State == FriendLink.Friend)
+					? E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_POINT_GET_FRIEND : E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_POINT_GET);
 		}
 
 		/// <summary>A hunt request's quest: its gems are spent unless the hunt is free.</summary>
@@ -548,7 +549,7 @@ namespace GameServer
 				int condition = Int(character, "unlockCondition");
 				int target = Int(character, "unlockConditionTargetValue");
 				if (character == null || !((condition == UnlockQuest && target == questId) || (condition == UnlockRank && target == user.Rank))) continue;
-				if (user.Characters.All(c => c.Id != id)) user.Characters.Add(new Character { Id = id });
+				user.CharacterOf(id).Joined = true;
 				if (id != 3 && id != 4) continue;
 				foreach (Party party in user.Parties.Where(p => !p.Characters.Contains(id)))
 				{

@@ -31,13 +31,19 @@ namespace GameServer
 	{
 		public int Id;
 		public int Level = 1;
+		/// <summary>Whether the character has joined (a record may hold only what deliveries gave it).</summary>
+		public bool Joined = true;
+		public int Companionship;
+		/// <summary>Event points of the three event request slots (sameTimeEventNo).</summary>
+		public int[] EventPoints = new int[3];
 	}
 
 	public sealed class Container
 	{
 		public string Id;
 		public int ItemId;
-		public int Level = 1;
+		/// <summary>From 0 (the client shows 1 + level).</summary>
+		public int Level;
 		public int Experience;
 		public int LimitBreak;
 		public int[] Properties = new int[5];
@@ -104,6 +110,14 @@ namespace GameServer
 			var container = new Container { Id = (NextContainerId++).ToString(), ItemId = itemId, Acquired = Session.Time(now) };
 			Containers.Add(container);
 			return container;
+		}
+
+		/// <summary>The character's record; one not met yet gets a record, not joined.</summary>
+		public Character CharacterOf(int id)
+		{
+			Character character = Characters.FirstOrDefault(c => c.Id == id);
+			if (character == null) Characters.Add(character = new Character { Id = id, Joined = false });
+			return character;
 		}
 
 		/// <summary>A present put into the player's box.</summary>

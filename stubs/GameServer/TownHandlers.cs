@@ -62,6 +62,8 @@ namespace GameServer
 		public List<StorePurchase> TifanaPurchases = new List<StorePurchase>();
 		public List<StorePurchase> QpExchangePurchases = new List<StorePurchase>();
 		public int QP;
+		/// <summary>Requests (not event requests) delivered: the challenges' request count.</summary>
+		public int CustomerClearNum;
 		/// <summary>The event request running in each of the three slots (-1: none).</summary>
 		public int[] EventRequests = { -1, -1, -1 };
 		/// <summary>Hunt points of the running hunt event, and the hunts played (added by the hunt's end).</summary>
@@ -122,21 +124,23 @@ namespace GameServer
 			return time.DayOfWeek == DayOfWeek.Sunday ? 128 : 1 << (int)time.DayOfWeek;
 		}
 
-		/// <summary>Containers the client made for a reward (CONTAINER_CORE_*), given ids of the player's.</summary>
-		static string[] AddContainers(User user, string[] ids, ushort[] items, byte[] levels, uint[] experience, byte[] limitBreaks,
-			ushort[][] properties, byte[] favorites, byte[] costumes, DateTime now)
+		/// <summary>Containers the client made (a request's CONTAINER_CORE_* arrays: a reward's, or the
+		/// protocol test screen's), given ids of the player's.</summary>
+		static string[] AddContainers(User user, JSONPack request, DateTime now)
 		{
+			Func<string, Array> core = name => (Array)request.GetType().GetField("CONTAINER_CORE_" + name).GetValue(request);
+			ushort[] items = (ushort[])core("ITEM_ID");
 			int count = items == null ? 0 : items.Length;
 			var result = new string[count];
 			for (int i = 0; i < count; i++)
 			{
 				Container container = user.AddContainer(items[i], now);
-				container.Level = At(levels, i, (byte)1);
-				container.Experience = (int)At(experience, i, 0u);
-				container.LimitBreak = At(limitBreaks, i, (byte)0);
-				for (int p = 0; p < container.Properties.Length; p++) container.Properties[p] = At(properties[p], i, (ushort)0);
-				container.Favorite = At(favorites, i, (byte)0) != 0;
-				container.CostumeId = At(costumes, i, (byte)0);
+				container.Level = At((byte[])core("LEVEL"), i, (byte)0);
+				container.Experience = (int)At((uint[])core("EXPERIENCE"), i, 0u);
+				container.LimitBreak = At((byte[])core("LIMIT_BREAK"), i, (byte)0);
+				for (int p = 0; p < container.Properties.Length; p++) container.Properties[p] = At((ushort[])core("PROPERTY_" + p), i, (ushort)0);
+				container.Favorite = At((byte[])core("FAVORITE_FLAG"), i, (byte)0) != 0;
+				container.CostumeId = At((byte[])core("COSTUME_ID"), i, (byte)0);
 				result[i] = container.Id;
 			}
 			return result;
@@ -194,6 +198,7 @@ namespace GameServer
 			reply.PLAYER_FLUCTUATE_CHALLENGE_CLEAR_NUM = (short)user.Challenges.Count(c => c.State == (int)DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.CLEARED);
 			reply.PLAYER_FLUCTUATE_PAMELA_POINT = (uint)user.PamelaPoint;
 			reply.PLAYER_FLUCTUATE_QP = (uint)user.QP;
+			reply.DEVELOPMENT_CORE_CUSTOMER_CLEAR_NUM = (ushort)user.CustomerClearNum;
 			reply.HUNT_PARTITION = 1;
 
 			// The main menu's top banners: those shown now (in their term, on today's day bits).
@@ -246,9 +251,9 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>Gives a reward of the request and event request tables (CGameData.REWARD_CATEGORY);
-		/// items come as the containers the client made.</summary>
-		static void GiveReward(User user, string category, int amount)
+		/// <summary>Gives a reward of the request and event request tables and of presents
+		/// (CGameData.REWARD_CATEGORY); items come as containers made elsewhere.</summary>
+		internal static void GiveReward(User user, string category, int amount)
 		{
 			switch (category)
 			{
@@ -294,12 +299,21 @@ namespace GameServer
 			List<TownRequestSlot> slots = request.IS_EVENT ? user.EventRequestSlots : user.RequestSlots;
 			TownRequestSlot slot = slots.FirstOrDefault(s => s.SlotId == request.CUSTOMER_AVAILABLE_ID);
 			if (slot != null) slot.ClearTime = Session.Time(session.Now);
+			// COMPANIONSHIP is what the client added: the customer's character's companionship, or for
+			// an event request its event points of the event's slot.
+			JsonData customer = slot == null ? null : Master.Row(request.IS_EVENT ? "FixedEventCustomerData" : "FixedCustomerData", slot.CustomerId);
+			int characterId = Master.Int(customer, "characterID");
+			int link = Master.Int(Master.Row("FixedEventRequestData", Master.Int(customer, "eventID")), "sameTimeEventNo");
+			if (characterId > 0 && characterId < Master.Count("FixedCharacterData"))
+			{
+				Character character = user.CharacterOf(characterId);
+				if (!request.IS_EVENT) character.Companionship += request.COMPANIONSHIP;
+				else if (link >= 0 && link < character.EventPoints.Length) character.EventPoints[link] += request.COMPANIONSHIP;
+			}
+			if (!request.IS_EVENT) user.CustomerClearNum++;
 
 			GiveReward(user, Master.Text(deliver, "rewardCategory"), Master.Int(deliver, "rewardNumber"));
-			reply.CONTAINER_ID = AddContainers(user, request.CONTAINER_CORE_CONTAINER_ID, request.CONTAINER_CORE_ITEM_ID, request.CONTAINER_CORE_LEVEL,
-				request.CONTAINER_CORE_EXPERIENCE, request.CONTAINER_CORE_LIMIT_BREAK,
-				new[] { request.CONTAINER_CORE_PROPERTY_0, request.CONTAINER_CORE_PROPERTY_1, request.CONTAINER_CORE_PROPERTY_2, request.CONTAINER_CORE_PROPERTY_3, request.CONTAINER_CORE_PROPERTY_4 },
-				request.CONTAINER_CORE_FAVORITE_FLAG, request.CONTAINER_CORE_COSTUME_ID, session.Now);
+			reply.CONTAINER_ID = AddContainers(user, request, session.Now);
 		}
 
 		/// <summary>A challenge achieved: once only; its reward (CFixedChallengeData.REWARD_CATEGORY) is
@@ -311,7 +325,8 @@ namespace GameServer
 			User user = session.User;
 			JsonData challenge = request.CHALLENGE_ID > 0 ? Master.Row("FixedChallengeData", request.CHALLENGE_ID) : null;
 			TownChallenge record = user.Challenges.FirstOrDefault(c => c.Id == request.CHALLENGE_ID);
-			if (challenge == null || (record != null && record.State == (int)DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.CLEARED))
+			if (challenge == null || (record != null && record.State == (int)DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.CLEARED)
+				|| !Achieved(user, (CFixedChallengeData)MasterData.Build(typeof(CFixedChallengeData), challenge, null)))
 			{
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 				return;
@@ -334,10 +349,48 @@ namespace GameServer
 				Keep(user.Buildings, b => b.Id == facility, () => new TownBuilding { Id = facility }).State = value;
 				break;
 			}
-			reply.CONTAINER_ID = AddContainers(user, request.CONTAINER_CORE_CONTAINER_ID, request.CONTAINER_CORE_ITEM_ID, request.CONTAINER_CORE_LEVEL,
-				request.CONTAINER_CORE_EXPERIENCE, request.CONTAINER_CORE_LIMIT_BREAK,
-				new[] { request.CONTAINER_CORE_PROPERTY_0, request.CONTAINER_CORE_PROPERTY_1, request.CONTAINER_CORE_PROPERTY_2, request.CONTAINER_CORE_PROPERTY_3, request.CONTAINER_CORE_PROPERTY_4 },
-				request.CONTAINER_CORE_FAVORITE_FLAG, request.CONTAINER_CORE_COSTUME_ID, session.Now);
+			reply.CONTAINER_ID = AddContainers(user, request, session.Now);
+		}
+
+		/// <summary>Containers the client made (the protocol test screen's ADD_CONTAINER), given ids of the player's.</summary>
+		[Handles(E_PROTO.ADD_CONTAINER)]
+		static void AddContainer(S_SEND_ADD_CONTAINER_DATA request, S_RECV_ADD_CONTAINER_DATA reply, Session session)
+		{
+			if (!Ok(session, reply)) return;
+			AddContainers(session.User, request, session.Now);
+		}
+
+		/// <summary>Whether the record meets the challenge as the client judges it: its unlock conditions
+		/// (CGameData.UnlockChallenge) and its clear condition (CGameData.CheckAchieveChallenge), where the
+		/// record keeps what they count (what it doesn't keep is not met).</summary>
+		static bool Achieved(User user, CFixedChallengeData challenge)
+		{
+			for (int i = 0; i < challenge.arrayUnlockConditionCategory.Length; i++)
+			{
+				int id = challenge.arrayUnlockConditionID[i];
+				switch (challenge.arrayUnlockConditionCategory[i])
+				{
+				case CFixedChallengeData.UNLOCK_CONDITION_CATEGORY.NONE: break;
+				case CFixedChallengeData.UNLOCK_CONDITION_CATEGORY.CHALLENGE:
+					if (!user.Challenges.Any(c => c.Id == id && c.State == (int)DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.CLEARED)) return false;
+					break;
+				case CFixedChallengeData.UNLOCK_CONDITION_CATEGORY.CHARACTER:
+					if (!user.Characters.Any(c => c.Id == id && c.Joined)) return false;
+					break;
+				case CFixedChallengeData.UNLOCK_CONDITION_CATEGORY.QUEST:
+					if (!user.Quests.Any(q => q.Id == id && q.ClearRank >= (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED)) return false;
+					break;
+				default: return false;
+				}
+			}
+			switch (challenge.clearConditionCategory)
+			{
+			case CFixedChallengeData.CLEAR_CONDITION_CATEGORY.COMPANIONSHIP:
+				return user.Characters.Any(c => c.Id == challenge.clearConditionID && c.Companionship >= challenge.clearConditionValue);
+			case CFixedChallengeData.CLEAR_CONDITION_CATEGORY.REQUEST_CLEAR_TIMES: return user.CustomerClearNum >= challenge.clearConditionValue;
+			case CFixedChallengeData.CLEAR_CONDITION_CATEGORY.BUY_RECIPE_BOOK: return user.RecipeBooks.Contains(challenge.clearConditionID);
+			default: return false;
+			}
 		}
 
 		/// <summary>The event requests running now, one a slot (sameTimeEventNo); EP 1 where the slot's
