@@ -4,7 +4,7 @@ using GameServer;
 using Xunit;
 
 // Presents: the box (PRESENT_LIST) shows what waits; taking one (PRESENT_GET) moves it into the
-// containers and takes it off the list.
+// containers (or credits it, QP here) and takes it off the list.
 public class PresentTests
 {
 	const string List = "ListRootV_Panel(Clone)/DragPanel/";
@@ -16,6 +16,7 @@ public class PresentTests
 		{
 			u.AddPresent((int)CGameData.REWARD_CATEGORY.GEM, 0, 50, 2, "コラボ記念プレゼント", "ジェムです", DateTime.Now);
 			u.AddPresent((int)CGameData.REWARD_CATEGORY.ITEM, 1, 1, 2, "コラボ記念プレゼント", "素材です", DateTime.Now);	// reward row 1
+			u.AddPresent((int)CGameData.REWARD_CATEGORY.QP, 0, 10, 2, "コラボ記念プレゼント", "QPです", DateTime.Now);
 		});
 		int item = (int)CGameData.GetFixedRewardData(1).regularItemID;
 		MenuFlow.OpenShowing(CSceneManager.SCENE.MM_PRESENT, "MMPresentScene", "PresentList(Clone)/Name");
@@ -26,10 +27,15 @@ public class PresentTests
 		MenuFlow.Tap(List + "PresentList(Clone)#1/ReceiptBtn");
 		Assert.Single(MenuFlow.Sent(user, E_PROTO.PRESENT_GET));
 		User server = MenuFlow.Server(user);
-		Assert.Equal(new[] { (int)CGameData.REWARD_CATEGORY.GEM }, server.Presents.Select(p => p.Type));
+		// Left: the gems, the QP and the day's login bonus (money).
+		Assert.Equal(new[] { (int)CGameData.REWARD_CATEGORY.GEM, (int)CGameData.REWARD_CATEGORY.QP, (int)CGameData.REWARD_CATEGORY.MONEY }, server.Presents.Select(p => p.Type));
 		Container taken = Assert.Single(server.Containers);
 		Assert.Equal(item, taken.ItemId);
 		Assert.Equal(item, CGameData.GetContainerData(ulong.Parse(taken.Id)).GetItemID());
-		Assert.Null(MenuFlow.Label("PresentList(Clone)#1/Name"));
+
+		// The QP present (now the second row) is credited on both sides.
+		MenuFlow.Tap(List + "PresentList(Clone)#1/ReceiptBtn");
+		Assert.Equal(10, MenuFlow.Server(user).QP);
+		Assert.Equal(10u, CGameData.GetPlayerData().GetQP());
 	}
 }

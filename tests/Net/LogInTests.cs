@@ -35,6 +35,11 @@ public class LogInTests
 		// The bonus character speaks (a touch a line), then the first day's bonus is shown; a tap
 		// on it goes on to the news.
 		Assert.True(Session.RunUntil(() => { Player.Host.Touch(); return Session.Shows(CGameData.GetFixedLoginBonusData(0).message); }), NetFlow.Screen());
+		// The day's bonus (row 0) waits in the present box, whose count the game was told.
+		Present bonus = Assert.Single(Users.Open().Find(user.LLID).Presents);
+		Assert.Equal((int)CGameData.GetFixedLoginBonusData(0).rewardCategory, bonus.Type);
+		Assert.Equal(CGameData.GetFixedLoginBonusData(0).rewardValue, bonus.Amount);
+		Assert.Equal(1, CNetMgr.PRESENT_RENEW_COUNT);
 		Assert.True(Player.Host.Tap("UI Root (2D)/Camera/Anchor/Panel/LoginBonusDialog(Clone)"));
 		Assert.True(Session.RunUntil(() => Object.FindObjectOfType<UniWebView>() != null && Object.FindObjectOfType<UniWebView>().shown), NetFlow.Screen());
 		Assert.EndsWith("?LLID=" + user.LLID, Object.FindObjectOfType<UniWebView>().url);
