@@ -35,7 +35,7 @@ public class SystemTests
 		User server = MenuFlow.Server(user);
 		Assert.True(server.SerialCodes.Single().Used);
 		Assert.NotEmpty(server.Presents);
-		Assert.Equal(server.Presents[0].Comment, MenuFlow.Dialog());
+		Assert.Equal(server.Presents.Last().Comment, MenuFlow.Dialog());	// after the day's login bonus
 
 		// A restart on the same data folder: the sound manager starts at the saved volume.
 		Session.Start(Player.Host.FirstScene, Application.DataFolder);

@@ -17,7 +17,7 @@ public class MainMenuTests
 		TownSession.NewPlayer(u =>
 		{
 			u.Rank = 3; u.GameMoney = 1234; u.VirtualMoney = 56; u.LP = 5;
-			// A present waiting (its badge shows once quest 104 is cleared).
+			// A present waiting, besides the day's login bonus (their badge shows once quest 104 is cleared).
 			u.Quests.Add(new QuestRecord { Id = 104, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED });
 			u.AddPresent(0, 0, 100, 0, "運営", "", System.DateTime.Now);
 		});
@@ -28,7 +28,7 @@ public class MainMenuTests
 		Assert.Equal("1234", TownSession.Label("Big/GameMoney/LblNum"));
 		Assert.Equal("56", TownSession.Label("Big/VirtualMoney/LblNum"));
 		Assert.Matches(@"^\d+:\d\d$", TownSession.Label("Big/SprHeader/LblLPTime"));
-		Assert.Equal("1", TownSession.Label("Big/MenuButton(Clone)/SprBatchBase/LblNum"));
+		Assert.Equal("2", TownSession.Label("Big/MenuButton(Clone)/SprBatchBase/LblNum"));
 		// The banners on show (the server's top banners), and the carousel's two wrap-around copies.
 		Assert.True(CNetMgr.TOP_BANNER.Count > 1);
 		Assert.Equal(CNetMgr.TOP_BANNER.Count + 2, Object.FindObjectsOfType<CUIStlButtonController>().Length);
