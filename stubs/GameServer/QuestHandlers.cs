@@ -412,7 +412,7 @@ namespace GameServer
 			user.PlayingPartyId = partyId;
 			user.PlayingHuntRequestId = huntRequestId;
 			if (!string.IsNullOrEmpty(assistId) && assistId != "0" && session.Users.All.Any(u => u != user && u.FriendId == assistId))
-				user.GachaPoint += Parameter(user.Friends.Any(f => f.FriendId == assistId && f.State == FriendLink.Friend)
+				user.GachaPoint += Parameter(user.LinkTo(assistId) != null && user.LinkTo(assistId).State == FriendLink.Friend
 					? E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_POINT_GET_FRIEND : E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_POINT_GET);
 		}
 
