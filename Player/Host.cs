@@ -13,11 +13,13 @@ namespace Player
 	{
 		public const string FirstScene = "Title";
 
-		/// <summary>Boots the engine: data folder, resources folder, scene table.</summary>
-		public static void Boot(string dataFolder)
+		/// <summary>Boots the engine: data folder, resources folder, scene table; and the game server
+		/// on its folder (null: the data folder).</summary>
+		public static void Boot(string dataFolder, string serverFolder = null)
 		{
 			string exeFolder = Path.GetDirectoryName(typeof(Host).Assembly.Location);
 			Application.DataFolder = Path.GetFullPath(dataFolder);
+			GameServer.Users.Use(serverFolder == null ? null : Path.GetFullPath(serverFolder));
 			Application.ResourcesFolder = Path.Combine(exeFolder, "Resources");
 			Engine.SceneBuilder = SceneTable.Build;
 			GameServer.Server.Start();

@@ -20,9 +20,10 @@ namespace Player
 		public static int Main(string[] args)
 		{
 			Console.OutputEncoding = new System.Text.UTF8Encoding(false);
-			string data = args.Length >= 2 && args[0] == "--data" ? args[1] : Path.Combine(Directory.GetCurrentDirectory(), ".data");
-			Host.Boot(data);
+			string data = Option(args, "--data") ?? Path.Combine(Directory.GetCurrentDirectory(), ".data");
+			Host.Boot(data, Option(args, "--server"));
 			Console.WriteLine("[Player] data folder: " + Application.DataFolder);
+			Console.WriteLine("[Player] server folder: " + (GameServer.Users.Folder ?? Application.DataFolder));
 			Host.Start();
 			Host.Frames(30);
 			Console.WriteLine("[Player] " + Help);
@@ -33,6 +34,13 @@ namespace Player
 			}
 			GameServer.Server.Stop();
 			return 0;
+		}
+
+		/// <summary>The value after an option (--data DIR, --server DIR), or null.</summary>
+		static string Option(string[] args, string name)
+		{
+			int at = Array.IndexOf(args, name);
+			return at >= 0 && at + 1 < args.Length ? args[at + 1] : null;
 		}
 
 		/// <summary>Runs one command; false ends the Player.</summary>

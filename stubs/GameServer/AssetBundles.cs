@@ -39,12 +39,12 @@ namespace GameServer
 		public static readonly List<Func<string, byte[]>> Builders = new List<Func<string, byte[]>> { EventBundles.Serve, MenuBundles.Serve };
 
 		/// <summary>
-		/// Made at server start, and kept in the data folder so that the tables a client cached
+		/// Made at server start, and kept in the server's folder so that the tables a client cached
 		/// under an earlier start stay readable.
 		/// </summary>
 		static AssetBundles()
 		{
-			string file = Path.Combine(Application.DataFolder ?? ".", KeyFile);
+			string file = Path.Combine(Users.Folder ?? Application.DataFolder ?? ".", KeyFile);
 			byte[] stored = File.Exists(file) ? File.ReadAllBytes(file) : null;
 			if (stored == null || stored.Length != KeyLength + BlockLength)
 			{

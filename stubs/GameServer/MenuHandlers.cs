@@ -10,13 +10,17 @@ using System.Linq;
 using System.Reflection;
 using LitJson;
 
+// The tests read the friend states (FriendLink's constants are internal).
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace GameServer
 {
 	/// <summary>One friend relation of a player (the other player's friend id and the state).</summary>
 	public sealed class FriendLink
 	{
-		/// <summary>The states of FRIEND_LIST_STATE.</summary>
-		public const int BeRequested = 0, Requested = 1, Friend = 2;
+		/// <summary>The states of FRIEND_LIST_STATE (internal: the save writes a record's public
+		/// fields, and the read can't set a constant).</summary>
+		internal const int BeRequested = 0, Requested = 1, Friend = 2;
 		public string FriendId;
 		public int State;
 		public string Time;

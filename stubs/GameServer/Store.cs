@@ -1,7 +1,8 @@
 // Stand-in for the game's server: its players. One small record a player (what the protocols of
 // the title, sign-in and log-in flow need, and what other parts' handlers add), kept in memory and
-// saved as JSON beside the Player's data (GameServer.json in its data folder), so that a second
-// start of the Player with the same data folder finds its player again.
+// saved as JSON in the server's folder (GameServer.json; the Player's data folder unless the Player
+// names another), so that a second start of the Player, or another Player (its own data folder) on
+// the same server folder, finds the players again.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -115,7 +116,7 @@ namespace GameServer
 		}
 	}
 
-	/// <summary>The server's players, saved in the Player's data folder.</summary>
+	/// <summary>The server's players, saved in the server's folder.</summary>
 	public sealed class Users
 	{
 		public List<User> All = new List<User>();
@@ -126,12 +127,26 @@ namespace GameServer
 		static string currentFile;
 		static readonly Random random = new Random();
 
-		static string FileName()
+		/// <summary>The server's folder (its players and its master data key); null: the Player's data folder.</summary>
+		public static string Folder { get; private set; }
+
+		/// <summary>The Player's start: the server's folder (null: the data folder), whose players the
+		/// next Open reads from disk.</summary>
+		public static void Use(string folder)
 		{
-			return Path.Combine(UnityEngine.Application.DataFolder, "GameServer.json");
+			lock (gate)
+			{
+				Folder = folder;
+				current = null;
+			}
 		}
 
-		/// <summary>The players of the data folder the Player uses now.</summary>
+		static string FileName()
+		{
+			return Path.Combine(Folder ?? UnityEngine.Application.DataFolder, "GameServer.json");
+		}
+
+		/// <summary>The players of the server's folder.</summary>
 		public static Users Open()
 		{
 			lock (gate)
