@@ -5,7 +5,9 @@
 //                         protocol's S_RECV_<E_PROTO>_DATA reply out (see Handles below);
 //   GET  /ab/<path>       the asset bundles (master data...): AssetBundles.Serve(path), part data;
 //   the Mobage relay pages (MobageRelay.cs) and the via-MyGC page (ViaMyGC.cs).
-// Its players live in Users (Store.cs), saved in the Player's data folder.
+// Its players live in Users (Store.cs), saved in the server's folder. Several Players (each its own
+// data folder) share one server folder: the first to start listens and answers them all; a Player
+// that finds the port taken leaves its game to that server.
 //
 // Adding the handler of a protocol (every part, for its own protocols): in a file of your own,
 // stubs/GameServer/<Part>Handlers.cs, write in any class a static method marked with the protocol:
@@ -134,6 +136,9 @@ namespace GameServer
 			}
 			Port = new Uri(url).Port;
 			handlers = FindHandlers();
+			// The device's part is this Player's, whichever Player's server answers.
+			UnityEngine.Engine.BeforeFrame -= ViaMyGC.Device;
+			UnityEngine.Engine.BeforeFrame += ViaMyGC.Device;
 			listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
 			try
@@ -142,13 +147,13 @@ namespace GameServer
 			}
 			catch (Exception e) when (e is HttpListenerException || e is System.Net.Sockets.SocketException)
 			{
-				Console.WriteLine("[GameServer] cannot listen at 127.0.0.1:" + Port + ": " + e.Message);
+				// Another Player's server (it saves the one record) answers this Player's game too.
+				Console.WriteLine("[GameServer] cannot listen at 127.0.0.1:" + Port + ": " + e.Message + " (the game talks to the server there)");
 				listener = null;
 				return;
 			}
 			thread = new Thread(Serve) { IsBackground = true, Name = "GameServer" };
 			thread.Start();
-			UnityEngine.Engine.BeforeFrame += ViaMyGC.Device;
 			Console.WriteLine("[GameServer] listening at http://127.0.0.1:" + Port + "/");
 		}
 
