@@ -22,16 +22,22 @@ static class MenuFlow
 
 	/// <summary>A new player on the server (tutorial done), signed in on a new data folder, logged
 	/// in from the title up to the login bonus; the player's record as the server holds it.</summary>
-	public static User Login(Action<User> setup = null)
+	public static User Login(Action<User> setup = null, string server = null)
 	{
-		User user = TownSession.NewPlayer(setup);
+		User user = TownSession.NewPlayer(setup, server);
+		ToLoginBonus();
+		return Server(user);
+	}
+
+	/// <summary>Logs in from the title up to the login bonus.</summary>
+	public static void ToLoginBonus()
+	{
 		Assert.True(Session.RunUntil(() =>
 		{
 			if (GameObject.Find("CTitle") != null) Player.Host.Tap("CTitle");
 			return Scene == "LoginBonus" && !CProtocolMgr.Instance.IsConnecting();
 		}, Patience), Screen());
 		Player.Host.Frames(10);
-		return Server(user);
 	}
 
 	/// <summary>The player's record as the server holds it now.</summary>

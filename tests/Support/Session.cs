@@ -8,11 +8,11 @@ using UnityEngine;
 // unless one is given), then frames, taps and what the screen shows, through Player.Host.
 public static class Session
 {
-	public static string Start(string scene = Player.Host.FirstScene, string dataFolder = null)
+	public static string Start(string scene = Player.Host.FirstScene, string dataFolder = null, string serverFolder = null)
 	{
 		Engine.Reset();
 		dataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "ab-tests-" + Path.GetRandomFileName());
-		Player.Host.Boot(dataFolder);
+		Player.Host.Boot(dataFolder, serverFolder);
 		Engine.LoadSceneNow(scene);
 		return dataFolder;
 	}

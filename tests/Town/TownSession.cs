@@ -15,11 +15,13 @@ static class TownSession
 	/// answers come in real time, frames run as fast as they can).</summary>
 	public const int Patience = 3000;
 
-	/// <summary>A new data folder and a player on the server, signed in before (its login id kept).</summary>
-	public static User NewPlayer(Action<User> setup = null)
+	/// <summary>A new data folder and a player on the server (its folder: the data folder, or the one
+	/// given), signed in before (its login id kept).</summary>
+	public static User NewPlayer(Action<User> setup = null, string server = null)
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "ab-tests-town-" + Path.GetRandomFileName());
 		Application.DataFolder = folder;
+		Users.Use(server);
 		Users users = Users.Open();
 		User user = users.Add("ロロナ", DateTime.Now);
 		user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = (int)DefsConst.TUTORIAL_END_VALUE;
@@ -29,7 +31,7 @@ static class TownSession
 		PlayerPrefsManager.SetPPInt("CHKVIAMYGC", 1);
 		PlayerPrefsManager.SetPPString("LoginID", user.LLID);
 		PlayerPrefsManager.PPSave();
-		Session.Start(Player.Host.FirstScene, folder);
+		Session.Start(Player.Host.FirstScene, folder, server);
 		return Users.Open().Find(user.LLID);
 	}
 
