@@ -23,7 +23,7 @@ namespace Player
 			string data = Option(args, "--data") ?? Path.Combine(Directory.GetCurrentDirectory(), ".data");
 			Host.Boot(data, Option(args, "--server"));
 			Console.WriteLine("[Player] data folder: " + Application.DataFolder);
-			Console.WriteLine("[Player] server folder: " + (GameServer.Users.Folder ?? Application.DataFolder));
+			Console.WriteLine("[Player] server folder: " + GameServer.Users.Folder());
 			Host.Start();
 			Host.Frames(30);
 			Console.WriteLine("[Player] " + Help);

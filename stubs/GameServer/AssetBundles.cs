@@ -44,7 +44,7 @@ namespace GameServer
 		/// </summary>
 		static AssetBundles()
 		{
-			string file = Path.Combine(Users.Folder ?? Application.DataFolder ?? ".", KeyFile);
+			string file = Path.Combine(Users.Folder() ?? ".", KeyFile);
 			byte[] stored = File.Exists(file) ? File.ReadAllBytes(file) : null;
 			if (stored == null || stored.Length != KeyLength + BlockLength)
 			{

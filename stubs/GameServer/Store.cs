@@ -127,23 +127,29 @@ namespace GameServer
 		static string currentFile;
 		static readonly Random random = new Random();
 
-		/// <summary>The server's folder (its players and its master data key); null: the Player's data folder.</summary>
-		public static string Folder { get; private set; }
+		static string folder;
+
+		/// <summary>The server's folder (its players and its master data key): the one the Player
+		/// named, else its data folder. (Not a public member: the save writes those.)</summary>
+		public static string Folder()
+		{
+			return folder ?? UnityEngine.Application.DataFolder;
+		}
 
 		/// <summary>The Player's start: the server's folder (null: the data folder), whose players the
 		/// next Open reads from disk.</summary>
-		public static void Use(string folder)
+		public static void Use(string serverFolder)
 		{
 			lock (gate)
 			{
-				Folder = folder;
+				folder = serverFolder;
 				current = null;
 			}
 		}
 
 		static string FileName()
 		{
-			return Path.Combine(Folder ?? UnityEngine.Application.DataFolder, "GameServer.json");
+			return Path.Combine(Folder(), "GameServer.json");
 		}
 
 		/// <summary>The players of the server's folder.</summary>
