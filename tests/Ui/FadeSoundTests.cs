@@ -3,9 +3,8 @@ using Xunit;
 
 // Part ui, job "fade, loading overlay, sound": the title's fade-out runs CFade over its 0.3 s
 // before the version check shows the connecting overlay, which CNetMgr then shows while a request
-// is out; a scene change through CSceneManager takes the free path (no Pro licence: no fade); the
-// volumes set on the options screen (CUIMMSystemOption, saved by CSoundManager when the screen is
-// left) are kept across a restart.
+// is out; a scene change through CSceneManager takes the free path (no Pro licence: no fade). The
+// volumes kept across a restart: SystemTests (the system menu's options).
 public class FadeSoundTests
 {
 	[Fact] public void TheTitleFadesOutOverItsTimeThenShowsConnecting() { Isolated.Run(TheTitleFadesOutOverItsTimeThenShowsConnectingBody); }
@@ -50,40 +49,5 @@ public class FadeSoundTests
 		Player.Host.Frames(1);
 		Assert.Equal("LoginBonus", Application.loadedLevelName);
 		Assert.Equal(CSceneManager.SCENE.LOGIN_BONUS, CSceneManager.Instance.GetCurrentScene());
-	}
-
-	// A data folder of this test's own (the two runs share it).
-	static string VolumeData { get { return System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "ui-volumes-data"); } }
-
-	[Fact] public void TheOptionScreensVolumesAreKeptAcrossARestart() { Isolated.Run(SetTheVolumesOnTheOptionScreen); Isolated.Run(TheVolumesAfterARestart); }
-	static void SetTheVolumesOnTheOptionScreen()
-	{
-		if (System.IO.Directory.Exists(VolumeData)) System.IO.Directory.Delete(VolumeData, true);
-		Session.Start(dataFolder: VolumeData);
-		Assert.Equal(VOLUME.MAX, CSoundManager.Instance.GetVolumeBGM());
-		var option = CSingleton<CUIManager>.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.MM_SYSTEM_OPTION) as CUIMMSystemOption;
-		option.Create(new CUIMMSystemOption.Description());
-		// The menu scenes update their screen each frame (CMainMenuSceneBase.Update).
-		System.Action frame = () => { option.Update(); Player.Host.Frames(1); };
-		Transform sliders = option.uiPartsList[1].transform.FindChild("BaseSprite");
-		sliders.FindChild("BGMVolumeSlider").GetComponent<UISlider>().value = 0.3f;
-		sliders.FindChild("SEVolumeSlider").GetComponent<UISlider>().value = 0f;
-		frame();
-		Assert.Equal("3", sliders.FindChild("BGMValueLabel").GetComponent<UILabel>().text);
-		Assert.Equal("OFF", sliders.FindChild("SEValueLabel").GetComponent<UILabel>().text);
-		Assert.Equal(VOLUME.LV_3, CSoundManager.Instance.GetVolumeBGM());
-
-		// Leaving the screen (the header's return) saves the volumes.
-		Assert.True(Session.RunUntil(() => UiPress.Press(CUIManager.UI_PARTS_ID.MM_SYSTEM_OPTION, -1), 30));
-		Player.Host.Frames(15);
-	}
-
-	// A new start of the program over the same data folder.
-	static void TheVolumesAfterARestart()
-	{
-		Session.Start(dataFolder: VolumeData);
-		Assert.Equal(VOLUME.LV_3, CSoundManager.Instance.GetVolumeBGM());
-		Assert.Equal(VOLUME.MUTE, CSoundManager.Instance.GetVolumeSE());
-		Assert.Equal(VOLUME.MAX, CSoundManager.Instance.GetVolumeVoice());
 	}
 }
