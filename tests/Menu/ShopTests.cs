@@ -12,10 +12,10 @@ public class ShopTests
 		return CGameData.GetFixedPurchaseServiceData((int)DefsFixEnum.E_FIX_DEFS_SHOP.EXPAND_CONTAINER);
 	}
 
-	[Fact] public void MoreEquipmentPlacesCostGemsOnTheServer() { Isolated.Run(MoreEquipmentPlacesCostGemsOnTheServerBody); }
+	[Fact] public void MoreEquipmentPlacesCostGemsOnTheServerAndWithoutEnoughAreNotBought() { Isolated.Run(MoreEquipmentPlacesCostGemsOnTheServerBody); }
 	static void MoreEquipmentPlacesCostGemsOnTheServerBody()
 	{
-		User user = MenuFlow.Login(u => u.VirtualMoney = 100);
+		User user = MenuFlow.Login(u => u.VirtualMoney = 7);
 		MenuFlow.Open(CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.SHOP, "MMShopScene");
 		Assert.Equal("装備数を増やす", MenuFlow.Label("ShopItem6/LblName"));
 		int cost = ExpandContainer().costValue, effect = ExpandContainer().effectValue;
@@ -28,22 +28,17 @@ public class ShopTests
 		Assert.Equal(CMessageManager.GetMessage(MSG_ID.MENU_SHOP_BUY_CONTAINER_CAPACITY_DONE, 100, 100 + effect), MenuFlow.Dialog());
 		Assert.Single(MenuFlow.Sent(user, E_PROTO.SHOP_COMMAND));
 		User server = MenuFlow.Server(user);
-		Assert.Equal(100 - cost, server.VirtualMoney);
+		Assert.Equal(7 - cost, server.VirtualMoney);
 		Assert.Equal(100 + effect, server.ContainerCapacity);
-		Assert.Equal(100 - cost, (int)CGameData.GetPlayerData().GetVirtualMoney());
-	}
+		Assert.Equal(7 - cost, (int)CGameData.GetPlayerData().GetVirtualMoney());
 
-	[Fact] public void WithoutEnoughGemsTheServiceIsNotBought() { Isolated.Run(WithoutEnoughGemsTheServiceIsNotBoughtBody); }
-	static void WithoutEnoughGemsTheServiceIsNotBoughtBody()
-	{
-		User user = MenuFlow.Login(u => u.VirtualMoney = 0);
-		MenuFlow.Open(CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.SHOP, "MMShopScene");
+		// Again, with fewer gems left than the cost: the shortage notice, nothing sent.
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, -2000);	// OK
 		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_SHOP, (int)CUIMMShop.COMMAND.EXPAND_CONTAINER);
 		MenuFlow.Press(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, -2001);
-
 		MenuFlow.RunToState((int)CMMShopScene.STATE.GEM_SHORTAGE);
-		Assert.Empty(MenuFlow.Sent(user, E_PROTO.SHOP_COMMAND));
-		Assert.Equal(100, MenuFlow.Server(user).ContainerCapacity);
+		Assert.Single(MenuFlow.Sent(user, E_PROTO.SHOP_COMMAND));
+		Assert.Equal(100 + effect, MenuFlow.Server(user).ContainerCapacity);
 	}
 
 	[Fact] public void BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaid() { Isolated.Run(BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaidBody); }

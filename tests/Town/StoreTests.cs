@@ -5,8 +5,8 @@ using Xunit;
 
 // Job 4, the stores: the Tifana store (the main menu's store banner) lists its goods with their
 // prices and sells one for gems (TIFANA_STORE: the server books it, the header shows the new
-// total); a player without the gems is sent to the gem shop, whose purchase goes to the billing
-// stand-in and ends unpaid (no gems given). The Pamela store (the same list part, too few goods to
+// total); a player without the gems is sent to the gem shop (its billing: ShopTests) and gets
+// nothing. The Pamela store (the same list part, too few goods to
 // scroll) lists its goods and sells one for Pamela points.
 public class StoreTests
 {
@@ -60,7 +60,7 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void WithoutTheGemsThePurchaseLeadsToTheGemShopAndItsBillingEndsUnpaid() { Isolated.Run(UnpaidBody); }
+	public void WithoutTheGemsThePurchaseLeadsToTheGemShopAndTheStoreHandsOverNothing() { Isolated.Run(UnpaidBody); }
 
 	static void UnpaidBody()
 	{
@@ -71,13 +71,8 @@ public class StoreTests
 		Assert.True(Session.RunUntil(() => TownSession.Label("MsgDialog_Panel(Clone)/DragPanel/Message/MsgLabel") == "魔法金貨が足りません", TownSession.Patience), TownSession.Screen());
 		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, Yes);
 		TownSession.RunToScene("MMShopScene");
-
-		// The gem shop's second pack: a purchase id from the server, then the billing, which the
-		// stand-in cancels (no test here sets it paid).
-		TownSession.Press(CUIManager.UI_PARTS_ID.MM_SHOP_PURCHASE_GEM, 1);
-		Assert.True(Session.RunUntil(() => TownSession.Label("MsgDialog_Panel(Clone)/DragPanel/Message/MsgLabel") == CMessageManager.GetMessage(MSG_ID.MENU_SHOP_GEMCANCEL_NAR), TownSession.Patience), TownSession.Screen());
-		Assert.Single(Server.Requests(E_PROTO.GET_PURCHASE_ID));
-		Assert.Empty(Server.Requests(E_PROTO.BUY_VIRTUAL_MONEY));
+		// The gem shop opens on its gem packs.
+		Assert.True(Session.RunUntil(() => TownSession.Button(CUIManager.UI_PARTS_ID.MM_SHOP_PURCHASE_GEM, 1) != null, TownSession.Patience), TownSession.Screen());
 		User after = Users.Open().Find(user.LLID);
 		Assert.Equal(0, after.VirtualMoney);
 		Assert.Empty(after.Containers);

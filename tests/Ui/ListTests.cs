@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -37,6 +36,12 @@ public class ListTests
 	static void ShowsARowAnItemScrollsAndHandsThePressedRowBody()
 	{
 		Session.Start();
+		// An empty list first: no scrollbar.
+		CUIListRootV_Panel empty = OpenList(0, id => { });
+		Player.Host.Frames(15);
+		Assert.Null(Player.Host.Find("UI Root (2D)/Camera/Anchor/Panel/ListRootV_Panel(Clone)/Window/Scrollbar"));
+		CSingleton<CUIManager>.Instance.DestroyUIParts(empty);
+
 		int pressed = -1;
 		CUIListRootV_Panel list = OpenList(12, id => pressed = id);
 		Player.Host.Frames(15);
@@ -58,15 +63,6 @@ public class ListTests
 		Assert.True(Session.RunUntil(() => pressed == 7, 30));
 	}
 
-	[Fact] public void AnEmptyListHasNoScrollbar() { Isolated.Run(AnEmptyListHasNoScrollbarBody); }
-	static void AnEmptyListHasNoScrollbarBody()
-	{
-		Session.Start();
-		OpenList(0, id => { });
-		Player.Host.Frames(15);
-		Assert.Null(Player.Host.Find("UI Root (2D)/Camera/Anchor/Panel/ListRootV_Panel(Clone)/Window/Scrollbar"));
-	}
-
 	const CUIManager.UI_PARTS_ID Select = CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM;
 
 	static string PageLabel() { return Player.Host.Find("UI Root (2D)/Camera/Anchor/Panel/ListRoot_Page(Clone)/Page/BtnPage/LblPage").GetComponent<UILabel>().text; }
@@ -76,15 +72,11 @@ public class ListTests
 	/// wooden wands at the given levels, logged in.</summary>
 	static void LogInWithSalves(int salves, params int[] wandLevels)
 	{
-		string folder = NetFlow.Folder();
-		Users users = Users.Open();
-		User user = users.Add("ロロナ", DateTime.Now);
-		user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = (int)DefsConst.TUTORIAL_END_VALUE;
-		for (int i = 0; i < salves; i++) user.AddContainer(7, DateTime.Now);
-		foreach (int level in wandLevels) user.AddContainer(1, DateTime.Now).Level = level;
-		users.Save();
-		NetFlow.SignedIn(user.LLID);
-		Session.Start(Player.Host.FirstScene, folder);
+		TownSession.NewPlayer(user =>
+		{
+			for (int i = 0; i < salves; i++) user.AddContainer(7, DateTime.Now);
+			foreach (int level in wandLevels) user.AddContainer(1, DateTime.Now).Level = level;
+		});
 		Assert.True(NetFlow.TapTitleUntil(() => NetFlow.Scene == "LoginBonus"), NetFlow.Screen());
 	}
 
@@ -122,23 +114,19 @@ public class ListTests
 		Assert.Equal(CUIListElementControllerBase.STATE.SELECTED, element.GetState());
 	}
 
-	[Fact] public void AnEmptyItemChoiceHasOnePageAndNoElements() { Isolated.Run(AnEmptyItemChoiceHasOnePageAndNoElementsBody); }
-	static void AnEmptyItemChoiceHasOnePageAndNoElementsBody()
+	// An item choice over no supply items (the player holds only equipment) has one page and no
+	// elements. An equipment element shows its level from 1 (stored from 0), or MAX at the rank's
+	// top level (CLevelParamExtention over CGameData's rank and growth-curve tables).
+	[Fact] public void AnItemChoiceWithoutSuppliesIsEmptyAndAnEquipmentElementShowsItsLevelOrMax() { Isolated.Run(AnEquipmentElementShowsItsLevelOrMaxBody); }
+	static void AnEquipmentElementShowsItsLevelOrMaxBody()
 	{
-		LogInWithSalves(0);
+		LogInWithSalves(0, 4, 10);
 		OpenItemChoice(id => { });
 		Player.Host.Frames(15);
 		Assert.Equal("1/1", PageLabel());
 		Assert.Equal(0, Elements());
 		Assert.Null(UiPress.Button(Select, (int)CUIListRoot_Page<ulong>.COMMAND.RIGHT));
-	}
 
-	// An equipment element shows its level from 1 (stored from 0), or MAX at the rank's top level
-	// (CLevelParamExtention over CGameData's rank and growth-curve tables).
-	[Fact] public void AnEquipmentElementShowsItsLevelOrMax() { Isolated.Run(AnEquipmentElementShowsItsLevelOrMaxBody); }
-	static void AnEquipmentElementShowsItsLevelOrMaxBody()
-	{
-		LogInWithSalves(0, 4, 10);
 		var select = CSingleton<CUIManager>.Instance.CreateUIParts(Select) as CUIGeneralSelectItem;
 		select.Create(new CUIGeneralSelectItem.Description(new List<ulong> { 1, 2 }));
 		Player.Host.Frames(15);
