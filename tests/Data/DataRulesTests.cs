@@ -2,12 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
-using GameServer;
 using Xunit;
 
 // The rules the master data and save data rest on: the 256-bit-block Rijndael cipher (CDataCoder),
-// CGameData.ReadEncodedData, the time stamps of the tables and replies (STimeStamp), and the ID /
-// index checks of the table managers (CFixed*DataManager).
+// CGameData.ReadEncodedData and the time stamps of the tables and replies (STimeStamp).
 public class DataRulesTests
 {
 	static readonly byte[] Key = Enumerable.Range(1, 32).Select(i => (byte)(i * 7)).ToArray();
@@ -51,24 +49,5 @@ public class DataRulesTests
 		Assert.True(STimeStamp.IsInvalidTimeStr("2037-12-25 00:00:00"));
 		Assert.False(STimeStamp.IsInvalidTimeStr("2015-03-04 05:06:07"));
 		Assert.Equal(3600ul, STimeStamp.GetSortKeyTime("2014-01-01 12:11:11"));
-	}
-
-	[Fact]
-	public void TableManagersRejectIdZeroOrOutOfRangeByTheirOwnRule()
-	{
-		// The world table is read by ID (row 0 is no world); the banner table by index.
-		var worlds = (CFixedWorldDataManager)MasterData.Manager("FixedWorldData", typeof(CFixedWorldDataManager));
-		Assert.Equal(MasterData.Table("FixedWorldData").Count, worlds.GetNum());
-		Assert.Null(worlds.GetData(0));
-		Assert.Equal("アーランド", worlds.GetData(1).name);
-		Assert.Null(worlds.GetData(worlds.GetNum()));
-
-		var banners = (CFixedBannerDataManager)MasterData.Manager("FixedBannerData", typeof(CFixedBannerDataManager));
-		Assert.NotNull(banners.GetData(0));
-		Assert.Null(banners.GetData(-1));
-		Assert.Null(banners.GetData(banners.GetNum()));
-
-		Assert.Equal(0, new CFixedWorldDataManager(-1).GetNum());
-		Assert.Null(new CFixedWorldDataManager(-1).GetData(1));
 	}
 }

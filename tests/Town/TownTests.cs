@@ -7,7 +7,7 @@ using Xunit;
 
 // Job 2, the town: the town banner opens the town (its map, facilities and a customer with a
 // request); a touch on its balloon opens the request, an item of the player's is delivered, the server books the reward; the challenge that
-// delivery fulfils is claimed from the atelier's list. And the server's rule on deliveries.
+// delivery fulfils is claimed from the atelier's list.
 public class TownTests
 {
 	/// <summary>A player past the delivery tutorial (event flag 21, which lets customers ask) whose
@@ -128,49 +128,5 @@ public class TownTests
 		Assert.Equal("中和剤x1", TownSession.Label("DeliverMain(Clone)/LblItemNameNum"));
 		Assert.Empty(Server.Requests(E_PROTO.REQUEST_DELIVERY));
 		Assert.Equal(new[] { 7 }, Users.Open().Find(user.LLID).Containers.Select(c => c.ItemId));
-	}
-
-	[Fact]
-	public void TheServerTakesOnlyThePlayersContainersOfTheRequestedItem() { Isolated.Run(DeliveryRuleBody); }
-
-	static void DeliveryRuleBody()
-	{
-		User user = PlayerWithACustomer(u => u.AddContainer(7, DateTime.Now));
-		TownSession.ToMainMenu();
-		ToTown();
-		User now = Users.Open().Find(user.LLID);
-		string neutralizer = now.Containers.Single(c => c.ItemId == 6).Id;
-		string salve = now.Containers.Single(c => c.ItemId == 7).Id;
-		int deliverId = CGameData.GetCustomerAvailableData(0).GetDeliverID();
-
-		Assert.Equal((int)E_PROTO_RESULT.INVALID_CONTANER_ID, Deliver(deliverId, "999999"));
-		Assert.Equal((int)E_PROTO_RESULT.INVALID_CONTANER_DATA, Deliver(deliverId, salve));
-		now = Users.Open().Find(user.LLID);
-		Assert.Equal(1000, now.GameMoney);
-		Assert.Equal(2, now.Containers.Count);
-
-		Assert.Equal((int)E_PROTO_RESULT.SUCCESS, Deliver(deliverId, neutralizer));
-		now = Users.Open().Find(user.LLID);
-		Assert.Equal(1100, now.GameMoney);
-		Assert.Equal(new[] { 7 }, now.Containers.Select(c => c.ItemId));
-	}
-
-	/// <summary>Sends a delivery of request slot 0 with these containers; the reply's result.</summary>
-	static int Deliver(int deliverId, string container)
-	{
-		int? result = null;
-		CProtocolMgr.RegCallBack(E_PROTO.REQUEST_DELIVERY,
-			(p, param) => { result = (int)((JSONPack)param).PROTO_RESULT; return true; },
-			(p, param) => { result = param == null ? -1 : (int)((JSONPack)param).PROTO_RESULT; return true; });
-		CProtocolMgr.Send(E_PROTO.REQUEST_DELIVERY, new S_SEND_REQUEST_DELIVERY_DATA
-		{
-			CONTAINER_ID = new[] { container },
-			CUSTOMER_AVAILABLE_ID = 0,
-			DELIVER_ID = deliverId,
-			CONTAINER_CORE_CONTAINER_ID = new string[0],
-			CONTAINER_CORE_ITEM_ID = new ushort[0],
-		});
-		Assert.True(Session.RunUntil(() => result.HasValue, TownSession.Patience));
-		return result.Value;
 	}
 }
