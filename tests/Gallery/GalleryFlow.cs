@@ -14,16 +14,12 @@ static class GalleryFlow
 	/// wearing each costume, having seen each event; returns the player's record.</summary>
 	public static User LogIn(int[] items, int[] wornCostumes = null, int[] seenEvents = null)
 	{
-		string folder = NetFlow.Folder();
-		Users users = Users.Open();
-		User user = users.Add("ロロナ", DateTime.Now);
-		user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = (int)DefsConst.TUTORIAL_END_VALUE;
-		foreach (int item in items) user.AddContainer(item, DateTime.Now);
-		foreach (int costume in wornCostumes ?? new int[0]) user.AddContainer(2, DateTime.Now).CostumeId = costume;
-		foreach (int id in seenEvents ?? new int[0]) user.EventFlags[id >> 3] |= 1 << (id & 7);
-		users.Save();
-		NetFlow.SignedIn(user.LLID);
-		Session.Start(Player.Host.FirstScene, folder);
+		User user = TownSession.NewPlayer(u =>
+		{
+			foreach (int item in items) u.AddContainer(item, DateTime.Now);
+			foreach (int costume in wornCostumes ?? new int[0]) u.AddContainer(2, DateTime.Now).CostumeId = costume;
+			foreach (int id in seenEvents ?? new int[0]) u.EventFlags[id >> 3] |= 1 << (id & 7);
+		});
 		if (!NetFlow.TapTitleUntil(() => NetFlow.Scene == "LoginBonus")) throw new Exception("no log-in: " + NetFlow.Screen());
 		// The tables are still downloading at the login bonus, and the galleries read them.
 		Session.RunUntil(() => !AB.CManager.IsWaiting && !AB.CManager.IsLoading);

@@ -15,14 +15,7 @@ public class LogInTests
 
 	static void AReturningPlayerLogsInSyncsAndTakesTheDaysLoginBonusBody()
 	{
-		string folder = NetFlow.Folder();
-		Users users = Users.Open();
-		User user = users.Add("ロロナ", DateTime.Now);
-		user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = (int)DefsConst.TUTORIAL_END_VALUE;
-		users.Save();
-		NetFlow.SignedIn(user.LLID);
-
-		Session.Start(Player.Host.FirstScene, folder);
+		User user = TownSession.NewPlayer();
 		Assert.True(NetFlow.TapTitleUntil(() => NetFlow.Scene == "LoginBonus"), NetFlow.Screen());
 		Assert.Equal(user.LLID, Server.Requests(E_PROTO.CHECK_USER).Last().PROTO_LLID);
 		Assert.Equal(user.LLID, Server.Requests(E_PROTO.LOG_IN).Last().PROTO_LLID);

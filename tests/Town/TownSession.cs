@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -18,17 +17,13 @@ static class TownSession
 	/// <summary>A new data folder and a player on the server, signed in before (its login id kept).</summary>
 	public static User NewPlayer(Action<User> setup = null)
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "ab-tests-town-" + Path.GetRandomFileName());
-		Application.DataFolder = folder;
+		string folder = NetFlow.Folder();
 		Users users = Users.Open();
 		User user = users.Add("ロロナ", DateTime.Now);
 		user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = (int)DefsConst.TUTORIAL_END_VALUE;
 		if (setup != null) setup(user);
 		users.Save();
-		PlayerPrefsManager.SetPPInt("USER_POLICY", 1);
-		PlayerPrefsManager.SetPPInt("CHKVIAMYGC", 1);
-		PlayerPrefsManager.SetPPString("LoginID", user.LLID);
-		PlayerPrefsManager.PPSave();
+		NetFlow.SignedIn(user.LLID);
 		Session.Start(Player.Host.FirstScene, folder);
 		return Users.Open().Find(user.LLID);
 	}
