@@ -306,7 +306,7 @@ public class CQuest : MonoBehaviour
 			}
 			break;
 		case PHASE.LOAD_MONSTER_WAIT:
-			if (!CMonsterModelLoader.Load())
+			if (!CMonsterModelLoader.Load() && !CUIMonsterStlLLoader.Load())
 			{
 				phase = PHASE.LOAD_CARD_WAIT;
 			}
@@ -449,6 +449,8 @@ public class CQuest : MonoBehaviour
 		CCharacterModelLoader.Initialize();
 		CWeaponModelLoader.Initialize();
 		CMonsterModelLoader.Initialize();
+		// モンスター絵（クリア条件・モンスター情報）
+		CUIMonsterStlLLoader.Initialize();
 		// 移動カードの絵を持つ全キャラクター分（絵も読む）
 		CMoveCardLoader.Initialize(true);
 		CSkillCardLoader.Initialize();
@@ -501,6 +503,11 @@ public class CQuest : MonoBehaviour
 				continue;
 			}
 			CMonsterModelLoader.Add(CGameData.GetFixedMonsterData(monsterID).modelID);
+			CUIMonsterStlLLoader.Add(CGameData.GetFixedMonsterData(monsterID).modelID);
+		}
+		if (fixedQuestData.condition == CFixedQuestData.CLEAR_CONDITION.DEFEAT && CGameData.IsMonsterIDValid(fixedQuestData.conditionTargetID))
+		{
+			CUIMonsterStlLLoader.Add(CGameData.GetFixedMonsterData(fixedQuestData.conditionTargetID).modelID);
 		}
 	}
 
@@ -2137,6 +2144,7 @@ public class CQuest : MonoBehaviour
 			CSkillCardLoader.Terminate();
 			CMoveCardLoader.Terminate();
 			CMonsterModelLoader.Terminate();
+			CUIMonsterStlLLoader.Terminate();
 			CWeaponModelLoader.Terminate();
 			CCharacterModelLoader.Terminate();
 		}

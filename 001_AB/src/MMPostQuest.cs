@@ -157,6 +157,8 @@ public class CUIMMPostQuestSubjugatePoint : CUIParts
 		this.lblLblMsg = ctDetailWindow.FindChild("LblMsg").GetComponent<UILabel>();
 		// Cleared so the detail window holds no text until BonusWindow fills it.
 		this.lblLblMsg.text = string.Empty;
+		// 画面のタップは userId 0 で届く（プレハブの状態）
+		uiParts.GetComponent<CUIOnClick>().userId = 0;
 	}
 
 	override protected void DestroySub()
