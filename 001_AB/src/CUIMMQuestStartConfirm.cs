@@ -71,8 +71,8 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
     {
     	public Transform transParty;
     	public UILabel lblLblParty;
-    	public GameObject[] goStlMem = new GameObject[(int)CPartyData.MEMBER.NUM];
-        public UITexture[] texStlMem = new UITexture[ (int)CPartyData.MEMBER.NUM ];
+    	public GameObject[] goStlMem = new GameObject[(int)CPartyData.MEMBER.NUM_VIRTUAL];
+        public UITexture[] texStlMem = new UITexture[ (int)CPartyData.MEMBER.NUM_VIRTUAL ];
     	public GameObject goSprAssist;
     	public GameObject goSprCostOver;
     	public GameObject goSprLimited;
@@ -84,8 +84,8 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
     	/// limit message is built.
     	/// </summary>
     	public byte[] limitedCharaID = new byte[ 3 ];
-    	public GameObject[] goSprEquipKind = new GameObject[ (int)CPartyData.MEMBER.NUM ];
-    	public UISprite[] sprSprEquipKind = new UISprite[ (int)CPartyData.MEMBER.NUM ];
+    	public GameObject[] goSprEquipKind = new GameObject[ (int)CPartyData.MEMBER.NUM_VIRTUAL ];
+    	public UISprite[] sprSprEquipKind = new UISprite[ (int)CPartyData.MEMBER.NUM_VIRTUAL ];
     };
     
     /// <summary>
@@ -197,7 +197,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 		    cPartys[i] = new CParty();
 			cPartys[i].transParty = uiPartsList[ (int)PARTS.START_CONFIRM_PARTY + i ].transform;
 		    cPartys[i].lblLblParty = cPartys[i].transParty.FindChild("LblParty").GetComponent<UILabel>();
-		    for( int j = 0 ; j < (int)CPartyData.MEMBER.NUM ; j++ )
+		    for( int j = 0 ; j < (int)CPartyData.MEMBER.NUM_VIRTUAL ; j++ )
 		    {
 		        cPartys[i].goStlMem[j] = cPartys[i].transParty.FindChild("StlMem" + j).gameObject;
 		        cPartys[i].texStlMem[j] = cPartys[i].goStlMem[j].GetComponent<UITexture>();
@@ -205,7 +205,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 		    cPartys[i].goSprAssist = cPartys[i].transParty.FindChild("SprAssist").gameObject;
 		    cPartys[i].goSprCostOver = cPartys[i].transParty.FindChild("SprCostOver").gameObject;
 		    cPartys[i].goSprLimited = cPartys[i].transParty.FindChild("SprLimited").gameObject;
-		    for( int j = 0 ; j < (int)CPartyData.MEMBER.NUM ; j++ )
+		    for( int j = 0 ; j < (int)CPartyData.MEMBER.NUM_VIRTUAL ; j++ )
 		    {
 		        cPartys[i].goSprEquipKind[j] = cPartys[i].transParty.FindChild("SprEquipKind" + j ).gameObject;
 		        cPartys[i].sprSprEquipKind[j] = cPartys[i].goSprEquipKind[j].GetComponent<UISprite>();
@@ -385,13 +385,13 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
                 );
 			    party.goSprLimited.SetActive( party.isLimited );
 			    
-			    for( int j = 0 ; j < (int)CPartyData.MEMBER.NUM ; j++ )
+			    for( int j = 0 ; j < (int)CPartyData.MEMBER.NUM_VIRTUAL ; j++ )
 			    {
 			        // キャラIDを取得
 			        int characterID = 0;
 			        // Slots before the last come from the party data. The last slot is always the
 			        // friend character.
-			        if( j < (int)CPartyData.MEMBER.NUM-1 )
+			        if( j < (int)CPartyData.MEMBER.NUM_VIRTUAL-1 )
 			        {
                         characterID = partyData.GetMember( (CPartyData.MEMBER)j );
 			        }
@@ -408,7 +408,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
     		            CSingleton<CUICharaStlManager>.Instance.SetupTexture( party.texStlMem[j] , CUICharaStlManager.CALL_TYPE.FACE_440x540 , characterID );
     		            
     		            // 最後のメンバーはサポートキャラの表示
-    		            if( j == (int)CPartyData.MEMBER.NUM-1 ){
+    		            if( j == (int)CPartyData.MEMBER.NUM_VIRTUAL-1 ){
     		                // A negative width mirrors the texture horizontally. The support
     		                // portrait shows the band from u=0.90625 back to about 0.09.
     		                party.texStlMem[j].uvRect = new Rect( 0.90625f, 0f, -0.81640625f, 1f );
@@ -424,7 +424,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
     		                int[] itemID = new int[(int)CCharacterData.EQUIPMENT.NUM];
     		                // The friend's equipment comes from its containers. An empty slot
     		                // leaves item id 0.
-    		                if( j < (int)CPartyData.MEMBER.NUM-1 ){
+    		                if( j < (int)CPartyData.MEMBER.NUM_VIRTUAL-1 ){
             		            int charaID = partyData.GetMember((CPartyData.MEMBER)(j));
         		                itemID[(int)CCharacterData.EQUIPMENT.WEAPON] = CGameData.GetEquipmentItemID( charaID , CCharacterData.EQUIPMENT.WEAPON );
         		                itemID[(int)CCharacterData.EQUIPMENT.PROTECTOR] = CGameData.GetEquipmentItemID( charaID , CCharacterData.EQUIPMENT.PROTECTOR );
@@ -463,7 +463,7 @@ public class CUIMMQuestStartConfirm : CUIListRootH_Panel
 			            // An empty slot hides its portrait and equipment icon. In the last slot it
 			            // also hides the support mark.
 			            party.goStlMem[j].SetActive( false );
-			            if( j == (int)CPartyData.MEMBER.NUM-1 ) {
+			            if( j == (int)CPartyData.MEMBER.NUM_VIRTUAL-1 ) {
 			                // サポートだったら左上の忍者アイコンoff
     		                party.goSprAssist.SetActive( false );
 			            }
