@@ -123,9 +123,12 @@ namespace Player
 			return true;
 		}
 
-		/// <summary>Moves the slider at the path to a value (0 to 1), as a drag would, then runs a frame.</summary>
+		/// <summary>Moves the slider at the path to a value (0 to 1), as a drag would, then runs a frame
+		/// (a number names the OnGUI scrollbar of that index, as `labels` lists them).</summary>
 		public static bool Slide(string path, float value)
 		{
+			int bar;
+			if (int.TryParse(path, out bar)) { GUIHost.Drag(bar, value); Frames(1); return GUIHost.Shown.Any(s => s.StartsWith("[scrollbar " + bar + "]")); }
 			GameObject go = Find(path);
 			UISlider slider = go == null ? null : go.GetComponent<UISlider>();
 			if (slider == null) return false;

@@ -14,7 +14,7 @@ namespace Player
 			"          touch [PATH] (touch the screen, or the object at PATH: press, release; runs 2 frames)\n" +
 			"          frames N (run N frames, 30 a second)   labels (what the screen shows)\n" +
 			"          type PATH|N TEXT (type into an input field, or choose a popup item; N: OnGUI field N)   key NAME (press a key, e.g. Escape)\n" +
-			"          slide PATH VALUE (move a slider to VALUE, 0 to 1)\n" +
+			"          slide PATH|N VALUE (move a slider to VALUE, 0 to 1; N: OnGUI scrollbar N)\n" +
 			"          tree [PATH] (active objects)   scene [NAME] (the loaded scene; NAME loads one)   quit";
 
 		public static int Main(string[] args)

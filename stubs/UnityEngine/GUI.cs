@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.dll): immediate-mode GUI (OnGUI). Nothing is drawn:
 // each frame's OnGUI pass records the texts it shows (GUIHost.Shown), a button counts as clicked
-// in the frame the host taps its text, and a text field takes the text the host types into it.
+// in the frame the host taps its text, a text field takes the text the host types into it, and a
+// vertical scrollbar the place the host drags it to.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +14,8 @@ namespace UnityEngine
 		static readonly List<string> shown = new List<string>(), drawing = new List<string>();
 		static string pendingTap;
 		static readonly Dictionary<int, string> pendingTyping = new Dictionary<int, string>();
-		static int fieldIndex;
+		static readonly Dictionary<int, float> pendingDrag = new Dictionary<int, float>();
+		static int fieldIndex, scrollbarIndex;
 
 		/// <summary>What the last OnGUI pass showed, one entry a control ("[button] Text", "[field 0] text").</summary>
 		public static IList<string> Shown { get { return shown.ToList(); } }
@@ -21,16 +23,20 @@ namespace UnityEngine
 		public static void Tap(string text) { pendingTap = text; }
 		/// <summary>The text field with this index (in drawing order) takes the text in the next pass.</summary>
 		public static void Type(int field, string text) { pendingTyping[field] = text; }
+		/// <summary>The scrollbar with this index (in drawing order) is dragged in the next pass to
+		/// this place, from 0 (top) to 1 (bottom).</summary>
+		public static void Drag(int scrollbar, float place) { pendingDrag[scrollbar] = Mathf.Clamp01(place); }
 
 		internal static void RunFrame()
 		{
 			drawing.Clear();
-			fieldIndex = 0;
+			fieldIndex = scrollbarIndex = 0;
 			foreach (MonoBehaviour mb in Engine.AllGameObjects().Where(g => g.activeInHierarchy)
 				.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => !m.destroyed && m.enabled).ToList())
 				Messages.Call(mb, "OnGUI");
 			pendingTap = null;
 			pendingTyping.Clear();
+			pendingDrag.Clear();
 			shown.Clear();
 			shown.AddRange(drawing);
 		}
@@ -47,6 +53,14 @@ namespace UnityEngine
 			if (GUI.enabled && pendingTyping.TryGetValue(index, out string typed)) text = typed;
 			Show("field " + index, text);
 			return text;
+		}
+		/// <summary>A scrollbar's value: its thumb (size long) runs from top to bottom - size.</summary>
+		internal static float Scrollbar(float value, float size, float top, float bottom)
+		{
+			int index = scrollbarIndex++;
+			if (GUI.enabled && pendingDrag.TryGetValue(index, out float place)) value = top + place * (bottom - size - top);
+			Show("scrollbar " + index, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			return value;
 		}
 	}
 
@@ -138,7 +152,7 @@ namespace UnityEngine
 		public static bool Toggle(Rect position, bool value, string text) { return GUIHost.Clicked(text) ? !value : value; }
 		public static float HorizontalSlider(Rect position, float value, float left, float right) { return value; }
 		public static float VerticalSlider(Rect position, float value, float top, float bottom) { return value; }
-		public static float VerticalScrollbar(Rect position, float value, float size, float top, float bottom) { return value; }
+		public static float VerticalScrollbar(Rect position, float value, float size, float top, float bottom) { return GUIHost.Scrollbar(value, size, top, bottom); }
 		public static float HorizontalScrollbar(Rect position, float value, float size, float left, float right) { return value; }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode mode) { }
