@@ -157,7 +157,7 @@ namespace Player
 			return lines;
 		}
 
-		/// <summary>A component's class, with a sprite's name or a label's text where it has one.</summary>
+		/// <summary>A component's class, with a sprite's name, a label's text or a web view's page where it has one.</summary>
 		static string Describe(Component c)
 		{
 			var sprite = c as UISprite;
@@ -168,6 +168,9 @@ namespace Player
 			if (label != null && !string.IsNullOrEmpty(label.text)) return "UILabel:" + label.text.Split('\n')[0];
 			var popup = c as UIPopupList;
 			if (popup != null && popup.items.Count > 0) return "UIPopupList:" + string.Join("|", popup.items);
+			var web = c as UniWebView;
+			// A web view: the page it was asked to load, and whether it is shown.
+			if (web != null) return "UniWebView:" + web.url + (web.shown ? " shown" : " hidden");
 			return c.GetType().Name;
 		}
 
