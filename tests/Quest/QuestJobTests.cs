@@ -6,8 +6,8 @@ using Xunit;
 
 // The jobs of part quest, from the main menu of a returning player: choosing and starting a quest
 // (the area on the map, the quest in the list, its details, an assist, the start), playing it to
-// its goal, its result (rewards, the friend request to the assist, back to the menu), and the hunt
-// requests' list, ranking and history.
+// its goal, its result (rewards, the friend request to the assist, back to the menu), and a hunt
+// request played to its clear, its points in the list, ranking and history.
 public class QuestJobTests
 {
 	const string Panel = "UI Root (2D)/Camera/Anchor/Panel/";
@@ -120,38 +120,59 @@ public class QuestJobTests
 	}
 
 	[Fact]
-	public void TheHuntRequestListRankingAndHistoryShowThePlayersHunts() { Isolated.Run(TheHuntRequestListRankingAndHistoryShowThePlayersHuntsBody); }
+	public void AHuntPlayedToItsClearReachesTheRankingAndHistory() { Isolated.Run(AHuntPlayedToItsClearReachesTheRankingAndHistoryBody); }
 
-	static void TheHuntRequestListRankingAndHistoryShowThePlayersHuntsBody()
+	static void AHuntPlayedToItsClearReachesTheRankingAndHistoryBody()
 	{
 		User user = QuestFlow.ReturningPlayer(u =>
 		{
-			u.HuntPoint = 150;
-			u.Hunts.Add(new HuntRecord { QuestId = 100, Point = 150, Characters = new[] { 1, 0, 0 }, Date = GameServer.Session.Time(System.DateTime.Now) });
-			User rival = Users.Open().Add("ライバル", System.DateTime.Now);
-			rival.HuntPoint = 300;
+			u.Characters.Add(new Character { Id = 2 });
+			u.Parties[0].Characters = new[] { 1, 0, 2 };
+			Users.Open().Add("ライバル", System.DateTime.Now).HuntPoint = 300;
 		});
 		const string list = Panel + "ListRootV_Panel(Clone)/";
 		const string info = list + "SubjugateRequestInfo(Clone)/";
 
-		// The main menu's hunt banner opens the town's hunt request list.
+		// The main menu's hunt banner opens the town's hunt request list; 近くの森 (quest 101, a
+		// defeat-a-monster quest), an assist and the start send HUNT_START.
 		QuestFlow.TapWhenSettled(Panel + "ListRootH_Panel(Clone)/DragPanel/StlButton(Clone)#3");
 		Assert.True(Session.RunUntil(() => Session.Shows("SubjugateRequestListItem(Clone)/LblQuestName: 近くの森"), 600), QuestFlow.Screen());
-		Assert.True(Session.Shows(info + "LblPoint: 150"), QuestFlow.Screen());
+		QuestFlow.TapWhenSettled(list + "DragPanel/SubjugateRequestListItem(Clone)");
+		Assert.True(Session.RunUntil(() => Session.Shows("LblUserName: ライバル"), 600), QuestFlow.Screen());
+		QuestFlow.TapWhenSettled(QuestFlow.AssistItem);
+		// The start confirmation shows the party's third member (in its own slot) and the assist.
+		string member = Panel + "ListRootH_Panel(Clone)/DragPanel/StartConfirmParty(Clone)/StlMem";
+		Assert.True(Session.RunUntil(() => Player.Host.Find(member + 3) != null, 600), QuestFlow.Screen());
+		Assert.NotNull(Player.Host.Find(member + 2));
+		QuestFlow.TapWhenSettled(QuestFlow.StartButton);
+		Assert.True(Session.RunUntil(() => QuestFlow.Scene == "Quest" && QuestFlow.Quest() != null, 1500), QuestFlow.Screen());
+		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.HUNT_START, user));
+
+		// Beating the monster clears the hunt; its points (the quest's 20 rank points and one for
+		// the monster) reach the record, and taps on the result lead back to the list.
+		Assert.True(QuestFlow.PlayToTheGoal(user, QuestFlow.AlongRightSide), QuestFlow.Phase() + " " + QuestFlow.Screen());
+		Assert.True(Session.RunUntil(() => QuestFlow.Server(user.LLID).HuntPoint == 21), QuestFlow.Screen());
+		Assert.True(Session.RunUntil(() =>
+		{
+			foreach (string part in new[] { "SubjugatePoint(Clone)", "PostQuest(Clone)", "FriendApplication(Clone)/SprBtnNo", "MsgDialog_Panel(Clone)/Window/DialogButton(Clone)" })
+				if (Player.Host.Find(Panel + part) != null) Player.Host.Tap(Panel + part);
+			Player.Host.Frames(20);
+			return Session.Shows(info + "LblPoint: 21");
+		}, 600), QuestFlow.Screen());
 
 		// The ranking: HUNT_RANKING's players by hunt points, the player second.
 		QuestFlow.TapWhenSettled(info + "MenuButton(Clone)#1");
 		Assert.True(Session.RunUntil(() => Session.Shows("RankingListItemNew(Clone)#1/SprBase/LblUserName: クエスター"), 600), QuestFlow.Screen());
 		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.HUNT_RANKING, user));
+		Assert.True(Session.Shows("RankingListItemNew(Clone)#1/SprBase/RequestPoint/LblRequestPoint: 21"), QuestFlow.Screen());
 		Assert.True(Session.Shows("RankingListItemNew(Clone)/SprBase/LblUserName: ライバル"), QuestFlow.Screen());
-		Assert.True(Session.Shows("RankingListItemNew(Clone)/SprBase/RequestPoint/LblRequestPoint: 300"), QuestFlow.Screen());
 		Assert.True(Session.Shows(info + "LblRank: 2"), QuestFlow.Screen());
 
 		// The history: HUNT_HISTORY's hunts of the player.
 		QuestFlow.TapWhenSettled(Panel + "MainHeader(Clone)/BtnLeft");
 		QuestFlow.TapWhenSettled(info + "MenuButton(Clone)#2");
-		Assert.True(Session.RunUntil(() => Session.Shows("SubjagateRequestHistoryItem(Clone)/SprBase/LblQuestName: [491B00]はじめての採取"), 600), QuestFlow.Screen());
+		Assert.True(Session.RunUntil(() => Session.Shows("SubjagateRequestHistoryItem(Clone)/SprBase/LblQuestName: [491B00]森のぷに退治"), 600), QuestFlow.Screen());
 		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.HUNT_HISTORY, user));
-		Assert.True(Session.Shows("LblSubjagateRequestPoint: [491B00]150"), QuestFlow.Screen());
+		Assert.True(Session.Shows("LblSubjagateRequestPoint: [491B00]21"), QuestFlow.Screen());
 	}
 }

@@ -61,5 +61,10 @@ public class DebugSceneTests
 		Assert.True(Session.RunUntil(() => Server.Requests(E_PROTO.NAME_CHANGE).Count == 1, 30));
 		Assert.Equal("ほげ", Server.Requests(E_PROTO.NAME_CHANGE).Cast<S_SEND_NAME_CHANGE_DATA>().Single().NAME);
 		Assert.Equal("ほげ", Users.Open().Find(user.LLID).Name);
+
+		// The buttons past the first 18 are reached by dragging the list's scrollbar.
+		Assert.True(Player.Host.Slide("0", 0.5f));
+		Assert.True(Player.Host.Tap("SET_BIRTHDAY"), TownSession.Screen());
+		Assert.True(Session.RunUntil(() => Users.Open().Find(user.LLID).Birthday == "1981-12-25", 30));
 	}
 }
