@@ -125,9 +125,12 @@ namespace Player
 			return true;
 		}
 
-		/// <summary>Moves the slider at the path to a value (0 to 1), as a drag would, then runs a frame.</summary>
+		/// <summary>Moves the slider at the path to a value (0 to 1), as a drag would, then runs a frame
+		/// (a number names the OnGUI scrollbar of that index, as `labels` lists them).</summary>
 		public static bool Slide(string path, float value)
 		{
+			int bar;
+			if (int.TryParse(path, out bar)) { GUIHost.Drag(bar, value); Frames(1); return GUIHost.Shown.Any(s => s.StartsWith("[scrollbar " + bar + "]")); }
 			GameObject go = Find(path);
 			UISlider slider = go == null ? null : go.GetComponent<UISlider>();
 			if (slider == null) return false;
@@ -156,7 +159,7 @@ namespace Player
 			return lines;
 		}
 
-		/// <summary>A component's class, with a sprite's name or a label's text where it has one.</summary>
+		/// <summary>A component's class, with a sprite's name, a label's text or a web view's page where it has one.</summary>
 		static string Describe(Component c)
 		{
 			var sprite = c as UISprite;
@@ -167,6 +170,9 @@ namespace Player
 			if (label != null && !string.IsNullOrEmpty(label.text)) return "UILabel:" + label.text.Split('\n')[0];
 			var popup = c as UIPopupList;
 			if (popup != null && popup.items.Count > 0) return "UIPopupList:" + string.Join("|", popup.items);
+			var web = c as UniWebView;
+			// A web view: the page it was asked to load, and whether it is shown.
+			if (web != null) return "UniWebView:" + web.url + (web.shown ? " shown" : " hidden");
 			return c.GetType().Name;
 		}
 
