@@ -2,8 +2,8 @@
 // scripts). Part data fills this in; the HTTP side (part net) asks it for each bundle path.
 // A bundle is the engine stand-in's container (UnityEngine.AssetBundle.Build). The tables in it
 // are the game's own classes (MasterData.cs) serialized with BinaryFormatter and encrypted with
-// the 256-bit-block Rijndael cipher under CodeKey / InitializationVector, which the VERSION reply
-// hands to the client.
+// the game's own cipher (CDataCoder: 256-bit-block Rijndael) under CodeKey / InitializationVector,
+// which the VERSION reply hands to the client.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,8 +19,6 @@ namespace GameServer
 {
 	public static partial class AssetBundles
 	{
-		const int KeyLength = 32;				// 256-bit key
-		const int BlockLength = 32;			// 256-bit block, so the IV is 32 bytes too
 		const string KeyFile = "GameServer/MasterDataKey.bin";
 
 		/// <summary>The key the tables are encrypted with (the VERSION reply's CODE_KEY).</summary>
@@ -46,15 +44,15 @@ namespace GameServer
 		{
 			string file = Path.Combine(Users.Folder() ?? ".", KeyFile);
 			byte[] stored = File.Exists(file) ? File.ReadAllBytes(file) : null;
-			if (stored == null || stored.Length != KeyLength + BlockLength)
+			if (stored == null || stored.Length != CDataCoder.KEY_LENGTH + CDataCoder.BLOCK_SIZE)
 			{
-				stored = new byte[KeyLength + BlockLength];
+				stored = new byte[CDataCoder.KEY_LENGTH + CDataCoder.BLOCK_SIZE];
 				using (var random = RandomNumberGenerator.Create()) random.GetBytes(stored);
 				Directory.CreateDirectory(Path.GetDirectoryName(file));
 				File.WriteAllBytes(file, stored);
 			}
-			CodeKey = stored.Take(KeyLength).ToArray();
-			InitializationVector = stored.Skip(KeyLength).ToArray();
+			CodeKey = stored.Take(CDataCoder.KEY_LENGTH).ToArray();
+			InitializationVector = stored.Skip(CDataCoder.KEY_LENGTH).ToArray();
 		}
 
 		/// <summary>The bundle at a path under the asset-bundle URL, or null (404).</summary>
@@ -124,21 +122,13 @@ namespace GameServer
 			return zlib ? Ionic.Zlib.ZlibStream.CompressBuffer(bundle) : bundle;
 		}
 
-		/// <summary>The cipher of the game's CDataCoder: Rijndael, 256-bit block, CBC, PKCS7.</summary>
-		public static byte[] Encrypt(byte[] plain)
-		{
-			using (var rijndael = new RijndaelManaged { BlockSize = BlockLength * 8, KeySize = KeyLength * 8, Mode = CipherMode.CBC, Padding = PaddingMode.PKCS7 })
-			using (ICryptoTransform encryptor = rijndael.CreateEncryptor(CodeKey, InitializationVector))
-				return encryptor.TransformFinalBlock(plain, 0, plain.Length);
-		}
-
-		/// <summary>A table as the client reads it: BinaryFormatter, then the cipher.</summary>
+		/// <summary>A table as the client reads it: BinaryFormatter, then the game's cipher.</summary>
 		public static byte[] Encode(object value)
 		{
 			using (var stream = new MemoryStream())
 			{
 				new BinaryFormatter().Serialize(stream, value);
-				return Encrypt(stream.ToArray());
+				return CDataCoder.RijndaelEncode(stream.ToArray(), CodeKey, InitializationVector);
 			}
 		}
 
