@@ -20,11 +20,7 @@ namespace GameServer
 		static void UpdateEvent(S_SEND_UPDATE_EVENT_DATA request, S_RECV_UPDATE_EVENT_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			if (request.EVENT_PROCESS_PROCESS_ID == null)
 			{
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.LESS_PARAMETER;

@@ -153,11 +153,7 @@ namespace GameServer
 		static void UpdateParty(S_SEND_UPDATE_PARTY_DATA request, S_RECV_UPDATE_PARTY_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			// Only the player's own characters and containers may be put in a party.
 			byte[][] members = { request.UPDATE_PARTY_ALL_CHARACTER_0, request.UPDATE_PARTY_ALL_CHARACTER_1, request.UPDATE_PARTY_ALL_CHARACTER_2 };
 			bool ownCharacters = members.All(m => m.All(id => id == 0 || user.Characters.Any(c => c.Id == id && c.Joined)))
@@ -237,11 +233,7 @@ namespace GameServer
 		static void Lottery(S_SEND_LOTTERY_DATA request, S_RECV_LOTTERY_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			JsonData gacha = Master.Row("FixedGachaData", request.LOT_TYPE);
 			if (!OnSale(gacha, session.Now))
 			{
@@ -373,11 +365,7 @@ namespace GameServer
 		static void ShopCommand(S_SEND_SHOP_COMMAND_DATA request, S_RECV_SHOP_COMMAND_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			var command = (DefsFixEnum.E_FIX_DEFS_SHOP)request.COMMAND_ID;
 			JsonData service = Master.Service(command);
 			int count = Math.Max(1, request.COUNT);
@@ -484,11 +472,7 @@ namespace GameServer
 		static void LimitedShop(S_SEND_LIMITED_SHOP_DATA request, S_RECV_LIMITED_SHOP_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			int id = request.LIMITED_SHOP_ID;
 			JsonData pack = Master.Row("FixedPurchaseLimitedData", id);
 			if (pack == null || ((PackFlags(user, session.Now) >> id) & 1) == 0)
@@ -525,11 +509,7 @@ namespace GameServer
 		static void GetPurchaseId(JSONPack request, S_RECV_GET_PURCHASE_ID_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			reply.IAID = "IA" + random.Next(100000000, int.MaxValue);
 			user.PurchaseIds.Add(reply.IAID);
 		}
@@ -540,9 +520,10 @@ namespace GameServer
 		static void BuyVirtualMoney(S_SEND_BUY_VIRTUAL_MONEY_DATA request, S_RECV_BUY_VIRTUAL_MONEY_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null || !user.PurchaseIds.Remove(request.IAID ?? string.Empty))
+			if (session.Refused(reply)) return;
+			if (!user.PurchaseIds.Remove(request.IAID ?? string.Empty))
 			{
-				reply.PROTO_RESULT = (int)(user == null ? E_PROTO_RESULT.INVALID_USER : E_PROTO_RESULT.INVALID_TRANSACTION);
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_TRANSACTION;
 				return;
 			}
 			JsonData item = Master.Row("FixedPurchaseItemData", request.VIRTUAL_MONEY_ID);
@@ -630,11 +611,7 @@ namespace GameServer
 		static void FriendList(JSONPack request, S_RECV_FRIEND_LIST_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			var rows = new List<KeyValuePair<User, FriendLink>>();
 			foreach (FriendLink link in user.Friends)
 			{
@@ -648,11 +625,7 @@ namespace GameServer
 		static void FriendSearch(S_SEND_FRIEND_SEARCH_DATA request, S_RECV_FRIEND_SEARCH_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			User other = string.IsNullOrEmpty(request.FRIEND_ID) ? null : session.Users.All.FirstOrDefault(u => u.FriendId == request.FRIEND_ID);
 			if (other == null || other == user)
 			{
@@ -667,10 +640,11 @@ namespace GameServer
 		static void FriendCommand(S_SEND_FRIEND_COMMAND_DATA request, S_RECV_FRIEND_COMMAND_DATA reply, Session session)
 		{
 			User user = session.User;
+			if (session.Refused(reply)) return;
 			User other = session.Users.All.FirstOrDefault(u => u.FriendId == request.FRIEND_ID);
-			if (user == null || other == null || other == user)
+			if (other == null || other == user)
 			{
-				reply.PROTO_RESULT = (int)(user == null ? E_PROTO_RESULT.INVALID_USER : E_PROTO_RESULT.INVALID_DATA);
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 				return;
 			}
 			FriendLink mine = user.LinkTo(other.FriendId);
@@ -730,11 +704,7 @@ namespace GameServer
 		static void PresentGet(S_SEND_PRESENT_GET_DATA request, S_RECV_PRESENT_GET_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			List<Present> taken = request.PRESENT_INDEX.Select(slot => user.Presents.FirstOrDefault(p => p.SlotId == slot)).ToList();
 			if (taken.Any(p => p == null))
 			{
@@ -815,11 +785,7 @@ namespace GameServer
 		static void SerialNumber(S_SEND_SERIAL_NUMBER_DATA request, S_RECV_SERIAL_NUMBER_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			SerialCode code = user.SerialCodes.FirstOrDefault(c => c.Code == request.SERIAL);
 			if (code == null || code.Used)
 			{
@@ -846,11 +812,7 @@ namespace GameServer
 		static void Collaboration(JSONPack request, S_RECV_COLLABORATION_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			var collaborations = new List<int>();
 			for (int id = 0; id < Master.Count("FixedCollaborationData"); id++)
 			{

@@ -50,11 +50,7 @@ namespace GameServer
 		static void Mix(S_SEND_MIX_DATA request, S_RECV_MIX_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			OwnPots(user);
 
 			E_PROTO_RESULT result;
@@ -107,11 +103,7 @@ namespace GameServer
 		[Handles(E_PROTO.UPDATE_LOCK)]
 		static void UpdateLock(S_SEND_UPDATE_LOCK_DATA request, S_RECV_UPDATE_LOCK_DATA reply, Session session)
 		{
-			if (session.User == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			Container container = ContainerOf(session.User, request.CONTAINER_ID.ToString());
 			if (container == null) reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_CONTANER_ID;
 			else container.Favorite = request.LOCK_STATE;

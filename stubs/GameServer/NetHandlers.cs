@@ -83,11 +83,7 @@ namespace GameServer
 		static void LogIn(S_SEND_LOG_IN_DATA request, S_RECV_LOG_IN_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			LoggedIn(user, session.Now);
 			user.LastLoginDay = Day(session.Now);
 
@@ -102,16 +98,16 @@ namespace GameServer
 		[Handles(E_PROTO.NAME_CHANGE)]
 		static void NameChange(S_SEND_NAME_CHANGE_DATA request, S_RECV_NAME_CHANGE_DATA reply, Session session)
 		{
-			if (session.User == null) reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-			else if (!NameValid(request.NAME)) reply.PROTO_RESULT = (int)E_PROTO_RESULT.NAME_INVALID;
+			if (session.Refused(reply)) return;
+			if (!NameValid(request.NAME)) reply.PROTO_RESULT = (int)E_PROTO_RESULT.NAME_INVALID;
 			else session.User.Name = request.NAME;
 		}
 
 		[Handles(E_PROTO.SET_BIRTHDAY)]
 		static void SetBirthday(S_SEND_SET_BIRTHDAY_DATA request, S_RECV_SET_BIRTHDAY_DATA reply, Session session)
 		{
-			if (session.User == null) reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-			else if (Age(request.BIRTHDAY, session.Now) <= 0) reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
+			if (session.Refused(reply)) return;
+			if (Age(request.BIRTHDAY, session.Now) <= 0) reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 			else
 			{
 				session.User.Birthday = request.BIRTHDAY;
@@ -124,11 +120,7 @@ namespace GameServer
 		static void SyncPlayer(S_SEND_SYNC_PLAYER_DATA request, S_RECV_SYNC_PLAYER_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			reply.PLAYER_BASE_NAME = user.Name;
 			reply.PLAYER_BASE_RANK = (byte)user.Rank;
 			reply.PLAYER_BASE_EXP = (uint)user.Exp;
@@ -191,11 +183,7 @@ namespace GameServer
 		static void PresentList(JSONPack request, S_RECV_PRESENT_LIST_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			reply.PRESENT_SERVER_TIME = Session.Time(session.Now);
 			reply.PRESENT_TIME = user.Presents.Select(p => p.Time).ToArray();
 			reply.PRESENT_NAME = user.Presents.Select(p => p.Name).ToArray();
@@ -212,11 +200,7 @@ namespace GameServer
 		static void LoginBonus(JSONPack request, S_RECV_LOGIN_BONUS_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			if (user.LastBonusDay == Day(session.Now))
 			{
 				reply.PROTO_RESULT = 7;		// 受け取り済み (CLoginBonus: N_ERR_NO_BONUS_THIS_TIME)

@@ -201,13 +201,6 @@ namespace GameServer
 			}
 		}
 
-		static bool Refused(User user, JSONPack reply)
-		{
-			if (user != null) return false;
-			reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-			return true;
-		}
-
 		//------------------------------------------------------------------
 		// Protocols
 		//------------------------------------------------------------------
@@ -240,7 +233,7 @@ namespace GameServer
 		static void AreaOpen(JSONPack request, S_RECV_AREA_OPEN_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (Refused(user, reply)) return;
+			if (session.Refused(reply)) return;
 			StartProgress(user);
 			List<int> opened = user.Areas.Where(a => a.State == (int)E_FIX_DEFS_AREA_STATE.LOCKED && !user.AnnouncedAreas.Contains(a.Id)).Select(a => a.Id).OrderBy(id => id).ToList();
 			user.AnnouncedAreas.AddRange(opened);
@@ -252,7 +245,7 @@ namespace GameServer
 		static void FriendCandidacy(JSONPack request, S_RECV_FRIEND_CANDIDACY_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (Refused(user, reply)) return;
+			if (session.Refused(reply)) return;
 			List<User> candidates = session.Users.All.Where(u => u != user && u.Name != null)
 				.OrderByDescending(u => u.LoginTime ?? u.EntryTime, StringComparer.Ordinal).Take(CandidateNum).ToList();
 			int count = candidates.Count;
@@ -334,7 +327,7 @@ namespace GameServer
 		static void UpdateBasket(S_SEND_UPDATE_BASKET_DATA request, S_RECV_UPDATE_BASKET_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (Refused(user, reply)) return;
+			if (session.Refused(reply)) return;
 			string[] baskets;
 			reply.PROTO_RESULT = (int)Baskets(user, request.BASKET_CORE_BASKET_ID, request.BASKET_CORE_CONTAINER_ID, out baskets);
 			if (reply.PROTO_RESULT == (int)E_PROTO_RESULT.SUCCESS) user.Baskets = baskets;
@@ -370,7 +363,7 @@ namespace GameServer
 		static void StartQuest(S_SEND_START_QUEST_DATA request, S_RECV_START_QUEST_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (Refused(user, reply)) return;
+			if (session.Refused(reply)) return;
 			StartProgress(user);
 			object quest = Row("FixedQuestData", "CFixedQuestData", request.QUEST_ID);
 			if (quest == null || request.QUEST_ID == 0 || ClearRank(user, request.QUEST_ID) == (int)E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED
@@ -421,7 +414,7 @@ namespace GameServer
 		static void HuntStart(S_SEND_HUNT_START_DATA request, S_RECV_HUNT_START_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (Refused(user, reply)) return;
+			if (session.Refused(reply)) return;
 			object hunt = Row("FixedHuntData", "CFixedHuntData", request.HUNT_REQUEST_ID);
 			if (hunt == null || request.HUNT_REQUEST_ID == 0 || Row("FixedQuestData", "CFixedQuestData", request.QUEST_ID) == null)
 			{
@@ -445,7 +438,7 @@ namespace GameServer
 		static void QuestInterrupt(S_SEND_QUEST_INTERRUPT_DATA request, S_RECV_QUEST_INTERRUPT_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (Refused(user, reply)) return;
+			if (session.Refused(reply)) return;
 			if (user.PlayingQuestId == 0)
 			{
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
@@ -459,7 +452,7 @@ namespace GameServer
 		static void QuestClear(S_SEND_QUEST_CLEAR_DATA request, S_RECV_QUEST_CLEAR_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (Refused(user, reply)) return;
+			if (session.Refused(reply)) return;
 			int questId = user.PlayingQuestId;
 			object quest = Row("FixedQuestData", "CFixedQuestData", questId);
 			if (quest == null || questId == 0 || request.QUEST_CORE_QUEST_ID == null || request.QUEST_CORE_QUEST_ID.Length != 1 || request.QUEST_CORE_QUEST_ID[0] != questId)
@@ -568,7 +561,7 @@ namespace GameServer
 		[Handles(E_PROTO.HUNT_RANKING)]
 		static void HuntRankingList(JSONPack request, S_RECV_HUNT_RANKING_DATA reply, Session session)
 		{
-			if (Refused(session.User, reply)) return;
+			if (session.Refused(reply)) return;
 			List<User> ranking = HuntRanking(session.Users);
 			int[][] parties = ranking.Select(u => u.Hunts.Count > 0 ? u.Hunts[0].Characters : new int[3]).ToArray();
 			reply.NAME = ranking.Select(u => u.Name).ToArray();
@@ -587,7 +580,7 @@ namespace GameServer
 		static void HuntHistory(JSONPack request, S_RECV_HUNT_HISTORY_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (Refused(user, reply)) return;
+			if (session.Refused(reply)) return;
 			HuntRecord[] hunts = Enumerable.Range(0, HistoryNum).Select(i => i < user.Hunts.Count ? user.Hunts[i] : new HuntRecord { Date = string.Empty }).ToArray();
 			reply.QUEST_ID = hunts.Select(h => (ushort)h.QuestId).ToArray();
 			reply.HUNT_POINT = hunts.Select(h => (ushort)h.Point).ToArray();

@@ -17,7 +17,8 @@
 //
 // The first parameter is the request read from the client's JSON (JSONPack where the client sends
 // a plain one), the second the reply to fill (its arrays already empty, not null), the third the
-// request's Session: its User (null when the login id is unknown), Users, Now. The envelope
+// request's Session: its User (null when the login id is unknown: `if (session.Refused(reply))
+// return;` answers INVALID_USER), Users, Now. The envelope
 // (PROTO_RESULT 0, versions, server time, LP...) is filled before the handler runs; set
 // reply.PROTO_RESULT to refuse. A protocol without a handler gets that default reply. The server
 // finds the methods itself: nothing else to register. A protocol may have several handlers (each
@@ -63,6 +64,14 @@ namespace GameServer
 			Users = users;
 			User = user;
 			Now = now;
+		}
+
+		/// <summary>Refuses a request whose login id names no player (INVALID_USER): true then.</summary>
+		public bool Refused(JSONPack reply)
+		{
+			if (User != null) return false;
+			reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
+			return true;
 		}
 
 		/// <summary>The server's time text (as the client reads it: yyyy-MM-dd HH:mm:ss).</summary>

@@ -82,13 +82,6 @@ namespace GameServer
 		/// <summary>The first event command of UPDATE_EDIT (CGameData.CUSTOMER_COMMAND.E_EMPTY).</summary>
 		const int EventCommand = 4;
 
-		static bool Ok(Session session, JSONPack reply)
-		{
-			if (session.User != null) return true;
-			reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-			return false;
-		}
-
 		static T Keep<T>(List<T> list, Func<T, bool> match, Func<T> make)
 		{
 			T found = list.FirstOrDefault(match);
@@ -221,7 +214,7 @@ namespace GameServer
 		[Handles(E_PROTO.UPDATE_EDIT)]
 		static void UpdateEdit(S_SEND_UPDATE_EDIT_DATA request, S_RECV_UPDATE_EDIT_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			User user = session.User;
 			for (int i = 0; request.COMMAND_ID != null && i < request.COMMAND_ID.Length; i++)
 			{
@@ -273,7 +266,7 @@ namespace GameServer
 		[Handles(E_PROTO.REQUEST_DELIVERY)]
 		static void RequestDelivery(S_SEND_REQUEST_DELIVERY_DATA request, S_RECV_REQUEST_DELIVERY_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			User user = session.User;
 			JsonData deliver = Master.Row(request.IS_EVENT ? "FixedEventDeliverData" : "FixedRequestData", request.DELIVER_ID);
 			if (deliver == null)
@@ -321,7 +314,7 @@ namespace GameServer
 		[Handles(E_PROTO.CHALLENGE_ACHIEVEMENT)]
 		static void ChallengeAchievement(S_SEND_CHALLENGE_ACHIEVEMENT_DATA request, S_RECV_CHALLENGE_ACHIEVEMENT_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			User user = session.User;
 			JsonData challenge = request.CHALLENGE_ID > 0 ? Master.Row("FixedChallengeData", request.CHALLENGE_ID) : null;
 			TownChallenge record = user.Challenges.FirstOrDefault(c => c.Id == request.CHALLENGE_ID);
@@ -356,7 +349,7 @@ namespace GameServer
 		[Handles(E_PROTO.ADD_CONTAINER)]
 		static void AddContainer(S_SEND_ADD_CONTAINER_DATA request, S_RECV_ADD_CONTAINER_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			AddContainers(session.User, request, session.Now);
 		}
 
@@ -398,7 +391,7 @@ namespace GameServer
 		[Handles(E_PROTO.CHECK_EVENTREQUEST)]
 		static void CheckEventRequest(JSONPack request, S_RECV_CHECK_EVENTREQUEST_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			User user = session.User;
 			var ids = new List<int>();
 			var links = new List<int>();
@@ -430,7 +423,7 @@ namespace GameServer
 		[Handles(E_PROTO.HUNT_FREE_CHECK)]
 		static void HuntFreeCheck(S_SEND_HUNT_FREE_CHECK_DATA request, S_RECV_HUNT_FREE_CHECK_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			JsonData hunt = request.HUNT_REQUEST_ID > 0 ? Master.Row("FixedHuntData", request.HUNT_REQUEST_ID) : null;
 			if (hunt == null)
 			{
@@ -484,7 +477,7 @@ namespace GameServer
 		[Handles(E_PROTO.TIFANA_STORE)]
 		static void TifanaStore(S_SEND_TIFANA_STORE_DATA request, S_RECV_TIFANA_STORE_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			User user = session.User;
 			int store = request.STORE_TYPE;
 			string[] sent = request.CONTAINER_ID_PAY ?? new string[0];
