@@ -119,6 +119,13 @@ namespace GameServer
 			return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out time) ? time : otherwise;
 		}
 
+		/// <summary>The day-of-week bit of the day limits (dayLimit and the like: Monday 2 ... Saturday
+		/// 64, Sunday 128, as CMMQuestScene builds it).</summary>
+		public static int DayBit(DateTime time)
+		{
+			return time.DayOfWeek == DayOfWeek.Sunday ? 128 : 1 << (int)time.DayOfWeek;
+		}
+
 		/// <summary>The name of a reward category (CGameData.REWARD_CATEGORY) by its number.</summary>
 		public static string Reward(int category)
 		{

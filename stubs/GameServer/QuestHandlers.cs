@@ -303,7 +303,7 @@ namespace GameServer
 		static void StartCampaign(JSONPack request, S_RECV_START_CAMPAIGN_DATA reply, Session session)
 		{
 			Array banners = Rows("FixedBannerData", "CFixedBannerData");
-			int day = session.Now.DayOfWeek == DayOfWeek.Sunday ? 1 << 7 : 1 << (int)session.Now.DayOfWeek;
+			int day = Master.DayBit(session.Now);
 			var live = new List<int>();
 			for (int id = 0; id < banners.Length; id++)
 			{

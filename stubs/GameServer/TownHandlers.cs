@@ -111,12 +111,6 @@ namespace GameServer
 			return Master.Time(Master.Text(row, start), DateTime.MaxValue) <= now && now < Master.Time(Master.Text(row, end), DateTime.MinValue);
 		}
 
-		/// <summary>Day-of-week bit of the stores' day limits (Monday 2 ... Saturday 64, Sunday 128).</summary>
-		static int DayBit(DateTime time)
-		{
-			return time.DayOfWeek == DayOfWeek.Sunday ? 128 : 1 << (int)time.DayOfWeek;
-		}
-
 		/// <summary>Containers the client made (a request's CONTAINER_CORE_* arrays: a reward's, or the
 		/// protocol test screen's), given ids of the player's.</summary>
 		static string[] AddContainers(User user, JSONPack request, DateTime now)
@@ -200,7 +194,7 @@ namespace GameServer
 			{
 				JsonData banner = Master.Row("FixedBannerData", id);
 				if (banner == null || !InTerm(banner, "startTime", "endTime", session.Now)) continue;
-				if (banner.Keys.Contains("dayLimit") && (Master.Int(banner, "dayLimit") & DayBit(session.Now)) == 0) continue;
+				if (banner.Keys.Contains("dayLimit") && (Master.Int(banner, "dayLimit") & Master.DayBit(session.Now)) == 0) continue;
 				banners.Add(id);
 			}
 			reply.TOP_BANNER = banners.ToArray();
@@ -451,7 +445,7 @@ namespace GameServer
 		{
 			switch (store)
 			{
-			case 0: return (Master.Int(row, "displayDayLimit") & DayBit(now)) != 0 && InTerm(row, "displayStartTime", "displayEndTime", now);
+			case 0: return (Master.Int(row, "displayDayLimit") & Master.DayBit(now)) != 0 && InTerm(row, "displayStartTime", "displayEndTime", now);
 			case 3: return InTerm(row, "displayStartTime", "displayEndTime", now);
 			default: return InTerm(row, "startTime", "endTime", now);
 			}
@@ -459,7 +453,7 @@ namespace GameServer
 
 		static bool OnSale(JsonData row, DateTime now)
 		{
-			return (Master.Int(row, "discountDayLimit") & DayBit(now)) != 0 && InTerm(row, "discountStartTime", "discountEndTime", now);
+			return (Master.Int(row, "discountDayLimit") & Master.DayBit(now)) != 0 && InTerm(row, "discountStartTime", "discountEndTime", now);
 		}
 
 		/// <summary>Purchases still allowed in the listing (times limit less those bought since it began); int.MaxValue without a limit.</summary>
