@@ -500,15 +500,7 @@ namespace GameServer
 
 			reply.LIMITED_SHOP_FLAG = PackFlags(user, session.Now);
 			reply.CONTAINER_CAPACITY = (ushort)user.ContainerCapacity;
-			reply.PRESENT_SERVER_TIME = Session.Time(session.Now);
-			reply.PRESENT_TIME = user.Presents.Select(p => p.Time).ToArray();
-			reply.PRESENT_NAME = user.Presents.Select(p => p.Name).ToArray();
-			reply.PRESENT_TYPE = user.Presents.Select(p => (byte)p.Type).ToArray();
-			reply.PRESENT_SLOT_ID = user.Presents.Select(p => (uint)p.SlotId).ToArray();
-			reply.PRESENT_PARAM0 = user.Presents.Select(p => (ushort)p.Param0).ToArray();
-			reply.PRESENT_AMOUNT = user.Presents.Select(p => (uint)p.Amount).ToArray();
-			reply.PRESENT_TABLE_ID = user.Presents.Select(p => p.TableId).ToArray();
-			reply.PRESENT_COMMENT = user.Presents.Select(p => p.Comment).ToArray();
+			NetHandlers.SetPresents(reply, user, session.Now);
 			reply.PROTO_PRESENT = user.Presents.Count;
 		}
 
@@ -742,19 +734,7 @@ namespace GameServer
 			reply.SUPPLY_GAME_MONEY = user.GameMoney;
 			reply.SUPPLY_VIRTUAL_MONEY = user.VirtualMoney;
 			reply.SUPPLY_GACHA_POINT = user.GachaPoint;
-			reply.CONTAINER_CORE_CONTAINER_ID = containers.Select(c => c.Id).ToArray();
-			reply.CONTAINER_CORE_ITEM_ID = containers.Select(c => (ushort)c.ItemId).ToArray();
-			reply.CONTAINER_CORE_LEVEL = containers.Select(c => (byte)c.Level).ToArray();
-			reply.CONTAINER_CORE_EXPERIENCE = containers.Select(c => (uint)c.Experience).ToArray();
-			reply.CONTAINER_CORE_LIMIT_BREAK = containers.Select(c => (byte)c.LimitBreak).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_0 = containers.Select(c => (ushort)c.Properties[0]).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_1 = containers.Select(c => (ushort)c.Properties[1]).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_2 = containers.Select(c => (ushort)c.Properties[2]).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_3 = containers.Select(c => (ushort)c.Properties[3]).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_4 = containers.Select(c => (ushort)c.Properties[4]).ToArray();
-			reply.CONTAINER_CORE_ACQUIRED = containers.Select(c => c.Acquired).ToArray();
-			reply.CONTAINER_CORE_FAVORITE_FLAG = containers.Select(c => (byte)0).ToArray();
-			reply.CONTAINER_CORE_COSTUME_ID = containers.Select(c => (byte)c.CostumeId).ToArray();
+			NetHandlers.SetContainers(reply, containers);
 			reply.PROTO_PRESENT = user.Presents.Count;
 		}
 	}

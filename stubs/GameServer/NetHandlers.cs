@@ -4,6 +4,7 @@
 // present box). Plain: the player's record
 // (Store.cs) in, the client's reply out, no game rules beyond what lets the client go on.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace GameServer
@@ -145,19 +146,7 @@ namespace GameServer
 			reply.PARTY_CORE_ACCESSORY_1 = user.Parties.Select(p => p.Accessories[1]).ToArray();
 			reply.PARTY_CORE_ACCESSORY_2 = user.Parties.Select(p => p.Accessories[2]).ToArray();
 
-			reply.CONTAINER_CORE_CONTAINER_ID = user.Containers.Select(c => c.Id).ToArray();
-			reply.CONTAINER_CORE_ITEM_ID = user.Containers.Select(c => (ushort)c.ItemId).ToArray();
-			reply.CONTAINER_CORE_LEVEL = user.Containers.Select(c => (byte)c.Level).ToArray();
-			reply.CONTAINER_CORE_EXPERIENCE = user.Containers.Select(c => (uint)c.Experience).ToArray();
-			reply.CONTAINER_CORE_LIMIT_BREAK = user.Containers.Select(c => (byte)c.LimitBreak).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_0 = user.Containers.Select(c => (ushort)c.Properties[0]).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_1 = user.Containers.Select(c => (ushort)c.Properties[1]).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_2 = user.Containers.Select(c => (ushort)c.Properties[2]).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_3 = user.Containers.Select(c => (ushort)c.Properties[3]).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_4 = user.Containers.Select(c => (ushort)c.Properties[4]).ToArray();
-			reply.CONTAINER_CORE_ACQUIRED = user.Containers.Select(c => c.Acquired).ToArray();
-			reply.CONTAINER_CORE_FAVORITE_FLAG = user.Containers.Select(c => (byte)(c.Favorite ? 1 : 0)).ToArray();
-			reply.CONTAINER_CORE_COSTUME_ID = user.Containers.Select(c => (byte)c.CostumeId).ToArray();
+			SetContainers(reply, user.Containers);
 
 			reply.CHARACTER_CORE_CHARACTER_ID = user.Characters.Select(c => (byte)c.Id).ToArray();
 			reply.CHARACTER_CORE_LEVEL = user.Characters.Select(c => (byte)c.Level).ToArray();
@@ -184,15 +173,52 @@ namespace GameServer
 		{
 			User user = session.User;
 			if (session.Refused(reply)) return;
-			reply.PRESENT_SERVER_TIME = Session.Time(session.Now);
-			reply.PRESENT_TIME = user.Presents.Select(p => p.Time).ToArray();
-			reply.PRESENT_NAME = user.Presents.Select(p => p.Name).ToArray();
-			reply.PRESENT_TYPE = user.Presents.Select(p => (byte)p.Type).ToArray();
-			reply.PRESENT_SLOT_ID = user.Presents.Select(p => (uint)p.SlotId).ToArray();
-			reply.PRESENT_PARAM0 = user.Presents.Select(p => (ushort)p.Param0).ToArray();
-			reply.PRESENT_AMOUNT = user.Presents.Select(p => (uint)p.Amount).ToArray();
-			reply.PRESENT_TABLE_ID = user.Presents.Select(p => p.TableId).ToArray();
-			reply.PRESENT_COMMENT = user.Presents.Select(p => p.Comment).ToArray();
+			SetPresents(reply, user, session.Now);
+		}
+
+		/// <summary>Sets a reply's fields by name: the replies of several protocols hold the same
+		/// blocks, each in a class of its own.</summary>
+		static void Set(JSONPack reply, string prefix, Dictionary<string, object> fields)
+		{
+			foreach (KeyValuePair<string, object> field in fields) reply.GetType().GetField(prefix + field.Key).SetValue(reply, field.Value);
+		}
+
+		/// <summary>The present box as a reply's PRESENT_* fields (PRESENT_LIST, LIMITED_SHOP).</summary>
+		internal static void SetPresents(JSONPack reply, User user, DateTime now)
+		{
+			Set(reply, "PRESENT_", new Dictionary<string, object>
+			{
+				{ "SERVER_TIME", Session.Time(now) },
+				{ "TIME", user.Presents.Select(p => p.Time).ToArray() },
+				{ "NAME", user.Presents.Select(p => p.Name).ToArray() },
+				{ "TYPE", user.Presents.Select(p => (byte)p.Type).ToArray() },
+				{ "SLOT_ID", user.Presents.Select(p => (uint)p.SlotId).ToArray() },
+				{ "PARAM0", user.Presents.Select(p => (ushort)p.Param0).ToArray() },
+				{ "AMOUNT", user.Presents.Select(p => (uint)p.Amount).ToArray() },
+				{ "TABLE_ID", user.Presents.Select(p => p.TableId).ToArray() },
+				{ "COMMENT", user.Presents.Select(p => p.Comment).ToArray() },
+			});
+		}
+
+		/// <summary>Containers as a reply's CONTAINER_CORE_* fields (SYNC_PLAYER, PRESENT_GET).</summary>
+		internal static void SetContainers(JSONPack reply, List<Container> containers)
+		{
+			Set(reply, "CONTAINER_CORE_", new Dictionary<string, object>
+			{
+				{ "CONTAINER_ID", containers.Select(c => c.Id).ToArray() },
+				{ "ITEM_ID", containers.Select(c => (ushort)c.ItemId).ToArray() },
+				{ "LEVEL", containers.Select(c => (byte)c.Level).ToArray() },
+				{ "EXPERIENCE", containers.Select(c => (uint)c.Experience).ToArray() },
+				{ "LIMIT_BREAK", containers.Select(c => (byte)c.LimitBreak).ToArray() },
+				{ "PROPERTY_0", containers.Select(c => (ushort)c.Properties[0]).ToArray() },
+				{ "PROPERTY_1", containers.Select(c => (ushort)c.Properties[1]).ToArray() },
+				{ "PROPERTY_2", containers.Select(c => (ushort)c.Properties[2]).ToArray() },
+				{ "PROPERTY_3", containers.Select(c => (ushort)c.Properties[3]).ToArray() },
+				{ "PROPERTY_4", containers.Select(c => (ushort)c.Properties[4]).ToArray() },
+				{ "ACQUIRED", containers.Select(c => c.Acquired).ToArray() },
+				{ "FAVORITE_FLAG", containers.Select(c => (byte)(c.Favorite ? 1 : 0)).ToArray() },
+				{ "COSTUME_ID", containers.Select(c => (byte)c.CostumeId).ToArray() },
+			});
 		}
 
 		/// <summary>Today's login bonus, once a day: the day of the cycle (0 first).</summary>
