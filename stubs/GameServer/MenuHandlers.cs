@@ -79,7 +79,8 @@ namespace GameServer
 		}
 	}
 
-	/// <summary>Reading the master data's rows.</summary>
+	/// <summary>Reading the master data's rows (every part's handlers): a row the table leaves blank
+	/// is null, and a field the row leaves out reads as 0, an empty text or array.</summary>
 	static class Master
 	{
 		public static JsonData Row(string table, int id)
@@ -93,25 +94,19 @@ namespace GameServer
 			return MasterData.Table(table).Count;
 		}
 
-		public static int Int(JsonData row, string field)
+		/// <summary>A field as a value of the type (MasterData.Build: an enum by name or number).</summary>
+		public static object Field(Type type, JsonData row, string field)
 		{
-			return row != null && row.Keys.Contains(field) ? (int)MasterData.Build(typeof(int), row[field], null) : 0;
+			return MasterData.Build(type, row != null && row.Keys.Contains(field) ? row[field] : null, null);
 		}
 
-		public static string Text(JsonData row, string field)
-		{
-			return row != null && row.Keys.Contains(field) ? (string)MasterData.Build(typeof(string), row[field], null) : string.Empty;
-		}
+		public static int Int(JsonData row, string field) { return (int)Field(typeof(int), row, field); }
 
-		public static int[] Ints(JsonData row, string field)
-		{
-			return row != null && row.Keys.Contains(field) ? (int[])MasterData.Build(typeof(int[]), row[field], null) : new int[0];
-		}
+		public static string Text(JsonData row, string field) { return (string)Field(typeof(string), row, field); }
 
-		public static T Enum<T>(JsonData row, string field)
-		{
-			return (T)MasterData.Build(typeof(T), row != null && row.Keys.Contains(field) ? row[field] : null, null);
-		}
+		public static int[] Ints(JsonData row, string field) { return (int[])Field(typeof(int[]), row, field); }
+
+		public static T Enum<T>(JsonData row, string field) { return (T)Field(typeof(T), row, field); }
 
 		public static DateTime Time(string text, DateTime otherwise)
 		{
@@ -138,7 +133,8 @@ namespace GameServer
 			return Row("FixedPurchaseServiceData", (int)id);
 		}
 
-		public static int Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID id, int otherwise)
+		/// <summary>A parameter's intValue (FixedParameterData); otherwise where the table has no row.</summary>
+		public static int Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID id, int otherwise = 0)
 		{
 			JsonData row = Row("FixedParameterData", (int)id);
 			return row == null ? otherwise : Int(row, "intValue");

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LitJson;
 using UnityEngine;
+using static GameServer.Master;
 
 namespace GameServer
 {
@@ -138,7 +139,7 @@ namespace GameServer
 			if (request.MIX_ALL_RECIPE_ID <= 0 || recipe == null || Int(recipe, "itemID") <= 0) return E_PROTO_RESULT.INVALID_RECIPE_ID;
 			if (BookState(user, Int(recipe, "bookID")) != DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.UNLOCKED) return E_PROTO_RESULT.INVALID_RECIPE_ID;
 			int num = request.MIX_ALL_CREATE_NUM;
-			if (num < 1 || Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MIX_NUMMAX) < num) return E_PROTO_RESULT.INVALID_MIX_NUM;
+			if (num < 1 || Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MIX_NUMMAX) < num) return E_PROTO_RESULT.INVALID_MIX_NUM;
 
 			List<Container> materials = Materials(user, request.MIX_ALL_MATERIAL_ID);
 			if (materials == null) return E_PROTO_RESULT.INVALID_MIX_MATERIAL;
@@ -169,7 +170,7 @@ namespace GameServer
 			user.GameMoney -= price;
 			foreach (Container material in materials) user.Containers.Remove(material);
 			pot.State = (int)DefsFixEnum.E_FIX_DEFS_MIX_STATE.OCCUPIED;
-			pot.Kind = Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.POT_TIME);
+			pot.Kind = Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.POT_TIME);
 			pot.RecipeId = request.MIX_ALL_RECIPE_ID;
 			pot.StartTime = Session.Time(now);
 			pot.Quality = Quality(request.MIX_ALL_RECIPE_ID, Int(recipe, "itemID"), materials, properties);
@@ -243,8 +244,8 @@ namespace GameServer
 				return E_PROTO_RESULT.INVALID_MIX_MATERIAL;
 
 			int limitBreaks = materials.Count(m => m.ItemId == LimitBreakItemId);
-			long price = (long)(baseContainer.Level + 1) * Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.POWERUP_REQUIRED_MONEY) * (materials.Count - limitBreaks)
-				+ (long)Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LVMAX_UP_MONEY) * limitBreaks;
+			long price = (long)(baseContainer.Level + 1) * Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.POWERUP_REQUIRED_MONEY) * (materials.Count - limitBreaks)
+				+ (long)Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LVMAX_UP_MONEY) * limitBreaks;
 			if (user.GameMoney < price) return E_PROTO_RESULT.SHORT_GAME_MONEY;
 
 			int maxLevel = MaxLevel(baseContainer);
@@ -256,8 +257,8 @@ namespace GameServer
 			if (0 < limitBreaks)
 			{
 				JsonData rank = Row("FixedItemRankData", Int(baseItem, "rank"));
-				if (Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LVMAX_UP_NUM) <= baseContainer.LimitBreak
-					|| 99 < Int(rank, "maxLevel") + (baseContainer.LimitBreak + 1) * Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LVMAX_UP_PARAM))
+				if (Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LVMAX_UP_NUM) <= baseContainer.LimitBreak
+					|| 99 < Int(rank, "maxLevel") + (baseContainer.LimitBreak + 1) * Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LVMAX_UP_PARAM))
 					return E_PROTO_RESULT.LIMIT_BREAK_FAILURE;
 				baseContainer.LimitBreak++;
 			}
@@ -272,7 +273,7 @@ namespace GameServer
 			if (bonus)
 				for (int i = 0; i < baseContainer.Properties.Length; i++)
 					baseContainer.Properties[i] = request.MIX_ALL_PROPERTY_ID != null && i < request.MIX_ALL_PROPERTY_ID.Length ? request.MIX_ALL_PROPERTY_ID[i] : 0;
-			int costumeItem = Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.COSTUME_INHERITANCE_ITEM_ID);
+			int costumeItem = Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.COSTUME_INHERITANCE_ITEM_ID);
 			if (materials.Count(m => m.ItemId == costumeItem) == 1)
 			{
 				Container costume = materials.FirstOrDefault(m => m.CostumeId > 0 && Category(Item(m.ItemId)) == Const(ItemCategory, "PROTECTOR")
@@ -328,7 +329,7 @@ namespace GameServer
 			int expProperty = PropertySum(material.Properties, "EXPPLUS");
 			float propertyBonus = 1.0f + expProperty / 100f;
 			int tmpExp = Int(item, "experience");
-			float expRate = Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.POWERUP_GAINED_EXP) / 100f;
+			float expRate = Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.POWERUP_GAINED_EXP) / 100f;
 			int category = Category(item);
 			if (1 <= (int)category && (int)category <= 3)
 			{
@@ -398,7 +399,7 @@ namespace GameServer
 				itemPrice = price + level * price / 10.0;
 			else
 				itemPrice = price * (60 < level ? 1.0 + (level - 60) / 20.0 : level == 60 ? 1.0 : 1.0 - (60 - level) / 100.0);
-			float sellRate = Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.SELL_PRICE) / 100.0f;
+			float sellRate = Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.SELL_PRICE) / 100.0f;
 			return (uint)Math.Floor(itemPrice * (rate / 100.0 + 1.0) * sellRate);
 		}
 
@@ -432,7 +433,7 @@ namespace GameServer
 		/// <summary>A player's first mix request gives it the default count of vacant pots.</summary>
 		static void OwnPots(User user)
 		{
-			int pots = Math.Min(Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.DEFAULT_POT_NUM), Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MIXPOT_MAX));
+			int pots = Math.Min(Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.DEFAULT_POT_NUM), Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MIXPOT_MAX));
 			for (int id = user.Pots.Count; id < pots; id++) user.Pots.Add(new Pot { Id = id });
 		}
 
@@ -482,7 +483,7 @@ namespace GameServer
 			JsonData item = Item(container.ItemId);
 			int rankMax = Int(Row("FixedItemRankData", Int(item, "rank")), "maxLevel");
 			if (rankMax <= 0 || GrowthExp(rankMax - 1, item) == 0) return 0;
-			return rankMax + Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LVMAX_UP_PARAM) * container.LimitBreak;
+			return rankMax + Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LVMAX_UP_PARAM) * container.LimitBreak;
 		}
 
 		static int GrowthExp(int level, JsonData item)
@@ -532,60 +533,28 @@ namespace GameServer
 			return row["arrayEffect"][index];
 		}
 
-		static int Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID id)
-		{
-			return Int(Row("FixedParameterData", (int)id), "intValue");
-		}
-
 		//------------------------------------------------------------------
-		// 行の読み方(書かれていない値は0)
+		// 行の読み方(Master: 書かれていない値は0)
 
-		static JsonData Row(string table, int id)
+		static int IntAt(JsonData row, string name, int index)
 		{
-			JsonData rows = MasterData.Table(table).Rows;
-			return 0 <= id && id < rows.Count ? rows[id] : null;
-		}
-
-		static JsonData Field(JsonData row, string name)
-		{
-			return row != null && row.IsObject && row.Keys.Contains(name) ? row[name] : null;
-		}
-
-		static int Number(JsonData value)
-		{
-			if (value == null) return 0;
-			if (value.IsInt) return (int)value;
-			if (value.IsLong) return (int)(long)value;
-			if (value.IsDouble) return (int)(double)value;
-			if (value.IsBoolean) return (bool)value ? 1 : 0;
-			return 0;
-		}
-
-		static int Int(JsonData row, string name) { return Number(Field(row, name)); }
-
-		static JsonData At(JsonData row, string name, int index)
-		{
-			JsonData array = Field(row, name);
-			return array != null && array.IsArray && index < array.Count ? array[index] : null;
-		}
-
-		static int IntAt(JsonData row, string name, int index) { return Number(At(row, name, index)); }
-
-		/// <summary>An enum value written by name (of the game's enum) or by number.</summary>
-		static int EnumName(JsonData value, string enumType)
-		{
-			if (value == null || !value.IsString) return Number(value);
-			return Convert.ToInt32(Enum.Parse(MasterData.GameType(enumType), (string)value));
+			int[] values = Ints(row, name);
+			return index < values.Length ? values[index] : 0;
 		}
 
 		/// <summary>A member of the game's enum.</summary>
 		static int Const(string enumType, string member)
 		{
-			return Convert.ToInt32(Enum.Parse(MasterData.GameType(enumType), member));
+			return Convert.ToInt32(System.Enum.Parse(MasterData.GameType(enumType), member));
 		}
 
-		static int EnumValue(JsonData row, string name, string enumType) { return EnumName(Field(row, name), enumType); }
+		/// <summary>An enum value written by name (of the game's enum) or by number.</summary>
+		static int EnumValue(JsonData row, string name, string enumType) { return Convert.ToInt32(Field(MasterData.GameType(enumType), row, name)); }
 
-		static int EnumAt(JsonData row, string name, int index, string enumType) { return EnumName(At(row, name, index), enumType); }
+		static int EnumAt(JsonData row, string name, int index, string enumType)
+		{
+			Array values = (Array)Field(MasterData.GameType(enumType).MakeArrayType(), row, name);
+			return index < values.Length ? Convert.ToInt32(values.GetValue(index)) : 0;
+		}
 	}
 }

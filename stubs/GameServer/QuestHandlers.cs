@@ -16,14 +16,16 @@
 //                      CPostQuest.Apply does; a hunt's clear is recorded with its hunt points;
 //   QUEST_INTERRUPT    the baskets used up on a failed or given-up quest;
 //   HUNT_HISTORY       the player's last five hunts;  HUNT_RANKING  the players by hunt points.
-// The master data is read as the game's own row classes (MasterData.Rows), by member name.
+// The master data is read by Master (the rows' JSON, by field name).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using LitJson;
 using static DefsFixEnum;
+using static GameServer.Master;
 
 namespace GameServer
 {
@@ -92,42 +94,22 @@ namespace GameServer
 		// Master data
 		//------------------------------------------------------------------
 
-		static Array Rows(string table, string rowType)
+		/// <summary>An ID within the table (a blank row too: it reads as a row of zeros).</summary>
+		static bool InTable(string table, int id)
 		{
-			Type type = MasterData.GameType(rowType);
-			return type == null ? Array.CreateInstance(typeof(object), 0) : MasterData.Rows(table, type);
+			return id >= 0 && id < Count(table);
 		}
 
-		static object Row(string table, string rowType, int id)
+		static int Unlock(JsonData row)
 		{
-			Array rows = Rows(table, rowType);
-			return id >= 0 && id < rows.Length ? rows.GetValue(id) : null;
+			return (int)Enum<CGameData.UNLOCK_CONDITION>(row, "unlockCondition");
 		}
 
-		static object Value(object row, string name)
-		{
-			if (row == null) return null;
-			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-			FieldInfo field = row.GetType().GetField(name, flags);
-			if (field != null) return field.GetValue(row);
-			PropertyInfo property = row.GetType().GetProperty(name, flags);
-			return property == null ? null : property.GetValue(row, null);
-		}
-
-		static int Int(object row, string name)
-		{
-			object value = Value(row, name);
-			return value == null ? 0 : Convert.ToInt32(value);
-		}
-
-		static int Parameter(E_FIX_DEFS_ADJUST_PARAM_ID id)
-		{
-			return Int(Row("FixedParameterData", "CFixedParameterData", (int)id), "intValue");
-		}
-
+		/// <summary>A growth curve as the game's row holds it (CFixedGrowthCurveData.NUM_LEVEL entries,
+		/// zeros past the table's).</summary>
 		static int[] Curve(E_FIX_DEFS_GROWTHCURVE_ID id)
 		{
-			return Value(Row("FixedGrowthCurveData", "CFixedGrowthCurveData", (int)id), "arrayExperience") as int[] ?? new int[0];
+			return ((CFixedGrowthCurveData)MasterData.Build(typeof(CFixedGrowthCurveData), Row("FixedGrowthCurveData", (int)id), null)).arrayExperience;
 		}
 
 		//------------------------------------------------------------------
@@ -135,9 +117,9 @@ namespace GameServer
 		//------------------------------------------------------------------
 
 		/// <summary>A row of the quest table that is a quest (the table's unused IDs have no area).</summary>
-		static bool IsQuest(object row)
+		static bool IsQuest(JsonData row)
 		{
-			return row != null && Int(row, "areaID") != 0;
+			return row != null && Int(row, "_areaID") != 0;
 		}
 
 		static QuestRecord Quest(User user, int id)
@@ -172,13 +154,11 @@ namespace GameServer
 		{
 			if (user.ProgressStarted) return;
 			user.ProgressStarted = true;
-			Array quests = Rows("FixedQuestData", "CFixedQuestData");
-			for (int id = 1; id < quests.Length; id++)
-				if (IsQuest(quests.GetValue(id)) && Int(quests.GetValue(id), "unlockCondition") == UnlockNone)
+			for (int id = 1; id < Count("FixedQuestData"); id++)
+				if (IsQuest(Row("FixedQuestData", id)) && Int(Row("FixedQuestData", id), "_unlockCondition") == UnlockNone)
 					Quest(user, id).ClearRank = (int)E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED;
-			Array areas = Rows("FixedAreaData", "CFixedAreaData");
-			for (int id = 1; id < areas.Length; id++)
-				if (id == 1 || (areas.GetValue(id) != null && Int(areas.GetValue(id), "unlockCondition") == UnlockNone))
+			for (int id = 1; id < Count("FixedAreaData"); id++)
+				if (id == 1 || Unlock(Row("FixedAreaData", id)) == UnlockNone)
 					SetState(user.Areas, id, (int)E_FIX_DEFS_AREA_STATE.UNLOCKED);
 			SetState(user.Worlds, 1, (int)E_FIX_DEFS_WORLD_STATE.UNLOCKED);
 		}
@@ -186,14 +166,13 @@ namespace GameServer
 		/// <summary>Quests whose unlock condition is now met (CGameData.UnlockQuest).</summary>
 		static void UnlockQuests(User user)
 		{
-			Array quests = Rows("FixedQuestData", "CFixedQuestData");
-			for (int id = 1; id < quests.Length; id++)
+			for (int id = 1; id < Count("FixedQuestData"); id++)
 			{
-				object row = quests.GetValue(id);
+				JsonData row = Row("FixedQuestData", id);
 				if (!IsQuest(row) || ClearRank(user, id) != (int)E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED) continue;
-				int condition = Int(row, "unlockCondition");
-				bool met = condition == UnlockQuest ? ClearRank(user, Int(row, "unlockConditionTargetID")) >= (int)E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED
-					: condition == UnlockRank && user.Rank >= Int(row, "unlockConditionTargetNumber");
+				int condition = Int(row, "_unlockCondition");
+				bool met = condition == UnlockQuest ? ClearRank(user, Int(row, "_unlockConditionTargetID")) >= (int)E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED
+					: condition == UnlockRank && user.Rank >= Int(row, "_unlockConditionTargetNumber");
 				if (!met) continue;
 				QuestRecord record = Quest(user, id);
 				record.ClearRank = (int)E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED;
@@ -302,16 +281,15 @@ namespace GameServer
 		[Handles(E_PROTO.START_CAMPAIGN)]
 		static void StartCampaign(JSONPack request, S_RECV_START_CAMPAIGN_DATA reply, Session session)
 		{
-			Array banners = Rows("FixedBannerData", "CFixedBannerData");
-			int day = Master.DayBit(session.Now);
+			int day = DayBit(session.Now);
 			var live = new List<int>();
-			for (int id = 0; id < banners.Length; id++)
+			for (int id = 0; id < Count("FixedBannerData"); id++)
 			{
-				object banner = banners.GetValue(id);
-				int link = Int(banner, "linkCategory");
+				JsonData banner = Row("FixedBannerData", id);
+				int link = (int)Enum<CFixedBannerData.LINK_CATEGORY>(banner, "linkCategory");
 				if (banner == null || (link != LinkArea && link != LinkWorld)) continue;
 				DateTime start, end;
-				if (!Time((string)Value(banner, "startTime"), out start) || !Time((string)Value(banner, "endTime"), out end)) continue;
+				if (!Time(Text(banner, "startTime"), out start) || !Time(Text(banner, "endTime"), out end)) continue;
 				if (session.Now < start || end < session.Now || (Int(banner, "dayLimit") & day) == 0) continue;
 				live.Add(id);
 			}
@@ -365,16 +343,16 @@ namespace GameServer
 			User user = session.User;
 			if (session.Refused(reply)) return;
 			StartProgress(user);
-			object quest = Row("FixedQuestData", "CFixedQuestData", request.QUEST_ID);
+			JsonData quest = Row("FixedQuestData", request.QUEST_ID);
 			if (quest == null || request.QUEST_ID == 0 || ClearRank(user, request.QUEST_ID) == (int)E_FIX_DEFS_QUEST_CLEAR_RANK.LOCKED
-				|| AreaState(user, Int(quest, "areaID")) == (int)E_FIX_DEFS_AREA_STATE.HIDDEN)
+				|| AreaState(user, Int(quest, "_areaID")) == (int)E_FIX_DEFS_AREA_STATE.HIDDEN)
 			{
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 				return;
 			}
 			if (user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] >= TutorialCountEnd)
 			{
-				int cost = Int(quest, "lpCost") + (request.IS_REVERSE ? Parameter((E_FIX_DEFS_ADJUST_PARAM_ID)61) : 0);
+				int cost = Int(quest, "_lpCost") + (request.IS_REVERSE ? Parameter((E_FIX_DEFS_ADJUST_PARAM_ID)61) : 0);
 				if (user.LP < cost)
 				{
 					reply.PROTO_RESULT = ShortLP;
@@ -415,8 +393,8 @@ namespace GameServer
 		{
 			User user = session.User;
 			if (session.Refused(reply)) return;
-			object hunt = Row("FixedHuntData", "CFixedHuntData", request.HUNT_REQUEST_ID);
-			if (hunt == null || request.HUNT_REQUEST_ID == 0 || Row("FixedQuestData", "CFixedQuestData", request.QUEST_ID) == null)
+			JsonData hunt = Row("FixedHuntData", request.HUNT_REQUEST_ID);
+			if (!InTable("FixedHuntData", request.HUNT_REQUEST_ID) || request.HUNT_REQUEST_ID == 0 || !InTable("FixedQuestData", request.QUEST_ID))
 			{
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 				return;
@@ -454,8 +432,8 @@ namespace GameServer
 			User user = session.User;
 			if (session.Refused(reply)) return;
 			int questId = user.PlayingQuestId;
-			object quest = Row("FixedQuestData", "CFixedQuestData", questId);
-			if (quest == null || questId == 0 || request.QUEST_CORE_QUEST_ID == null || request.QUEST_CORE_QUEST_ID.Length != 1 || request.QUEST_CORE_QUEST_ID[0] != questId)
+			JsonData quest = Row("FixedQuestData", questId);
+			if (!InTable("FixedQuestData", questId) || questId == 0 || request.QUEST_CORE_QUEST_ID == null || request.QUEST_CORE_QUEST_ID.Length != 1 || request.QUEST_CORE_QUEST_ID[0] != questId)
 			{
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 				return;
@@ -492,21 +470,21 @@ namespace GameServer
 			if (user.PlayingHuntRequestId != 0)
 			{
 				// This server's hunt points: the quest's rank points and one a defeated monster.
-				int point = Int(quest, "rewardRankPoint") + (request.DEFEATED_MONSTER == null ? 0 : request.DEFEATED_MONSTER.Length);
+				int point = Int(quest, "_rewardRankPoint") + (request.DEFEATED_MONSTER == null ? 0 : request.DEFEATED_MONSTER.Length);
 				Party party = user.Parties.FirstOrDefault(p => p.Id == user.PlayingPartyId) ?? new Party();
 				user.Hunts.Insert(0, new HuntRecord { QuestId = questId, Point = point, Characters = party.Characters.ToArray(), Date = Session.Time(session.Now) });
 				user.HuntPoint += point;
 			}
 			user.PlayingQuestId = 0;
-			reply.NEXT_QUEST = Int(quest, "nextQuestID");
+			reply.NEXT_QUEST = Int(quest, "_nextQuestID");
 			reply.PRESENT_NUM = user.Presents.Count;
 		}
 
 		/// <summary>The quest's rank points (CPostQuest.Apply): experience capped at the maximum, the
 		/// rank from the player-rank curve, LP refilled on a rank up.</summary>
-		static void GainRankPoints(User user, object quest)
+		static void GainRankPoints(User user, JsonData quest)
 		{
-			int points = Int(quest, "rewardRankPoint");
+			int points = Int(quest, "_rewardRankPoint");
 			if (user.PlayingExtended) points = Global.GetPercentage(points, Parameter((E_FIX_DEFS_ADJUST_PARAM_ID)58));
 			int[] curve = Curve(E_FIX_DEFS_GROWTHCURVE_ID.PLAYER_RANK);
 			if (points <= 0 || user.Rank < 1 || user.Rank >= curve.Length) return;
@@ -521,12 +499,11 @@ namespace GameServer
 		/// <summary>Areas still hidden that this quest unlocks become LOCKED (reachable).</summary>
 		static void UnlockAreas(User user, int questId)
 		{
-			Array areas = Rows("FixedAreaData", "CFixedAreaData");
-			for (int id = 1; id < areas.Length; id++)
+			for (int id = 1; id < Count("FixedAreaData"); id++)
 			{
-				object area = areas.GetValue(id);
+				JsonData area = Row("FixedAreaData", id);
 				if (area != null && AreaState(user, id) == (int)E_FIX_DEFS_AREA_STATE.HIDDEN
-					&& Int(area, "unlockCondition") == UnlockQuest && Int(area, "unlockConditionTargetValue") == questId)
+					&& Unlock(area) == UnlockQuest && Int(area, "unlockConditionTargetValue") == questId)
 					SetState(user.Areas, id, (int)E_FIX_DEFS_AREA_STATE.LOCKED);
 			}
 		}
@@ -535,11 +512,10 @@ namespace GameServer
 		/// take the first empty place of each party that lacks them.</summary>
 		static void UnlockCharacters(User user, int questId)
 		{
-			Array characters = Rows("FixedCharacterData", "CFixedCharacterData");
-			for (int id = 1; id < characters.Length; id++)
+			for (int id = 1; id < Count("FixedCharacterData"); id++)
 			{
-				object character = characters.GetValue(id);
-				int condition = Int(character, "unlockCondition");
+				JsonData character = Row("FixedCharacterData", id);
+				int condition = Unlock(character);
 				int target = Int(character, "unlockConditionTargetValue");
 				if (character == null || !((condition == UnlockQuest && target == questId) || (condition == UnlockRank && target == user.Rank))) continue;
 				user.CharacterOf(id).Joined = true;
