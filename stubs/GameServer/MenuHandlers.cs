@@ -541,8 +541,9 @@ namespace GameServer
 		static int Capacity(User user) { return user.FriendCapacity + user.FriendCapacityExt; }
 
 		/// <summary>Fills every FRIEND_LIST_* and FRIEND_CHARACTER_* array of a reply, one entry a
-		/// row: the other player, and its relation to the asking player.</summary>
-		static void Fill(JSONPack reply, List<KeyValuePair<User, FriendLink>> rows)
+		/// row: the other player, and its relation to the asking player (the friend list's layout,
+		/// which FRIEND_CANDIDACY's reply shares).</summary>
+		internal static void Fill(JSONPack reply, List<KeyValuePair<User, FriendLink>> rows)
 		{
 			foreach (FieldInfo field in reply.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{

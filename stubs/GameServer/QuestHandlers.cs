@@ -22,7 +22,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using LitJson;
 using static DefsFixEnum;
 using static GameServer.Master;
@@ -227,53 +226,9 @@ namespace GameServer
 			if (session.Refused(reply)) return;
 			List<User> candidates = session.Users.All.Where(u => u != user && u.Name != null)
 				.OrderByDescending(u => u.LoginTime ?? u.EntryTime, StringComparer.Ordinal).Take(CandidateNum).ToList();
-			int count = candidates.Count;
-			foreach (FieldInfo field in reply.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-				if (field.FieldType.IsArray && (field.Name.StartsWith("FRIEND_LIST_") || field.Name.StartsWith("FRIEND_CHARACTER_")))
-					field.SetValue(reply, Array.CreateInstance(field.FieldType.GetElementType(), count));
-			for (int i = 0; i < count; i++)
-			{
-				User candidate = candidates[i];
-				string time = candidate.LoginTime ?? candidate.EntryTime;
-				reply.FRIEND_LIST_FRIEND_ID[i] = candidate.FriendId;
-				reply.FRIEND_LIST_NAME[i] = candidate.Name;
-				reply.FRIEND_LIST_RANK[i] = (byte)candidate.Rank;
-				reply.FRIEND_LIST_TIME[i] = time;
-				reply.FRIEND_LIST_APPROVAL_TIME[i] = time;
-				reply.FRIEND_LIST_LOGIN_TIME[i] = time;
-				reply.FRIEND_LIST_CAPACITY[i] = (ushort)candidate.FriendCapacity;
-				Party party = candidate.Parties.FirstOrDefault(p => p.Id == candidate.PartyId) ?? candidate.Parties.FirstOrDefault() ?? new Party();
-				for (int member = 0; member < 3; member++) Member(reply, i, member, candidate, party);
-			}
-		}
-
-		/// <summary>One party member of a candidate: FRIEND_CHARACTER_*, *_1, *_2.</summary>
-		static void Member(S_RECV_FRIEND_CANDIDACY_DATA reply, int index, int member, User candidate, Party party)
-		{
-			string suffix = member == 0 ? "" : "_" + member;
-			Character character = candidate.Characters.FirstOrDefault(c => c.Id == party.Characters[member]);
-			Set(reply, "FRIEND_CHARACTER_CHARACTER_ID" + suffix, index, party.Characters[member]);
-			Set(reply, "FRIEND_CHARACTER_LEVEL" + suffix, index, character == null ? 0 : character.Level);
-			string[] slots = { party.Weapons[member], party.Protectors[member], party.Accessories[member] };
-			string[] letters = { "W", "P", "A" };
-			for (int s = 0; s < 3; s++)
-			{
-				Container container = candidate.Containers.FirstOrDefault(c => c.Id == slots[s]);
-				if (container == null) continue;
-				Set(reply, "FRIEND_CHARACTER_CONTAINER_ITEM_ID_" + letters[s] + suffix, index, container.ItemId);
-				Set(reply, "FRIEND_CHARACTER_CONTAINER_LEVEL_" + letters[s] + suffix, index, container.Level);
-				Set(reply, "FRIEND_CHARACTER_CONTAINER_EXP_" + letters[s] + suffix, index, container.Experience);
-				Set(reply, "FRIEND_CHARACTER_CONTAINER_LIMITBREAK_" + letters[s] + suffix, index, container.LimitBreak);
-				for (int p = 0; p < 5; p++)
-					Set(reply, "FRIEND_CHARACTER_CONTAINER_PROPERTY_" + letters[s] + p + suffix, index, container.Properties[p]);
-			}
-			Set(reply, "FRIEND_CHARACTER_COSTUME_ID" + suffix, index, 0);
-		}
-
-		static void Set(object reply, string field, int index, int value)
-		{
-			Array array = (Array)reply.GetType().GetField(field).GetValue(reply);
-			array.SetValue(Convert.ChangeType(value, array.GetType().GetElementType()), index);
+			// Each with its relation to the player: the friend link, else none since its last log-in.
+			FriendHandlers.Fill(reply, candidates.Select(c => new KeyValuePair<User, FriendLink>(c,
+				user.LinkTo(c.FriendId) ?? new FriendLink { FriendId = c.FriendId, State = -1, Time = c.LoginTime ?? c.EntryTime })).ToList());
 		}
 
 		/// <summary>The area and world banners live now (their time and, for a day banner, today's
