@@ -99,6 +99,7 @@ namespace GameServer
 			return id >= 0 && id < Count(table);
 		}
 
+		/// <summary>An area's or a character's unlock condition (CGameData.UNLOCK_CONDITION, by name).</summary>
 		static int Unlock(JsonData row)
 		{
 			return (int)Enum<CGameData.UNLOCK_CONDITION>(row, "unlockCondition");
