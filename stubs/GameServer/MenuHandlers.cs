@@ -79,7 +79,8 @@ namespace GameServer
 		}
 	}
 
-	/// <summary>Reading the master data's rows.</summary>
+	/// <summary>Reading the master data's rows (every part's handlers): a row the table leaves blank
+	/// is null, and a field the row leaves out reads as 0, an empty text or array.</summary>
 	static class Master
 	{
 		public static JsonData Row(string table, int id)
@@ -93,30 +94,31 @@ namespace GameServer
 			return MasterData.Table(table).Count;
 		}
 
-		public static int Int(JsonData row, string field)
+		/// <summary>A field as a value of the type (MasterData.Build: an enum by name or number).</summary>
+		public static object Field(Type type, JsonData row, string field)
 		{
-			return row != null && row.Keys.Contains(field) ? (int)MasterData.Build(typeof(int), row[field], null) : 0;
+			return MasterData.Build(type, row != null && row.Keys.Contains(field) ? row[field] : null, null);
 		}
 
-		public static string Text(JsonData row, string field)
-		{
-			return row != null && row.Keys.Contains(field) ? (string)MasterData.Build(typeof(string), row[field], null) : string.Empty;
-		}
+		public static int Int(JsonData row, string field) { return (int)Field(typeof(int), row, field); }
 
-		public static int[] Ints(JsonData row, string field)
-		{
-			return row != null && row.Keys.Contains(field) ? (int[])MasterData.Build(typeof(int[]), row[field], null) : new int[0];
-		}
+		public static string Text(JsonData row, string field) { return (string)Field(typeof(string), row, field); }
 
-		public static T Enum<T>(JsonData row, string field)
-		{
-			return (T)MasterData.Build(typeof(T), row != null && row.Keys.Contains(field) ? row[field] : null, null);
-		}
+		public static int[] Ints(JsonData row, string field) { return (int[])Field(typeof(int[]), row, field); }
+
+		public static T Enum<T>(JsonData row, string field) { return (T)Field(typeof(T), row, field); }
 
 		public static DateTime Time(string text, DateTime otherwise)
 		{
 			DateTime time;
 			return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out time) ? time : otherwise;
+		}
+
+		/// <summary>The day-of-week bit of the day limits (dayLimit and the like: Monday 2 ... Saturday
+		/// 64, Sunday 128, as CMMQuestScene builds it).</summary>
+		public static int DayBit(DateTime time)
+		{
+			return time.DayOfWeek == DayOfWeek.Sunday ? 128 : 1 << (int)time.DayOfWeek;
 		}
 
 		/// <summary>The name of a reward category (CGameData.REWARD_CATEGORY) by its number.</summary>
@@ -131,7 +133,8 @@ namespace GameServer
 			return Row("FixedPurchaseServiceData", (int)id);
 		}
 
-		public static int Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID id, int otherwise)
+		/// <summary>A parameter's intValue (FixedParameterData); otherwise where the table has no row.</summary>
+		public static int Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID id, int otherwise = 0)
 		{
 			JsonData row = Row("FixedParameterData", (int)id);
 			return row == null ? otherwise : Int(row, "intValue");
@@ -153,11 +156,7 @@ namespace GameServer
 		static void UpdateParty(S_SEND_UPDATE_PARTY_DATA request, S_RECV_UPDATE_PARTY_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			// Only the player's own characters and containers may be put in a party.
 			byte[][] members = { request.UPDATE_PARTY_ALL_CHARACTER_0, request.UPDATE_PARTY_ALL_CHARACTER_1, request.UPDATE_PARTY_ALL_CHARACTER_2 };
 			bool ownCharacters = members.All(m => m.All(id => id == 0 || user.Characters.Any(c => c.Id == id && c.Joined)))
@@ -237,11 +236,7 @@ namespace GameServer
 		static void Lottery(S_SEND_LOTTERY_DATA request, S_RECV_LOTTERY_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			JsonData gacha = Master.Row("FixedGachaData", request.LOT_TYPE);
 			if (!OnSale(gacha, session.Now))
 			{
@@ -373,11 +368,7 @@ namespace GameServer
 		static void ShopCommand(S_SEND_SHOP_COMMAND_DATA request, S_RECV_SHOP_COMMAND_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			var command = (DefsFixEnum.E_FIX_DEFS_SHOP)request.COMMAND_ID;
 			JsonData service = Master.Service(command);
 			int count = Math.Max(1, request.COUNT);
@@ -484,11 +475,7 @@ namespace GameServer
 		static void LimitedShop(S_SEND_LIMITED_SHOP_DATA request, S_RECV_LIMITED_SHOP_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			int id = request.LIMITED_SHOP_ID;
 			JsonData pack = Master.Row("FixedPurchaseLimitedData", id);
 			if (pack == null || ((PackFlags(user, session.Now) >> id) & 1) == 0)
@@ -509,15 +496,7 @@ namespace GameServer
 
 			reply.LIMITED_SHOP_FLAG = PackFlags(user, session.Now);
 			reply.CONTAINER_CAPACITY = (ushort)user.ContainerCapacity;
-			reply.PRESENT_SERVER_TIME = Session.Time(session.Now);
-			reply.PRESENT_TIME = user.Presents.Select(p => p.Time).ToArray();
-			reply.PRESENT_NAME = user.Presents.Select(p => p.Name).ToArray();
-			reply.PRESENT_TYPE = user.Presents.Select(p => (byte)p.Type).ToArray();
-			reply.PRESENT_SLOT_ID = user.Presents.Select(p => (uint)p.SlotId).ToArray();
-			reply.PRESENT_PARAM0 = user.Presents.Select(p => (ushort)p.Param0).ToArray();
-			reply.PRESENT_AMOUNT = user.Presents.Select(p => (uint)p.Amount).ToArray();
-			reply.PRESENT_TABLE_ID = user.Presents.Select(p => p.TableId).ToArray();
-			reply.PRESENT_COMMENT = user.Presents.Select(p => p.Comment).ToArray();
+			NetHandlers.SetPresents(reply, user, session.Now);
 			reply.PROTO_PRESENT = user.Presents.Count;
 		}
 
@@ -525,11 +504,7 @@ namespace GameServer
 		static void GetPurchaseId(JSONPack request, S_RECV_GET_PURCHASE_ID_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			reply.IAID = "IA" + random.Next(100000000, int.MaxValue);
 			user.PurchaseIds.Add(reply.IAID);
 		}
@@ -540,9 +515,10 @@ namespace GameServer
 		static void BuyVirtualMoney(S_SEND_BUY_VIRTUAL_MONEY_DATA request, S_RECV_BUY_VIRTUAL_MONEY_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null || !user.PurchaseIds.Remove(request.IAID ?? string.Empty))
+			if (session.Refused(reply)) return;
+			if (!user.PurchaseIds.Remove(request.IAID ?? string.Empty))
 			{
-				reply.PROTO_RESULT = (int)(user == null ? E_PROTO_RESULT.INVALID_USER : E_PROTO_RESULT.INVALID_TRANSACTION);
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_TRANSACTION;
 				return;
 			}
 			JsonData item = Master.Row("FixedPurchaseItemData", request.VIRTUAL_MONEY_ID);
@@ -565,8 +541,9 @@ namespace GameServer
 		static int Capacity(User user) { return user.FriendCapacity + user.FriendCapacityExt; }
 
 		/// <summary>Fills every FRIEND_LIST_* and FRIEND_CHARACTER_* array of a reply, one entry a
-		/// row: the other player, and its relation to the asking player.</summary>
-		static void Fill(JSONPack reply, List<KeyValuePair<User, FriendLink>> rows)
+		/// row: the other player, and its relation to the asking player (the friend list's layout,
+		/// which FRIEND_CANDIDACY's reply shares).</summary>
+		internal static void Fill(JSONPack reply, List<KeyValuePair<User, FriendLink>> rows)
 		{
 			foreach (FieldInfo field in reply.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
@@ -630,11 +607,7 @@ namespace GameServer
 		static void FriendList(JSONPack request, S_RECV_FRIEND_LIST_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			var rows = new List<KeyValuePair<User, FriendLink>>();
 			foreach (FriendLink link in user.Friends)
 			{
@@ -648,11 +621,7 @@ namespace GameServer
 		static void FriendSearch(S_SEND_FRIEND_SEARCH_DATA request, S_RECV_FRIEND_SEARCH_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			User other = string.IsNullOrEmpty(request.FRIEND_ID) ? null : session.Users.All.FirstOrDefault(u => u.FriendId == request.FRIEND_ID);
 			if (other == null || other == user)
 			{
@@ -667,10 +636,11 @@ namespace GameServer
 		static void FriendCommand(S_SEND_FRIEND_COMMAND_DATA request, S_RECV_FRIEND_COMMAND_DATA reply, Session session)
 		{
 			User user = session.User;
+			if (session.Refused(reply)) return;
 			User other = session.Users.All.FirstOrDefault(u => u.FriendId == request.FRIEND_ID);
-			if (user == null || other == null || other == user)
+			if (other == null || other == user)
 			{
-				reply.PROTO_RESULT = (int)(user == null ? E_PROTO_RESULT.INVALID_USER : E_PROTO_RESULT.INVALID_DATA);
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 				return;
 			}
 			FriendLink mine = user.LinkTo(other.FriendId);
@@ -730,11 +700,7 @@ namespace GameServer
 		static void PresentGet(S_SEND_PRESENT_GET_DATA request, S_RECV_PRESENT_GET_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			List<Present> taken = request.PRESENT_INDEX.Select(slot => user.Presents.FirstOrDefault(p => p.SlotId == slot)).ToList();
 			if (taken.Any(p => p == null))
 			{
@@ -765,19 +731,7 @@ namespace GameServer
 			reply.SUPPLY_GAME_MONEY = user.GameMoney;
 			reply.SUPPLY_VIRTUAL_MONEY = user.VirtualMoney;
 			reply.SUPPLY_GACHA_POINT = user.GachaPoint;
-			reply.CONTAINER_CORE_CONTAINER_ID = containers.Select(c => c.Id).ToArray();
-			reply.CONTAINER_CORE_ITEM_ID = containers.Select(c => (ushort)c.ItemId).ToArray();
-			reply.CONTAINER_CORE_LEVEL = containers.Select(c => (byte)c.Level).ToArray();
-			reply.CONTAINER_CORE_EXPERIENCE = containers.Select(c => (uint)c.Experience).ToArray();
-			reply.CONTAINER_CORE_LIMIT_BREAK = containers.Select(c => (byte)c.LimitBreak).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_0 = containers.Select(c => (ushort)c.Properties[0]).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_1 = containers.Select(c => (ushort)c.Properties[1]).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_2 = containers.Select(c => (ushort)c.Properties[2]).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_3 = containers.Select(c => (ushort)c.Properties[3]).ToArray();
-			reply.CONTAINER_CORE_PROPERTY_4 = containers.Select(c => (ushort)c.Properties[4]).ToArray();
-			reply.CONTAINER_CORE_ACQUIRED = containers.Select(c => c.Acquired).ToArray();
-			reply.CONTAINER_CORE_FAVORITE_FLAG = containers.Select(c => (byte)0).ToArray();
-			reply.CONTAINER_CORE_COSTUME_ID = containers.Select(c => (byte)c.CostumeId).ToArray();
+			NetHandlers.SetContainers(reply, containers);
 			reply.PROTO_PRESENT = user.Presents.Count;
 		}
 	}
@@ -815,11 +769,7 @@ namespace GameServer
 		static void SerialNumber(S_SEND_SERIAL_NUMBER_DATA request, S_RECV_SERIAL_NUMBER_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			SerialCode code = user.SerialCodes.FirstOrDefault(c => c.Code == request.SERIAL);
 			if (code == null || code.Used)
 			{
@@ -846,11 +796,7 @@ namespace GameServer
 		static void Collaboration(JSONPack request, S_RECV_COLLABORATION_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (user == null)
-			{
-				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-				return;
-			}
+			if (session.Refused(reply)) return;
 			var collaborations = new List<int>();
 			for (int id = 0; id < Master.Count("FixedCollaborationData"); id++)
 			{

@@ -82,13 +82,6 @@ namespace GameServer
 		/// <summary>The first event command of UPDATE_EDIT (CGameData.CUSTOMER_COMMAND.E_EMPTY).</summary>
 		const int EventCommand = 4;
 
-		static bool Ok(Session session, JSONPack reply)
-		{
-			if (session.User != null) return true;
-			reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_USER;
-			return false;
-		}
-
 		static T Keep<T>(List<T> list, Func<T, bool> match, Func<T> make)
 		{
 			T found = list.FirstOrDefault(match);
@@ -116,12 +109,6 @@ namespace GameServer
 		static bool InTerm(JsonData row, string start, string end, DateTime now)
 		{
 			return Master.Time(Master.Text(row, start), DateTime.MaxValue) <= now && now < Master.Time(Master.Text(row, end), DateTime.MinValue);
-		}
-
-		/// <summary>Day-of-week bit of the stores' day limits (Monday 2 ... Saturday 64, Sunday 128).</summary>
-		static int DayBit(DateTime time)
-		{
-			return time.DayOfWeek == DayOfWeek.Sunday ? 128 : 1 << (int)time.DayOfWeek;
 		}
 
 		/// <summary>Containers the client made (a request's CONTAINER_CORE_* arrays: a reward's, or the
@@ -207,7 +194,7 @@ namespace GameServer
 			{
 				JsonData banner = Master.Row("FixedBannerData", id);
 				if (banner == null || !InTerm(banner, "startTime", "endTime", session.Now)) continue;
-				if (banner.Keys.Contains("dayLimit") && (Master.Int(banner, "dayLimit") & DayBit(session.Now)) == 0) continue;
+				if (banner.Keys.Contains("dayLimit") && (Master.Int(banner, "dayLimit") & Master.DayBit(session.Now)) == 0) continue;
 				banners.Add(id);
 			}
 			reply.TOP_BANNER = banners.ToArray();
@@ -221,7 +208,7 @@ namespace GameServer
 		[Handles(E_PROTO.UPDATE_EDIT)]
 		static void UpdateEdit(S_SEND_UPDATE_EDIT_DATA request, S_RECV_UPDATE_EDIT_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			User user = session.User;
 			for (int i = 0; request.COMMAND_ID != null && i < request.COMMAND_ID.Length; i++)
 			{
@@ -273,7 +260,7 @@ namespace GameServer
 		[Handles(E_PROTO.REQUEST_DELIVERY)]
 		static void RequestDelivery(S_SEND_REQUEST_DELIVERY_DATA request, S_RECV_REQUEST_DELIVERY_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			User user = session.User;
 			JsonData deliver = Master.Row(request.IS_EVENT ? "FixedEventDeliverData" : "FixedRequestData", request.DELIVER_ID);
 			if (deliver == null)
@@ -321,7 +308,7 @@ namespace GameServer
 		[Handles(E_PROTO.CHALLENGE_ACHIEVEMENT)]
 		static void ChallengeAchievement(S_SEND_CHALLENGE_ACHIEVEMENT_DATA request, S_RECV_CHALLENGE_ACHIEVEMENT_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			User user = session.User;
 			JsonData challenge = request.CHALLENGE_ID > 0 ? Master.Row("FixedChallengeData", request.CHALLENGE_ID) : null;
 			TownChallenge record = user.Challenges.FirstOrDefault(c => c.Id == request.CHALLENGE_ID);
@@ -356,7 +343,7 @@ namespace GameServer
 		[Handles(E_PROTO.ADD_CONTAINER)]
 		static void AddContainer(S_SEND_ADD_CONTAINER_DATA request, S_RECV_ADD_CONTAINER_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			AddContainers(session.User, request, session.Now);
 		}
 
@@ -398,7 +385,7 @@ namespace GameServer
 		[Handles(E_PROTO.CHECK_EVENTREQUEST)]
 		static void CheckEventRequest(JSONPack request, S_RECV_CHECK_EVENTREQUEST_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			User user = session.User;
 			var ids = new List<int>();
 			var links = new List<int>();
@@ -430,7 +417,7 @@ namespace GameServer
 		[Handles(E_PROTO.HUNT_FREE_CHECK)]
 		static void HuntFreeCheck(S_SEND_HUNT_FREE_CHECK_DATA request, S_RECV_HUNT_FREE_CHECK_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			JsonData hunt = request.HUNT_REQUEST_ID > 0 ? Master.Row("FixedHuntData", request.HUNT_REQUEST_ID) : null;
 			if (hunt == null)
 			{
@@ -458,7 +445,7 @@ namespace GameServer
 		{
 			switch (store)
 			{
-			case 0: return (Master.Int(row, "displayDayLimit") & DayBit(now)) != 0 && InTerm(row, "displayStartTime", "displayEndTime", now);
+			case 0: return (Master.Int(row, "displayDayLimit") & Master.DayBit(now)) != 0 && InTerm(row, "displayStartTime", "displayEndTime", now);
 			case 3: return InTerm(row, "displayStartTime", "displayEndTime", now);
 			default: return InTerm(row, "startTime", "endTime", now);
 			}
@@ -466,7 +453,7 @@ namespace GameServer
 
 		static bool OnSale(JsonData row, DateTime now)
 		{
-			return (Master.Int(row, "discountDayLimit") & DayBit(now)) != 0 && InTerm(row, "discountStartTime", "discountEndTime", now);
+			return (Master.Int(row, "discountDayLimit") & Master.DayBit(now)) != 0 && InTerm(row, "discountStartTime", "discountEndTime", now);
 		}
 
 		/// <summary>Purchases still allowed in the listing (times limit less those bought since it began); int.MaxValue without a limit.</summary>
@@ -484,7 +471,7 @@ namespace GameServer
 		[Handles(E_PROTO.TIFANA_STORE)]
 		static void TifanaStore(S_SEND_TIFANA_STORE_DATA request, S_RECV_TIFANA_STORE_DATA reply, Session session)
 		{
-			if (!Ok(session, reply)) return;
+			if (session.Refused(reply)) return;
 			User user = session.User;
 			int store = request.STORE_TYPE;
 			string[] sent = request.CONTAINER_ID_PAY ?? new string[0];
