@@ -143,7 +143,7 @@ namespace GameServer
 			if (pot == null) return E_PROTO_RESULT.INVALID_POT_ID;
 			if (pot.State != (int)DefsFixEnum.E_FIX_DEFS_MIX_STATE.VACANT) return E_PROTO_RESULT.INVALID_POT_STATE;
 			JsonData recipe = Row("FixedRecipeData", request.MIX_ALL_RECIPE_ID);
-			if (request.MIX_ALL_RECIPE_ID <= 0 || recipe == null || Int(recipe, "itemID") <= 0) return E_PROTO_RESULT.INVALID_RECIPE_ID;
+			if (recipe == null || Int(recipe, "itemID") <= 0) return E_PROTO_RESULT.INVALID_RECIPE_ID;
 			if (BookState(user, Int(recipe, "bookID")) != DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.UNLOCKED) return E_PROTO_RESULT.INVALID_RECIPE_ID;
 			int num = request.MIX_ALL_CREATE_NUM;
 			if (num < 1 || Param(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MIX_NUMMAX) < num) return E_PROTO_RESULT.INVALID_MIX_NUM;
