@@ -68,7 +68,7 @@ public class StoreTests
 		TownSession.ToMainMenu();
 		ToStore(CFixedBannerData.LINK_CATEGORY.GENERAL_STORE, "木の杖");
 		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, 2);
-		Assert.True(Session.RunUntil(() => TownSession.Label("MsgDialog_Panel(Clone)/DragPanel/Message/MsgLabel") == "魔法金貨が足りません", TownSession.Patience), TownSession.Screen());
+		Assert.True(Session.RunUntil(() => TownSession.Label("MsgDialog_Panel(Clone)/DragPanel/Message/MsgLabel") == "ジェムが足りません", TownSession.Patience), TownSession.Screen());
 		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, Yes);
 		TownSession.RunToScene("MMShopScene");
 
