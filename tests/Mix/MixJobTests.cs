@@ -43,12 +43,12 @@ public class MixJobTests
 		MixSession.Press(Recipes, Ok);
 		MixSession.WaitFor(CMix.STATE.RECIPE_SELECT);
 
-		MixSession.Press(Recipes, 3);				// ヒーリングサルヴ from 魔法の草 and ニューズ
-		Assert.Equal(3, CMix.RecipeID);
+		MixSession.Press(Recipes, 0);				// 中和剤 from ニューズ and 魔法の草 (recipe row 0)
+		Assert.Equal(0, CMix.RecipeID);
 		MixSession.Press(Recipes, Ok);
 		MixSession.WaitFor(CMix.STATE.CATEGORY_SELECT);
 		MixSession.Press(Categories, (int)USER_ID.EASY_MIX);
-		Assert.Equal(new[] { ulong.Parse(herb.Id), ulong.Parse(nuts.Id) }, CMix.GetAllMaterialList());
+		Assert.Equal(new[] { ulong.Parse(nuts.Id), ulong.Parse(herb.Id) }, CMix.GetAllMaterialList());
 		MixSession.Press(Categories, Ok);
 		MixSession.WaitFor(CMix.STATE.PROPERTY_SELECT);
 		Assert.True(MixSession.Shows("聖なる癒し"), MixSession.Screen());	// 癒しの力 and よい香り combine; a salve takes no 鋭い刃
@@ -60,8 +60,8 @@ public class MixJobTests
 		S_SEND_MIX_DATA start = Server.Requests(E_PROTO.MIX).Cast<S_SEND_MIX_DATA>().Last();
 		Assert.Equal((byte)SERVER_TYPE.MIX_START, start.MIX_ALL_TYPE);
 		Assert.Equal(0, start.MIX_ALL_POT_ID);
-		Assert.Equal(3, start.MIX_ALL_RECIPE_ID);
-		Assert.Equal(new[] { herb.Id, nuts.Id }, start.MIX_ALL_MATERIAL_ID);
+		Assert.Equal(0, start.MIX_ALL_RECIPE_ID);
+		Assert.Equal(new[] { nuts.Id, herb.Id }, start.MIX_ALL_MATERIAL_ID);
 		Assert.Equal(new ushort[] { 3, 0, 0, 0, 0 }, start.MIX_ALL_PROPERTY_ID);
 		Assert.True(MixSession.Shows("錬成開始"), MixSession.Screen());
 
@@ -70,12 +70,12 @@ public class MixJobTests
 		MixSession.Press(Menu, 0);					// the recipe takes no time: the pot is done
 		MixSession.WaitFor(CMix.STATE.RESULT);
 		Assert.True(MixSession.Shows("錬成完了"), MixSession.Screen());
-		Assert.True(MixSession.Shows("Type_Mix/Name: ヒーリングサルヴ"), MixSession.Screen());
+		Assert.True(MixSession.Shows("Type_Mix/Name: 中和剤"), MixSession.Screen());
 		Assert.True(MixSession.Shows("Type_Mix/Quality/Num: 60"), MixSession.Screen());	// (30 + 50) / 2, raised 50%
 
-		Container made = Users.Open().Find(user.LLID).Containers.Single(c => c.ItemId == 7);
+		Container made = Users.Open().Find(user.LLID).Containers.Single(c => c.ItemId == 6);
 		Assert.Equal(60, made.Level);
-		Assert.Equal(7, CGameData.GetContainerData(ulong.Parse(made.Id)).GetItemID());
+		Assert.Equal(6, CGameData.GetContainerData(ulong.Parse(made.Id)).GetItemID());
 		Assert.DoesNotContain(Users.Open().Find(user.LLID).Containers, c => c.Id == nuts.Id || c.Id == herb.Id);
 		Assert.Null(CGameData.GetContainerData(ulong.Parse(nuts.Id)));
 		Assert.Null(CGameData.GetContainerData(ulong.Parse(herb.Id)));
