@@ -72,14 +72,16 @@ static class QuestFlow
 		return settled;
 	}
 
-	/// <summary>A player who has cleared quest 103 (so the quest screens ask for an assist) and
-	/// another player of the server, the assist candidate; the game is run to the main menu.</summary>
+	/// <summary>A player who has cleared quest 103 (so the quest screens ask for an assist; 104, on
+	/// map 3 of gather panels, is open) and another player of the server, the assist candidate; the
+	/// game is run to the main menu.</summary>
 	public static User ReturningPlayerWithAssist(out User assist)
 	{
 		User other = null;
 		User user = ReturningPlayer(u =>
 		{
 			u.Quests.Add(new QuestRecord { Id = 103, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED });
+			u.Quests.Add(new QuestRecord { Id = 104, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED });
 			other = Users.Open().Add(AssistName, DateTime.Now);
 			other.LoginTime = GameServer.Session.Time(DateTime.Now);
 		});

@@ -22,18 +22,24 @@ public class QuestJobTests
 		Assert.True(QuestFlow.Scene == "MMMainScene", QuestFlow.Screen());
 		int lp = user.LP;
 
-		Assert.True(QuestFlow.StartQuest(1, "はじめての採取", QuestFlow.AssistName), QuestFlow.Screen());
+		Assert.True(QuestFlow.StartQuest(1, "道具を持って", QuestFlow.AssistName), QuestFlow.Screen());
 
-		// The assist list came from FRIEND_CANDIDACY; START_QUEST names the quest and the assist.
+		// The assist list came from FRIEND_CANDIDACY; START_QUEST names the quest (104, listed now
+		// that no quest names it as a boss's next) and the assist.
 		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.FRIEND_CANDIDACY, user));
 		S_SEND_START_QUEST_DATA start = QuestFlow.Sent<S_SEND_START_QUEST_DATA>(E_PROTO.START_QUEST, user).Single();
-		Assert.Equal(100, start.QUEST_ID);
+		Assert.Equal(104, start.QUEST_ID);
 		Assert.Equal(assist.FriendId, start.FRIEND_ID);
 		Assert.False(start.IS_REVERSE);
 		User after = QuestFlow.Server(user.LLID);
-		Assert.Equal(100, after.PlayingQuestId);
+		Assert.Equal(104, after.PlayingQuestId);
 		Assert.Equal(lp - 1, after.LP);
 		Assert.Equal(CGameData.GetPlayerData().GetLP(), after.LP);
+
+		// Map 3's way is all gather panels: each stop draws an item of the booty table (ニューズ or
+		// 魔法の草), which the clear puts in the player's containers.
+		Assert.True(QuestFlow.PlayToTheGoal(user), QuestFlow.Phase() + " " + QuestFlow.Screen());
+		Assert.True(Session.RunUntil(() => QuestFlow.Server(user.LLID).Containers.Any(c => c.ItemId == 4 || c.ItemId == 5), 1500), QuestFlow.Screen());
 	}
 
 	/// <summary>Map 1's way by its right side passes the quest's monster (at (8,5)): the player

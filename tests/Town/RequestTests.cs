@@ -41,7 +41,7 @@ public class RequestTests
 		Assert.True(Session.RunUntil(() => TownSession.Label("EventRequestListItem(Clone)/LblItemNameNum") == "中和剤x1", TownSession.Patience), TownSession.Screen());
 		Assert.Equal("収穫祭の納品", TownSession.Label("MainHeader(Clone)/LblCaption"));
 		Assert.Equal("ロロナ", TownSession.Label("EventRequestListItem(Clone)/LblCharaName"));
-		Assert.Equal("0/100", TownSession.Label("EventRequestListItem(Clone)/LblEPNum"));
+		Assert.Equal("0/3", TownSession.Label("EventRequestListItem(Clone)/LblEPNum"));
 		Assert.Equal("50", TownSession.Label("EventRequestListItem(Clone)/RewardMoney/LblMoneyNum"));
 		Assert.StartsWith("残り", TownSession.Label("EventRequestListItem(Clone)/LblLimitTime"));
 	}
