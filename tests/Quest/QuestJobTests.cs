@@ -103,12 +103,13 @@ public class QuestJobTests
 		Assert.True(Session.Shows("LblQuestName: はじめての採取"), QuestFlow.Screen());
 		Assert.True(Session.Shows("LblClearMoneyNum: 100"), QuestFlow.Screen());
 
-		// Taps on the result go on through its windows to the friend request to the assist.
-		string application = Panel + "FriendApplication(Clone)";
+		// Taps on the result go on through its windows (and the items got, when the way stopped on
+		// a gather panel or a treasure box) to the friend request to the assist.
+		string application = Panel + "FriendApplication(Clone)", items = Panel + "SelectItemBase(Clone)";
 		Assert.True(Session.RunUntil(() =>
 		{
 			if (Player.Host.Find(application) != null) return true;
-			Player.Host.Tap(Panel + "PostQuest(Clone)");
+			Player.Host.Tap(Player.Host.Find(items) != null ? items + "/MenuButton(Clone)" : Panel + "PostQuest(Clone)");
 			Player.Host.Frames(20);
 			return false;
 		}, 600), QuestFlow.Screen());
