@@ -14,9 +14,9 @@ public class SkillCostumeGalleryTests
 		GalleryFlow.LogIn(new[] { 32, 34 });	// the weapons with skill cards 1 (ロロナ's) and 3 (ステルク's)
 		GalleryFlow.Open("SkillGallery");
 		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "スキルカード"), NetFlow.Screen());
-		// Only the characters of the master data are listed: ロロナ (cards 1, 2), ステルク (card 3).
-		Assert.Equal(new[] { "1", "1" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblMyCount"));
-		Assert.Equal(new[] { "2", "1" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblAllCount"));
+		// The characters of the master data are listed (ten: the facility customers stand in as character 10): ロロナ (cards 1, 2) first, ステルク (card 3) third.
+		Assert.Equal(new[] { "1", "0", "1", "0", "0", "0", "0", "0", "0", "0" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblMyCount"));
+		Assert.Equal(new[] { "2", "0", "1", "0", "0", "0", "0", "0", "0", "0" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblAllCount"));
 
 		GalleryFlow.Tap("ListRootV_Panel(Clone)/DragPanel/GalleryCommand(Clone)#0/Button");
 		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "ロロナ"), NetFlow.Screen());
@@ -42,8 +42,8 @@ public class SkillCostumeGalleryTests
 		GalleryFlow.LogIn(new int[0], new[] { 3 });	// ロロナ's second costume, worn by a protector
 		GalleryFlow.Open("CostumeGallery");
 		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "ドレスアップ"), NetFlow.Screen());
-		Assert.Equal(new[] { "1", "0" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblMyCount"));
-		Assert.Equal(new[] { "2", "1" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblAllCount"));
+		Assert.Equal(new[] { "1", "0", "0", "0", "0", "0", "0", "0", "0", "0" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblMyCount"));
+		Assert.Equal(new[] { "2", "0", "1", "0", "0", "0", "0", "0", "0", "0" }, GalleryFlow.Labels("ListRootV_Panel(Clone)/DragPanel", "LblAllCount"));
 
 		GalleryFlow.Tap("ListRootV_Panel(Clone)/DragPanel/GalleryCommand(Clone)#0/Button");
 		Assert.True(Session.RunUntil(() => GalleryFlow.Label("MainHeader(Clone)/LblCaption") == "ロロナ"), NetFlow.Screen());
