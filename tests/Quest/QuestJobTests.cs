@@ -156,12 +156,13 @@ public class QuestJobTests
 		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.HUNT_START, user));
 
 		// Beating the monster clears the hunt; its points (the quest's 20 rank points and one for
-		// the monster) reach the record, and taps on the result lead back to the list.
+		// the monster) reach the record, and taps on the result (and the items got, when the way
+		// stopped on a gather panel or a treasure box) lead back to the list.
 		Assert.True(QuestFlow.PlayToTheGoal(user, QuestFlow.AlongRightSide), QuestFlow.Phase() + " " + QuestFlow.Screen());
 		Assert.True(Session.RunUntil(() => QuestFlow.Server(user.LLID).HuntPoint == 21), QuestFlow.Screen());
 		Assert.True(Session.RunUntil(() =>
 		{
-			foreach (string part in new[] { "SubjugatePoint(Clone)", "PostQuest(Clone)", "FriendApplication(Clone)/SprBtnNo", "MsgDialog_Panel(Clone)/Window/DialogButton(Clone)" })
+			foreach (string part in new[] { "SubjugatePoint(Clone)", "SelectItemBase(Clone)/MenuButton(Clone)", "PostQuest(Clone)", "FriendApplication(Clone)/SprBtnNo", "MsgDialog_Panel(Clone)/Window/DialogButton(Clone)" })
 				if (Player.Host.Find(Panel + part) != null) Player.Host.Tap(Panel + part);
 			Player.Host.Frames(20);
 			return Session.Shows(info + "LblPoint: 21");
