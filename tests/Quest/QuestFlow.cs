@@ -118,6 +118,16 @@ static class QuestFlow
 		return Session.RunUntil(() => Scene == "Quest" && Quest() != null, 1500);
 	}
 
+	/// <summary>Taps the item got from the result's treasure, when its popup is open (the popup
+	/// closes at the second tap, once its animation has ended); false when none is open.</summary>
+	public static bool TapItemGot()
+	{
+		GameObject got = Player.Host.Find(Panel + "GetItem(Clone)");
+		if (got == null) return false;
+		UICamera.Tap(got.GetComponentsInChildren<CUIOnClick>().First().gameObject);
+		return true;
+	}
+
 	public static CQuest Quest() { return UnityEngine.Object.FindObjectOfType<CQuest>(); }
 	public static string Phase() { CQuest quest = Quest(); return quest == null ? "" : Field<object>(quest, "phase").ToString(); }
 	public static CQuestPlayer QuestPlayer() { return Field<CQuestPlayer>(Quest(), "player"); }

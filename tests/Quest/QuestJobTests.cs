@@ -109,7 +109,7 @@ public class QuestJobTests
 		Assert.True(Session.RunUntil(() =>
 		{
 			if (Player.Host.Find(application) != null) return true;
-			Player.Host.Tap(Player.Host.Find(items) != null ? items + "/MenuButton(Clone)" : Panel + "PostQuest(Clone)");
+			if (!QuestFlow.TapItemGot()) Player.Host.Tap(Player.Host.Find(items) != null ? items + "/MenuButton(Clone)" : Panel + "PostQuest(Clone)");
 			Player.Host.Frames(20);
 			return false;
 		}, 600), QuestFlow.Screen());
@@ -157,13 +157,13 @@ public class QuestJobTests
 
 		// Beating the monster clears the hunt; its points (the quest's 20 rank points and one for
 		// the monster) reach the record, and taps on the result (and the items got, when the way
-		// stopped on a gather panel or a treasure box) lead back to the list.
+		// stopped on a gather panel or a treasure box, or a treasure held one) lead back to the list.
 		Assert.True(QuestFlow.PlayToTheGoal(user, QuestFlow.AlongRightSide), QuestFlow.Phase() + " " + QuestFlow.Screen());
 		Assert.True(Session.RunUntil(() => QuestFlow.Server(user.LLID).HuntPoint == 21), QuestFlow.Screen());
 		Assert.True(Session.RunUntil(() =>
 		{
 			foreach (string part in new[] { "SubjugatePoint(Clone)", "SelectItemBase(Clone)/MenuButton(Clone)", "PostQuest(Clone)", "FriendApplication(Clone)/SprBtnNo", "MsgDialog_Panel(Clone)/Window/DialogButton(Clone)" })
-				if (Player.Host.Find(Panel + part) != null) Player.Host.Tap(Panel + part);
+				if (!QuestFlow.TapItemGot() && Player.Host.Find(Panel + part) != null) Player.Host.Tap(Panel + part);
 			Player.Host.Frames(20);
 			return Session.Shows(info + "LblPoint: 21");
 		}, 600), QuestFlow.Screen());
