@@ -446,7 +446,8 @@ namespace GameServer
 			if (points <= 0 || user.Rank < 1 || user.Rank >= curve.Length) return;
 			int oldRank = user.Rank;
 			long experience = Math.Min((long)user.Exp + points, Parameter(E_FIX_DEFS_ADJUST_PARAM_ID.MAX_PLAYER_EXP));
-			while (user.Rank < curve.Length - 1 && experience >= curve[user.Rank]) user.Rank++;
+			int maxRank = Math.Min(curve.Length - 1, Parameter(E_FIX_DEFS_ADJUST_PARAM_ID.MAX_PLAYER_RANK));
+			while (user.Rank < maxRank && experience >= curve[user.Rank]) user.Rank++;
 			user.Exp = (int)experience;
 			int[] lp = Curve(E_FIX_DEFS_GROWTHCURVE_ID.LP);
 			if (user.Rank > oldRank && user.Rank - 1 < lp.Length) user.LP = lp[user.Rank - 1];
