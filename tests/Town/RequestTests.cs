@@ -31,7 +31,8 @@ public class RequestTests
 
 	static void EventBody()
 	{
-		TownSession.NewPlayer(u =>
+		// A player who has seen the town's opening (event 21; the town's customers come after it), with a 中和剤.
+		User user = TownTests.PlayerWithACustomer(u =>
 		{
 			u.EventCustomers.Add(new TownCustomer { Id = 1, State = (int)DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.LV1 });
 			u.EventRequestSlots.Add(new TownRequestSlot { SlotId = 0, CustomerId = 1, AppearTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ClearTime = "0000-00-00 00:00:00", DeliverId = 1 });
@@ -44,5 +45,13 @@ public class RequestTests
 		Assert.Equal("0/3", TownSession.Label("EventRequestListItem(Clone)/LblEPNum"));
 		Assert.Equal("50", TownSession.Label("EventRequestListItem(Clone)/RewardMoney/LblMoneyNum"));
 		Assert.StartsWith("残り", TownSession.Label("EventRequestListItem(Clone)/LblLimitTime"));
+
+		// Delivered: its reward and a point, and the list goes on with the next.
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_EDIT_EVENTREQUEST_LIST, 0);
+		TownSession.Press(CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM, 0);
+		TownSession.Press(CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM, -1000);
+		TownSession.Click(CUIManager.UI_PARTS_ID.DELIVER_RESULT, 0);
+		Assert.True(Session.RunUntil(() => TownSession.Label("EventRequestListItem(Clone)/LblEPNum") == "1/3", TownSession.Patience), TownSession.Screen());
+		Assert.Equal(1000 + 50, Users.Open().Find(user.LLID).GameMoney);
 	}
 }
