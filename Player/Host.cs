@@ -22,6 +22,8 @@ namespace Player
 			GameServer.Users.Use(serverFolder == null ? null : Path.GetFullPath(serverFolder));
 			Application.ResourcesFolder = Path.Combine(exeFolder, "Resources");
 			Engine.SceneBuilder = SceneTable.Build;
+			// The event request list's complete entry has no limit time (the list reloads for an entry that shows one).
+			Resources.Holds("UI/MainMenu/Edit/EventRequestCompleteListItem", "LblCharaName", "StlChara", "SprEPBase", "LblEP", "LblEPNum");
 			GameServer.Server.Start();
 		}
 

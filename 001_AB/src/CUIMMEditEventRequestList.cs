@@ -308,8 +308,8 @@ public class CUIMMEditEventRequestList : CUIListRootV_Panel
 			CEventCustomerAvailableData eventCustomerAvailableData = eventCustomerAvailableDataList[ i ];
 			
 			// When an entry has become empty, for example after a delivery or expiry, a RELOAD
-			// command is sent so the owner can rebuild the list. This also fires for the
-			// placeholder behind each complete entry, on every call.
+			// command is sent so the owner can rebuild the list. The placeholder behind each
+			// complete entry never gets here: its item has no LblLimitTime.
 			if( CGameData.IsEmptyEventCustomerAvailableData( eventCustomerAvailableData ) )
 			{
 				limitTimeLabel.text = "ーー";

@@ -213,6 +213,15 @@ namespace UnityEngine
 			finally { creatingAsset = false; }
 		}
 
+		/// <summary>The host's word that the prefab at the path holds these children and no other:
+		/// a Find for another gives null, as on the prefab (children and their components as before).</summary>
+		public static void Holds(string path, params string[] children)
+		{
+			var prefab = (GameObject)Load(path);
+			foreach (string child in children) prefab.transform.Find(child);
+			prefab.placeholder = false;
+		}
+
 		public static Object[] LoadAll(string path) { return new Object[0]; }
 		public static Object[] LoadAll(string path, Type type) { return new Object[0]; }
 		public static void UnloadAsset(Object asset) { }
