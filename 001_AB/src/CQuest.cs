@@ -1654,6 +1654,13 @@ public class CQuest : MonoBehaviour
 		{
 			++numDefeatedTargetMonster;
 		}
+		// 狩猟依頼の討伐ポイント：依頼の基準ポイントをクエストのモンスターで分けた、倒した数の分（サーバーも QUEST_CLEAR の
+		// 倒した・残ったモンスターから同じく数える）。ダメージ・生存ポイントは QUEST_CLEAR が与えたダメージも HP も運ばないので 0
+		if (CGameData.IsSubjugateQuest() && CGameData.IsHuntIDValid(CGameData.GetActiveHuntRequestID()))
+		{
+			int standardPoint = CGameData.GetFixedHuntData(CGameData.GetActiveHuntRequestID()).standardPoint;
+			CGameData.AddQuestBootyHuntPoint(standardPoint * numDefeatedMonster / listMonster.Count - standardPoint * (numDefeatedMonster - 1) / listMonster.Count);
+		}
 
 		// ドロップ（超レア・レア・通常の順に抽選）
 		CFixedMonsterData fixedMonsterData = monster.GetMonsterData();

@@ -85,10 +85,13 @@ public class CUIFriendApplication : CUIParts
 
 		//--------------------------
 		// ボタン
+		// はい・いいえのタップは COMMAND の値で届く（プレハブの状態）
 		uiParts.transform.FindChild( "SprBtnYes" ).GetComponent<CUIOnClick>().uiPartsId = CUIManager.UI_PARTS_ID.FRIEND_APPLICATION;
+		uiParts.transform.FindChild( "SprBtnYes" ).GetComponent<CUIOnClick>().userId = (int)COMMAND.YES;
 		uiParts.transform.FindChild( "SprBtnYes" ).GetComponent<CUIButtonClickAnimation>().clickSE = SE_ID.DECIDE;
 
 		uiParts.transform.FindChild( "SprBtnNo" ).GetComponent<CUIOnClick>().uiPartsId = CUIManager.UI_PARTS_ID.FRIEND_APPLICATION;
+		uiParts.transform.FindChild( "SprBtnNo" ).GetComponent<CUIOnClick>().userId = (int)COMMAND.NO;
 		uiParts.transform.FindChild( "SprBtnNo" ).GetComponent<CUIButtonClickAnimation>().clickSE = SE_ID.CANCEL01;
 
 		//--------------------------

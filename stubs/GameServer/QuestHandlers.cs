@@ -425,8 +425,11 @@ namespace GameServer
 
 			if (user.PlayingHuntRequestId != 0)
 			{
-				// This server's hunt points: the quest's rank points and one a defeated monster.
-				int point = Int(quest, "_rewardRankPoint") + (request.DEFEATED_MONSTER == null ? 0 : request.DEFEATED_MONSTER.Length);
+				// The hunt's points as CQuest adds them: its standard points shared among the quest's
+				// monsters, those defeated counted (damage and survival points: none, as the clear
+				// carries neither the damage dealt nor the party's HP).
+				int defeated = request.DEFEATED_MONSTER == null ? 0 : request.DEFEATED_MONSTER.Length;
+				int point = defeated == 0 ? 0 : Int(Row("FixedHuntData", user.PlayingHuntRequestId), "standardPoint") * defeated / (defeated + request.REMAIN_MONSTER);
 				Party party = user.Parties.FirstOrDefault(p => p.Id == user.PlayingPartyId) ?? new Party();
 				user.Hunts.Insert(0, new HuntRecord { QuestId = questId, Point = point, Characters = party.Characters.ToArray(), Date = Session.Time(session.Now) });
 				user.HuntPoint += point;

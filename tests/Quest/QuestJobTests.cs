@@ -7,7 +7,7 @@ using Xunit;
 // The jobs of part quest, from the main menu of a returning player: choosing and starting a quest
 // (the area on the map, the quest in the list, its details, an assist, the start), playing it to
 // its goal, its result (rewards, the friend request to the assist, back to the menu), and a hunt
-// request played to its clear, its points in the list, ranking and history.
+// request played to its clear, its points on the result and in the list, ranking and history.
 public class QuestJobTests
 {
 	const string Panel = "UI Root (2D)/Camera/Anchor/Panel/";
@@ -155,24 +155,31 @@ public class QuestJobTests
 		Assert.True(Session.RunUntil(() => QuestFlow.Scene == "Quest" && QuestFlow.Quest() != null, 1500), QuestFlow.Screen());
 		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.HUNT_START, user));
 
-		// Beating the monster clears the hunt; its points (the quest's 20 rank points and one for
-		// the monster) reach the record, and taps on the result (and the items got, when the way
-		// stopped on a gather panel or a treasure box, or a treasure held one) lead back to the list.
+		// Beating the monster clears the hunt; its points (the hunt's standard 100 for its one
+		// monster) reach the record, and taps on the result, which shows them (and the items got, when
+		// the way stopped on a gather panel or a treasure box, or a treasure held one), and いいえ to
+		// the friend request to the assist (a stranger: no request) lead back to the list.
 		Assert.True(QuestFlow.PlayToTheGoal(user, QuestFlow.AlongRightSide), QuestFlow.Phase() + " " + QuestFlow.Screen());
-		Assert.True(Session.RunUntil(() => QuestFlow.Server(user.LLID).HuntPoint == 21), QuestFlow.Screen());
+		Assert.True(Session.RunUntil(() => QuestFlow.Server(user.LLID).HuntPoint == 100), QuestFlow.Screen());
+		string shown = null;
+		bool declined = false;
 		Assert.True(Session.RunUntil(() =>
 		{
+			shown = shown ?? TownSession.Label("SubjugatePoint(Clone)/LblGetSubjugatePointNum");
 			foreach (string part in new[] { "SubjugatePoint(Clone)", "SelectItemBase(Clone)/MenuButton(Clone)", "PostQuest(Clone)", "FriendApplication(Clone)/SprBtnNo", "MsgDialog_Panel(Clone)/Window/DialogButton(Clone)" })
-				if (!QuestFlow.TapItemGot() && Player.Host.Find(Panel + part) != null) Player.Host.Tap(Panel + part);
+				if (!QuestFlow.TapItemGot() && Player.Host.Find(Panel + part) != null) declined |= Player.Host.Tap(Panel + part) && part.EndsWith("No");
 			Player.Host.Frames(20);
-			return Session.Shows(info + "LblPoint: 21");
+			return Session.Shows(info + "LblPoint: 100");
 		}, 600), QuestFlow.Screen());
+		Assert.Equal("100pt", shown);
+		Assert.True(declined);
+		Assert.Empty(QuestFlow.Sent<JSONPack>(E_PROTO.FRIEND_COMMAND, user));
 
 		// The ranking: HUNT_RANKING's players by hunt points, the player second.
 		QuestFlow.TapWhenSettled(info + "MenuButton(Clone)#1");
 		Assert.True(Session.RunUntil(() => Session.Shows("RankingListItemNew(Clone)#1/SprBase/LblUserName: クエスター"), 600), QuestFlow.Screen());
 		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.HUNT_RANKING, user));
-		Assert.True(Session.Shows("RankingListItemNew(Clone)#1/SprBase/RequestPoint/LblRequestPoint: 21"), QuestFlow.Screen());
+		Assert.True(Session.Shows("RankingListItemNew(Clone)#1/SprBase/RequestPoint/LblRequestPoint: 100"), QuestFlow.Screen());
 		Assert.True(Session.Shows("RankingListItemNew(Clone)/SprBase/LblUserName: ライバル"), QuestFlow.Screen());
 		Assert.True(Session.Shows(info + "LblRank: 2"), QuestFlow.Screen());
 
@@ -181,6 +188,6 @@ public class QuestJobTests
 		QuestFlow.TapWhenSettled(info + "MenuButton(Clone)#2");
 		Assert.True(Session.RunUntil(() => Session.Shows("SubjagateRequestHistoryItem(Clone)/SprBase/LblQuestName: [491B00]森のぷに退治"), 600), QuestFlow.Screen());
 		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.HUNT_HISTORY, user));
-		Assert.True(Session.Shows("LblSubjagateRequestPoint: [491B00]21"), QuestFlow.Screen());
+		Assert.True(Session.Shows("LblSubjagateRequestPoint: [491B00]100"), QuestFlow.Screen());
 	}
 }
