@@ -75,7 +75,7 @@ namespace Player
 		}
 
 		/// <summary>A tap: on the object at the path (NGUI's press and click), else on the OnGUI
-		/// button with that text; then one frame runs.</summary>
+		/// button with that text ("Text#n": the n-th, from 0, of that text); then one frame runs.</summary>
 		public static bool Tap(string target)
 		{
 			GameObject go = Find(target);
@@ -83,7 +83,7 @@ namespace Player
 			if (found) UICamera.Tap(go);
 			else GUIHost.Tap(target);
 			Frames(1);
-			return found || GUIHost.Shown.Contains("[button] " + target);
+			return found || GUIHost.ShowsButton(target);
 		}
 
 		/// <summary>A touch on the screen (pressed in one frame, released in the next): what code

@@ -10,7 +10,7 @@ namespace Player
 	public static class Program
 	{
 		const string Help =
-			"commands: tap PATH|TEXT (click an object by path, or an OnGUI button by text; runs 1 frame)\n" +
+			"commands: tap PATH|TEXT[#n] (click an object by path, or an OnGUI button by text, #n: the n-th of that text; runs 1 frame)\n" +
 			"          touch [PATH] (touch the screen, or the object at PATH: press, release; runs 2 frames)\n" +
 			"          frames N (run N frames, 30 a second)   labels (what the screen shows)\n" +
 			"          type PATH|N TEXT (type into an input field, or choose a popup item; N: OnGUI field N)   key NAME (press a key, e.g. Escape)\n" +

@@ -13,14 +13,25 @@ namespace UnityEngine
 	{
 		static readonly List<string> shown = new List<string>(), drawing = new List<string>();
 		static string pendingTap;
+		static int pendingNth;
 		static readonly Dictionary<int, string> pendingTyping = new Dictionary<int, string>();
 		static readonly Dictionary<int, float> pendingDrag = new Dictionary<int, float>();
 		static int fieldIndex, scrollbarIndex;
 
 		/// <summary>What the last OnGUI pass showed, one entry a control ("[button] Text", "[field 0] text").</summary>
 		public static IList<string> Shown { get { return shown.ToList(); } }
-		/// <summary>The button with this text counts as clicked in the next OnGUI pass.</summary>
-		public static void Tap(string text) { pendingTap = text; }
+		/// <summary>The button with this text counts as clicked in the next OnGUI pass ("Text#n": the
+		/// n-th, from 0, of the buttons with that text, in drawing order).</summary>
+		public static void Tap(string text) { pendingNth = Nth(ref text); pendingTap = text; }
+		/// <summary>Whether the last pass showed that button ("Text#n": more than n of that text).</summary>
+		public static bool ShowsButton(string text) { int nth = Nth(ref text); return shown.Count(s => s == "[button] " + text) > nth; }
+		static int Nth(ref string text)
+		{
+			int hash = text.LastIndexOf('#'), nth;
+			if (hash <= 0 || !int.TryParse(text.Substring(hash + 1), out nth)) return 0;
+			text = text.Substring(0, hash);
+			return nth;
+		}
 		/// <summary>The text field with this index (in drawing order) takes the text in the next pass.</summary>
 		public static void Type(int field, string text) { pendingTyping[field] = text; }
 		/// <summary>The scrollbar with this index (in drawing order) is dragged in the next pass to
@@ -45,7 +56,7 @@ namespace UnityEngine
 		internal static bool Clicked(string text)
 		{
 			Show("button", text);
-			return GUI.enabled && pendingTap != null && pendingTap == text;
+			return pendingTap != null && pendingTap == text && pendingNth-- == 0 && GUI.enabled;
 		}
 		internal static string Field(string text)
 		{

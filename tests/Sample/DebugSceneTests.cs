@@ -6,7 +6,8 @@ using Xunit;
 // Job 4: the debug menus (a popup list on the title and two on the main menu, in a debug build)
 // run the entry chosen; the main menu's opens the "DebugEvent" scene, whose rows switch the event
 // flags, and its button goes back to the main menu. The protocol test ("Start") sends the
-// protocol of the button pressed to the server stand-in.
+// protocol of the button pressed to the server stand-in; the effect viewer plays the effect of the
+// Play button pressed (one of many of that text).
 public class DebugSceneTests
 {
 	[Fact]
@@ -66,5 +67,18 @@ public class DebugSceneTests
 		Assert.True(Player.Host.Slide("0", 0.5f));
 		Assert.True(Player.Host.Tap("SET_BIRTHDAY"), TownSession.Screen());
 		Assert.True(Session.RunUntil(() => Users.Open().Find(user.LLID).Birthday == "1981-12-25", 30));
+	}
+
+	[Fact]
+	public void TheEffectViewerPlaysTheEffectOfThePressedButton() { Isolated.Run(EffectViewerBody); }
+
+	static void EffectViewerBody()
+	{
+		TownSession.NewPlayer();
+		Assert.True(Session.RunUntil(() => { Player.Host.Tap("CTitle"); return Application.loadedLevelName == "LoginBonus"; }), TownSession.Screen());
+		Application.LoadLevel("EffectViewer");
+		Player.Host.Frames(2);
+		Assert.True(Player.Host.Tap("Play#3"), TownSession.Screen());
+		Assert.Equal(new[] { "eff_fever_end_a_00(Clone)" }, Engine.RootGameObjects().Where(g => g.name.StartsWith("eff_")).Select(g => g.name));
 	}
 }
