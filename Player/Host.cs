@@ -22,6 +22,8 @@ namespace Player
 			GameServer.Users.Use(serverFolder == null ? null : Path.GetFullPath(serverFolder));
 			Application.ResourcesFolder = Path.Combine(exeFolder, "Resources");
 			Engine.SceneBuilder = SceneTable.Build;
+			// The event request list's complete entry has no limit time (the list reloads for an entry that shows one).
+			Resources.Holds("UI/MainMenu/Edit/EventRequestCompleteListItem", "LblCharaName", "StlChara", "SprEPBase", "LblEP", "LblEPNum");
 			GameServer.Server.Start();
 		}
 
@@ -73,7 +75,7 @@ namespace Player
 		}
 
 		/// <summary>A tap: on the object at the path (NGUI's press and click), else on the OnGUI
-		/// button with that text; then one frame runs.</summary>
+		/// button with that text ("Text#n": the n-th, from 0, of that text); then one frame runs.</summary>
 		public static bool Tap(string target)
 		{
 			GameObject go = Find(target);
@@ -81,7 +83,7 @@ namespace Player
 			if (found) UICamera.Tap(go);
 			else GUIHost.Tap(target);
 			Frames(1);
-			return found || GUIHost.Shown.Contains("[button] " + target);
+			return found || GUIHost.ShowsButton(target);
 		}
 
 		/// <summary>A touch on the screen (pressed in one frame, released in the next): what code
