@@ -22,9 +22,11 @@ public class SignInTests
 		Assert.NotNull(NetFlow.Button(CUIManager.UI_PARTS_ID.SCREEN_KEYBOARD_INPUT, Decide));
 		Assert.Null(NetFlow.Button(CUIManager.UI_PARTS_ID.SCREEN_KEYBOARD_INPUT, Yes));
 
+		Assert.Equal("名前の入力", TownSession.Label("ScreenKeyboardInput(Clone)/LblCaption"));
 		Assert.True(Player.Host.Type("Input", "ロロナ"));
 		Assert.True(NetFlow.Press(CUIManager.UI_PARTS_ID.SCREEN_KEYBOARD_INPUT, Decide));
 		Assert.Empty(Server.Requests(E_PROTO.SIGN_IN));
+		Assert.True(Session.RunUntil(() => TownSession.Label("ScreenKeyboardInput(Clone)/LblCaption") == "名前の確認"), NetFlow.Screen());
 		Assert.True(NetFlow.Press(CUIManager.UI_PARTS_ID.SCREEN_KEYBOARD_INPUT, Yes));
 
 		Assert.True(Session.RunUntil(() => NetFlow.Scene == "SyncPlayer"), NetFlow.Screen());
