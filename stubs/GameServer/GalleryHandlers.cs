@@ -1,9 +1,11 @@
 // Stand-in for the game's server: the galleries' records (part gallery). The item gallery reads
 // the item flags of the SYNC_PLAYER reply (ITEM_CORE_FLAG: an item the player has had, one bit an
 // item ID), the skill card gallery reads the same flags, the costume gallery the costume flags
-// (COSTUME_GALLERY_CORE_FLAG: one bit a costume ID). The server marks an item when the player has
-// held it in a container and a costume when one of the player's containers has worn it; a mark
-// stays when the container is gone (sold, used as a material).
+// (COSTUME_GALLERY_CORE_FLAG: one bit a costume ID). The server marks an item when the record makes
+// a container of it (User.AddContainer) and a costume when a container of the player's is given it
+// (User.Wear); SYNC_PLAYER marks what the containers hold too (a record saved before containers were
+// marked as they were made). A mark stays when the container is gone (sold, delivered, used as a
+// material).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -15,6 +17,13 @@ namespace GameServer
 		public List<int> GalleryItems = new List<int>();
 		/// <summary>The costume IDs the player has had (the costume gallery's flags).</summary>
 		public List<int> GalleryCostumes = new List<int>();
+
+		/// <summary>Gives the container the costume, which the costume gallery marks.</summary>
+		public void Wear(Container container, int costumeId)
+		{
+			container.CostumeId = costumeId;
+			GalleryHandlers.Mark(GalleryCostumes, new[] { costumeId });
+		}
 	}
 
 	public static class GalleryHandlers
@@ -33,7 +42,7 @@ namespace GameServer
 			reply.COSTUME_GALLERY_CORE_FLAG = Flags(user.GalleryCostumes, CostumeFlagBytes);
 		}
 
-		static void Mark(List<int> marked, IEnumerable<int> ids)
+		public static void Mark(List<int> marked, IEnumerable<int> ids)
 		{
 			foreach (int id in ids)
 				if (id > 0 && !marked.Contains(id)) marked.Add(id);

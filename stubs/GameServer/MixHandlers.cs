@@ -208,7 +208,7 @@ namespace GameServer
 				container.Level = Equipment(category) ? 0 : pot.Quality;
 				container.Experience = 0;
 				container.Properties = pot.Properties.ToArray();
-				if (category == Const(ItemCategory, "PROTECTOR")) container.CostumeId = pot.Costume;
+				if (category == Const(ItemCategory, "PROTECTOR")) user.Wear(container, pot.Costume);
 				made.Add(container.Id);
 			}
 			user.VirtualMoney -= gems;
@@ -278,7 +278,7 @@ namespace GameServer
 			{
 				Container costume = materials.FirstOrDefault(m => m.CostumeId > 0 && Category(Item(m.ItemId)) == Const(ItemCategory, "PROTECTOR")
 					&& Int(Item(m.ItemId), "character") == Int(baseItem, "character"));
-				if (costume != null) baseContainer.CostumeId = costume.CostumeId;
+				if (costume != null) user.Wear(baseContainer, costume.CostumeId);
 			}
 			user.GameMoney -= (int)price;
 			foreach (Container material in materials) user.Containers.Remove(material);

@@ -412,7 +412,7 @@ namespace GameServer
 				container.Experience = (int)request.CONTAINER_CORE_EXPERIENCE[i];
 				container.LimitBreak = request.CONTAINER_CORE_LIMIT_BREAK[i];
 				container.Properties = new int[] { request.CONTAINER_CORE_PROPERTY_0[i], request.CONTAINER_CORE_PROPERTY_1[i], request.CONTAINER_CORE_PROPERTY_2[i], request.CONTAINER_CORE_PROPERTY_3[i], request.CONTAINER_CORE_PROPERTY_4[i] };
-				container.CostumeId = request.CONTAINER_CORE_COSTUME_ID[i];
+				user.Wear(container, request.CONTAINER_CORE_COSTUME_ID[i]);
 			}
 			user.GameMoney += Math.Max(0, request.BOOTY_GAME_MONEY);
 			user.VirtualMoney += Math.Max(0, request.BOOTY_VIRTUAL_MONEY);

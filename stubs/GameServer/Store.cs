@@ -105,11 +105,12 @@ namespace GameServer
 		public int[] EventFlags = new int[250];
 		public int[] EventValues = new int[16];
 
-		/// <summary>A new container of the item, the player's own.</summary>
+		/// <summary>A new container of the item, the player's own (the item gallery marks the item).</summary>
 		public Container AddContainer(int itemId, DateTime now)
 		{
 			var container = new Container { Id = (NextContainerId++).ToString(), ItemId = itemId, Acquired = Session.Time(now) };
 			Containers.Add(container);
+			GalleryHandlers.Mark(GalleryItems, new[] { itemId });
 			return container;
 		}
 

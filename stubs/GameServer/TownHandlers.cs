@@ -127,7 +127,7 @@ namespace GameServer
 				container.LimitBreak = At((byte[])core("LIMIT_BREAK"), i, (byte)0);
 				for (int p = 0; p < container.Properties.Length; p++) container.Properties[p] = At((ushort[])core("PROPERTY_" + p), i, (ushort)0);
 				container.Favorite = At((byte[])core("FAVORITE_FLAG"), i, (byte)0) != 0;
-				container.CostumeId = At((byte[])core("COSTUME_ID"), i, (byte)0);
+				user.Wear(container, At((byte[])core("COSTUME_ID"), i, (byte)0));
 				result[i] = container.Id;
 			}
 			return result;

@@ -31,6 +31,8 @@ public class PresentTests
 		Assert.Equal(new[] { (int)CGameData.REWARD_CATEGORY.GEM, (int)CGameData.REWARD_CATEGORY.QP, (int)CGameData.REWARD_CATEGORY.MONEY }, server.Presents.Select(p => p.Type));
 		Container taken = Assert.Single(server.Containers);
 		Assert.Equal(item, taken.ItemId);
+		// The item gallery's mark is made with the container: it stays once the container is used.
+		Assert.Contains(item, server.GalleryItems);
 		Assert.Equal(item, CGameData.GetContainerData(ulong.Parse(taken.Id)).GetItemID());
 
 		// The QP present (now the second row) is credited on both sides.
