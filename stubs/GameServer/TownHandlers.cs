@@ -56,7 +56,8 @@ namespace GameServer
 		public List<TownRequestSlot> RequestSlots = new List<TownRequestSlot>();
 		public List<TownCustomer> EventCustomers = new List<TownCustomer>();
 		public List<TownRequestSlot> EventRequestSlots = new List<TownRequestSlot>();
-		/// <summary>Null until the first sync gives the player the facilities that exist from the start.</summary>
+		/// <summary>Null until the first sync; each sync gives the player the facilities that exist from the
+		/// start that the record lacks (a record kept before the master data had them).</summary>
 		public List<TownBuilding> Buildings;
 		public List<TownChallenge> Challenges = new List<TownChallenge>();
 		public List<StorePurchase> TifanaPurchases = new List<StorePurchase>();
@@ -143,15 +144,12 @@ namespace GameServer
 		{
 			User user = session.User;
 			if (user == null) return;
-			if (user.Buildings == null)
+			if (user.Buildings == null) user.Buildings = new List<TownBuilding>();
+			for (int id = 1; id < Master.Count("FixedFacilityData"); id++)
 			{
-				user.Buildings = new List<TownBuilding>();
-				for (int id = 1; id < Master.Count("FixedFacilityData"); id++)
-				{
-					JsonData facility = Master.Row("FixedFacilityData", id);
-					if (facility != null && facility.Keys.Contains("initialExistenceFlag") && (bool)facility["initialExistenceFlag"])
-						user.Buildings.Add(new TownBuilding { Id = id, State = (int)DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.LV1 });
-				}
+				JsonData facility = Master.Row("FixedFacilityData", id);
+				if (facility != null && facility.Keys.Contains("initialExistenceFlag") && (bool)facility["initialExistenceFlag"] && !user.Buildings.Any(b => b.Id == id))
+					user.Buildings.Add(new TownBuilding { Id = id, State = (int)DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.LV1 });
 			}
 
 			reply.CUSTOMER_CORE_CUSTOMER_ID = user.Customers.Select(c => (byte)c.Id).ToArray();

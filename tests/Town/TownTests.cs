@@ -7,7 +7,8 @@ using Xunit;
 
 // Job 2, the town: the town banner opens the town (its map, facilities and a customer with a
 // request); a touch on its balloon opens the request, an item of the player's is delivered, the server books the reward; the challenge that
-// delivery fulfils is claimed from the atelier's list.
+// delivery fulfils is claimed from the atelier's list; the library's balloon opens the gallery list,
+// whose buttons open the galleries.
 public class TownTests
 {
 	/// <summary>A player past the delivery tutorial (event flag 21, which lets customers ask) whose
@@ -99,6 +100,21 @@ public class TownTests
 		after = Users.Open().Find(user.LLID);
 		Assert.Equal(1100 + 500, after.GameMoney);
 		Assert.Equal((int)DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.CLEARED, after.Challenges.Single(c => c.Id == 1).State);
+	}
+
+	[Fact]
+	public void TheLibrarysBalloonOpensTheGalleryListAndAGalleryFromIt() { Isolated.Run(GalleryListBody); }
+
+	/// <summary>Facility 13, the library, stands in the town with the gallery balloon.</summary>
+	static void GalleryListBody()
+	{
+		TownSession.NewPlayer();
+		TownSession.ToMainMenu();
+		ToTown();
+		UISprite balloon = UnityEngine.Object.FindObjectsOfType<UISprite>().Single(s => s.spriteName == "10_icon_irai_gallery" && s.gameObject.activeInHierarchy);
+		Assert.True(Player.Host.Touch(Player.Host.PathOf(balloon.transform.parent.gameObject)));
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_GALLERY_LIST, (int)CUIGalleryList.COMMAND.SKILL_CARD);
+		TownSession.RunToScene("SkillGallery");
 	}
 
 	[Fact]
