@@ -50,12 +50,16 @@ namespace GameServer
 		public List<CharacterEquipment> Equipments = new List<CharacterEquipment>();
 		public int GachaTicket;
 		public int LPTicket;
-		/// <summary>Friend places bought in the shop (on top of FriendCapacity).</summary>
+		/// <summary>Friend places bought in the shop (on top of the places of the player's rank).</summary>
 		public int FriendCapacityExt;
+		/// <summary>When LP last came back (the recovery timer's start; empty: not counted yet).</summary>
+		public string LPRecovered = string.Empty;
 		public List<int> BoughtPacks = new List<int>();
 		public List<SerialCode> SerialCodes = new List<SerialCode>();
 		/// <summary>Purchase ids handed out by GET_PURCHASE_ID and not yet reported.</summary>
 		public List<string> PurchaseIds = new List<string>();
+		/// <summary>Those of them whose purchase has started (PURCHASE_START).</summary>
+		public List<string> StartedPurchaseIds = new List<string>();
 
 		public CharacterEquipment EquipmentOf(int characterId)
 		{
@@ -146,14 +150,44 @@ namespace GameServer
 			int[] curve = Ints(Row("FixedGrowthCurveData", (int)DefsFixEnum.E_FIX_DEFS_GROWTHCURVE_ID.LP), "arrayExperience");
 			return user.Rank >= 1 && user.Rank < curve.Length ? curve[user.Rank - 1] : 20;
 		}
+
+		/// <summary>LP come back with the time since the last recovery, as the client counts them
+		/// (LP_RECOVER_VALUE each LP_RECOVER_TIME seconds, up to the limit; at the limit the timer
+		/// waits at its start): the seconds now counted towards the next recovery.</summary>
+		public static int RecoverLP(User user, DateTime now)
+		{
+			int max = MaxLP(user), interval = Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LP_RECOVER_TIME);
+			DateTime since = Time(user.LPRecovered, now);
+			if (since > now) since = now;
+			if (user.LP < max && interval > 0)
+			{
+				long steps = (long)(now - since).TotalSeconds / interval;
+				user.LP = (int)Math.Min(max, user.LP + steps * Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LP_RECOVER_VALUE));
+				since = since.AddSeconds(steps * interval);
+			}
+			if (user.LP >= max) since = now;
+			user.LPRecovered = Session.Time(since);
+			return (int)(now - since).TotalSeconds;
+		}
+
+		/// <summary>The friend places of the player's rank: the FRIEND_CAPACITY growth curve at the
+		/// rank held to 1..MAX_PLAYER_RANK (CGameData.GetFixFriendCapacityRank).</summary>
+		public static int RankFriendCapacity(User user)
+		{
+			int[] curve = Ints(Row("FixedGrowthCurveData", (int)DefsFixEnum.E_FIX_DEFS_GROWTHCURVE_ID.FRIEND_CAPACITY), "arrayExperience");
+			int rank = Math.Max(1, Math.Min(user.Rank, Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.MAX_PLAYER_RANK)));
+			return rank <= curve.Length ? curve[rank - 1] : 0;
+		}
 	}
 
-	/// <summary>Party: the parties and each character's equipment (UPDATE_PARTY), and the characters
-	/// and tickets of the SYNC_PLAYER reply (after part net's handler, which fills the rest).</summary>
+	/// <summary>Party: the parties and each character's equipment (UPDATE_PARTY, and the same request
+	/// under TUTORIAL_UPDATE_PARTY, which story event 35 sends; both replies are the envelope), and
+	/// the characters and tickets of the SYNC_PLAYER reply (after part net's handler, which fills the rest).</summary>
 	static class PartyHandlers
 	{
 		[Handles(E_PROTO.UPDATE_PARTY)]
-		static void UpdateParty(S_SEND_UPDATE_PARTY_DATA request, S_RECV_UPDATE_PARTY_DATA reply, Session session)
+		[Handles(E_PROTO.TUTORIAL_UPDATE_PARTY)]
+		static void UpdateParty(S_SEND_UPDATE_PARTY_DATA request, JSONPack reply, Session session)
 		{
 			User user = session.User;
 			if (session.Refused(reply)) return;
@@ -509,6 +543,21 @@ namespace GameServer
 			user.PurchaseIds.Add(reply.IAID);
 		}
 
+		/// <summary>A purchase's start, for a purchase id handed out here and not started yet: kept
+		/// as started (nothing is credited: gems come only with BUY_VIRTUAL_MONEY's paid report).</summary>
+		[Handles(E_PROTO.PURCHASE_START)]
+		static void PurchaseStart(S_SEND_PURCHASE_START_DATA request, S_RECV_PURCHASE_START_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (session.Refused(reply)) return;
+			if (!user.PurchaseIds.Contains(request.IAID ?? string.Empty) || user.StartedPurchaseIds.Contains(request.IAID))
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_TRANSACTION;
+				return;
+			}
+			user.StartedPurchaseIds.Add(request.IAID);
+		}
+
 		/// <summary>A purchase's end: gems only for a purchase id handed out here and a payment the
 		/// client reports as paid, with the store's receipt.</summary>
 		[Handles(E_PROTO.BUY_VIRTUAL_MONEY)]
@@ -516,6 +565,7 @@ namespace GameServer
 		{
 			User user = session.User;
 			if (session.Refused(reply)) return;
+			user.StartedPurchaseIds.Remove(request.IAID ?? string.Empty);
 			if (!user.PurchaseIds.Remove(request.IAID ?? string.Empty))
 			{
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_TRANSACTION;
@@ -538,7 +588,7 @@ namespace GameServer
 	static class FriendHandlers
 	{
 		/// <summary>The places a player has for friends and requests.</summary>
-		static int Capacity(User user) { return user.FriendCapacity + user.FriendCapacityExt; }
+		static int Capacity(User user) { return Master.RankFriendCapacity(user) + user.FriendCapacityExt; }
 
 		/// <summary>Fills every FRIEND_LIST_* and FRIEND_CHARACTER_* array of a reply, one entry a
 		/// row: the other player, and its relation to the asking player (the friend list's layout,
@@ -693,9 +743,42 @@ namespace GameServer
 	}
 
 	/// <summary>Presents: taking presents out of the box into the player's belongings (PRESENT_GET;
-	/// the list itself is part net's PRESENT_LIST).</summary>
+	/// the list itself is part net's PRESENT_LIST), and presents of a table's rows put into the box
+	/// (PRESENT_FORCE_SET, PRESENT_FORCE_SET_MULTI).</summary>
 	static class PresentHandlers
 	{
+		/// <summary>The present table of the item rewards (the DB's 3, as CPresentList reads PRESENT_TABLE_ID).</summary>
+		const int ItemRewardTable = 3;
+
+		/// <summary>Puts a present of each table's row into the box: table 0 is the item table (the
+		/// reward rows a present's PARAM0 names, one item each); refused (INVALID_ITEM_TABLE), and
+		/// none put, when a table is another or a row gives no item.</summary>
+		static void ForceSet(int[] tables, int[] rows, JSONPack reply, Session session)
+		{
+			User user = session.User;
+			if (session.Refused(reply)) return;
+			JsonData[] items = (rows ?? new int[0]).Select(row => Master.Row("FixedItemData", Master.Int(Master.Row("FixedRewardData", row), "regularItemID"))).ToArray();
+			if (tables == null || tables.Length == 0 || tables.Length != items.Length || tables.Any(table => table != 0) || items.Any(item => item == null))
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_ITEM_TABLE;
+				return;
+			}
+			SystemHandlers.SetPrizes(reply, user, rows.Select((row, i) => user.AddPresent((int)CGameData.REWARD_CATEGORY.ITEM, row, 1, ItemRewardTable,
+				Master.Text(items[i], "name"), string.Empty, session.Now)).ToList());
+		}
+
+		[Handles(E_PROTO.PRESENT_FORCE_SET)]
+		static void PresentForceSet(S_SEND_PRESENT_FORCE_SET_DATA request, S_RECV_PRESENT_FORCE_SET_DATA reply, Session session)
+		{
+			ForceSet(new[] { request.TABLE_ID }, new[] { request.TABLE_ROW }, reply, session);
+		}
+
+		[Handles(E_PROTO.PRESENT_FORCE_SET_MULTI)]
+		static void PresentForceSetMulti(S_SEND_PRESENT_FORCE_SET_MULTI_DATA request, S_RECV_PRESENT_FORCE_SET_MULTI_DATA reply, Session session)
+		{
+			ForceSet(request.TABLE_ID, request.TABLE_ROW, reply, session);
+		}
+
 		[Handles(E_PROTO.PRESENT_GET)]
 		static void PresentGet(S_SEND_PRESENT_GET_DATA request, S_RECV_PRESENT_GET_DATA reply, Session session)
 		{
@@ -783,10 +866,19 @@ namespace GameServer
 				return;
 			}
 			code.Used = true;
-			reply.PRIZE_PRIZE_TYPE = given.Select(p => p.Type).ToArray();
-			reply.PRIZE_TABLE_ID = given.Select(p => p.TableId).ToArray();
-			reply.PRIZE_TABLE_ROW = given.Select(p => p.Param0).ToArray();
-			reply.PRIZE_MESSAGE = given.Select(p => p.Comment).ToArray();
+			SetPrizes(reply, user, given);
+		}
+
+		/// <summary>The presents given as a reply's PRIZE_* fields, and the box's count.</summary>
+		internal static void SetPrizes(JSONPack reply, User user, List<Present> given)
+		{
+			NetHandlers.Set(reply, "PRIZE_", new Dictionary<string, object>
+			{
+				{ "PRIZE_TYPE", given.Select(p => p.Type).ToArray() },
+				{ "TABLE_ID", given.Select(p => p.TableId).ToArray() },
+				{ "TABLE_ROW", given.Select(p => p.Param0).ToArray() },
+				{ "MESSAGE", given.Select(p => p.Comment).ToArray() },
+			});
 			reply.PROTO_PRESENT = user.Presents.Count;
 		}
 

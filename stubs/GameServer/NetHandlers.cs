@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the protocols of the title, sign-in and log-in flow (part net):
 // the version check and the master data's key, the user check, sign-in, log-in, name and
 // birthday, the player sync, the present list and the login bonus (the day's row put into the
-// present box). Plain: the player's record
+// present box), and the deletion of containers. Plain: the player's record
 // (Store.cs) in, the client's reply out, no game rules beyond what lets the client go on.
 using System;
 using System.Collections.Generic;
@@ -126,7 +126,7 @@ namespace GameServer
 			reply.PLAYER_BASE_RANK = (byte)user.Rank;
 			reply.PLAYER_BASE_EXP = (uint)user.Exp;
 			reply.PLAYER_BASE_CONTAINER_CAPACITY = (ushort)user.ContainerCapacity;
-			reply.PLAYER_BASE_FRIEND_CAPACITY = (ushort)user.FriendCapacity;
+			reply.PLAYER_BASE_FRIEND_CAPACITY = (ushort)Master.RankFriendCapacity(user);
 			reply.PLAYER_FLUCTUATE_GAME_MONEY = (uint)user.GameMoney;
 			reply.PLAYER_FLUCTUATE_VIRTUAL_MONEY = (uint)user.VirtualMoney;
 			reply.PLAYER_FLUCTUATE_GACHA_POINT = (uint)user.GachaPoint;
@@ -178,7 +178,7 @@ namespace GameServer
 
 		/// <summary>Sets a reply's fields by name: the replies of several protocols hold the same
 		/// blocks, each in a class of its own.</summary>
-		static void Set(JSONPack reply, string prefix, Dictionary<string, object> fields)
+		internal static void Set(JSONPack reply, string prefix, Dictionary<string, object> fields)
 		{
 			foreach (KeyValuePair<string, object> field in fields) reply.GetType().GetField(prefix + field.Key).SetValue(reply, field.Value);
 		}
@@ -219,6 +219,27 @@ namespace GameServer
 				{ "FAVORITE_FLAG", containers.Select(c => (byte)(c.Favorite ? 1 : 0)).ToArray() },
 				{ "COSTUME_ID", containers.Select(c => (byte)c.CostumeId).ToArray() },
 			});
+		}
+
+		/// <summary>The player's containers named go; refused when one is not the player's
+		/// (INVALID_CONTANER_ID) or is worn or in a basket (INVALID_CONTANER_DATA), and then none goes.</summary>
+		[Handles(E_PROTO.DEL_CONTAINER)]
+		static void DelContainer(S_SEND_DEL_CONTAINER_DATA request, S_RECV_DEL_CONTAINER_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (session.Refused(reply)) return;
+			string[] ids = request.CONTAINER_ID ?? new string[0];
+			if (ids.Length == 0 || ids.Any(id => user.ContainerOf(id) == null))
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_CONTANER_ID;
+				return;
+			}
+			if (ids.Any(id => user.Baskets.Contains(id) || user.Equipments.Any(e => e.Weapon == id || e.Protector == id || e.Accessory == id)))
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_CONTANER_DATA;
+				return;
+			}
+			user.Containers.RemoveAll(c => ids.Contains(c.Id));
 		}
 
 		/// <summary>Today's login bonus, once a day: the day of the cycle (0 first).</summary>

@@ -5,7 +5,7 @@
 //   SYNC_PLAYER        the progress records (a new player starts as CGameData's new game does:
 //                      quests and areas unlocked by default, world 1), the baskets, the hunt points;
 //   AREA_OPEN          the areas a cleared quest unlocked that were not announced yet;
-//   FRIEND_CANDIDACY   the other players of the server as assist candidates;
+//   FRIEND_CANDIDACY   the other players of the server, friends aside, as assist candidates;
 //   START_CAMPAIGN     the area and world banners live now;
 //   UPDATE_BASKET      the items taken on the next quest;
 //   START_QUEST        refused when the quest is not open or LP is short, else LP is spent (as
@@ -15,6 +15,8 @@
 //                      the rank points, quest/area/character unlocks worked out here as
 //                      CPostQuest.Apply does; a hunt's clear is recorded with its hunt points;
 //   QUEST_INTERRUPT    the baskets used up on a failed or given-up quest;
+//   END_QUEST          the quest played ends, nothing found;
+//   QUEST_CONTINUE     the quest played goes on after a defeat, for gems;
 //   HUNT_HISTORY       the player's last five hunts;  HUNT_RANKING  the players by hunt points.
 // The master data is read by Master (the rows' JSON, by field name).
 using System;
@@ -219,13 +221,14 @@ namespace GameServer
 			reply.AREA_ID = opened.Select(id => (ushort)id).ToArray();
 		}
 
-		/// <summary>The other players, most recently logged in first, as the friend list lays them out.</summary>
+		/// <summary>The other players who are not the player's friends (the client adds its friends
+		/// itself, from its friend list), most recently logged in first, as the friend list lays them out.</summary>
 		[Handles(E_PROTO.FRIEND_CANDIDACY)]
 		static void FriendCandidacy(JSONPack request, S_RECV_FRIEND_CANDIDACY_DATA reply, Session session)
 		{
 			User user = session.User;
 			if (session.Refused(reply)) return;
-			List<User> candidates = session.Users.All.Where(u => u != user && u.Name != null)
+			List<User> candidates = session.Users.All.Where(u => u != user && u.Name != null && (user.LinkTo(u.FriendId) == null || user.LinkTo(u.FriendId).State != FriendLink.Friend))
 				.OrderByDescending(u => u.LoginTime ?? u.EntryTime, StringComparer.Ordinal).Take(CandidateNum).ToList();
 			// Each with its relation to the player: the friend link, else none since its last log-in.
 			FriendHandlers.Fill(reply, candidates.Select(c => new KeyValuePair<User, FriendLink>(c,
@@ -368,18 +371,53 @@ namespace GameServer
 			Play(user, request.QUEST_ID, false, request.PARTY_ID, request.HUNT_REQUEST_ID, request.FRIEND_ID, session);
 		}
 
+		/// <summary>Refuses a request about the quest played when none is (INVALID_DATA): true then.</summary>
+		static bool NotPlaying(Session session, JSONPack reply)
+		{
+			if (session.Refused(reply)) return true;
+			if (session.User.PlayingQuestId != 0) return false;
+			reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
+			return true;
+		}
+
 		[Handles(E_PROTO.QUEST_INTERRUPT)]
 		static void QuestInterrupt(S_SEND_QUEST_INTERRUPT_DATA request, S_RECV_QUEST_INTERRUPT_DATA reply, Session session)
 		{
 			User user = session.User;
-			if (session.Refused(reply)) return;
-			if (user.PlayingQuestId == 0)
+			if (NotPlaying(session, reply)) return;
+			reply.PROTO_RESULT = (int)UseBaskets(user, request.BASKET_CORE_BASKET_ID, request.BASKET_CORE_CONTAINER_ID);
+			if (reply.PROTO_RESULT == (int)E_PROTO_RESULT.SUCCESS) user.PlayingQuestId = 0;
+		}
+
+		/// <summary>The quest played ends with nothing found and no baskets used.</summary>
+		[Handles(E_PROTO.END_QUEST)]
+		static void EndQuest(S_SEND_END_QUEST_DATA request, S_RECV_END_QUEST_DATA reply, Session session)
+		{
+			if (NotPlaying(session, reply)) return;
+			session.User.PlayingQuestId = 0;
+		}
+
+		/// <summary>The quest played (QUEST_ID) goes on after a defeat, for the gems of the
+		/// CONTINUE_QUEST service, unless its area forbids continuing.</summary>
+		[Handles(E_PROTO.QUEST_CONTINUE)]
+		static void QuestContinue(S_SEND_QUEST_CONTINUE_DATA request, S_RECV_QUEST_CONTINUE_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (NotPlaying(session, reply)) return;
+			JsonData area = Row("FixedAreaData", Int(Row("FixedQuestData", user.PlayingQuestId), "_areaID"));
+			if (request.QUEST_ID != user.PlayingQuestId || (Int(area, "dayLimit") & CFixedAreaData.DAY_LIMIT_MASK_DISABLE_CONTINUE) != 0)
 			{
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 				return;
 			}
-			reply.PROTO_RESULT = (int)UseBaskets(user, request.BASKET_CORE_BASKET_ID, request.BASKET_CORE_CONTAINER_ID);
-			if (reply.PROTO_RESULT == (int)E_PROTO_RESULT.SUCCESS) user.PlayingQuestId = 0;
+			int cost = Int(Service(E_FIX_DEFS_SHOP.CONTINUE_QUEST), "costValue");
+			if (user.VirtualMoney < cost)
+			{
+				reply.PROTO_RESULT = (int)E_PROTO_RESULT.SHORT_VIRTUAL_MONEY;
+				return;
+			}
+			user.VirtualMoney -= cost;
+			reply.CURRENT_VIRTUAL_MONEY = user.VirtualMoney;
 		}
 
 		[Handles(E_PROTO.QUEST_CLEAR)]

@@ -20,8 +20,10 @@
 // request's Session: its User (null when the login id is unknown: `if (session.Refused(reply))
 // return;` answers INVALID_USER), Users, Now. The envelope
 // (PROTO_RESULT 0, versions, server time, LP...) is filled before the handler runs; set
-// reply.PROTO_RESULT to refuse. A protocol without a handler gets that default reply. The server
-// finds the methods itself: nothing else to register. A protocol may have several handlers (each
+// reply.PROTO_RESULT to refuse. The player's LP first comes back with the time passed since its
+// last recovery (Master.RecoverLP), and the reply carries the LP and that time. A protocol without
+// a handler gets that default reply. The server finds the methods itself: nothing else to
+// register; a method marked twice handles both protocols. A protocol may have several handlers (each
 // part fills its own fields of a reply, e.g. of SYNC_PLAYER): part net's (NetHandlers.cs, the
 // player's base record) run first, the others in the order of their classes' and methods' names;
 // they share the request type and reply type. Parts keep their own
@@ -44,7 +46,7 @@ using LitJson;
 namespace GameServer
 {
 	/// <summary>Marks a static method as the handler of a protocol (see the top of Server.cs).</summary>
-	[AttributeUsage(AttributeTargets.Method)]
+	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
 	public sealed class HandlesAttribute : Attribute
 	{
 		public readonly E_PROTO Proto;
@@ -262,14 +264,18 @@ namespace GameServer
 			var session = new Session(users, user, DateTime.Now);
 			var reply = (JSONPack)Activator.CreateInstance(replyType);
 			Blank(reply);
+			// LP that came back with the time passed counts before the handlers spend any.
+			if (user != null) Master.RecoverLP(user, session.Now);
 			Envelope(reply, session, request);
 			if (protoHandlers != null)
-			{
 				foreach (MethodInfo handler in protoHandlers) handler.Invoke(null, new object[] { request, reply, session });
-				users.Save();
-			}
 			User player = users.Find(reply.PROTO_LLID);
-			if (player != null) reply.PROTO_LP = player.LP;
+			if (player != null)
+			{
+				reply.PROTO_SUB_RECOVER_TIME = Master.RecoverLP(player, session.Now);
+				reply.PROTO_LP = player.LP;
+			}
+			if (protoHandlers != null || player != null) users.Save();
 			return JsonMapper.ToJson(reply);
 		}
 

@@ -93,7 +93,6 @@ namespace GameServer
 		public int GachaPoint;
 		public int LP = 20;
 		public int ContainerCapacity = 100;
-		public int FriendCapacity = 20;
 		public int PartyId;
 		public List<Party> Parties = new List<Party>();
 		public List<Character> Characters = new List<Character>();

@@ -10,7 +10,7 @@ using Xunit;
 // (FRIEND_COMMAND) leaves a request on both players on the server; the other player's next start
 // reads the saved record from disk and logs in; the request received (FRIEND_LIST) is accepted
 // (FRIEND_COMMAND) and both are friends; the ranking lists the friend and the player; the friend's
-// information shows the friend's equipment.
+// information shows the friend's equipment; past the friend places of the rank a request is refused.
 public class FriendTests
 {
 	const string Search = "FriendSearch(Clone)/";
@@ -73,5 +73,30 @@ public class FriendTests
 		MenuFlow.RunToState((int)CMMFriendScene.STATE.EQUIP_INFO);
 		Assert.Equal("炎の杖", MenuFlow.Label("FriendEquipInformation(Clone)/Equipment/LblEquipName"));
 		Assert.Equal("ロロナ", MenuFlow.Label("FriendEquipInformation(Clone)/Equipment/LblEquipCharaName"));
+	}
+
+	/// <summary>The friend places are the FRIEND_CAPACITY curve at the rank (10 at rank 1), as the
+	/// shop counts them: with ten taken by requests, the server refuses one more.</summary>
+	[Fact] public void ARequestPastTheFriendPlacesOfTheRankIsRefused() { Isolated.Run(ARequestPastTheFriendPlacesOfTheRankIsRefusedBody); }
+	static void ARequestPastTheFriendPlacesOfTheRankIsRefusedBody()
+	{
+		User other = null;
+		User user = MenuFlow.Login(u =>
+		{
+			for (int i = 0; i < 10; i++)
+				u.Friends.Add(new FriendLink { FriendId = Users.Open().Add("申請先" + i, DateTime.Now).FriendId, State = FriendLink.Requested, Time = u.EntryTime });
+			other = Users.Open().Add("イクセル", DateTime.Now);
+		});
+		Assert.Equal(10, CGameData.GetFriendCapacity());
+		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
+		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_3");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.SEARCH);
+		Assert.True(Player.Host.Type(Search + "Input/InputLabel", other.FriendId));
+		MenuFlow.Tap(Search + "BtnSearch");
+		MenuFlow.Click(CUIManager.UI_PARTS_ID.MM_FRIEND_SEARCH, (int)CUIOnClick.E_DEFAULT_USER_ID.YES);
+
+		Assert.Single(MenuFlow.Sent(user, E_PROTO.FRIEND_COMMAND));
+		Assert.Equal(CMessageManager.GetMessage(MSG_ID.SYSTEM_FRIENDREQUEST_IMMAX, FONT_COLOR.NONE, true), MenuFlow.Dialog());
+		Assert.Null(MenuFlow.Server(user).LinkTo(other.FriendId));
 	}
 }

@@ -73,9 +73,9 @@ static class QuestFlow
 	}
 
 	/// <summary>A player who has cleared quest 103 (so the quest screens ask for an assist; 104, on
-	/// map 3 of gather panels, is open) and another player of the server, the assist candidate; the
-	/// game is run to the main menu.</summary>
-	public static User ReturningPlayerWithAssist(out User assist)
+	/// map 3 of gather panels, is open) and another player of the server, the assist candidate (or
+	/// the player's friend, with a weapon, as the client picks friends); the game is run to the main menu.</summary>
+	public static User ReturningPlayerWithAssist(out User assist, bool friend = false)
 	{
 		User other = null;
 		User user = ReturningPlayer(u =>
@@ -84,6 +84,10 @@ static class QuestFlow
 			u.Quests.Add(new QuestRecord { Id = 104, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED });
 			other = Users.Open().Add(AssistName, DateTime.Now);
 			other.LoginTime = GameServer.Session.Time(DateTime.Now);
+			if (!friend) return;
+			other.EquipmentOf(1).Weapon = other.AddContainer(32, DateTime.Now).Id;	// 炎の杖
+			u.Friends.Add(new FriendLink { FriendId = other.FriendId, State = FriendLink.Friend, Time = other.LoginTime });
+			other.Friends.Add(new FriendLink { FriendId = u.FriendId, State = FriendLink.Friend, Time = other.LoginTime });
 		});
 		assist = Server(other.LLID);
 		return user;
@@ -93,8 +97,9 @@ static class QuestFlow
 
 	/// <summary>From the main menu (its quest command): the area's episode button on the map, the
 	/// quest of that name in the list, its details' button, the assist of that name (when the
-	/// screens ask for one) and the start; true once START_QUEST went and the quest scene is there.</summary>
-	public static bool StartQuest(int areaId, string questName, string assistName = null)
+	/// screens ask for one; the list seen is checked first) and the start; true once START_QUEST
+	/// went and the quest scene is there.</summary>
+	public static bool StartQuest(int areaId, string questName, string assistName = null, Action assists = null)
 	{
 		CSingleton<CMainMenuManager>.Instance.ChangeMainMunuScene(CSceneManager.SCENE.MM_QUEST);
 		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.SEL_AREA && CMMQuestScene.ctrlMap.dictCtrlEpiBtns.ContainsKey(areaId))) return false;
@@ -111,6 +116,7 @@ static class QuestFlow
 		if (assistName != null)
 		{
 			if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.SELECT_ASSIST && Session.Shows("LblUserName: " + assistName))) return false;
+			if (assists != null) assists();
 			TapWhenSettled(AssistItem);
 		}
 		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.START_CONFIRM)) return false;

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // The jobs of part quest, from the main menu of a returning player: choosing and starting a quest
-// (the area on the map, the quest in the list, its details, an assist, the start), playing it to
+// (the area on the map, the quest in the list, its details, an assist or a friend, the start), playing it to
 // its goal, its result (rewards, the friend request to the assist, back to the menu), and a hunt
 // request played to its clear, its points in the list, ranking and history.
 public class QuestJobTests
@@ -40,6 +40,23 @@ public class QuestJobTests
 		// 魔法の草), which the clear puts in the player's containers.
 		Assert.True(QuestFlow.PlayToTheGoal(user), QuestFlow.Phase() + " " + QuestFlow.Screen());
 		Assert.True(Session.RunUntil(() => QuestFlow.Server(user.LLID).Containers.Any(c => c.ItemId == 4 || c.ItemId == 5), 1500), QuestFlow.Screen());
+	}
+
+	/// <summary>A friend is offered once, from the client's own friend list (FRIEND_CANDIDACY leaves
+	/// friends out), with a friend's gacha points, which the start credits.</summary>
+	[Fact]
+	public void AFriendIsOfferedAsAFriendAndBringsAFriendsGachaPoints() { Isolated.Run(AFriendIsOfferedAsAFriendAndBringsAFriendsGachaPointsBody); }
+
+	static void AFriendIsOfferedAsAFriendAndBringsAFriendsGachaPointsBody()
+	{
+		User assist;
+		User user = QuestFlow.ReturningPlayerWithAssist(out assist, true);
+		Assert.True(QuestFlow.StartQuest(1, "道具を持って", QuestFlow.AssistName, () =>
+		{
+			Assert.Single(Session.Labels().Where(l => l.Contains("/LblUserName: ")));
+			Assert.True(Session.Shows("AssistListItem(Clone)/LblGPNum: +20"), QuestFlow.Screen());
+		}), QuestFlow.Screen());
+		Assert.Equal(20, QuestFlow.Server(user.LLID).GachaPoint);
 	}
 
 	/// <summary>Map 1's way by its right side passes the quest's monster (at (8,5)): the player

@@ -6,7 +6,7 @@ using Xunit;
 
 // The rules the quest jobs rest on: where a move card can take the player on the map, how a
 // battle's damage comes out, giving a quest up, and the quest list's refusal of a quest that is
-// not open or costs more LP than the player has.
+// not open or costs more LP than the player has, LP coming back with time.
 public class QuestRuleTests
 {
 	static string Ends(IEnumerable<CQuestPath> paths)
@@ -127,6 +127,29 @@ public class QuestRuleTests
 		Assert.True(Session.RunUntil(() => Player.Host.Find("UI Root (2D)/Camera/Anchor/Panel/MsgDialog_Panel(Clone)") != null, 120), QuestFlow.Screen());
 		Assert.Equal((int)CMMQuestScene.STATE.QUEST_LIST, QuestFlow.QuestSceneState());
 		Assert.Empty(QuestFlow.Sent<JSONPack>(E_PROTO.START_QUEST, user));
+	}
+
+	/// <summary>LP come back on the server with the time since the last recovery (LP_RECOVER_TIME
+	/// seconds a point): the replies bring them and the time counted, and a quest then starts.</summary>
+	[Fact]
+	public void LPComeBackWithTheTimeSinceTheLastRecoveryAndAQuestThenStarts() { Isolated.Run(LPComeBackWithTheTimeSinceTheLastRecoveryAndAQuestThenStartsBody); }
+
+	static void LPComeBackWithTheTimeSinceTheLastRecoveryAndAQuestThenStartsBody()
+	{
+		const int waited = 360;
+		User user = QuestFlow.ReturningPlayer(u =>
+		{
+			u.LP = 0;
+			u.LPRecovered = GameServer.Session.Time(System.DateTime.Now.AddSeconds(-waited));
+		});
+		int interval = CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.LP_RECOVER_TIME).intValue;
+		Assert.Equal(waited / interval, user.LP);
+		Assert.Equal(user.LP, CGameData.GetPlayerData().GetLP());
+		// The client's timer goes on from the time counted since (not from a full period).
+		Assert.InRange(CGameData.GetPlayerData().GetLPRecoverTimer(), 0, interval - waited % interval + 10);
+
+		Assert.True(QuestFlow.StartQuest(1, "はじめての採取"), QuestFlow.Screen());
+		Assert.Equal(0, QuestFlow.Server(user.LLID).LP);
 	}
 
 	static GameObject Item(string questName)

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -66,5 +67,62 @@ public class DebugSceneTests
 		Assert.True(Player.Host.Slide("0", 0.5f));
 		Assert.True(Player.Host.Tap("SET_BIRTHDAY"), TownSession.Screen());
 		Assert.True(Session.RunUntil(() => Users.Open().Find(user.LLID).Birthday == "1981-12-25", 30));
+	}
+
+	/// <summary>The protocol test's containers, quest, presents, purchase and party buttons: each
+	/// changes the record as its protocol names it, or the server refuses it and nothing changes.</summary>
+	[Fact]
+	public void TheProtocolTestsButtonsChangeTheRecordAsTheirProtocolsNameOrAreRefused() { Isolated.Run(ProtocolEffectsBody); }
+
+	static void ProtocolEffectsBody()
+	{
+		User user = TownSession.NewPlayer(u =>
+		{
+			u.NextContainerId = 0;	// containers "0" and "1", those DEL_CONTAINER names
+			u.AddContainer(4, System.DateTime.Now);
+			u.AddContainer(5, System.DateTime.Now);
+			u.Characters.Add(new Character { Id = 2 });	// TUTORIAL_UPDATE_PARTY's members 2 and 7
+			u.Characters.Add(new Character { Id = 7 });
+		});
+		Assert.True(Session.RunUntil(() => { Player.Host.Tap("CTitle"); return Application.loadedLevelName == "LoginBonus"; }), TownSession.Screen());
+		Application.LoadLevel("Start");
+		Player.Host.Frames(2);
+		Func<User> record = () => Users.Open().Find(user.LLID);
+
+		Assert.True(Send("DEL_CONTAINER", E_PROTO.DEL_CONTAINER));
+		Assert.Empty(record().Containers);
+		Assert.True(Send("END_QUEST", E_PROTO.END_QUEST));	// no quest played: refused
+		Assert.True(Send("START_QUEST", E_PROTO.START_QUEST));
+		Assert.Equal(100, record().PlayingQuestId);
+		Assert.True(Send("END_QUEST", E_PROTO.END_QUEST, 2));
+		Assert.Equal(0, record().PlayingQuestId);
+
+		// The item table's row 1 (ニューズ) as a present; the multiple set names blank rows: refused.
+		int presents = record().Presents.Count;
+		Assert.True(Player.Host.Slide("0", 0.25f));
+		Assert.True(Send("PRESENT_FORCE_SET", E_PROTO.PRESENT_FORCE_SET));
+		Assert.True(Send("PRESENT_FORCE_SET_MULTI", E_PROTO.PRESENT_FORCE_SET_MULTI));
+		Assert.Equal(presents + 1, record().Presents.Count);
+		Assert.Equal(1, record().Presents.Last().Param0);
+
+		// A purchase started (nothing paid, no gems); a continue names no quest played: refused.
+		Assert.True(Player.Host.Slide("0", 0.5f));
+		Assert.True(Send("GET_PURCHASE_ID", E_PROTO.GET_PURCHASE_ID));
+		Assert.True(Send("PURCHASE_START", E_PROTO.PURCHASE_START));
+		Assert.Equal(record().PurchaseIds, record().StartedPurchaseIds);
+		Assert.True(Send("CONTINUE", E_PROTO.QUEST_CONTINUE));
+		Assert.Equal(0, record().VirtualMoney);
+
+		Assert.True(Player.Host.Slide("0", 1f));
+		Assert.True(Send("TUTORIAL_UPDATE_PARTY", E_PROTO.TUTORIAL_UPDATE_PARTY));
+		Assert.Equal(1, record().PartyId);
+		Assert.Equal(new[] { 1, 2, 7 }, record().Parties[0].Characters);
+	}
+
+	/// <summary>Taps the protocol's button and waits for the server's reply (the nth of its kind).</summary>
+	static bool Send(string button, E_PROTO proto, int nth = 1)
+	{
+		Assert.True(Player.Host.Tap(button), TownSession.Screen());
+		return Session.RunUntil(() => Server.Requests(proto).Count == nth && !CProtocolMgr.Instance.IsConnecting(), 60);
 	}
 }
