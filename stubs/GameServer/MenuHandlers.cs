@@ -81,6 +81,13 @@ namespace GameServer
 		{
 			return Friends.FirstOrDefault(f => f.FriendId == friendId);
 		}
+
+		/// <summary>Whether the player of that friend id is this player's friend (a request is not).</summary>
+		public bool IsFriend(string friendId)
+		{
+			FriendLink link = LinkTo(friendId);
+			return link != null && link.State == FriendLink.Friend;
+		}
 	}
 
 	/// <summary>Reading the master data's rows (every part's handlers): a row the table leaves blank

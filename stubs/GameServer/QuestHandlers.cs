@@ -228,7 +228,7 @@ namespace GameServer
 		{
 			User user = session.User;
 			if (session.Refused(reply)) return;
-			List<User> candidates = session.Users.All.Where(u => u != user && u.Name != null && (user.LinkTo(u.FriendId) == null || user.LinkTo(u.FriendId).State != FriendLink.Friend))
+			List<User> candidates = session.Users.All.Where(u => u != user && u.Name != null && !user.IsFriend(u.FriendId))
 				.OrderByDescending(u => u.LoginTime ?? u.EntryTime, StringComparer.Ordinal).Take(CandidateNum).ToList();
 			// Each with its relation to the player: the friend link, else none since its last log-in.
 			FriendHandlers.Fill(reply, candidates.Select(c => new KeyValuePair<User, FriendLink>(c,
@@ -342,7 +342,7 @@ namespace GameServer
 			user.PlayingPartyId = partyId;
 			user.PlayingHuntRequestId = huntRequestId;
 			if (!string.IsNullOrEmpty(assistId) && assistId != "0" && session.Users.All.Any(u => u != user && u.FriendId == assistId))
-				user.GachaPoint += Parameter(user.LinkTo(assistId) != null && user.LinkTo(assistId).State == FriendLink.Friend
+				user.GachaPoint += Parameter(user.IsFriend(assistId)
 					? E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_POINT_GET_FRIEND : E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_POINT_GET);
 		}
 

@@ -56,9 +56,7 @@ public class DebugSceneTests
 	static void ProtocolTestBody()
 	{
 		User user = TownSession.NewPlayer();
-		Assert.True(Session.RunUntil(() => { Player.Host.Tap("CTitle"); return Application.loadedLevelName == "LoginBonus"; }), TownSession.Screen());
-		Application.LoadLevel("Start");
-		Player.Host.Frames(2);
+		OpenAfterLogIn("Start");
 		Assert.True(Player.Host.Tap("NAME_CHANGE"), TownSession.Screen());
 		Assert.True(Session.RunUntil(() => Server.Requests(E_PROTO.NAME_CHANGE).Count == 1, 30));
 		Assert.Equal("ほげ", Server.Requests(E_PROTO.NAME_CHANGE).Cast<S_SEND_NAME_CHANGE_DATA>().Single().NAME);
@@ -76,9 +74,7 @@ public class DebugSceneTests
 	static void EffectViewerBody()
 	{
 		TownSession.NewPlayer();
-		Assert.True(Session.RunUntil(() => { Player.Host.Tap("CTitle"); return Application.loadedLevelName == "LoginBonus"; }), TownSession.Screen());
-		Application.LoadLevel("EffectViewer");
-		Player.Host.Frames(2);
+		OpenAfterLogIn("EffectViewer");
 		Assert.True(Player.Host.Tap("Play#3"), TownSession.Screen());
 		Assert.Equal(new[] { "eff_fever_end_a_00(Clone)" }, Engine.RootGameObjects().Where(g => g.name.StartsWith("eff_")).Select(g => g.name));
 	}
@@ -98,9 +94,7 @@ public class DebugSceneTests
 			u.Characters.Add(new Character { Id = 2 });	// TUTORIAL_UPDATE_PARTY's members 2 and 7
 			u.Characters.Add(new Character { Id = 7 });
 		});
-		Assert.True(Session.RunUntil(() => { Player.Host.Tap("CTitle"); return Application.loadedLevelName == "LoginBonus"; }), TownSession.Screen());
-		Application.LoadLevel("Start");
-		Player.Host.Frames(2);
+		OpenAfterLogIn("Start");
 		Func<User> record = () => Users.Open().Find(user.LLID);
 
 		Assert.True(Send("DEL_CONTAINER", E_PROTO.DEL_CONTAINER));
@@ -131,6 +125,14 @@ public class DebugSceneTests
 		Assert.True(Send("TUTORIAL_UPDATE_PARTY", E_PROTO.TUTORIAL_UPDATE_PARTY));
 		Assert.Equal(1, record().PartyId);
 		Assert.Equal(new[] { 1, 2, 7 }, record().Parties[0].Characters);
+	}
+
+	/// <summary>Logs in from the title (the master data loaded) and opens the test scene.</summary>
+	static void OpenAfterLogIn(string scene)
+	{
+		Assert.True(Session.RunUntil(() => { Player.Host.Tap("CTitle"); return Application.loadedLevelName == "LoginBonus"; }), TownSession.Screen());
+		Application.LoadLevel(scene);
+		Player.Host.Frames(2);
 	}
 
 	/// <summary>Taps the protocol's button and waits for the server's reply (the nth of its kind).</summary>
