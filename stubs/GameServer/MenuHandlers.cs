@@ -356,27 +356,20 @@ namespace GameServer
 				reply.CURRENT_CURRENCY = user.VirtualMoney;
 			}
 
-			// Each draw: one of the gacha's items by their weights.
+			// Each draw: one of the gacha's items by their weights, rolled as the game rolls a draw's item.
 			int[] items = Master.Ints(gacha, "arrayItemID");
 			int[] weights = Master.Ints(gacha, "arrayItemProbability");
 			var drawn = new List<Container>();
+			int[] live = weights.Take(items.Length).Select((weight, k) => items[k] > 0 ? weight : 0).ToArray();
 			for (int i = 0; i < count; i++)
 			{
-				int total = 0;
-				for (int k = 0; k < items.Length && k < weights.Length; k++) if (items[k] > 0) total += weights[k];
-				int pick = total > 0 ? random.Next(total) : 0, item = items.FirstOrDefault(id => id > 0);
-				for (int k = 0; k < items.Length && k < weights.Length; k++)
-				{
-					if (items[k] <= 0) continue;
-					if (pick < weights[k]) { item = items[k]; break; }
-					pick -= weights[k];
-				}
+				int item = live.Sum() > 0 ? items[ItemRolls.Pick(live, random)] : items.FirstOrDefault(id => id > 0);
 				if (item <= 0)
 				{
 					reply.PROTO_RESULT = (int)E_PROTO_RESULT.NOT_FOUND_LOTTERY_ITEM;
 					return;
 				}
-				drawn.Add(user.AddContainer(item, session.Now));
+				drawn.Add(ItemRolls.Drawn(user, gacha, item, session.Now));
 			}
 			reply.LOT_CONTAINER_ID = drawn.Select(c => c.Id).ToArray();
 			reply.LOT_ITEM_ID = drawn.Select(c => (ushort)c.ItemId).ToArray();
@@ -811,8 +804,7 @@ namespace GameServer
 				{
 				case "ITEM":
 					// Param0 names the reward row whose item is given, one container a unit.
-					int item = Master.Int(Master.Row("FixedRewardData", present.Param0), "regularItemID");
-					for (int i = 0; i < Math.Max(1, present.Amount); i++) containers.Add(user.AddContainer(item, session.Now));
+					for (int i = 0; i < Math.Max(1, present.Amount); i++) containers.Add(ItemRolls.Reward(user, present.Param0, session.Now));
 					break;
 				default: TownHandlers.GiveReward(user, Master.Reward(present.Type), present.Amount); break;
 				}
@@ -823,6 +815,134 @@ namespace GameServer
 			reply.SUPPLY_GACHA_POINT = user.GachaPoint;
 			NetHandlers.SetContainers(reply, containers);
 			reply.PROTO_PRESENT = user.Presents.Count;
+		}
+	}
+
+	/// <summary>The containers the server makes for a present's or a draw's item, rolled by the
+	/// game's own rules (CGameData.9.cs): a reward row's item as SetRewardContainerData rolls it (a
+	/// present's, with no quality window), a draw's item as the game's own draw makes it
+	/// (CMMGachaScene.LotteryOneTime: SetItemContainerData with no quality base, then
+	/// SetCostumeContainerData). The game's rules are followed here, not called: they read the
+	/// client's tables and draw from the client's UnityEngine.Random, on the Player's thread.</summary>
+	static class ItemRolls
+	{
+		static readonly Random random = new Random();
+		const int Protector = (int)CFixedItemData.ITEM_CATEGORY_TAG.PROTECTOR;
+
+		/// <summary>A new container of the reward row's item: where the row names a quality row, that
+		/// row's quality, properties and (a protector's) costume; else a quality rolled from the row's
+		/// quality at the item's rank and the item's own properties.</summary>
+		public static Container Reward(User user, int rewardId, DateTime now)
+		{
+			JsonData reward = Master.Row("FixedRewardData", rewardId);
+			int qualityId = Master.Int(reward, "property");
+			bool fixedQuality = qualityId > 0 && qualityId < Master.Count("FixedQualityData");
+			return Make(user, Master.Int(reward, "regularItemID"), fixedQuality ? Master.Row("FixedQualityData", qualityId) : null, fixedQuality, Master.Int(reward, "quality"), now);
+		}
+
+		/// <summary>A new container of a draw's item: its quality rolled with no base, its properties,
+		/// and a protector's costume at the gacha's costume rate (costumeProbability, a percentage):
+		/// one of the costumes of the item's character that the gacha's kind gives
+		/// (CGameData.CheckGachaFlag on the costume's gem, GP and special flags), where the game's
+		/// SetCostumeContainerData dresses every protector (at 10000 in 10000) with any of them.</summary>
+		public static Container Drawn(User user, JsonData gacha, int itemId, DateTime now)
+		{
+			Container container = Make(user, itemId, null, false, 0, now);
+			JsonData item = Master.Row("FixedItemData", itemId);
+			if (Category(item) != Protector || random.Next(100) >= Master.Int(gacha, "costumeProbability")) return container;
+			var kind = Master.Enum<DefsFixEnum.E_FIX_DEFS_GACHA_ITEM_FLAG>(gacha, "paymentCategory");
+			Func<JsonData, string, bool> flag = (costume, name) => (bool)Master.Field(typeof(bool), costume, name);
+			int[] costumes = Enumerable.Range(1, Master.Count("FixedCostumeData") - 1).Where(id =>
+			{
+				JsonData costume = Master.Row("FixedCostumeData", id);
+				return Master.Int(costume, "characterID") == Master.Int(item, "character")
+					&& CGameData.CheckGachaFlag(kind, flag(costume, "gemGachaFlag"), flag(costume, "gpGachaFlag"), flag(costume, "specialGachaFlag"));
+			}).ToArray();
+			if (costumes.Length > 0) user.Wear(container, costumes[random.Next(costumes.Length)]);
+			return container;
+		}
+
+		static int Category(JsonData item) { return (int)Master.Enum<CFixedItemData.ITEM_CATEGORY_TAG>(item, "category"); }
+
+		/// <summary>CGameData.CalculateRewardItemQualityAndExperience with the reward's data: the
+		/// quality row's quality, else 0 for equipment, else the base at the rank's rate; equipment
+		/// is held to the rank's maxLevel, at its growth curve's experience for that level (0 at
+		/// level 0, as a draw's), other items to 0..120. Then the properties.</summary>
+		static Container Make(User user, int itemId, JsonData quality, bool fixedQuality, int qualityBase, DateTime now)
+		{
+			JsonData item = Master.Row("FixedItemData", itemId), rank = Master.Row("FixedItemRankData", Master.Int(item, "rank"));
+			bool equipment = CFixedItemData.IsItemCategoryEquipment((CFixedItemData.ITEM_CATEGORY_TAG)Category(item));
+			int level = fixedQuality ? Master.Int(quality, "quality") : equipment ? 0 : RateRoll(qualityBase, 100 - Master.Int(rank, "qualityParameter"));
+			Container container = user.AddContainer(itemId, now);
+			container.Level = Math.Max(0, Math.Min(level, equipment ? Master.Int(rank, "maxLevel") : 120));
+			int[] curve = Master.Ints(Master.Row("FixedGrowthCurveData", Master.Int(item, "levelGrowthType")), "arrayExperience");
+			container.Experience = equipment && container.Level < curve.Length ? curve[container.Level] : 0;
+			int max = Master.Int(rank, "maxProperty");
+			container.Properties = fixedQuality
+				? Properties(Master.Ints(quality, "arrayPropertyID"), Master.Ints(quality, "arrayProbability"), max, false)
+				: Properties(Master.Ints(item, "arrayPropertyCategoryID"), Master.Ints(item, "arrayPropertyProbability"), max, true);
+			if (fixedQuality && Category(item) == Protector) user.Wear(container, Master.Int(quality, "costumeID"));
+			return container;
+		}
+
+		/// <summary>CGameData.CalculateRewardItemQuality: the base at the rate, taken as the
+		/// PRODUCE_HIT_RATE_BONUS parameter's mode says (314: 0 to that, up to 60; 271: 0 to that;
+		/// else that, up to 60), plus 0 to 60.</summary>
+		static int RateRoll(int qualityBase, int rate)
+		{
+			int quality = Global.GetPercentage(qualityBase, Math.Max(0, rate));
+			int mode = (int)(float)Master.Field(typeof(float), Master.Row("FixedParameterData", (int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.PRODUCE_HIT_RATE_BONUS), "floatValue");
+			if (mode == 314 || mode == 271) quality = random.Next(quality + 1);
+			if (mode != 271) quality = Math.Min(quality, 60);
+			return quality + random.Next(60 + 1);
+		}
+
+		/// <summary>Up to max properties, at most one an exclusive category, each entry taken at its
+		/// chance in ten thousand: by category (CGameData.CalculatePropertyCategory: the item's
+		/// categories in a shuffled order, each giving one property of that category by the
+		/// properties' probabilities), or the entries themselves in order (CalculatePropertyDirect: a
+		/// quality row's properties).</summary>
+		static int[] Properties(int[] ids, int[] chances, int max, bool byCategory)
+		{
+			var properties = new int[5];
+			if (ids.Length != chances.Length || max > properties.Length) return properties;
+			int[] order = Enumerable.Range(0, ids.Length).ToArray();
+			for (int n = byCategory ? order.Length : 0; n > 1; n--)
+			{
+				int k = random.Next(n), swap = order[k];
+				order[k] = order[n - 1];
+				order[n - 1] = swap;
+			}
+			Func<int, int> exclusive = id => Master.Int(Master.Row("FixedPropertyData", id), "exclusiveCategory");
+			Func<int, int> weight = id => Master.Int(Master.Row("FixedPropertyData", id), "probability");
+			var taken = new List<int>();
+			int count = 0, rows = Master.Count("FixedPropertyData");
+			foreach (int i in order)
+			{
+				if (count >= max) break;
+				if (chances[i] <= random.Next(10000)) continue;
+				int id = ids[i];
+				if (byCategory)
+				{
+					int[] candidates = Enumerable.Range(1, rows - 1).Where(p => weight(p) > 0 && exclusive(p) == ids[i]).ToArray();
+					if (ids[i] == 0 || candidates.Length == 0) continue;
+					id = candidates[Pick(candidates.Select(weight).ToArray(), random)];
+				}
+				else if (id <= 0 || id >= rows) continue;
+				if (taken.Contains(exclusive(id))) continue;
+				taken.Add(exclusive(id));
+				properties[count++] = id;
+			}
+			return properties;
+		}
+
+		/// <summary>An index drawn by the weights (Global.SelectProbabilityTable); the last when they
+		/// add up to nothing.</summary>
+		public static int Pick(int[] weights, Random random)
+		{
+			int pick = random.Next(Math.Max(1, weights.Sum())), i = 0;
+			while (i < weights.Length - 1 && pick >= weights[i]) pick -= weights[i++];
+			return i;
 		}
 	}
 

@@ -3,7 +3,8 @@ using GameServer;
 using Xunit;
 
 // The gacha: the point gacha is refused without the points (no LOTTERY goes out); the gem gacha
-// draws through LOTTERY, the machine scene shows what was won, and it is in the containers.
+// draws through LOTTERY, the machine scene shows what was won, and it is in the containers; a draw
+// can bring a costume.
 public class GachaTests
 {
 	const string Windows = "ListRootV_Panel(Clone)/DragPanel/";
@@ -11,7 +12,7 @@ public class GachaTests
 	[Fact] public void AGemDrawShowsWhatWasWonAndKeepsIt() { Isolated.Run(AGemDrawShowsWhatWasWonAndKeepsItBody); }
 	static void AGemDrawShowsWhatWasWonAndKeepsItBody()
 	{
-		User user = MenuFlow.Login(u => u.VirtualMoney = 30);
+		User user = MenuFlow.Login(u => { u.VirtualMoney = 30 + 60 * 230; u.ContainerCapacity = 1000; });
 		MenuFlow.Open(CSceneManager.SCENE.MM_GACHA, "MMGachaScene", (int)CMMGachaScene.STATE.GACHA);
 		Assert.Equal("ジェムで引けるガチャ", MenuFlow.Label("RareGachaWindow(Clone)/ObjRoot/LblExplanation"));
 
@@ -29,10 +30,29 @@ public class GachaTests
 
 		Assert.Single(MenuFlow.Sent(user, E_PROTO.LOTTERY));
 		User server = MenuFlow.Server(user);
-		Assert.Equal(5, server.VirtualMoney);
+		Assert.Equal(5 + 60 * 230, server.VirtualMoney);
 		Assert.Equal(before + 1, server.Containers.Count);
 		Container won = server.Containers.Last();
 		Assert.Equal(CGameData.GetFixedItemData(won.ItemId).name, MenuFlow.Label("GetItem(Clone)/SetRare/SetRareItemName/LblName"));
 		Assert.Equal(won.ItemId, CGameData.GetContainerData(ulong.Parse(won.Id)).GetItemID());
+
+		// Ten draws at a time until one brings a costume (the gacha's costumeProbability, 10%, of a
+		// protector): one of the protector's character that the gem gacha gives, marked for the
+		// costume gallery; no other item is dressed.
+		Container dressed = null;
+		for (int round = 0; round < 60 && dressed == null; round++)
+		{
+			bool answered = false;
+			CProtocolMgr.RegCallBack(E_PROTO.LOTTERY, (p, o) => answered = true, (p, o) => answered = true);
+			CProtocolMgr.Send(E_PROTO.LOTTERY, new S_SEND_LOTTERY_DATA { LOT_TYPE = 2, LOT_COUNT = 10 });
+			Assert.True(Session.RunUntil(() => answered, MenuFlow.Patience));
+			dressed = MenuFlow.Server(user).Containers.FirstOrDefault(c => c.CostumeId != 0);
+		}
+		Assert.NotNull(dressed);
+		CFixedCostumeData costume = CGameData.GetFixedCostumeData(dressed.CostumeId);
+		Assert.True(costume.gemGachaFlag);
+		Assert.Equal(CGameData.GetFixedItemData(dressed.ItemId).character, costume.characterID);
+		Assert.All(MenuFlow.Server(user).Containers.Where(c => c.CostumeId != 0), c => Assert.Equal(CFixedItemData.ITEM_CATEGORY_TAG.PROTECTOR, CGameData.GetFixedItemData(c.ItemId).category));
+		Assert.Contains(dressed.CostumeId, MenuFlow.Server(user).GalleryCostumes);
 	}
 }

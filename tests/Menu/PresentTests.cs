@@ -4,7 +4,7 @@ using GameServer;
 using Xunit;
 
 // Presents: the box (PRESENT_LIST) shows what waits; taking one (PRESENT_GET) moves it into the
-// containers (or credits it, QP here) and takes it off the list.
+// containers (or credits it, QP here), its item's quality rolled, and takes it off the list.
 public class PresentTests
 {
 	const string List = "ListRootV_Panel(Clone)/DragPanel/";
@@ -31,6 +31,9 @@ public class PresentTests
 		Assert.Equal(new[] { (int)CGameData.REWARD_CATEGORY.GEM, (int)CGameData.REWARD_CATEGORY.QP, (int)CGameData.REWARD_CATEGORY.MONEY }, server.Presents.Select(p => p.Type));
 		Container taken = Assert.Single(server.Containers);
 		Assert.Equal(item, taken.ItemId);
+		// Its quality as the game rolls a reward row's item: the row's quality (30) at rank C's rate
+		// (100 - 10), plus 0 to 60; the record keeps it for the next start.
+		Assert.InRange(taken.Level, 27, 87);
 		// The item gallery's mark is made with the container: it stays once the container is used.
 		Assert.Contains(item, server.GalleryItems);
 		Assert.Equal(item, CGameData.GetContainerData(ulong.Parse(taken.Id)).GetItemID());
