@@ -75,15 +75,16 @@ namespace Player
 		}
 
 		/// <summary>A tap: on the object at the path (NGUI's press and click), else on the OnGUI
-		/// button with that text ("Text#n": the n-th, from 0, of that text); then one frame runs.</summary>
+		/// button with that text ("Text#n": the n-th, from 0, of that text); then one frame runs.
+		/// False when nothing took it: no object or button there, or the object's collider is off.</summary>
 		public static bool Tap(string target)
 		{
 			GameObject go = Find(target);
 			bool found = go != null;	// (a tap that closes its object leaves go == null)
-			if (found) UICamera.Tap(go);
-			else GUIHost.Tap(target);
+			bool taken = found && UICamera.Tap(go);
+			if (!found) GUIHost.Tap(target);
 			Frames(1);
-			return found || GUIHost.ShowsButton(target);
+			return taken || !found && GUIHost.ShowsButton(target);
 		}
 
 		/// <summary>A touch on the screen (pressed in one frame, released in the next): what code

@@ -58,7 +58,8 @@ namespace Player
 					Host.Frames(int.TryParse(rest, out int n) ? n : 1);
 					break;
 				case "tap":
-					if (!Host.Tap(rest)) Console.WriteLine("[Player] nothing to tap at: " + rest);
+					bool there = Host.Find(rest) != null;
+					if (!Host.Tap(rest)) Console.WriteLine(there ? "[Player] took no tap (its collider is off): " + rest : "[Player] nothing to tap at: " + rest);
 					break;
 				case "touch":
 					if (!Host.Touch(rest.Length > 0 ? rest : null)) Console.WriteLine("[Player] nothing to touch at: " + rest);
