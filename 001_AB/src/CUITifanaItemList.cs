@@ -2813,8 +2813,13 @@ public class CUITifanaItemList : CUIListRootV_Panel
 
 		}
 		obj.SetActive( false );
-		itemList.Remove( obj );
-		Reposition();
+		// A cell sold out as the list is made (before Create( Desc ) fills itemList) is only hidden:
+		// the list leaves inactive cells out of its layout.
+		if( itemList != null )
+		{
+			itemList.Remove( obj );
+			Reposition();
+		}
 	}
 
 	/// <summary>

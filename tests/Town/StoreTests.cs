@@ -6,7 +6,8 @@ using Xunit;
 // Job 4, the stores: the Tifana store (the main menu's store banner) lists its goods with their
 // prices and sells one for gems (TIFANA_STORE: the server books it, the header shows the new
 // total); a player without the gems is sent to the gem shop (its billing: ShopTests) and gets
-// nothing. The Pamela store (the same list part, too few goods to
+// nothing. A good of a limited number that the player has bought up (commodity 1, two
+// ヒーリングサルヴ) is left out of the list. The Pamela store (the same list part, too few goods to
 // scroll) lists its goods and sells one for Pamela points.
 public class StoreTests
 {
@@ -26,9 +27,15 @@ public class StoreTests
 
 	static void SellBody()
 	{
-		User user = TownSession.NewPlayer(u => { u.VirtualMoney = 500; u.PamelaPoint = 300; });
+		User user = TownSession.NewPlayer(u =>
+		{
+			u.VirtualMoney = 500;
+			u.PamelaPoint = 300;
+			u.TifanaPurchases.Add(new StorePurchase { Id = 1, Count = 2, Date = "2020-01-01 00:00:00" });
+		});
 		TownSession.ToMainMenu();
 		ToStore(CFixedBannerData.LINK_CATEGORY.GENERAL_STORE, "木の杖");
+		Assert.DoesNotContain(Session.Labels(), l => l.EndsWith("/ItemInfo/Name: ヒーリングサルヴ"));
 		// Commodity 2 (木の杖, item 1) is on sale: 80 gems instead of 100.
 		Assert.Equal("80", TownSession.Label("ItemListCell(Clone)/Price"));
 
