@@ -110,6 +110,11 @@ public class CUIMixItemList : CUISelectItemListPage
         {
             return;
         }
+        // The message dialog's yes and no (the sale's confirmation) are CMix's to answer, not a list element.
+        if (userID == LIST_INPUT.YES || userID == LIST_INPUT.NO)
+        {
+            return;
+        }
         // Closing the trait help and opening or closing the skill card are handled before the
         // second-window block below, so these buttons still work while that window is open.
         if( userID == (int)BUTTON_ID.CLOSE_HELP_PROPERTY )

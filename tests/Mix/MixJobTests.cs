@@ -147,4 +147,61 @@ public class MixJobTests
 		Assert.DoesNotContain(Users.Open().Find(user.LLID).Containers, c => c.Id == sword.Id || c.Id == clothes.Id);
 		Assert.Null(CGameData.GetContainerData(ulong.Parse(sword.Id)));
 	}
+
+	/// <summary>Job 3: the sale lists the containers; decide takes no tap until one is picked; one,
+	/// then two, are sold (MIX of type SALE): the server credits their price and Pamela points and
+	/// deletes them, and the client's containers follow.</summary>
+	[Fact]
+	public void SellItems()
+	{
+		Isolated.Run(SellItemsJob);
+	}
+
+	static void SellItemsJob()
+	{
+		Container staff = null, sword = null, nuts = null;
+		User user = TownSession.NewPlayer(u =>
+		{
+			staff = MixSession.Give(u, 1, 10);		// 木の杖: 200 at quality 10, 10% of it; 5 Pamela points
+			sword = MixSession.Give(u, 8, 0);		// 騎士の剣: 20; 3 Pamela points
+			nuts = MixSession.Give(u, 4, 0);			// ニューズ: 10 x 0.4 x 10%, nothing
+		});
+		int money = user.GameMoney;
+		MixSession.ToAtelier();
+		MixSession.Press(Menu, (int)USER_ID.TOP_SALE);
+		MixSession.WaitFor(CMix.STATE.SALE);
+		const string decide = "UI Root (2D)/Camera/Anchor/Panel/MixItemInfo(Clone)/MenuButton(Clone)";
+		Assert.True(Session.RunUntil(() => Player.Host.Find(decide) != null, MixSession.Patience), MixSession.Screen());
+		Assert.False(Player.Host.Tap(decide));		// none picked: its collider is off
+		Sell(1);									// the list puts the material first: ニューズ, 木の杖, 騎士の剣
+		User after = Users.Open().Find(user.LLID);
+		Assert.Equal(money + 20, after.GameMoney);
+		Assert.Equal(5, after.PamelaPoint);
+		Assert.Equal(new[] { sword.Id, nuts.Id }, after.Containers.Select(c => c.Id));
+		Assert.Null(CGameData.GetContainerData(ulong.Parse(staff.Id)));
+
+		MixSession.WaitFor(CMix.STATE.SALE);
+		Sell(0, 1);
+		MixSession.WaitFor(CMix.STATE.TOP_MENU);		// nothing left to sell
+		after = Users.Open().Find(user.LLID);
+		Assert.Equal(money + 40, after.GameMoney);
+		Assert.Equal(8, after.PamelaPoint);
+		Assert.Empty(after.Containers);
+		Assert.Equal(0, CGameData.GetContainerDataNum());
+		Assert.Equal((uint)after.GameMoney, CGameData.GetPlayerData().GetGameMoney());
+	}
+
+	/// <summary>Picks the list's elements, decides and says yes; the sale's MIX takes them.</summary>
+	static void Sell(params int[] elements)
+	{
+		int sent = Server.Requests(E_PROTO.MIX).Count();
+		foreach (int element in elements) MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, element);
+		Assert.True(MixSession.Shows("SelectInfo/Numer: " + elements.Length), MixSession.Screen());
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, CUIMixItemList.LIST_INPUT.NEXT);
+		Assert.True(MixSession.Shows("売りますか？"), MixSession.Screen());
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, CUIMixItemList.LIST_INPUT.YES);
+		Assert.True(Session.RunUntil(() => Server.Requests(E_PROTO.MIX).Count() > sent && CMix.State != CMix.STATE.SALE_CONNECTING, MixSession.Patience), MixSession.Screen());
+		Assert.Equal((byte)SERVER_TYPE.SALE, Server.Requests(E_PROTO.MIX).Cast<S_SEND_MIX_DATA>().Last().MIX_ALL_TYPE);
+		Assert.Equal(elements.Length, Server.Requests(E_PROTO.MIX).Cast<S_SEND_MIX_DATA>().Last().MIX_ALL_MATERIAL_ID.Length);
+	}
 }
