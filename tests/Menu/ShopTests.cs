@@ -41,6 +41,39 @@ public class ShopTests
 		Assert.Equal(100 + effect, MenuFlow.Server(user).ContainerCapacity);
 	}
 
+	/// <summary>The beginner's pack (pack 0 of FixedPurchaseLimitedData, on sale for its term from
+	/// the player's entry): its gems taken, its places added, its prizes (an LP ticket, a gacha
+	/// ticket, salves) in the present box, and it is not offered again; the limited pack, dearer
+	/// than the gems left, is refused with nothing sent.</summary>
+	[Fact] public void TheBeginnersPackIsBoughtOnceAndADearerPackIsRefused() { Isolated.Run(TheBeginnersPackIsBoughtOnceAndADearerPackIsRefusedBody); }
+	static void TheBeginnersPackIsBoughtOnceAndADearerPackIsRefusedBody()
+	{
+		User user = MenuFlow.Login(u => u.VirtualMoney = 40);
+		MenuFlow.Open(CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.SHOP, "MMShopScene");
+		Assert.Equal("ビギナーズパック", MenuFlow.Label("ShopItem1/LblName"));
+		CFixedPurchaseLimitedData pack = CGameData.GetFixedPurchaseLimitedData(0);
+
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_SHOP, (int)CUIMMShop.COMMAND.BEGINNERS_PACK);
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_SHOP_PURCHASE_PACK, (int)CUIMMShopPurchasePack.COMMAND.PURCHASE);
+		MenuFlow.Tap("MsgDialog_Panel(Clone)/Window/DialogButton(Clone)");	// はい
+		Assert.Equal(CMessageManager.GetMessage(MSG_ID.MENU_SHOP_BUY_CONTAINER_CAPACITY_DONE, 100, 100 + pack.container), MenuFlow.Dialog());
+		User server = MenuFlow.Server(user);
+		Assert.Equal(40 - pack.cost, server.VirtualMoney);
+		Assert.Equal(100 + pack.container, server.ContainerCapacity);
+		Assert.Equal(40 - pack.cost, (int)CGameData.GetPlayerData().GetVirtualMoney());
+		Assert.Equal(new[] { CGameData.REWARD_CATEGORY.LP_TICKET, CGameData.REWARD_CATEGORY.LOTTRY_TICKET, CGameData.REWARD_CATEGORY.ITEM },
+			server.Presents.Where(p => p.TableId == 4).Select(p => (CGameData.REWARD_CATEGORY)p.Type).ToArray());
+
+		MenuFlow.Tap("MsgDialog_Panel(Clone)/Window/DialogButton(Clone)");
+		MenuFlow.Tap("MsgDialog_Panel(Clone)/Window/DialogButton(Clone)");
+		MenuFlow.RunToState((int)CMMShopScene.STATE.SHOP);
+		Assert.Null(MenuFlow.Label("ShopItem1/LblName"));
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_SHOP, (int)CUIMMShop.COMMAND.LIMITED_PACK);
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_SHOP_PURCHASE_PACK, (int)CUIMMShopPurchasePack.COMMAND.PURCHASE);
+		MenuFlow.RunToState((int)CMMShopScene.STATE.GEM_SHORTAGE);
+		Assert.Single(MenuFlow.Sent(user, E_PROTO.LIMITED_SHOP));
+	}
+
 	[Fact] public void BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaid() { Isolated.Run(BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaidBody); }
 	static void BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaidBody()
 	{

@@ -74,8 +74,9 @@ static class QuestFlow
 
 	/// <summary>A player who has cleared quest 103 (so the quest screens ask for an assist; 104, on
 	/// map 3 of gather panels, is open) and another player of the server, the assist candidate (or
-	/// the player's friend, with a weapon, as the client picks friends); the game is run to the main menu.</summary>
-	public static User ReturningPlayerWithAssist(out User assist, bool friend = false)
+	/// the player's friend, with a weapon, as the client picks friends); the game is run to the main menu.
+	/// The setup may change the player first.</summary>
+	public static User ReturningPlayerWithAssist(out User assist, bool friend = false, Action<User> setup = null)
 	{
 		User other = null;
 		User user = ReturningPlayer(u =>
@@ -84,6 +85,7 @@ static class QuestFlow
 			u.Quests.Add(new QuestRecord { Id = 104, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED });
 			other = Users.Open().Add(AssistName, DateTime.Now);
 			other.LoginTime = GameServer.Session.Time(DateTime.Now);
+			if (setup != null) setup(u);
 			if (!friend) return;
 			other.EquipmentOf(1).Weapon = other.AddContainer(32, DateTime.Now).Id;	// 炎の杖
 			u.Friends.Add(new FriendLink { FriendId = other.FriendId, State = FriendLink.Friend, Time = other.LoginTime });
@@ -97,15 +99,16 @@ static class QuestFlow
 
 	/// <summary>From the main menu (its quest command): the area's episode button on the map, the
 	/// quest of that name in the list, its details' button, the assist of that name (when the
-	/// screens ask for one; the list seen is checked first) and the start; true once START_QUEST
-	/// went and the quest scene is there.</summary>
-	public static bool StartQuest(int areaId, string questName, string assistName = null, Action assists = null)
+	/// screens ask for one; the list seen is checked first) and the start (extended: the list's switch
+	/// first); true once START_QUEST went and the quest scene is there.</summary>
+	public static bool StartQuest(int areaId, string questName, string assistName = null, Action assists = null, bool extended = false)
 	{
 		CSingleton<CMainMenuManager>.Instance.ChangeMainMunuScene(CSceneManager.SCENE.MM_QUEST);
 		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.SEL_AREA && CMMQuestScene.ctrlMap.dictCtrlEpiBtns.ContainsKey(areaId))) return false;
 		Player.Host.Frames(30);
 		UICamera.Tap(CMMQuestScene.ctrlMap.dictCtrlEpiBtns[areaId].transform.Find("Normal/Btn").gameObject);
 		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.QUEST_LIST)) return false;
+		if (extended) TapWhenSettled(Panel + "ListRootV_Panel(Clone)/MenuButton(Clone)");
 		GameObject item = null;
 		Session.RunUntil(() => (item = Engine.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == "QuestListItem(Clone)"
 			&& g.GetComponentsInChildren<UILabel>().Any(l => l.text == questName))) != null);
@@ -155,6 +158,15 @@ static class QuestFlow
 		UICamera.Tap(GameObject.Find("QuestPanel/Panel" + best.x + "_" + best.y));
 		WaitTurn();
 		return best;
+	}
+
+	/// <summary>The card tab of that kind, then its first card.</summary>
+	public static void UseCard(CQuestCard.TYPE type)
+	{
+		Player.Host.Tap(Panel + "SelectTab(Clone)/Tab" + (int)type);
+		Player.Host.Frames(30);
+		UICamera.Tap(GameObject.Find(Panel + "CardUI" + type + "/Card" + type + "0"));
+		Player.Host.Frames(1);
 	}
 
 	/// <summary>Plays the started quest along map 1's left and lower sides (or the way given) to its

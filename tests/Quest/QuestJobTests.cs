@@ -59,6 +59,31 @@ public class QuestJobTests
 		Assert.Equal(20, QuestFlow.Server(user.LLID).GachaPoint);
 	}
 
+	/// <summary>On map 1's right side the monster comes beside the player and strikes; then the
+	/// assist's attack card (炎の杖's フレイムショット, a DAMAGE influence) hurts it, and the basket's
+	/// salve (a RECOVER_HP skill) heals the player.</summary>
+	[Fact]
+	public void TheAssistsAttackCardHurtsTheMonsterBesideAndTheSalveHeals() { Isolated.Run(TheAssistsAttackCardHurtsTheMonsterBesideAndTheSalveHealsBody); }
+
+	static void TheAssistsAttackCardHurtsTheMonsterBesideAndTheSalveHealsBody()
+	{
+		User assist;
+		User user = QuestFlow.ReturningPlayerWithAssist(out assist, true, u => u.Baskets[0] = u.AddContainer(7, System.DateTime.Now).Id);
+		Assert.True(QuestFlow.StartQuest(1, "はじめての採取", QuestFlow.AssistName), QuestFlow.Screen());
+		Assert.True(QuestFlow.WaitTurn(), QuestFlow.Phase());
+		CQuestPlayer player = QuestFlow.QuestPlayer();
+		CQuestMonster monster = QuestFlow.Field<List<CQuestMonster>>(QuestFlow.Quest(), "listMonster").Single();
+		System.Func<bool> beside = () => System.Math.Abs(monster.GetLocation().x - player.GetLocation().x) + System.Math.Abs(monster.GetLocation().y - player.GetLocation().y) == 1;
+		for (int turn = 0; turn < 10 && !(beside() && player.GetHitPoint() < player.GetMaxHitPoint()); turn++) QuestFlow.PlayTurn(QuestFlow.AlongRightSide);
+		Assert.True(beside() && monster.GetHitPoint() > 0 && player.GetHitPoint() < player.GetMaxHitPoint(), QuestFlow.Phase());
+
+		int monsterHp = monster.GetHitPoint(), hp = player.GetHitPoint();
+		QuestFlow.UseCard(CQuestCard.TYPE.WEAPON_SKILL);
+		Assert.True(monster.GetHitPoint() < monsterHp);
+		QuestFlow.UseCard(CQuestCard.TYPE.ITEM);
+		Assert.True(player.GetHitPoint() > hp);
+	}
+
 	/// <summary>Map 1's way by its right side passes the quest's monster (at (8,5)): the player
 	/// fights it on the way to the goal.</summary>
 	[Fact]
@@ -103,6 +128,34 @@ public class QuestJobTests
 		Assert.Contains(after.Characters, c => c.Id == 2);
 		Assert.True(CGameData.GetCharacterData(2).IsValid());
 		Assert.Equal(0, after.PlayingQuestId);
+	}
+
+	/// <summary>Area 1 has the extended bit: with each of its quests cleared (100 with its sub
+	/// quest), the list's switch shows them extended; one started so costs its LP and EX_REQUIRELP,
+	/// and its clear is kept as the hard clear.</summary>
+	[Fact]
+	public void AQuestOfAClearedAreaIsPlayedExtended() { Isolated.Run(AQuestOfAClearedAreaIsPlayedExtendedBody); }
+
+	static void AQuestOfAClearedAreaIsPlayedExtendedBody()
+	{
+		User assist;
+		User user = QuestFlow.ReturningPlayerWithAssist(out assist, false, u =>
+		{
+			// Past the progress's start (which opens quest 100 anew), area 1 and world 1 open.
+			u.ProgressStarted = true;
+			u.Areas.Add(new StateRecord { Id = 1, State = (int)DefsFixEnum.E_FIX_DEFS_AREA_STATE.UNLOCKED });
+			u.Worlds.Add(new StateRecord { Id = 1, State = (int)DefsFixEnum.E_FIX_DEFS_WORLD_STATE.UNLOCKED });
+			u.Quests.Add(new QuestRecord { Id = 100, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED, SubQuestState = 1 });
+			u.Quests.Add(new QuestRecord { Id = 102, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED });
+			u.Quests.Single(q => q.Id == 104).ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED;
+		});
+		int lp = user.LP;
+		Assert.True(QuestFlow.StartQuest(1, "はじめての採取(裏)", QuestFlow.AssistName, null, true), QuestFlow.Screen());
+		Assert.True(QuestFlow.Sent<S_SEND_START_QUEST_DATA>(E_PROTO.START_QUEST, user).Single().IS_REVERSE);
+		Assert.Equal(lp - 1 - CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.EX_REQUIRELP).intValue, QuestFlow.Server(user.LLID).LP);
+
+		Assert.True(QuestFlow.PlayToTheGoal(user), QuestFlow.Phase() + " " + QuestFlow.Screen());
+		Assert.Equal((int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED, QuestFlow.Server(user.LLID).Quests.Single(q => q.Id == 100).ClearRank);
 	}
 
 	[Fact]
