@@ -74,6 +74,30 @@ public class ShopTests
 		Assert.Single(MenuFlow.Sent(user, E_PROTO.LIMITED_SHOP));
 	}
 
+	/// <summary>A pack's tickets spent: the LP ticket fills the LP (SHOP_COMMAND with USE_TICKET),
+	/// the gacha ticket draws the gem gacha (LOTTERY with LOT_USE_TICKET), no gems taken.</summary>
+	[Fact] public void AnLPTicketFillsTheLPAndAGachaTicketDraws() { Isolated.Run(AnLPTicketFillsTheLPAndAGachaTicketDrawsBody); }
+	static void AnLPTicketFillsTheLPAndAGachaTicketDrawsBody()
+	{
+		User user = MenuFlow.Login(u => { u.LPTicket = 1; u.GachaTicket = 1; u.LP = 1; u.LPRecovered = GameServer.Session.Time(System.DateTime.Now); });
+		MenuFlow.Open(CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.SHOP, "MMShopScene");
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_SHOP, (int)CUIMMShop.COMMAND.RECOVER_LP);
+		MenuFlow.Tap("MsgDialog_Panel(Clone)/Window/DialogButton(Clone)#1");	// the ticket
+		User server = MenuFlow.Server(user);
+		Assert.Equal(0, server.LPTicket);
+		Assert.Equal(Master.MaxLP(server), server.LP);
+		Assert.Equal(server.LP, CGameData.GetPlayerData().GetLP());
+
+		MenuFlow.Open(CSceneManager.SCENE.MM_GACHA, "MMGachaScene", (int)CMMGachaScene.STATE.GACHA);
+		MenuFlow.Tap("ListRootV_Panel(Clone)/DragPanel/RareGachaWindow(Clone)/MenuButton(Clone)");	// the ticket
+		MenuFlow.Tap("MsgDialog_Panel(Clone)/Window/DialogButton(Clone)");
+		Assert.True(Session.RunUntil(() => MenuFlow.Scene == "MMGachaMachineScene", MenuFlow.Patience), MenuFlow.Screen());
+		Assert.True(((S_SEND_LOTTERY_DATA)MenuFlow.Sent(user, E_PROTO.LOTTERY).Single()).LOT_USE_TICKET);
+		Assert.Equal(0, MenuFlow.Server(user).GachaTicket);
+		Assert.Single(MenuFlow.Server(user).Containers);
+		Assert.Equal(0, MenuFlow.Server(user).VirtualMoney);
+	}
+
 	[Fact] public void BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaid() { Isolated.Run(BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaidBody); }
 	static void BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaidBody()
 	{
