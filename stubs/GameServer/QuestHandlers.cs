@@ -5,12 +5,13 @@
 //   SYNC_PLAYER        the progress records (a new player starts as CGameData's new game does:
 //                      quests and areas unlocked by default, world 1), the baskets, the hunt points;
 //   AREA_OPEN          the areas a cleared quest unlocked that were not announced yet;
-//   FRIEND_CANDIDACY   the other players of the server, friends aside, as assist candidates;
+//   FRIEND_CANDIDACY   the other players of the server, friends aside, as assist candidates
+//                      (with none, the stand-in's own: see OwnCandidates);
 //   START_CAMPAIGN     the area and world banners live now;
 //   UPDATE_BASKET      the items taken on the next quest;
 //   START_QUEST        refused when the quest is not open or LP is short, else LP is spent (as
 //                      CMMQuestScene.DoStartQuest does) and the quest becomes the one played;
-//   HUNT_START         the same for a hunt request (gems instead of LP unless free);
+//   HUNT_START         the same for a hunt request (its LP, or its gems unless free);
 //   QUEST_CLEAR        the result the client sends (clear record, items, money, baskets), with
 //                      the rank points, quest/area/character unlocks worked out here as
 //                      CPostQuest.Apply does; a hunt's clear is recorded with its hunt points;
@@ -85,7 +86,7 @@ namespace GameServer
 		const int LinkArea = 2, LinkWorld = 8;
 		/// <summary>LP is spent once the tutorial count (event value 3) reaches its end (CMMQuestScene.DoStartQuest).</summary>
 		const int TutorialCountEnd = 240;
-		/// <summary>The result START_QUEST gives when LP is short (the client names it in CB_START_QUEST_F).</summary>
+		/// <summary>The result START_QUEST and HUNT_START give when LP is short (the client names it in CB_START_QUEST_F).</summary>
 		const int ShortLP = 1000;
 		const int CandidateNum = 10;
 		/// <summary>CHuntRequestHistoryData.MAX_HISTORY_NUM: the client always reads five entries.</summary>
@@ -222,17 +223,42 @@ namespace GameServer
 		}
 
 		/// <summary>The other players who are not the player's friends (the client adds its friends
-		/// itself, from its friend list), most recently logged in first, as the friend list lays them out.</summary>
+		/// itself, from its friend list), most recently logged in first, as the friend list lays them out;
+		/// with none, the stand-in's own candidates.</summary>
 		[Handles(E_PROTO.FRIEND_CANDIDACY)]
 		static void FriendCandidacy(JSONPack request, S_RECV_FRIEND_CANDIDACY_DATA reply, Session session)
 		{
 			User user = session.User;
 			if (session.Refused(reply)) return;
-			List<User> candidates = session.Users.All.Where(u => u != user && u.Name != null && !user.IsFriend(u.FriendId))
+			Func<IEnumerable<User>, List<User>> offered = users => users.Where(u => u != user && u.Name != null && !user.IsFriend(u.FriendId))
 				.OrderByDescending(u => u.LoginTime ?? u.EntryTime, StringComparer.Ordinal).Take(CandidateNum).ToList();
+			List<User> candidates = offered(session.Users.All.Where(u => u.LLID != null));
+			if (candidates.Count == 0) candidates = offered(OwnCandidates(session));
 			// Each with its relation to the player: the friend link, else none since its last log-in.
 			FriendHandlers.Fill(reply, candidates.Select(c => new KeyValuePair<User, FriendLink>(c,
 				user.LinkTo(c.FriendId) ?? new FriendLink { FriendId = c.FriendId, State = -1, Time = c.LoginTime ?? c.EntryTime })).ToList());
+		}
+
+		/// <summary>The stand-in's own assist candidates, as a live server always has other players to
+		/// offer: one a playable character of the master data that has a weapon to hold, named after
+		/// the character, at the rank of the player who first needed them, holding the first such
+		/// weapon. Records of the server's folder with no login id (they never log in), made once;
+		/// the start, a friend request and a hunt take them as any other player.</summary>
+		static IEnumerable<User> OwnCandidates(Session session)
+		{
+			bool made = session.Users.All.Any(u => u.LLID == null);
+			for (int id = 1; !made && id < Count("FixedCharacterData"); id++)
+			{
+				JsonData character = Row("FixedCharacterData", id);
+				int weapon = Enumerable.Range(1, Count("FixedItemData") - 1).FirstOrDefault(i => Text(Row("FixedItemData", i), "category") == "WEAPON" && Int(Row("FixedItemData", i), "character") == id);
+				if (!(bool)Field(typeof(bool), character, "playable") || weapon == 0) continue;
+				User candidate = session.Users.Add(Text(character, "name"), session.Now);
+				candidate.LLID = null;
+				candidate.Rank = session.User.Rank;
+				candidate.Characters[0].Id = candidate.Parties[0].Characters[0] = id;
+				candidate.EquipmentOf(id).Weapon = candidate.AddContainer(weapon, session.Now).Id;
+			}
+			return session.Users.All.Where(u => u.LLID == null);
 		}
 
 		/// <summary>The area and world banners live now (their time and, for a day banner, today's
@@ -312,18 +338,25 @@ namespace GameServer
 			if (user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] >= TutorialCountEnd)
 			{
 				int cost = Int(quest, "_lpCost") + (request.IS_REVERSE ? Parameter((E_FIX_DEFS_ADJUST_PARAM_ID)61) : 0);
-				if (user.LP < cost)
-				{
-					reply.PROTO_RESULT = ShortLP;
-					return;
-				}
-				user.LP -= cost;
+				if (!SpendLP(user, cost, reply)) return;
 			}
 			// Played: unlocked becomes uncleared, and a cleared quest played extended hard-uncleared.
 			QuestRecord record = Quest(user, request.QUEST_ID);
 			record.ClearRank = Started(record.ClearRank, request.IS_REVERSE);
 			record.ReplyClearRank = Started(record.ReplyClearRank, request.IS_REVERSE);
 			Play(user, request.QUEST_ID, request.IS_REVERSE, request.PARTY_ID, 0, request.FRIEND_ID, session);
+		}
+
+		/// <summary>Spends the LP, or refuses (ShortLP) when the player has fewer: false then.</summary>
+		static bool SpendLP(User user, int cost, JSONPack reply)
+		{
+			if (user.LP < cost)
+			{
+				reply.PROTO_RESULT = ShortLP;
+				return false;
+			}
+			user.LP -= cost;
+			return true;
 		}
 
 		static int Started(int rank, bool extended)
@@ -346,7 +379,8 @@ namespace GameServer
 					? E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_POINT_GET_FRIEND : E_FIX_DEFS_ADJUST_PARAM_ID.GACHA_POINT_GET);
 		}
 
-		/// <summary>A hunt request's quest: its gems are spent unless the hunt is free.</summary>
+		/// <summary>A hunt request's quest: its LP are spent (the start confirmation shows them), or
+		/// its gems unless the hunt is free.</summary>
 		[Handles(E_PROTO.HUNT_START)]
 		static void HuntStart(S_SEND_HUNT_START_DATA request, S_RECV_HUNT_START_DATA reply, Session session)
 		{
@@ -358,7 +392,8 @@ namespace GameServer
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 				return;
 			}
-			if (!request.IS_HUNT_FREE && Int(hunt, "costType") == 1)
+			if (Int(hunt, "costType") == (int)CFixedHuntData.COST_TYPE.LP && !SpendLP(user, Int(hunt, "cost"), reply)) return;
+			if (!request.IS_HUNT_FREE && Int(hunt, "costType") == (int)CFixedHuntData.COST_TYPE.GEM)
 			{
 				int cost = Int(hunt, "cost");
 				if (user.VirtualMoney < cost)

@@ -73,26 +73,32 @@ static class QuestFlow
 	}
 
 	/// <summary>A player who has cleared quest 103 (so the quest screens ask for an assist; 104, on
-	/// map 3 of gather panels, is open) and another player of the server, the assist candidate (or
-	/// the player's friend, with a weapon, as the client picks friends); the game is run to the main menu.</summary>
-	public static User ReturningPlayerWithAssist(out User assist, bool friend = false)
+	/// map 3 of gather panels, is open), alone on the server (the server offers its own assist
+	/// candidates, OwnCandidate), or with another player, its friend with a weapon (as the client
+	/// picks friends); the game is run to the main menu.</summary>
+	public static User ReturningPlayerWithAssist(out User friend, bool withFriend = false)
 	{
 		User other = null;
 		User user = ReturningPlayer(u =>
 		{
 			u.Quests.Add(new QuestRecord { Id = 103, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED });
 			u.Quests.Add(new QuestRecord { Id = 104, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED });
+			if (!withFriend) return;
 			other = Users.Open().Add(AssistName, DateTime.Now);
 			other.LoginTime = GameServer.Session.Time(DateTime.Now);
-			if (!friend) return;
 			other.EquipmentOf(1).Weapon = other.AddContainer(32, DateTime.Now).Id;	// 炎の杖
 			u.Friends.Add(new FriendLink { FriendId = other.FriendId, State = FriendLink.Friend, Time = other.LoginTime });
 			other.Friends.Add(new FriendLink { FriendId = u.FriendId, State = FriendLink.Friend, Time = other.LoginTime });
 		});
-		assist = Server(other.LLID);
+		friend = other == null ? null : Server(other.LLID);
 		return user;
 	}
 
+	/// <summary>The server's own assist candidate of character 1, named after it (a record that
+	/// never logs in: no login id), once FRIEND_CANDIDACY has made it.</summary>
+	public static User OwnCandidate() { return Users.Open().All.Single(u => u.LLID == null && u.Name == OwnCandidateName); }
+
+	public const string OwnCandidateName = "ロロナ";
 	public const string AssistName = "助っ人";
 
 	/// <summary>From the main menu (its quest command): the area's episode button on the map, the
@@ -106,22 +112,28 @@ static class QuestFlow
 		Player.Host.Frames(30);
 		UICamera.Tap(CMMQuestScene.ctrlMap.dictCtrlEpiBtns[areaId].transform.Find("Normal/Btn").gameObject);
 		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.QUEST_LIST)) return false;
-		GameObject item = null;
-		Session.RunUntil(() => (item = Engine.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == "QuestListItem(Clone)"
-			&& g.GetComponentsInChildren<UILabel>().Any(l => l.text == questName))) != null);
-		Player.Host.Frames(30);
-		UICamera.Tap(item);
+		TapItem("QuestListItem(Clone)", questName);
 		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.QUEST_DETAILS)) return false;
 		TapWhenSettled(DetailsButton);
 		if (assistName != null)
 		{
 			if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.SELECT_ASSIST && Session.Shows("LblUserName: " + assistName))) return false;
 			if (assists != null) assists();
-			TapWhenSettled(AssistItem);
+			TapItem("AssistListItem(Clone)", assistName);
 		}
 		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.START_CONFIRM)) return false;
 		TapWhenSettled(StartButton);
 		return Session.RunUntil(() => Scene == "Quest" && Quest() != null, 1500);
+	}
+
+	/// <summary>Waits a second, then taps the list's item of that name that shows the text.</summary>
+	static void TapItem(string name, string text)
+	{
+		GameObject item = null;
+		Session.RunUntil(() => (item = Engine.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name
+			&& g.GetComponentsInChildren<UILabel>().Any(l => l.text == text))) != null);
+		Player.Host.Frames(30);
+		UICamera.Tap(item);
 	}
 
 	/// <summary>Taps the item got from the result's treasure, when its popup is open (the popup

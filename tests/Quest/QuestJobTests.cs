@@ -17,16 +17,20 @@ public class QuestJobTests
 
 	static void ChoosingAQuestAndAnAssistStartsItOnTheServerBody()
 	{
-		User assist;
-		User user = QuestFlow.ReturningPlayerWithAssist(out assist);
+		User user = QuestFlow.ReturningPlayerWithAssist(out _);
 		Assert.True(QuestFlow.Scene == "MMMainScene", QuestFlow.Screen());
 		int lp = user.LP;
 
-		Assert.True(QuestFlow.StartQuest(1, "道具を持って", QuestFlow.AssistName), QuestFlow.Screen());
+		Assert.True(QuestFlow.StartQuest(1, "道具を持って", QuestFlow.OwnCandidateName,
+			() => Assert.True(Session.Shows("AssistListItem(Clone)/LblGPNum: +10"), QuestFlow.Screen())), QuestFlow.Screen());
 
-		// The assist list came from FRIEND_CANDIDACY; START_QUEST names the quest (104, listed now
-		// that no quest names it as a boss's next) and the assist.
+		// Alone on the server, the player is offered the server's own candidates by FRIEND_CANDIDACY
+		// (each holding a weapon its character can hold); START_QUEST names the quest (104, listed now
+		// that no quest names it as a boss's next) and the assist, who brings its gacha points.
 		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.FRIEND_CANDIDACY, user));
+		User assist = QuestFlow.OwnCandidate();
+		Container weapon = assist.ContainerOf(assist.EquipmentOf(assist.Parties[0].Characters[0]).Weapon);
+		Assert.Equal(assist.Parties[0].Characters[0], CGameData.GetFixedItemData(weapon.ItemId).character);
 		S_SEND_START_QUEST_DATA start = QuestFlow.Sent<S_SEND_START_QUEST_DATA>(E_PROTO.START_QUEST, user).Single();
 		Assert.Equal(104, start.QUEST_ID);
 		Assert.Equal(assist.FriendId, start.FRIEND_ID);
@@ -34,6 +38,7 @@ public class QuestJobTests
 		User after = QuestFlow.Server(user.LLID);
 		Assert.Equal(104, after.PlayingQuestId);
 		Assert.Equal(lp - 1, after.LP);
+		Assert.Equal(10, after.GachaPoint);
 		Assert.Equal(CGameData.GetPlayerData().GetLP(), after.LP);
 
 		// Map 3's way is all gather panels: each stop draws an item of the booty table (ニューズ or
@@ -53,8 +58,8 @@ public class QuestJobTests
 		User user = QuestFlow.ReturningPlayerWithAssist(out assist, true);
 		Assert.True(QuestFlow.StartQuest(1, "道具を持って", QuestFlow.AssistName, () =>
 		{
-			Assert.Single(Session.Labels().Where(l => l.Contains("/LblUserName: ")));
-			Assert.True(Session.Shows("AssistListItem(Clone)/LblGPNum: +20"), QuestFlow.Screen());
+			Assert.Single(Session.Labels().Where(l => l.EndsWith("/LblUserName: " + QuestFlow.AssistName)));
+			Assert.True(Session.Shows("/LblGPNum: +20"), QuestFlow.Screen());
 		}), QuestFlow.Screen());
 		Assert.Equal(20, QuestFlow.Server(user.LLID).GachaPoint);
 	}
@@ -110,9 +115,9 @@ public class QuestJobTests
 
 	static void TheResultShowsTheRewardsOffersTheAssistAFriendRequestAndReturnsToTheMenuBody()
 	{
-		User assist;
-		User user = QuestFlow.ReturningPlayerWithAssist(out assist);
-		Assert.True(QuestFlow.StartQuest(1, "はじめての採取", QuestFlow.AssistName), QuestFlow.Screen());
+		User user = QuestFlow.ReturningPlayerWithAssist(out _);
+		Assert.True(QuestFlow.StartQuest(1, "はじめての採取", QuestFlow.OwnCandidateName), QuestFlow.Screen());
+		User assist = QuestFlow.OwnCandidate();
 		Assert.True(QuestFlow.PlayToTheGoal(user), QuestFlow.Phase() + " " + QuestFlow.Screen());
 
 		// The rewards: the quest, its money and rank points.
@@ -130,7 +135,7 @@ public class QuestJobTests
 			Player.Host.Frames(20);
 			return false;
 		}, 600), QuestFlow.Screen());
-		Assert.True(Session.Shows("FriendApplication(Clone)/LblName: " + QuestFlow.AssistName), QuestFlow.Screen());
+		Assert.True(Session.Shows("FriendApplication(Clone)/LblName: " + QuestFlow.OwnCandidateName), QuestFlow.Screen());
 		Assert.Empty(QuestFlow.Sent<JSONPack>(E_PROTO.FRIEND_COMMAND, user));
 		int checks = QuestFlow.Sent<JSONPack>(E_PROTO.CHECK_EVENTREQUEST, user).Count;
 		QuestFlow.TapWhenSettled(application + "/SprBtnYes");
@@ -156,6 +161,7 @@ public class QuestJobTests
 		});
 		const string list = Panel + "ListRootV_Panel(Clone)/";
 		const string info = list + "SubjugateRequestInfo(Clone)/";
+		int lp = user.LP;
 
 		// The main menu's hunt banner opens the town's hunt request list; 近くの森 (quest 101, a
 		// defeat-a-monster quest), an assist and the start send HUNT_START.
@@ -171,6 +177,9 @@ public class QuestJobTests
 		QuestFlow.TapWhenSettled(QuestFlow.StartButton);
 		Assert.True(Session.RunUntil(() => QuestFlow.Scene == "Quest" && QuestFlow.Quest() != null, 1500), QuestFlow.Screen());
 		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.HUNT_START, user));
+		// The hunt's LP (its cost, 10) are spent on the server, and the client takes them from the reply.
+		Assert.Equal(lp - 10, QuestFlow.Server(user.LLID).LP);
+		Assert.Equal(CGameData.GetPlayerData().GetLP(), QuestFlow.Server(user.LLID).LP);
 
 		// Beating the monster clears the hunt; its points (the hunt's standard 100 for its one
 		// monster) reach the record, and taps on the result, which shows them (and the items got, when

@@ -6,7 +6,7 @@ using Xunit;
 
 // The rules the quest jobs rest on: where a move card can take the player on the map, how a
 // battle's damage comes out, giving a quest up, and the quest list's refusal of a quest that is
-// not open or costs more LP than the player has, LP coming back with time.
+// not open or costs more LP than the player has (the server's, of such a hunt), LP coming back with time.
 public class QuestRuleTests
 {
 	static string Ends(IEnumerable<CQuestPath> paths)
@@ -127,6 +127,29 @@ public class QuestRuleTests
 		Assert.True(Session.RunUntil(() => Player.Host.Find("UI Root (2D)/Camera/Anchor/Panel/MsgDialog_Panel(Clone)") != null, 120), QuestFlow.Screen());
 		Assert.Equal((int)CMMQuestScene.STATE.QUEST_LIST, QuestFlow.QuestSceneState());
 		Assert.Empty(QuestFlow.Sent<JSONPack>(E_PROTO.START_QUEST, user));
+	}
+
+	/// <summary>The town's hunt start asks nothing about LP: the server refuses a hunt that costs
+	/// more than the player has (the hunt's cost, 10), spends none and plays none.</summary>
+	[Fact]
+	public void AHuntThatCostsMoreLPThanThePlayerHasIsRefused() { Isolated.Run(AHuntThatCostsMoreLPThanThePlayerHasIsRefusedBody); }
+
+	static void AHuntThatCostsMoreLPThanThePlayerHasIsRefusedBody()
+	{
+		User user = QuestFlow.ReturningPlayer(u => u.LP = 9);
+		const string panel = "UI Root (2D)/Camera/Anchor/Panel/";
+		QuestFlow.TapWhenSettled(panel + "ListRootH_Panel(Clone)/DragPanel/StlButton(Clone)#3");
+		QuestFlow.TapWhenSettled(panel + "ListRootV_Panel(Clone)/DragPanel/SubjugateRequestListItem(Clone)");
+		Assert.True(Session.RunUntil(() => Session.Shows("LblUserName: " + QuestFlow.OwnCandidateName), 600), QuestFlow.Screen());
+		QuestFlow.TapWhenSettled(QuestFlow.AssistItem);
+		QuestFlow.TapWhenSettled(QuestFlow.StartButton);
+
+		Assert.True(Session.RunUntil(() => Player.Host.Find(panel + "MsgDialog_Panel(Clone)") != null, 600), QuestFlow.Screen());
+		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.HUNT_START, user));
+		User after = QuestFlow.Server(user.LLID);
+		Assert.Equal(9, after.LP);
+		Assert.Equal(0, after.PlayingQuestId);
+		Assert.NotEqual("Quest", QuestFlow.Scene);
 	}
 
 	/// <summary>LP come back on the server with the time since the last recovery (LP_RECOVER_TIME
