@@ -57,7 +57,7 @@ namespace GameServer
 		public List<TownCustomer> EventCustomers = new List<TownCustomer>();
 		public List<TownRequestSlot> EventRequestSlots = new List<TownRequestSlot>();
 		/// <summary>Null until the first sync; each sync gives the player the facilities that exist from the
-		/// start that the record lacks (a record kept before the master data had them).</summary>
+		/// start that the record lacks (a record kept before the master data had them), and their customers.</summary>
 		public List<TownBuilding> Buildings;
 		public List<TownChallenge> Challenges = new List<TownChallenge>();
 		public List<StorePurchase> TifanaPurchases = new List<StorePurchase>();
@@ -145,11 +145,17 @@ namespace GameServer
 			User user = session.User;
 			if (user == null) return;
 			if (user.Buildings == null) user.Buildings = new List<TownBuilding>();
+			Func<int, bool> fromStart = id => (bool)Master.Field(typeof(bool), Master.Row("FixedFacilityData", id), "initialExistenceFlag");
 			for (int id = 1; id < Master.Count("FixedFacilityData"); id++)
-			{
-				JsonData facility = Master.Row("FixedFacilityData", id);
-				if (facility != null && facility.Keys.Contains("initialExistenceFlag") && (bool)facility["initialExistenceFlag"] && !user.Buildings.Any(b => b.Id == id))
+				if (fromStart(id) && !user.Buildings.Any(b => b.Id == id))
 					user.Buildings.Add(new TownBuilding { Id = id, State = (int)DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.LV1 });
+			// The new game's customers at LV1 (CGameData's new game): customer 3 and each of a facility that stands from the start.
+			for (int id = 1; id < Master.Count("FixedCustomerData"); id++)
+			{
+				JsonData customer = Master.Row("FixedCustomerData", id);
+				bool facility = Master.Enum<CFixedCustomerData.CATEGORY>(customer, "category") == CFixedCustomerData.CATEGORY.FACILITY;
+				if ((id == 3 || facility && fromStart(Master.Int(customer, "facilityID"))) && !user.Customers.Any(c => c.Id == id))
+					user.Customers.Add(new TownCustomer { Id = id, State = (int)DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.LV1 });
 			}
 
 			reply.CUSTOMER_CORE_CUSTOMER_ID = user.Customers.Select(c => (byte)c.Id).ToArray();

@@ -33,7 +33,7 @@ public class RequestTests
 	{
 		// A player who has seen the town's opening (event 21; the town's customers come after it), with a 中和剤;
 		// ロロナ's event points in the running event (1) one short of its cap (3).
-		User user = TownTests.PlayerWithACustomer(u =>
+		User user = TownTests.PlayerWithACustomer(new[] { 6 }, u =>
 		{
 			u.EventRequests[0] = 1;
 			u.Characters.Single(c => c.Id == 1).EventPoints[0] = 2;

@@ -11,15 +11,15 @@ using Xunit;
 // whose buttons open the galleries.
 public class TownTests
 {
-	/// <summary>A player past the delivery tutorial (event flag 21, which lets customers ask) whose
-	/// first customer (ロロナ, customer 1) is in town, holding what she asks for (中和剤, item 6).</summary>
-	internal static User PlayerWithACustomer(Action<User> more = null)
+	/// <summary>A player past the delivery tutorial (event flag 21, which lets customers ask), holding
+	/// those items; its town has the new game's customers, none added to the record (the general
+	/// store's, customer 3, asks for two ニューズ, item 4).</summary>
+	internal static User PlayerWithACustomer(int[] items, Action<User> more = null)
 	{
 		return TownSession.NewPlayer(u =>
 		{
 			u.EventFlags[21 >> 3] |= 1 << (21 & 7);
-			u.Customers.Add(new TownCustomer { Id = 1, State = (int)DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.LV1 });
-			u.AddContainer(6, DateTime.Now);
+			foreach (int item in items) u.AddContainer(item, DateTime.Now);
 			if (more != null) more(u);
 		});
 	}
@@ -58,36 +58,36 @@ public class TownTests
 
 	static void DeliveryBody()
 	{
-		User user = PlayerWithACustomer();
+		User user = PlayerWithACustomer(new[] { 4, 4 });
 		TownSession.ToMainMenu();
 		ToTown();
 
 		// The town's facilities (the atelier's challenge list, the palace's hunt) and the customer's
-		// request, asked when the town opened (slot 0: ロロナ wants one 中和剤).
+		// request, asked when the town opened (slot 0: the general store's customer wants two ニューズ).
 		Assert.True(Shows("ChallengeListBalloon(Clone)"));
 		Assert.True(Shows("BattleBalloon(Clone)"));
 		Assert.True(Shows("ItemBalloon(Clone)"));
 		CCustomerAvailableData asked = CGameData.GetCustomerAvailableData(0);
-		Assert.Equal(1, (int)asked.GetCustomerID());
+		Assert.Equal(3, (int)asked.GetCustomerID());
 		// The town sent what it worked out (UPDATE_EDIT); the server keeps the request.
-		Assert.Contains(Server.Requests(E_PROTO.UPDATE_EDIT), r => ((S_SEND_UPDATE_EDIT_DATA)r).CUSTOMER_AVAILABLE_CORE_CUSTOMER_ID.Contains((byte)1));
-		Assert.Equal(1, Users.Open().Find(user.LLID).RequestSlots.Count(s => s.CustomerId == 1));
+		Assert.Contains(Server.Requests(E_PROTO.UPDATE_EDIT), r => ((S_SEND_UPDATE_EDIT_DATA)r).CUSTOMER_AVAILABLE_CORE_CUSTOMER_ID.Contains((byte)3));
+		Assert.Equal(1, Users.Open().Find(user.LLID).RequestSlots.Count(s => s.CustomerId == 3));
 
 		TouchBalloon("ItemBalloon(Clone)");
-		Assert.True(Session.RunUntil(() => TownSession.Label("DeliverMain(Clone)/LblItemNameNum") == "中和剤x1", TownSession.Patience), TownSession.Screen());
-		Assert.Equal("100", TownSession.Label("DeliverMain(Clone)/RewardMoney/LblMoneyNum"));
+		Assert.True(Session.RunUntil(() => TownSession.Label("DeliverMain(Clone)/LblItemNameNum") == "ニューズx2", TownSession.Patience), TownSession.Screen());
+		Assert.Equal("ヒーリングサルヴ", TownSession.Label("DeliverMain(Clone)/RewardItem/LblItemName"));
 
 		TownSession.Press(CUIManager.UI_PARTS_ID.DELIVER_REQUEST, 1);
-		// The items that meet the request: the player's one 中和剤.
+		// The items that meet the request: the player's two ニューズ.
 		TownSession.Press(CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM, 0);
-		Assert.True(Session.RunUntil(() => TownSession.Label("SelNum/LblSelectedNum") == "1", TownSession.Patience), TownSession.Screen());
+		TownSession.Press(CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM, 1);
+		Assert.True(Session.RunUntil(() => TownSession.Label("SelNum/LblSelectedNum") == "2", TownSession.Patience), TownSession.Screen());
 		TownSession.Press(CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM, -1000);
 		TownSession.Click(CUIManager.UI_PARTS_ID.DELIVER_RESULT, 0);
-		Assert.True(Session.RunUntil(() => TownSession.Label("Big/GameMoney/LblNum") == "1100" && Users.Open().Find(user.LLID).GameMoney == 1100, TownSession.Patience), TownSession.Screen());
+		// The reward: a ヒーリングサルヴ (item 7) for the two ニューズ.
+		Assert.True(Session.RunUntil(() => Users.Open().Find(user.LLID).Containers.Select(c => c.ItemId).SequenceEqual(new[] { 7 }), TownSession.Patience), TownSession.Screen());
 
 		User after = Users.Open().Find(user.LLID);
-		Assert.Equal(1000 + 100, after.GameMoney);
-		Assert.DoesNotContain(after.Containers, c => c.ItemId == 6);
 		Assert.NotEqual("0000-00-00 00:00:00", after.RequestSlots.Single(s => s.SlotId == 0).ClearTime);
 		// The selection screen is gone with the delivery.
 		Assert.Null(TownSession.Label("SelNum/LblSelectedNum"));
@@ -98,7 +98,7 @@ public class TownTests
 		TownSession.Press(CUIManager.UI_PARTS_ID.MM_EDIT_CHALLENGE_LIST, 1);
 		Assert.True(Session.RunUntil(() => Users.Open().Find(user.LLID).Challenges.Any(c => c.Id == 1), TownSession.Patience), TownSession.Screen());
 		after = Users.Open().Find(user.LLID);
-		Assert.Equal(1100 + 500, after.GameMoney);
+		Assert.Equal(1000 + 500, after.GameMoney);
 		Assert.Equal((int)DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.CLEARED, after.Challenges.Single(c => c.Id == 1).State);
 	}
 
@@ -120,20 +120,15 @@ public class TownTests
 	[Fact]
 	public void AnOrderThePlayerCannotFillCannotBeDelivered() { Isolated.Run(UnfilledBody); }
 
-	/// <summary>The player holds a ヒーリングサルヴ (item 7), not what ロロナ asks for: the request's
-	/// deliver button says it can't be delivered, so pressing it sends nothing.</summary>
+	/// <summary>The player holds a ヒーリングサルヴ (item 7), not what the general store's customer asks
+	/// for: the request's deliver button says it can't be delivered, so pressing it sends nothing.</summary>
 	static void UnfilledBody()
 	{
-		User user = TownSession.NewPlayer(u =>
-		{
-			u.EventFlags[21 >> 3] |= 1 << (21 & 7);
-			u.Customers.Add(new TownCustomer { Id = 1, State = (int)DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.LV1 });
-			u.AddContainer(7, DateTime.Now);
-		});
+		User user = PlayerWithACustomer(new[] { 7 });
 		TownSession.ToMainMenu();
 		ToTown();
 		TouchBalloon("ItemBalloon(Clone)");
-		Assert.True(Session.RunUntil(() => TownSession.Label("DeliverMain(Clone)/LblItemNameNum") == "中和剤x1", TownSession.Patience), TownSession.Screen());
+		Assert.True(Session.RunUntil(() => TownSession.Label("DeliverMain(Clone)/LblItemNameNum") == "ニューズx2", TownSession.Patience), TownSession.Screen());
 		Player.Host.Frames(30);
 
 		// The deliver button reports NO_DELIVER, which the town does not act on: no item selection.
@@ -141,7 +136,7 @@ public class TownTests
 		TownSession.Press(CUIManager.UI_PARTS_ID.DELIVER_REQUEST, (int)CUIDeliverRequest.COMMAND.NO_DELIVER);
 		Player.Host.Frames(90);
 		Assert.Null(TownSession.Button(CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM, -1000));
-		Assert.Equal("中和剤x1", TownSession.Label("DeliverMain(Clone)/LblItemNameNum"));
+		Assert.Equal("ニューズx2", TownSession.Label("DeliverMain(Clone)/LblItemNameNum"));
 		Assert.Empty(Server.Requests(E_PROTO.REQUEST_DELIVERY));
 		Assert.Equal(new[] { 7 }, Users.Open().Find(user.LLID).Containers.Select(c => c.ItemId));
 	}
