@@ -408,6 +408,9 @@ namespace GameServer
 			int count = Math.Max(1, request.COUNT);
 			int cost = Master.Int(service, "costValue") * count;
 			int effect = Master.Int(service, "effectValue") * count;
+			// A pot costs the shop's price (CMMShopScene.AddPotData): the pot table's row of the pot bought.
+			if (command == DefsFixEnum.E_FIX_DEFS_SHOP.ADD_POT)
+				cost = Master.Int(Master.Row("FixedPotData", Math.Max(user.Pots.Count, Master.Parameter(DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.DEFAULT_POT_NUM)) + 1), "gemPrice");
 			if (service == null)
 			{
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;

@@ -2,7 +2,7 @@ using System.Linq;
 using GameServer;
 using Xunit;
 
-// The shop: a gem service (more equipment places) bought with the player's gems, refused without
+// The shop: a gem service (more equipment places, a pot) bought with the player's gems, refused without
 // enough of them; buying gems goes to the billing stand-in, which answers unpaid unless the test
 // itself pays.
 public class ShopTests
@@ -96,6 +96,29 @@ public class ShopTests
 		Assert.Equal(0, MenuFlow.Server(user).GachaTicket);
 		Assert.Single(MenuFlow.Server(user).Containers);
 		Assert.Equal(0, MenuFlow.Server(user).VirtualMoney);
+	}
+
+	/// <summary>A pot costs the price the shop shows, the pot table's price of the pot bought (the
+	/// fourth: 20 gems), not the service's flat cost.</summary>
+	[Fact] public void APotCostsThePriceTheShopShows() { Isolated.Run(APotCostsThePriceTheShopShowsBody); }
+	static void APotCostsThePriceTheShopShowsBody()
+	{
+		User user = MenuFlow.Login(u =>
+		{
+			u.VirtualMoney = 25;
+			for (int id = 0; id < 3; id++) u.Pots.Add(new Pot { Id = id });
+		});
+		MenuFlow.Open(CSceneManager.SCENE.MM_SHOP, (int)CMMShopScene.STATE.SHOP, "MMShopScene");
+		int price = CGameData.GetFixedPotData(4).gemPrice;
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_SHOP, (int)CUIMMShop.COMMAND.ADD_POT);
+		Assert.Equal(CMessageManager.GetMessage(MSG_ID.MENU_SHOP_KAMA_YN, price), MenuFlow.Dialog());
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, -2001);	// はい
+
+		MenuFlow.RunToState((int)CMMShopScene.STATE.ADD_POT_RESULT);
+		User server = MenuFlow.Server(user);
+		Assert.Equal(4, server.Pots.Count);
+		Assert.Equal(25 - price, server.VirtualMoney);
+		Assert.Equal(25 - price, (int)CGameData.GetPlayerData().GetVirtualMoney());
 	}
 
 	[Fact] public void BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaid() { Isolated.Run(BuyingGemsEndsUnpaidAndCreditsOnlyWhatIsPaidBody); }
