@@ -416,16 +416,27 @@ namespace GameServer
 			return E_PROTO_RESULT.SUCCESS;
 		}
 
-		/// <summary>A book is unlocked once bought (a free one from the start), on sale while it has
-		/// no unlock condition, and hidden otherwise.</summary>
+		/// <summary>A book is unlocked once bought (a free one from the start), on sale with no unlock
+		/// condition or once one is met (CGameData.UnlockOneRecipeBook: a quest cleared, a character's
+		/// companionship; the record keeps no gacha draws, so a gacha's book stays hidden), and hidden otherwise.</summary>
 		static DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE BookState(User user, int book)
 		{
 			JsonData row = Row("FixedRecipeBookData", book);
 			if (row == null) return DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.HIDDEN;
 			if (user.RecipeBooks.Contains(book) || Int(row, "price") <= 0) return DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.UNLOCKED;
+			bool onSale = true;
 			for (int i = 0; i < 2; i++)
-				if (EnumAt(row, "arrayUnlockCondition", i, "CGameData+UNLOCK_CONDITION") != 0) return DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.HIDDEN;
-			return DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.LOCKED;
+			{
+				var condition = (DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_UNLOCK_CONDITION)EnumAt(row, "arrayUnlockCondition", i, "CGameData+UNLOCK_CONDITION");
+				if (condition == DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_UNLOCK_CONDITION.NONE) continue;
+				int target = IntAt(row, "arrayUnlockConditionTargetValue", i);
+				int character = condition - DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_UNLOCK_CONDITION.FRENDSHIP_POINT_0 + 1;
+				onSale = condition == DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_UNLOCK_CONDITION.QUEST
+					? user.Quests.Any(q => q.Id == target && q.ClearRank >= (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED)
+					: condition != DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_UNLOCK_CONDITION.GACHA && user.Characters.Any(c => c.Id == character && c.Companionship >= target);
+				if (onSale) break;
+			}
+			return onSale ? DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.LOCKED : DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.HIDDEN;
 		}
 
 		//------------------------------------------------------------------
