@@ -81,9 +81,10 @@ public class MixJobTests
 		Assert.Null(CGameData.GetContainerData(ulong.Parse(herb.Id)));
 	}
 
-	/// <summary>Job 2: the recipe book list opens from the top menu and sells the book on sale, and
-	/// quality up feeds the player's own equipment to its staff: the server's experience and level
-	/// are the ones the client works out, the materials are gone.</summary>
+	/// <summary>Job 2: the recipe book list opens from the top menu and sells the books on sale (one
+	/// whose unlock condition, quest 100, the player has met), whose equipment recipe can then be
+	/// made, and quality up feeds the player's own equipment to its staff: the server's experience
+	/// and level are the ones the client works out, the materials are gone.</summary>
 	[Fact]
 	public void RecipeBookAndQualityUp()
 	{
@@ -95,24 +96,33 @@ public class MixJobTests
 		Container staff = null, sword = null, clothes = null;
 		User user = TownSession.NewPlayer(u =>
 		{
+			u.ProgressStarted = true;
+			u.Quests.Add(new QuestRecord { Id = 100, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED });
 			staff = MixSession.Give(u, 1, 0);		// 木の杖
 			sword = MixSession.Give(u, 8, 0);		// 騎士の剣
 			clothes = MixSession.Give(u, 2, 0);		// 旅人の服
+			MixSession.Give(u, 4, 0);
+			MixSession.Give(u, 4, 0);				// two ニューズ, what 皮のお守り is made of
 		});
 		MixSession.ToAtelier();
 
 		MixSession.Press(Menu, (int)USER_ID.TOP_BUY_RECIPE_BOOK);
 		MixSession.WaitFor(CMix.STATE.BUY_RECIPE_BOOK);
-		Assert.True(MixSession.Shows("装身具の本"), MixSession.Screen());
-		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_RECIPEBOOK_LIST, Ok);
+		Assert.True(MixSession.Shows("薬の本") && MixSession.Shows("装身具の本"), MixSession.Screen());
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_RECIPEBOOK_LIST, Ok);		// 薬の本, 500
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_RECIPEBOOK_LIST, Yes);
+		Assert.True(Session.RunUntil(() => Users.Open().Find(user.LLID).RecipeBooks.Contains(2), MixSession.Patience), MixSession.Screen());
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_RECIPEBOOK_LIST, Ok);		// 装身具の本, 300
 		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_RECIPEBOOK_LIST, Yes);
 		MixSession.WaitFor(CMix.STATE.TOP_MENU);		// no other book is on sale
 		S_SEND_MIX_DATA buy = Server.Requests(E_PROTO.MIX).Cast<S_SEND_MIX_DATA>().Last();
 		Assert.Equal((byte)SERVER_TYPE.RECIPE_BOOK, buy.MIX_ALL_TYPE);
 		Assert.Equal(3, buy.MIX_ALL_BOOK_ID);
-		Assert.Equal(new[] { 3 }, Users.Open().Find(user.LLID).RecipeBooks);
-		Assert.Equal(700u, CGameData.GetPlayerData().GetGameMoney());
+		Assert.Equal(new[] { 2, 3 }, Users.Open().Find(user.LLID).RecipeBooks);
+		Assert.Equal(200u, CGameData.GetPlayerData().GetGameMoney());
 		Assert.Equal(DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.UNLOCKED, CGameData.GetRecipeBookData(3).GetState());
+		// 皮のお守り (recipe 4), equipment of rank C, is made one a mix (its rank's bonus).
+		Assert.Equal(1, CMix.GetEnableMakeNum(4, 10));
 
 		MixSession.Press(Menu, (int)USER_ID.TOP_QUALITY_UP);
 		MixSession.WaitFor(CMix.STATE.QUALITY_UP_BASE);
@@ -125,8 +135,8 @@ public class MixJobTests
 		Player.Host.Frames(30);
 		Assert.True(Player.Host.Tap(Player.Host.PathOf(GameObject.Find("QUMaterialMenu_0"))));	// the first material slot
 		MixSession.WaitFor(CMix.STATE.QUALITY_UP_MATERIAL);
-		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, 0);
-		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, 1);
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, 2);		// after the two ニューズ
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, 3);
 		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, CUIMixItemList.LIST_INPUT.NEXT);
 		MixSession.WaitFor(CMix.STATE.QUALITY_UP);
 		Assert.Equal(new[] { ulong.Parse(sword.Id), ulong.Parse(clothes.Id) }, CMix.GetQUValidMaterialList().OrderBy(id => id));
