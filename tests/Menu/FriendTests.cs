@@ -6,9 +6,9 @@ using UnityEngine;
 using Xunit;
 
 // Friends, between two players on one server folder (each its own data folder): search by id is
-// refused while the id is empty; a search (FRIEND_SEARCH) shows the player found, and applying
-// (FRIEND_COMMAND) leaves a request on both players on the server; the other player's next start
-// reads the saved record from disk and logs in; the request received (FRIEND_LIST) is accepted
+// refused while the id is empty; a search (FRIEND_SEARCH) shows the player found (and how long ago it
+// logged in), and applying (FRIEND_COMMAND) leaves a request on both players on the server; the other
+// player's next start reads the saved record from disk and logs in; the request received (FRIEND_LIST) is accepted
 // (FRIEND_COMMAND) and both are friends; the ranking lists the friend and the player; the friend's
 // information shows the friend's equipment; past the friend places of the rank a request is refused.
 public class FriendTests
@@ -19,7 +19,11 @@ public class FriendTests
 	static void ASearchedPlayerIsAppliedToBody()
 	{
 		string server = Path.Combine(Path.GetTempPath(), "ab-tests-server-" + Path.GetRandomFileName());
-		User other = TownSession.NewPlayer(u => u.Name = "イクセル", server);
+		User other = TownSession.NewPlayer(u =>
+		{
+			u.Name = "イクセル";
+			u.LoginTime = DateTime.Now.AddHours(-2).ToString("yyyy-MM-dd HH:mm:ss");
+		}, server);
 		string otherData = Application.DataFolder;
 		User user = MenuFlow.Login(u => u.EquipmentOf(1).Weapon = u.AddContainer(32, DateTime.Now).Id, server);	// 炎の杖
 		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
@@ -36,6 +40,7 @@ public class FriendTests
 		MenuFlow.Tap(Search + "BtnSearch");
 		Assert.Single(MenuFlow.Sent(user, E_PROTO.FRIEND_SEARCH));
 		Assert.Equal("イクセル", MenuFlow.Label("FriendApplication(Clone)/LblName"));
+		Assert.Equal("2時間前", MenuFlow.Label("FriendApplication(Clone)/LblLoginNum"));	// its last log-in, as it is
 
 		MenuFlow.Click(CUIManager.UI_PARTS_ID.MM_FRIEND_SEARCH, (int)CUIOnClick.E_DEFAULT_USER_ID.YES);
 		Assert.Single(MenuFlow.Sent(user, E_PROTO.FRIEND_COMMAND));
