@@ -290,7 +290,9 @@ namespace GameServer
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.LOTTERY_COUNT_OVER;
 				return;
 			}
-			if (user.Containers.Count + count > user.ContainerCapacity)
+			// The client's rule (CMMGachaScene.IsEnoughContainer): a draw goes while the containers held
+			// are no more than the capacity, whatever its count.
+			if (user.Containers.Count > user.ContainerCapacity)
 			{
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.CONTAINER_FULL;
 				return;
@@ -851,6 +853,7 @@ namespace GameServer
 		public static Container Drawn(User user, JsonData gacha, int itemId, DateTime now)
 		{
 			Container container = Make(user, itemId, null, false, 0, now);
+			container.Experience = 0;	// SetItemContainerData: a drawn item starts at experience 0.
 			JsonData item = Master.Row("FixedItemData", itemId);
 			if (Category(item) != Protector || random.Next(100) >= Master.Int(gacha, "costumeProbability")) return container;
 			var kind = Master.Enum<DefsFixEnum.E_FIX_DEFS_GACHA_ITEM_FLAG>(gacha, "paymentCategory");
@@ -869,8 +872,8 @@ namespace GameServer
 
 		/// <summary>CGameData.CalculateRewardItemQualityAndExperience with the reward's data: the
 		/// quality row's quality, else 0 for equipment, else the base at the rank's rate; equipment
-		/// is held to the rank's maxLevel, at its growth curve's experience for that level (0 at
-		/// level 0, as a draw's), other items to 0..120. Then the properties.</summary>
+		/// is held to the rank's maxLevel, at its growth curve's experience for that level, other
+		/// items to 0..120. Then the properties.</summary>
 		static Container Make(User user, int itemId, JsonData quality, bool fixedQuality, int qualityBase, DateTime now)
 		{
 			JsonData item = Master.Row("FixedItemData", itemId), rank = Master.Row("FixedItemRankData", Master.Int(item, "rank"));

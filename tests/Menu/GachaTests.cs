@@ -1,10 +1,12 @@
+using System;
 using System.Linq;
 using GameServer;
 using Xunit;
 
 // The gacha: the point gacha is refused without the points (no LOTTERY goes out); the gem gacha
 // draws through LOTTERY, the machine scene shows what was won, and it is in the containers; a draw
-// can bring a costume.
+// can bring a costume. A draw goes while the containers held are no more than the capacity, and
+// drawn equipment starts at experience 0.
 public class GachaTests
 {
 	const string Windows = "ListRootV_Panel(Clone)/DragPanel/";
@@ -54,5 +56,26 @@ public class GachaTests
 		Assert.Equal(CGameData.GetFixedItemData(dressed.ItemId).character, costume.characterID);
 		Assert.All(MenuFlow.Server(user).Containers.Where(c => c.CostumeId != 0), c => Assert.Equal(CFixedItemData.ITEM_CATEGORY_TAG.PROTECTOR, CGameData.GetFixedItemData(c.ItemId).category));
 		Assert.Contains(dressed.CostumeId, MenuFlow.Server(user).GalleryCostumes);
+	}
+
+	// CMMGachaScene.IsEnoughContainer lets a draw go while the containers held are no more than the
+	// capacity, whatever the draw's count; SetItemContainerData gives a drawn item experience 0 (the
+	// gem gacha's items are all equipment, whose growth curve starts above 0).
+	[Fact] public void ATenDrawAtNearlyFullContainersDrawsAtExperienceZero() { Isolated.Run(ATenDrawAtNearlyFullContainersDrawsAtExperienceZeroBody); }
+	static void ATenDrawAtNearlyFullContainersDrawsAtExperienceZeroBody()
+	{
+		User user = MenuFlow.Login(u => { u.VirtualMoney = 230; u.ContainerCapacity = 100; while (u.Containers.Count < 95) u.AddContainer(4, DateTime.Now); });
+		MenuFlow.Open(CSceneManager.SCENE.MM_GACHA, "MMGachaScene", (int)CMMGachaScene.STATE.GACHA);
+		MenuFlow.Tap(Windows + "RareGachaWindow(Clone)/MenuButton(Clone)#1");
+		MenuFlow.Tap("MsgDialog_Panel(Clone)/Window/DialogButton(Clone)");
+		Assert.True(Session.RunUntil(() => MenuFlow.Scene == "MMGachaMachineScene", MenuFlow.Patience), MenuFlow.Screen());
+
+		Container[] drawn = MenuFlow.Server(user).Containers.Skip(95).ToArray();
+		Assert.Equal(10, drawn.Length);
+		Assert.All(drawn, c =>
+		{
+			Assert.Equal(0, c.Experience);
+			Assert.Equal(0u, CGameData.GetContainerData(ulong.Parse(c.Id)).GetExperience());
+		});
 	}
 }
