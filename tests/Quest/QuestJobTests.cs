@@ -137,7 +137,8 @@ public class QuestJobTests
 
 	/// <summary>Area 1 has the extended bit: with each of its quests cleared (100 with its sub
 	/// quest), the list's switch shows them extended; one started so costs its LP and EX_REQUIRELP,
-	/// and its clear is kept as the hard clear.</summary>
+	/// its clear is kept as the hard clear and pays the EX_REWARDMONEY and EX_REWARDRANKPOINT
+	/// percents of the quest's reward money and rank points.</summary>
 	[Fact]
 	public void AQuestOfAClearedAreaIsPlayedExtended() { Isolated.Run(AQuestOfAClearedAreaIsPlayedExtendedBody); }
 
@@ -153,13 +154,20 @@ public class QuestJobTests
 			u.Quests.Add(new QuestRecord { Id = 102, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED });
 			u.Quests.Single(q => q.Id == 104).ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED;
 		});
-		int lp = user.LP;
+		int lp = user.LP, money = user.GameMoney;
 		Assert.True(QuestFlow.StartQuest(1, "はじめての採取(裏)", QuestFlow.OwnCandidateName, null, true), QuestFlow.Screen());
 		Assert.True(QuestFlow.Sent<S_SEND_START_QUEST_DATA>(E_PROTO.START_QUEST, user).Single().IS_REVERSE);
 		Assert.Equal(lp - 1 - CGameData.GetFixedParameterData((int)DefsFixEnum.E_FIX_DEFS_ADJUST_PARAM_ID.EX_REQUIRELP).intValue, QuestFlow.Server(user.LLID).LP);
 
 		Assert.True(QuestFlow.PlayToTheGoal(user), QuestFlow.Phase() + " " + QuestFlow.Screen());
-		Assert.Equal((int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED, QuestFlow.Server(user.LLID).Quests.Single(q => q.Id == 100).ClearRank);
+		Assert.True(Session.RunUntil(() => QuestFlow.Server(user.LLID).Exp > 0, 1500), QuestFlow.Screen());
+		User after = QuestFlow.Server(user.LLID);
+		Assert.Equal((int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED, after.Quests.Single(q => q.Id == 100).ClearRank);
+		// Quest 100's 10 rank points and 100 reward money, at 200 percent.
+		Assert.Equal(20, after.Exp);
+		S_SEND_QUEST_CLEAR_DATA clear = QuestFlow.Sent<S_SEND_QUEST_CLEAR_DATA>(E_PROTO.QUEST_CLEAR, user).Single();
+		Assert.True(clear.BOOTY_GAME_MONEY >= 200, clear.BOOTY_GAME_MONEY.ToString());
+		Assert.Equal(money + clear.BOOTY_GAME_MONEY, after.GameMoney);
 	}
 
 	[Fact]
