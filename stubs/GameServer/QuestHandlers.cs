@@ -10,7 +10,8 @@
 //   START_CAMPAIGN     the area and world banners live now;
 //   UPDATE_BASKET      the items taken on the next quest;
 //   START_QUEST        refused when the quest is not open or LP is short, else LP is spent (as
-//                      CMMQuestScene.DoStartQuest does) and the quest becomes the one played;
+//                      CMMQuestScene.DoStartQuest does; less while 元気が出る薬 works) and the
+//                      quest becomes the one played;
 //   HUNT_START         the same for a hunt request (its LP, or its gems unless free);
 //   QUEST_CLEAR        the result the client sends (clear record, items, money, baskets), with
 //                      the rank points, quest/area/character unlocks worked out here as
@@ -338,13 +339,26 @@ namespace GameServer
 			if (user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] >= TutorialCountEnd)
 			{
 				int cost = Int(quest, "_lpCost") + (request.IS_REVERSE ? Parameter((E_FIX_DEFS_ADJUST_PARAM_ID)61) : 0);
-				if (!SpendLP(user, cost, reply)) return;
+				if (!SpendLP(user, Saved(user, cost, session.Now), reply)) return;
 			}
 			// Played: unlocked becomes uncleared, and a cleared quest played extended hard-uncleared.
 			QuestRecord record = Quest(user, request.QUEST_ID);
 			record.ClearRank = Started(record.ClearRank, request.IS_REVERSE);
 			record.ReplyClearRank = Started(record.ReplyClearRank, request.IS_REVERSE);
 			Play(user, request.QUEST_ID, request.IS_REVERSE, request.PARTY_ID, 0, request.FRIEND_ID, session);
+		}
+
+		/// <summary>Whether an effect bought in the stores (its end in the record) works now.</summary>
+		static bool InEffect(string end, DateTime now)
+		{
+			return Master.Time(end, DateTime.MinValue) > now;
+		}
+
+		/// <summary>The LP a start spends while 元気が出る薬 works: the LP_DECREMENT percent of the cost,
+		/// at least 1, as the start confirmation shows it (CFixedQuestData.GetLPCostAdjusted).</summary>
+		static int Saved(User user, int cost, DateTime now)
+		{
+			return InEffect(user.LPSavingEnd, now) ? Math.Max(1, cost * Parameter(E_FIX_DEFS_ADJUST_PARAM_ID.LP_DECREMENT) / 100) : cost;
 		}
 
 		/// <summary>Spends the LP, or refuses (ShortLP) when the player has fewer: false then.</summary>
@@ -392,7 +406,7 @@ namespace GameServer
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 				return;
 			}
-			if (Int(hunt, "costType") == (int)CFixedHuntData.COST_TYPE.LP && !SpendLP(user, Int(hunt, "cost"), reply)) return;
+			if (Int(hunt, "costType") == (int)CFixedHuntData.COST_TYPE.LP && !SpendLP(user, Saved(user, Int(hunt, "cost"), session.Now), reply)) return;
 			if (!request.IS_HUNT_FREE && Int(hunt, "costType") == (int)CFixedHuntData.COST_TYPE.GEM)
 			{
 				int cost = Int(hunt, "cost");
@@ -491,7 +505,7 @@ namespace GameServer
 			user.VirtualMoney += Math.Max(0, request.BOOTY_VIRTUAL_MONEY);
 			user.GachaPoint += Math.Max(0, request.BOOTY_GACHA_POINT);
 
-			GainRankPoints(user, quest);
+			GainRankPoints(user, quest, session.Now);
 			UnlockQuests(user);
 			UnlockAreas(user, questId);
 			UnlockCharacters(user, questId);
@@ -512,12 +526,14 @@ namespace GameServer
 			reply.PRESENT_NUM = user.Presents.Count;
 		}
 
-		/// <summary>The quest's rank points (CPostQuest.Apply): experience capped at the maximum, the
-		/// rank from the player-rank curve, LP refilled on a rank up.</summary>
-		static void GainRankPoints(User user, JsonData quest)
+		/// <summary>The quest's rank points (CPostQuest.Apply): raised by the EXP boost's percent (parameter
+		/// 11) while it works, experience capped at the maximum, the rank from the player-rank curve, LP
+		/// refilled on a rank up.</summary>
+		static void GainRankPoints(User user, JsonData quest, DateTime now)
 		{
 			int points = Int(quest, "_rewardRankPoint");
 			if (user.PlayingExtended) points = Global.GetPercentage(points, Parameter((E_FIX_DEFS_ADJUST_PARAM_ID)58));
+			if (InEffect(user.ExpBoostEnd, now)) points = points * Parameter(E_FIX_DEFS_ADJUST_PARAM_ID.EXP_INCREMENT) / 100;
 			int[] curve = Curve(E_FIX_DEFS_GROWTHCURVE_ID.PLAYER_RANK);
 			if (points <= 0 || user.Rank < 1 || user.Rank >= curve.Length) return;
 			int oldRank = user.Rank;

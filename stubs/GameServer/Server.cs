@@ -274,6 +274,10 @@ namespace GameServer
 			{
 				reply.PROTO_SUB_RECOVER_TIME = Master.RecoverLP(player, session.Now);
 				reply.PROTO_LP = player.LP;
+				// The client takes the ends of the effects bought in the stores from every reply.
+				reply.PROTO_EXP_BOOST_TIME = player.ExpBoostEnd;
+				reply.PROTO_LP_SAVING_TIME = player.LPSavingEnd;
+				reply.PROTO_ITEM_QUALITY_BOOST_TIME = player.QualityBoostEnd;
 			}
 			if (protoHandlers != null || player != null) users.Save();
 			return JsonMapper.ToJson(reply);

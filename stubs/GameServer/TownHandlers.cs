@@ -589,9 +589,6 @@ namespace GameServer
 			reply.CURRENT_VIRTUAL_MONEY = user.VirtualMoney;
 			reply.CURRENT_PAMELA_POINT = user.PamelaPoint;
 			reply.CURRENT_QP = user.QP;
-			reply.PROTO_EXP_BOOST_TIME = user.ExpBoostEnd;
-			reply.PROTO_LP_SAVING_TIME = user.LPSavingEnd;
-			reply.PROTO_ITEM_QUALITY_BOOST_TIME = user.QualityBoostEnd;
 		}
 	}
 }

@@ -6,7 +6,8 @@ using Xunit;
 
 // The rules the quest jobs rest on: where a move card can take the player on the map, how a
 // battle's damage comes out, giving a quest up, and the quest list's refusal of a quest that is
-// not open or costs more LP than the player has (the server's, of such a hunt), LP coming back with time.
+// not open or costs more LP than the player has (the server's, of such a hunt), LP coming back with time,
+// the store's boosts at a quest's start and clear.
 public class QuestRuleTests
 {
 	static string Ends(IEnumerable<CQuestPath> paths)
@@ -173,6 +174,23 @@ public class QuestRuleTests
 
 		Assert.True(QuestFlow.StartQuest(1, "はじめての採取"), QuestFlow.Screen());
 		Assert.Equal(0, QuestFlow.Server(user.LLID).LP);
+	}
+
+	/// <summary>While the store's boosts work (their ends in the record), a start spends the saved LP
+	/// but at least 1 (quest 100's 1 at 50 percent), and the clear's rank points rise by the EXP
+	/// boost's percent (parameter 11, 200: quest 100's 10 become 20) on the result and in the record.</summary>
+	[Fact]
+	public void WhileTheBoostsWorkAStartSpendsAtLeastOneLPAndAClearGainsRaisedRankPoints() { Isolated.Run(WhileTheBoostsWorkAStartSpendsAtLeastOneLPAndAClearGainsRaisedRankPointsBody); }
+
+	static void WhileTheBoostsWorkAStartSpendsAtLeastOneLPAndAClearGainsRaisedRankPointsBody()
+	{
+		User user = QuestFlow.ReturningPlayer(u => u.ExpBoostEnd = u.LPSavingEnd = GameServer.Session.Time(System.DateTime.Now.AddHours(1)));
+		int lp = user.LP;
+		Assert.True(QuestFlow.StartQuest(1, "はじめての採取"), QuestFlow.Screen());
+		Assert.Equal(lp - 1, QuestFlow.Server(user.LLID).LP);
+
+		Assert.True(QuestFlow.PlayToTheGoal(user), QuestFlow.Phase() + " " + QuestFlow.Screen());
+		Assert.True(Session.RunUntil(() => QuestFlow.Scene == "PostQuest" && Session.Shows("LblGetExpNum: 20") && QuestFlow.Server(user.LLID).Exp == 20, 1500), QuestFlow.Screen());
 	}
 
 	static GameObject Item(string questName)

@@ -8,7 +8,7 @@ using Xunit;
 // total); a player without the gems is sent to the gem shop (its billing: ShopTests) and gets
 // nothing. A good of a limited number that the player has bought up (commodity 1, two
 // ヒーリングサルヴ) is left out of the list. The Pamela store (the same list part, too few goods to
-// scroll) lists its goods and sells one for Pamela points.
+// scroll) lists its goods and sells one for Pamela points. A boost acts as soon as it is bought.
 public class StoreTests
 {
 	const int Yes = -997;   // CUITifanaItemList.USER_ID.YES
@@ -64,6 +64,45 @@ public class StoreTests
 		after = Users.Open().Find(user.LLID);
 		Assert.Equal(250, after.PamelaPoint);
 		Assert.Equal(new[] { 1, 5, 5, 5, 5, 5 }, after.Containers.Select(c => c.ItemId));
+	}
+
+	/// <summary>A boost of the Tifana store (元気が出る薬, an OTHER item whose influenceID is LP saving)
+	/// is used as soon as it is bought: the server keeps its end a day ahead and hands over no item,
+	/// the main menu shows its timer, and a hunt's start shows its LP at the LP_DECREMENT percent
+	/// (10 at 50), which the server spends.</summary>
+	[Fact]
+	public void ABoostOfTheTifanaStoreActsAtOnceAndAHuntThenSpendsTheSavedLP() { Isolated.Run(BoostBody); }
+
+	static void BoostBody()
+	{
+		User user = QuestFlow.ReturningPlayer(u => u.VirtualMoney = 100);
+		int lp = user.LP;
+		ToStore(CFixedBannerData.LINK_CATEGORY.GENERAL_STORE, "元気が出る薬");
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, 14);
+		Assert.True(Session.RunUntil(() => TownSession.Label("MsgDialog_Panel(Clone)/DragPanel/Message/MsgLabel") == "元気が出る薬を50ジェムで買ってすぐ使いますか？", TownSession.Patience), TownSession.Screen());
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, Yes);
+		Assert.True(Session.RunUntil(() => TownSession.Label("SprVirtualMoney/LblMoney") == "50", TownSession.Patience), TownSession.Screen());
+		User after = Users.Open().Find(user.LLID);
+		Assert.Empty(after.Containers);
+		Assert.InRange(Master.Time(after.LPSavingEnd, System.DateTime.MinValue), System.DateTime.Now.AddHours(23), System.DateTime.Now.AddHours(25));
+		Assert.Equal("", after.ExpBoostEnd);
+
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, Ok);
+		Player.Host.Frames(30);
+		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, Return);
+		TownSession.RunToScene("MMMainScene");
+		Assert.True(Session.RunUntil(() => TownSession.Label("TimeProfit/LblProfit") == "消費LP 1/2", TownSession.Patience), TownSession.Screen());
+		Assert.Equal("残り 23時間", TownSession.Label("TimeProfit/LblRemain"));
+
+		const string panel = "UI Root (2D)/Camera/Anchor/Panel/";
+		QuestFlow.TapWhenSettled(panel + "ListRootH_Panel(Clone)/DragPanel/StlButton(Clone)#3");
+		QuestFlow.TapWhenSettled(panel + "ListRootV_Panel(Clone)/DragPanel/SubjugateRequestListItem(Clone)");
+		Assert.True(Session.RunUntil(() => Session.Shows("LblUserName: " + QuestFlow.OwnCandidateName), 600), QuestFlow.Screen());
+		QuestFlow.TapWhenSettled(QuestFlow.AssistItem);
+		Assert.True(Session.RunUntil(() => Session.Shows("StartConfirm(Clone)/LblLPNum: 5"), 600), QuestFlow.Screen());
+		QuestFlow.TapWhenSettled(QuestFlow.StartButton);
+		Assert.True(Session.RunUntil(() => QuestFlow.Scene == "Quest", 1500), QuestFlow.Screen());
+		Assert.Equal(lp - 5, QuestFlow.Server(user.LLID).LP);
 	}
 
 	[Fact]
