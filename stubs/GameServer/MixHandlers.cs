@@ -419,7 +419,7 @@ namespace GameServer
 		/// <summary>A book is unlocked once bought (a free one from the start), on sale with no unlock
 		/// condition or once one is met (CGameData.UnlockOneRecipeBook: a quest cleared, a character's
 		/// companionship; the record keeps no gacha draws, so a gacha's book stays hidden), and hidden otherwise.</summary>
-		static DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE BookState(User user, int book)
+		public static DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE BookState(User user, int book)
 		{
 			JsonData row = Row("FixedRecipeBookData", book);
 			if (row == null) return DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.HIDDEN;

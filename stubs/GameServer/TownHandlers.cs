@@ -460,9 +460,12 @@ namespace GameServer
 			return (Master.Int(row, "discountDayLimit") & Master.DayBit(now)) != 0 && InTerm(row, "discountStartTime", "discountEndTime", now);
 		}
 
-		/// <summary>Purchases still allowed in the listing (times limit less those bought since it began); int.MaxValue without a limit.</summary>
+		/// <summary>Purchases still allowed in the listing (times limit less those bought since it began; a
+		/// recipe book none once the player holds it); int.MaxValue without a limit.</summary>
 		static int Left(User user, int store, int id, JsonData row, DateTime now)
 		{
+			int book = store == 1 || store == 2 ? Master.Int(row, "recipeID") : 0;
+			if (book > 0) return MixHandlers.BookState(user, book) == DefsFixEnum.E_FIX_DEFS_RECIPE_BOOK_STATE.UNLOCKED ? 0 : int.MaxValue;
 			int limit = Master.Int(row, "timesLimit");
 			if (limit <= 0 || (store != 0 && store != 3)) return int.MaxValue;
 			StorePurchase bought = (store == 0 ? user.TifanaPurchases : user.QpExchangePurchases).FirstOrDefault(p => p.Id == id);
@@ -470,8 +473,8 @@ namespace GameServer
 			return limit - bought.Count;
 		}
 
-		/// <summary>The stock (COMMODITY_ID -1: for each commodity sent, "0" gone, "1" on offer, "2" on
-		/// sale; the Tifana store's last entry is its legal notice) or a purchase.</summary>
+		/// <summary>The stock (COMMODITY_ID -1: for each commodity sent, "0" gone (a recipe book held too),
+		/// "1" on offer, "2" on sale; the Tifana store's last entry is its legal notice) or a purchase.</summary>
 		[Handles(E_PROTO.TIFANA_STORE)]
 		static void TifanaStore(S_SEND_TIFANA_STORE_DATA request, S_RECV_TIFANA_STORE_DATA reply, Session session)
 		{

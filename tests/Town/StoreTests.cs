@@ -8,7 +8,8 @@ using Xunit;
 // total); a player without the gems is sent to the gem shop (its billing: ShopTests) and gets
 // nothing. A good of a limited number that the player has bought up (commodity 1, two
 // ヒーリングサルヴ) is left out of the list. The Pamela store (the same list part, too few goods to
-// scroll) lists its goods and sells one for Pamela points.
+// scroll) lists its goods and sells one for Pamela points; a recipe book the player holds is left
+// out of it, and buying it again is refused.
 public class StoreTests
 {
 	const int Yes = -997;   // CUITifanaItemList.USER_ID.YES
@@ -56,7 +57,7 @@ public class StoreTests
 		Assert.Equal("200", TownSession.Label("ItemListCell(Clone)/PricePoint"));
 		Assert.Equal("300", TownSession.Label("SprPamelaPoint/LblMoney"));
 
-		// Its list of two is too short to scroll, and still takes the press: commodity 1 (five
+		// Its list of three is too short to scroll, and still takes the press: commodity 1 (five
 		// 魔法の草) for 50 Pamela points.
 		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, 1);
 		TownSession.Press(CUIManager.UI_PARTS_ID.MM_TIFANA_STORE, Yes);
@@ -64,6 +65,31 @@ public class StoreTests
 		after = Users.Open().Find(user.LLID);
 		Assert.Equal(250, after.PamelaPoint);
 		Assert.Equal(new[] { 1, 5, 5, 5, 5, 5 }, after.Containers.Select(c => c.ItemId));
+	}
+
+	[Fact]
+	public void ARecipeBookThePlayerHoldsIsOffTheListAndItsPurchaseRefused() { Isolated.Run(HeldBookBody); }
+
+	/// <summary>A player who holds 装身具の本 (commodity 0 of Pamela's store): the stock reply leaves
+	/// its cell out, and buying it again is refused, its points kept.</summary>
+	static void HeldBookBody()
+	{
+		User user = TownSession.NewPlayer(u =>
+		{
+			u.PamelaPoint = 300;
+			u.RecipeBooks.Add(3);
+		});
+		TownSession.ToMainMenu();
+		ToStore(CFixedBannerData.LINK_CATEGORY.PAMELA_STORE, "魔法の草");
+		// The cell of a book held would show its price alone (its info is left out for a book held).
+		Assert.Equal(new[] { "50", "5" }, Session.Labels().Where(l => l.Contains("ItemListCell(Clone)")).Where(l => l.Contains("/PricePoint: ")).Select(l => l.Substring(l.IndexOf(": ") + 2)));
+
+		var results = new System.Collections.Generic.List<int>();
+		CProtocolMgr.RegCallBack(E_PROTO.TIFANA_STORE, (p, r) => { results.Add(0); return true; }, (p, r) => { results.Add(((JSONPack)r).PROTO_RESULT); return true; });
+		CProtocolMgr.Send(E_PROTO.TIFANA_STORE, new S_SEND_TIFANA_STORE_DATA { STORE_TYPE = (int)TIFANA.CTifana.STORE_TYPE.PAMELA, COMMODITY_ID = 0, CONTAINER_ID_PAY = new string[0] });
+		Assert.True(Session.RunUntil(() => results.Count > 0, TownSession.Patience), TownSession.Screen());
+		Assert.Equal((int)E_PROTO_RESULT.INVALID_DATA, results[0]);
+		Assert.Equal(300, Users.Open().Find(user.LLID).PamelaPoint);
 	}
 
 	[Fact]
