@@ -8,7 +8,7 @@ using Xunit;
 // Job 2, the town: the town banner opens the town (its map, facilities and a customer with a
 // request); a touch on its balloon opens the request, an item of the player's is delivered, the server books the reward; the challenge that
 // delivery fulfils is claimed from the atelier's list; the library's balloon opens the gallery list,
-// whose buttons open the galleries.
+// whose buttons open the galleries. ロロナ and ステルク come to the town and ask.
 public class TownTests
 {
 	/// <summary>A player past the delivery tutorial (event flag 21, which lets customers ask), holding
@@ -100,6 +100,52 @@ public class TownTests
 		after = Users.Open().Find(user.LLID);
 		Assert.Equal(1000 + 500, after.GameMoney);
 		Assert.Equal((int)DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.CLEARED, after.Challenges.Single(c => c.Id == 1).State);
+	}
+
+	[Fact]
+	public void RoronaAndSterkComeToTheTownAndAsk() { Isolated.Run(CharacterCustomersBody); }
+
+	/// <summary>ロロナ (joined from the start) and ステルク (quest 100 cleared) are let into the town at
+	/// its first visit, after it gave out its requests (the general store's customer asked three times
+	/// today and asks no more); at the next visit each asks, ロロナ for a 中和剤 (request 1), ステルク
+	/// for a ヒーリングサルヴ (request 3), which is delivered.</summary>
+	static void CharacterCustomersBody()
+	{
+		User user = PlayerWithACustomer(new[] { 6, 7 }, u =>
+		{
+			u.ProgressStarted = true;
+			u.Quests.Add(new QuestRecord { Id = 100, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED });
+			u.CharacterOf(2).Joined = true;
+			u.Customers.Add(new TownCustomer { Id = 3, State = 1, DeliverCount = 4, LastDeliverDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
+		});
+		TownSession.ToMainMenu();
+		ToTown();
+		Assert.Equal(DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.LV1, CGameData.GetCustomerData(1).GetState());
+		Assert.Equal(DefsFixEnum.E_FIX_DEFS_BUILDING_STATE.LV1, CGameData.GetCustomerData(2).GetState());
+		Assert.False(Shows("ItemBalloon(Clone)"));
+		TownSession.Press(CUIManager.UI_PARTS_ID.MAIN_COMMAND, (int)MAIN_COMMAND.MAIN);
+		TownSession.RunToScene("MMMainScene");
+		ToTown();
+
+		Assert.Equal(new[] { "1 1", "2 3" }, Enumerable.Range(0, 10).Select(i => CGameData.GetCustomerAvailableData(i))
+			.Where(CGameData.IsRequestingCustomerAvailableData).Select(a => a.GetCustomerID() + " " + a.GetDeliverID()).OrderBy(a => a));
+		// ステルク's balloon (the town's creature asking in his slot) opens his request, delivered.
+		var creatures = (System.Collections.Generic.List<CTownCreature>)typeof(CTown).GetField("listNPC", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UnityEngine.Object.FindObjectOfType<CTown>());
+		CTownCreature sterk = creatures.Single(c => c.GetRequest() != null && c.GetRequest().GetCustomerID() == 2);
+		Assert.True(Player.Host.Touch(Player.Host.PathOf(sterk.GetBalloonObject())));
+		Assert.True(Session.RunUntil(() => TownSession.Label("DeliverMain(Clone)/LblItemNameNum") == "ヒーリングサルヴx1", TownSession.Patience), TownSession.Screen());
+		Assert.Equal("ステルクの依頼", TownSession.Label("MainHeader(Clone)/LblCaption"));
+		TownSession.Press(CUIManager.UI_PARTS_ID.DELIVER_REQUEST, (int)CUIDeliverRequest.COMMAND.DELIVER);
+		TownSession.Press(CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM, 0);
+		TownSession.Press(CUIManager.UI_PARTS_ID.GENERAL_SELECT_ITEM, -1000);
+		// The result, whose tap sends the delivery: the server books it.
+		Assert.True(Session.RunUntil(() => TownSession.Label("DeliverResult(Clone)/SprWindow/LblMsg") != null && !CFade.Instance.IsFade(), TownSession.Patience), TownSession.Screen());
+		TownSession.Click(CUIManager.UI_PARTS_ID.DELIVER_RESULT, 0);
+		Assert.True(Session.RunUntil(() => Users.Open().Find(user.LLID).CustomerClearNum == 1, TownSession.Patience), TownSession.Screen());
+		User after = Users.Open().Find(user.LLID);
+		Assert.Equal(new[] { 6 }, after.Containers.Select(c => c.ItemId));
+		Assert.Equal(1000 + 150, after.GameMoney);
+		Assert.Equal(5, after.Characters.Single(c => c.Id == 2).Companionship);
 	}
 
 	[Fact]
