@@ -101,8 +101,8 @@ public class MixJobTests
 			staff = MixSession.Give(u, 1, 0);		// 木の杖
 			sword = MixSession.Give(u, 8, 0);		// 騎士の剣
 			clothes = MixSession.Give(u, 2, 0);		// 旅人の服
-			MixSession.Give(u, 4, 0);
-			MixSession.Give(u, 4, 0);				// two ニューズ, what 皮のお守り is made of
+			MixSession.Give(u, 22, 5);
+			MixSession.Give(u, 22, 5);				// two 布, what 皮のお守り is made of
 		});
 		MixSession.ToAtelier();
 
@@ -135,7 +135,7 @@ public class MixJobTests
 		Player.Host.Frames(30);
 		Assert.True(Player.Host.Tap(Player.Host.PathOf(GameObject.Find("QUMaterialMenu_0"))));	// the first material slot
 		MixSession.WaitFor(CMix.STATE.QUALITY_UP_MATERIAL);
-		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, 2);		// after the two ニューズ
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, 2);		// after the two 布
 		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, 3);
 		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, CUIMixItemList.LIST_INPUT.NEXT);
 		MixSession.WaitFor(CMix.STATE.QUALITY_UP);
@@ -156,6 +156,74 @@ public class MixJobTests
 		Assert.True(1 <= served.Level);
 		Assert.DoesNotContain(Users.Open().Find(user.LLID).Containers, c => c.Id == sword.Id || c.Id == clothes.Id);
 		Assert.Null(CGameData.GetContainerData(ulong.Parse(sword.Id)));
+	}
+
+	/// <summary>The books' own recipes: 薬の本's salve from two medicine materials (by category) and
+	/// 装身具の本's 皮のお守り from two 布 (quality 5, as Pamela's store sells it), each in a pot finished
+	/// now for a gem: the salve has its materials' average quality, and the charm, whose level that
+	/// average is, comes out under its rank's cap, so quality up takes it as a base.</summary>
+	[Fact]
+	public void TheBooksRecipesMixAndTheCharmComesOutUnderItsCap()
+	{
+		Isolated.Run(BooksRecipesJob);
+	}
+
+	static void BooksRecipesJob()
+	{
+		User user = TownSession.NewPlayer(u =>
+		{
+			u.RecipeBooks.AddRange(new[] { 2, 3 });
+			u.VirtualMoney = 2;
+			MixSession.Give(u, 5, 40);
+			MixSession.Give(u, 5, 60);				// two 魔法の草, medicine materials
+			MixSession.Give(u, 22, 5);
+			MixSession.Give(u, 22, 5);				// two 布
+		});
+		MixSession.ToAtelier();
+		StartMix(0, 5);								// 薬の本's ヒーリングサルヴ
+		StartMix(1, 4);								// 装身具の本's 皮のお守り
+
+		MixSession.Press(Menu, (int)CUIMixMenu.LIST_INPUT.RIGHT_NOW);		// pot 0 has a minute to go: finished now for a gem
+		MixSession.Press(Menu, Yes);
+		MixSession.WaitFor(CMix.STATE.RESULT);
+		Assert.True(MixSession.Shows("Type_Mix/Name: ヒーリングサルヴ") && MixSession.Shows("Type_Mix/Quality/Num: 50"), MixSession.Screen());
+		MixSession.Press(Result, CUIMixResult.LIST_INPUT.NEXT);
+		MixSession.Press(CUIManager.UI_PARTS_ID.ITEM_INFORMATION, Ok);		// the item made, shown
+		MixSession.WaitFor(CMix.STATE.TOP_MENU);
+		MixSession.Press(Menu, (int)CUIMixMenu.LIST_INPUT.NUM + (int)CUIMixMenu.LIST_INPUT.RIGHT_NOW);		// pot 1, the same
+		MixSession.Press(Menu, Yes);
+		MixSession.WaitFor(CMix.STATE.RESULT);
+		Assert.True(MixSession.Shows("Type_Mix/Name: 皮のお守り") && MixSession.Shows("Type_Mix/Lv/Numer: 6") && MixSession.Shows("Type_Mix/Lv/Denom: 11"), MixSession.Screen());
+		Container charm = Users.Open().Find(user.LLID).Containers.Single(c => c.ItemId == 3);
+		Assert.Equal(5, charm.Level);
+		Assert.Equal(50, Users.Open().Find(user.LLID).Containers.Single(c => c.ItemId == 7).Level);
+		MixSession.Press(Result, CUIMixResult.LIST_INPUT.NEXT);
+		MixSession.Press(CUIManager.UI_PARTS_ID.ITEM_INFORMATION, Ok);
+		MixSession.WaitFor(CMix.STATE.TOP_MENU);
+
+		MixSession.Press(Menu, (int)USER_ID.TOP_QUALITY_UP);
+		MixSession.WaitFor(CMix.STATE.QUALITY_UP_BASE);
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, 0);
+		MixSession.Press(CUIManager.UI_PARTS_ID.MIX_ITEM_LIST, CUIMixItemList.LIST_INPUT.NEXT);
+		MixSession.WaitFor(CMix.STATE.QUALITY_UP);
+		Assert.Equal(ulong.Parse(charm.Id), CMix.BaseContainerID);
+	}
+
+	/// <summary>A pot, a recipe, おまかせ, decide and yes: MIX_START puts the recipe in the pot.</summary>
+	static void StartMix(int pot, int recipe)
+	{
+		MixSession.Press(Menu, pot * (int)CUIMixMenu.LIST_INPUT.NUM + (int)CUIMixMenu.LIST_INPUT.POT);
+		MixSession.WaitFor(CMix.STATE.RECIPE_SELECT);
+		MixSession.Press(Recipes, recipe);
+		MixSession.Press(Recipes, Ok);
+		MixSession.WaitFor(CMix.STATE.CATEGORY_SELECT);
+		MixSession.Press(Categories, (int)USER_ID.EASY_MIX);
+		MixSession.Press(Categories, Ok);
+		MixSession.Press(Categories, Yes);
+		MixSession.WaitFor(CMix.STATE.MIX_START);
+		Assert.Equal(recipe, Server.Requests(E_PROTO.MIX).Cast<S_SEND_MIX_DATA>().Last().MIX_ALL_RECIPE_ID);
+		MixSession.Press(Result, CUIMixResult.LIST_INPUT.NEXT);
+		MixSession.WaitFor(CMix.STATE.TOP_MENU);
 	}
 
 	/// <summary>Job 3: the sale lists the containers; decide takes no tap until one is picked; one,
