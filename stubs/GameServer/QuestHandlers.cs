@@ -17,6 +17,8 @@
 //                      CPostQuest.Apply does; a hunt's clear is recorded with its hunt points;
 //   QUEST_INTERRUPT    the baskets used up on a failed or given-up quest;
 //   END_QUEST          the quest played ends, nothing found;
+//   QUEST_FIX          the quest is ordered: the one START_QUEST started, or (an event's quest,
+//                      which sends this alone) started here as START_QUEST starts it;
 //   QUEST_CONTINUE     the quest played goes on after a defeat, for gems;
 //   HUNT_HISTORY       the player's last five hunts;  HUNT_RANKING  the players by hunt points.
 // The master data is read by Master (the rows' JSON, by field name).
@@ -413,6 +415,26 @@ namespace GameServer
 			if (session.User.PlayingQuestId != 0) return false;
 			reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 			return true;
+		}
+
+		/// <summary>The quest's order, sent as its scene loads (CMMQuestStartScene). The list's start sent
+		/// START_QUEST first, and this names the quest played; an event's quest (CEventScene's
+		/// NEXT_SCENE.QUEST) sends this alone, and it starts the quest as START_QUEST does, in the
+		/// player's party. The reply tells whether the quality boost is on.</summary>
+		[Handles(E_PROTO.QUEST_FIX)]
+		static void QuestFix(S_SEND_QUEST_FIX_DATA request, S_RECV_QUEST_FIX_DATA reply, Session session)
+		{
+			User user = session.User;
+			if (session.Refused(reply)) return;
+			if (user.PlayingQuestId != request.QUEST_ID || user.PlayingExtended != request.IS_REVERSE || user.PlayingHuntRequestId != 0)
+			{
+				var start = new S_SEND_START_QUEST_DATA { QUEST_ID = request.QUEST_ID, PARTY_ID = (byte)user.PartyId, FRIEND_ID = request.FRIEND_ID, IS_REVERSE = request.IS_REVERSE };
+				var started = new S_RECV_START_QUEST_DATA();
+				StartQuest(start, started, session);
+				reply.PROTO_RESULT = started.PROTO_RESULT;
+				if (reply.PROTO_RESULT != (int)E_PROTO_RESULT.SUCCESS) return;
+			}
+			reply.IS_ITEM_QUALITY_BOOST = Master.Time(user.QualityBoostEnd, session.Now) > session.Now;
 		}
 
 		[Handles(E_PROTO.QUEST_INTERRUPT)]
