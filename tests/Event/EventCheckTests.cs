@@ -4,8 +4,10 @@ using Xunit;
 
 // Job 2: the trigger rules of CEventCheck / CEventManager over the event tables the server serves:
 // which event is due at which step (the opening first, the plain event once the opening was
-// seen), a seen event is not offered again, an event whose condition fails is not due, an event
-// ID the tables lack is no valid event, and only events marked for the gallery count there.
+// seen; the tutorial's end at a quest's clear, and at the game's start, once quest 103 is cleared
+// while the tutorial runs), a seen event is not offered again, an event whose condition fails is
+// not due, an event ID the tables lack is no valid event, and only events marked for the gallery
+// count there.
 public class EventCheckTests
 {
 	[Fact]
@@ -31,6 +33,15 @@ public class EventCheckTests
 		CGameData.GetEventData().SetFlag(EventFlow.Plain, true);
 		Assert.Equal(-1, manager.Check(TRIGGER_TYPE.OPENING));
 		Assert.False(manager.Check(EventFlow.Plain));
+
+		int end = GameServer.EventBundles.TutorialEndEventID;
+		Assert.Equal(-1, manager.Check(TRIGGER_TYPE.QUEST_CLEAR));
+		CGameData.GetQuestData(GameServer.EventBundles.TutorialLastQuestID).SetClearRank(DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED);
+		Assert.Equal(end, manager.Check(TRIGGER_TYPE.QUEST_CLEAR));
+		Assert.Equal(end, manager.Check(TRIGGER_TYPE.OPENING));
+		CGameData.GetEventData().SetValue(DefsConst.EVENT_VALUE_TUTORIAL_ID, (int)DefsConst.TUTORIAL_END_VALUE);
+		Assert.Equal(-1, manager.Check(TRIGGER_TYPE.QUEST_CLEAR));
+		Assert.Equal(-1, manager.Check(TRIGGER_TYPE.OPENING));
 
 		Assert.True(manager.IsValidEventID(EventFlow.Plain));
 		Assert.False(manager.IsValidEventID(EventFlow.Plain + 1));

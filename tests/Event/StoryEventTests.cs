@@ -7,7 +7,9 @@ using Xunit;
 // scene: its lines one after another on touches, the character sliding in and out, a choice that
 // branches the script; at its end UPDATE_EVENT reaches the server with the event and its end
 // processes, and the game goes on to the main menu. The opening's way through "Monologue" into
-// the event it reserves, played once only: the next log-in plays neither again.
+// the event it reserves and the quest that event starts (ordered by QUEST_FIX alone), played once
+// only: the next log-in plays neither again. The tutorial's end, played at the clear of the quest
+// that opens the town: the tutorial count at its end and the login bonus.
 public class StoryEventTests
 {
 	[Fact]
@@ -47,10 +49,13 @@ public class StoryEventTests
 
 	static void TheOpeningGoesThroughTheMonologueIntoTheEventItReservesBody()
 	{
-		User user = EventFlow.SignedIn();
-		EventFlow.OpenAtTheGamesStart();
-
-		Assert.True(Session.RunUntil(() => Application.loadedLevelName == "Monologue", 30), EventFlow.Screen());
+		// A player signed in before, with the tutorial ahead: the game's start (the title, the log-in,
+		// the notices) reaches the opening.
+		User user = TownSession.NewPlayer(u => u.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = 0);
+		int lp = user.LP;
+		Assert.True(NetFlow.TapTitleUntil(() => NetFlow.Scene == "LoginBonus"), NetFlow.Screen());
+		CMainMenuManager.Instance.StartMainMenuTitle();
+		Assert.True(Session.RunUntil(() => Application.loadedLevelName == "Monologue", 300), EventFlow.Screen());
 		Assert.True(Session.RunUntil(() => EventFlow.Shown(EventFlow.Skip), 300), EventFlow.Screen());
 		Player.Host.Tap(EventFlow.Skip);
 
@@ -59,14 +64,28 @@ public class StoryEventTests
 		Assert.True(CGameData.GetEventData().GetFlag(EventFlow.Opening));
 		Assert.Equal(NEXT_SCENE.QUEST, CEventScene.NextScene);
 
-		// The event played to its end leaves the opening's flag on the server too: at the next log-in
-		// (the tutorial done) the game's start plays neither the opening nor the event again.
+		// The event played to its end leaves the opening's flag on the server too.
 		Assert.True(Session.RunUntil(() =>
 		{
 			Player.Host.Touch();
 			if (EventFlow.Shown(EventFlow.Choice + "0")) Player.Host.Tap(EventFlow.Choice + "0");
 			return EventFlow.LastUpdateEvent() != null;
 		}, 300), EventFlow.Screen());
+
+		// The event's quest, はじめての採取 (the new game's quest 100), is ordered by QUEST_FIX alone: the
+		// server starts it (no LP in the tutorial), and its clear is taken and shown.
+		Assert.True(Session.RunUntil(() => QuestFlow.Scene == "Quest" && QuestFlow.Quest() != null, 1500), EventFlow.Screen());
+		Assert.Empty(QuestFlow.Sent<JSONPack>(E_PROTO.START_QUEST, user));
+		Assert.Single(QuestFlow.Sent<JSONPack>(E_PROTO.QUEST_FIX, user));
+		Assert.True(QuestFlow.PlayToTheGoal(user), QuestFlow.Phase() + " " + QuestFlow.Screen());
+		Assert.True(Session.RunUntil(() => Session.Shows("LblQuestName: はじめての採取"), 1500), QuestFlow.Screen());
+		User cleared = QuestFlow.Server(user.LLID);
+		Assert.Equal((int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED, cleared.Quests.Single(q => q.Id == 100).ClearRank);
+		Assert.Equal(lp, cleared.LP);
+		int money = cleared.GameMoney;
+
+		// At the next log-in (the tutorial done) the game's start plays neither the opening nor the
+		// event again.
 		Users.Open().Find(user.LLID).EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = (int)DefsConst.TUTORIAL_END_VALUE;
 		Users.Open().Save();
 		PlayerPrefsManager.SetPPInt("USER_POLICY", 1);
@@ -76,6 +95,46 @@ public class StoryEventTests
 		Assert.True(NetFlow.TapTitleUntil(() => NetFlow.Scene == "LoginBonus"), NetFlow.Screen());
 		CMainMenuManager.Instance.StartMainMenuTitle();
 		Assert.DoesNotContain("Monologue", TownSession.RunToScene("MMMainScene"));
-		Assert.Equal(1000 + EventBundles.PlainEventMoney, Users.Open().Find(user.LLID).GameMoney);
+		Assert.Equal(money, Users.Open().Find(user.LLID).GameMoney);
+	}
+
+	[Fact]
+	public void TheTutorialsEndPlaysAtTheClearThatOpensTheTownAndLeadsToTheLoginBonus() { Isolated.Run(TheTutorialsEndPlaysAtTheClearThatOpensTheTownAndLeadsToTheLoginBonusBody); }
+
+	static void TheTutorialsEndPlaysAtTheClearThatOpensTheTownAndLeadsToTheLoginBonusBody()
+	{
+		User user = QuestFlow.ReturningPlayer(u =>
+		{
+			u.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] = 0;
+			u.LastBonusDay = string.Empty;
+			u.ProgressStarted = true;
+			u.Areas.Add(new StateRecord { Id = 1, State = (int)DefsFixEnum.E_FIX_DEFS_AREA_STATE.UNLOCKED });
+			u.Worlds.Add(new StateRecord { Id = 1, State = (int)DefsFixEnum.E_FIX_DEFS_WORLD_STATE.UNLOCKED });
+			foreach (int id in new[] { 100, 102 }) u.Quests.Add(new QuestRecord { Id = id, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED });
+			u.Quests.Add(new QuestRecord { Id = EventBundles.TutorialLastQuestID, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED });
+		});
+		int presents = user.Presents.Count;
+		Assert.True(QuestFlow.StartQuest(1, "助っ人と行こう"), QuestFlow.Screen());
+		Assert.True(QuestFlow.PlayToTheGoal(user), QuestFlow.Phase() + " " + QuestFlow.Screen());
+
+		// Taps through the result lead to the event scene of the quest's clear: the tutorial's end.
+		const string panel = "UI Root (2D)/Camera/Anchor/Panel/";
+		Assert.True(Session.RunUntil(() =>
+		{
+			if (!QuestFlow.TapItemGot()) Player.Host.Tap(Player.Host.Find(panel + "SelectItemBase(Clone)") != null ? panel + "SelectItemBase(Clone)/MenuButton(Clone)" : panel + "PostQuest(Clone)");
+			Player.Host.Frames(20);
+			return EventFlow.Text(EventFlow.Line) == "街のみんなにも、アトリエのことが知られてきたみたい。";
+		}, 600), EventFlow.Screen());
+		Assert.True(Session.RunUntil(() => { Player.Host.Touch(); return QuestFlow.Scene == "LoginBonus"; }, 300), EventFlow.Screen());
+
+		// Its end processes ran on the server: the tutorial count at its end, flags 21 (requests) and 54
+		// (the town's menu); the login bonus the tutorial held back is given.
+		Assert.Equal(EventBundles.TutorialEndEventID, EventFlow.LastUpdateEvent().EVENT_PROCESS_EVENT_ID);
+		User after = QuestFlow.Server(user.LLID);
+		Assert.Equal((int)DefsConst.TUTORIAL_END_VALUE, after.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID]);
+		Assert.True(new[] { EventBundles.TutorialEndEventID, EventBundles.RequestsFlag, EventBundles.TownMenuFlag }.All(f => EventFlow.HasFlag(user, f)));
+		Assert.Equal((int)DefsConst.TUTORIAL_END_VALUE, CGameData.GetEventData().GetValue(DefsConst.EVENT_VALUE_TUTORIAL_ID));
+		Assert.True(Session.RunUntil(() => { Player.Host.Touch(); return Session.Shows("LabelTitle: ログインボーナス1日目"); }, 600), EventFlow.Screen());
+		Assert.Equal(presents + 1, QuestFlow.Server(user.LLID).Presents.Count);
 	}
 }
