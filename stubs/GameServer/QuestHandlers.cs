@@ -448,7 +448,7 @@ namespace GameServer
 				reply.PROTO_RESULT = started.PROTO_RESULT;
 				if (reply.PROTO_RESULT != (int)E_PROTO_RESULT.SUCCESS) return;
 			}
-			reply.IS_ITEM_QUALITY_BOOST = Master.Time(user.QualityBoostEnd, session.Now) > session.Now;
+			reply.IS_ITEM_QUALITY_BOOST = InEffect(user.QualityBoostEnd, session.Now);
 		}
 
 		[Handles(E_PROTO.QUEST_INTERRUPT)]
