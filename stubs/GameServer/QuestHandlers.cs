@@ -87,8 +87,6 @@ namespace GameServer
 		const int UnlockNone = 0, UnlockQuest = 1, UnlockRank = 2;
 		// CFixedBannerData.LINK_CATEGORY
 		const int LinkArea = 2, LinkWorld = 8;
-		/// <summary>LP is spent once the tutorial count (event value 3) reaches its end (CMMQuestScene.DoStartQuest).</summary>
-		const int TutorialCountEnd = 240;
 		/// <summary>The result START_QUEST and HUNT_START give when LP is short (the client names it in CB_START_QUEST_F).</summary>
 		const int ShortLP = 1000;
 		const int CandidateNum = 10;
@@ -338,7 +336,8 @@ namespace GameServer
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.INVALID_DATA;
 				return;
 			}
-			if (user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] >= TutorialCountEnd)
+			// LP is spent once the tutorial count (event value 3) reaches its end (CMMQuestScene.DoStartQuest).
+			if (user.EventValues[DefsConst.EVENT_VALUE_TUTORIAL_ID] >= Parameter(E_FIX_DEFS_ADJUST_PARAM_ID.TUTORIAL_COUNT_END))
 			{
 				int cost = Int(quest, "_lpCost") + (request.IS_REVERSE ? Parameter((E_FIX_DEFS_ADJUST_PARAM_ID)61) : 0);
 				if (!SpendLP(user, Saved(user, cost, session.Now), reply)) return;
