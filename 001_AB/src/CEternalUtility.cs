@@ -61,7 +61,7 @@ public class CEternalUtility : MonoBehaviour
             if (CFade.Instance.IsFadeOut())
             {
                 if( uiLoading && !uiLoading.IsActive() ) {
-                    uiLoading.SetType (CUILoadingController.TYPE.LOADING);
+                    uiLoading.SetType (CUILoadingController.TYPE.TIPS_LOADING);
                     uiLoading.SetActive(true);
                     m_bLoading = true;
                 }

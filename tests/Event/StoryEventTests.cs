@@ -7,7 +7,7 @@ using Xunit;
 // scene: its lines one after another on touches, the character sliding in and out, a choice that
 // branches the script; at its end UPDATE_EVENT reaches the server with the event and its end
 // processes, and the game goes on to the main menu. The opening's way through "Monologue" into
-// the event it reserves and the quest that event starts (ordered by QUEST_FIX alone), played once
+// the event it reserves (its loading showing a tip) and the quest that event starts (ordered by QUEST_FIX alone), played once
 // only: the next log-in plays neither again. The tutorial's end, played at the clear of the quest
 // that opens the town: the tutorial count at its end and the login bonus.
 public class StoryEventTests
@@ -58,6 +58,9 @@ public class StoryEventTests
 		Assert.True(Session.RunUntil(() => Application.loadedLevelName == "Monologue", 300), EventFlow.Screen());
 		Assert.True(Session.RunUntil(() => EventFlow.Shown(EventFlow.Skip), 300), EventFlow.Screen());
 		Player.Host.Tap(EventFlow.Skip);
+		// The scene change's loading shows a tip, one of the tutorial's (SYSTEM_TIPS_000 to _007).
+		string[] tips = Enumerable.Range(0, 8).Select(i => "Loading/Tips/LblExp: " + CMessageManager.GetMessage(MSG_ID.SYSTEM_TIPS_000 + i)).ToArray();
+		Assert.True(Session.RunUntil(() => Session.Labels().Any(l => tips.Any(l.EndsWith)), 60), EventFlow.Screen());
 
 		Assert.True(Session.RunUntil(() => EventFlow.Text(EventFlow.Line) == "おはよう！　今日からアトリエを開くよ。", 300), EventFlow.Screen());
 		Assert.Equal("Event", Application.loadedLevelName);
