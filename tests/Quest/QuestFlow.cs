@@ -105,8 +105,8 @@ static class QuestFlow
 	/// <summary>From the main menu (its quest command): the area's episode button on the map, the
 	/// quest of that name in the list, its details' button, the assist of that name (when the
 	/// screens ask for one; the list seen is checked first) and the start (extended: the list's switch
-	/// first); true once START_QUEST went and the quest scene is there.</summary>
-	public static bool StartQuest(int areaId, string questName, string assistName = null, Action assists = null, bool extended = false)
+	/// first; the details seen are checked first); true once START_QUEST went and the quest scene is there.</summary>
+	public static bool StartQuest(int areaId, string questName, string assistName = null, Action assists = null, bool extended = false, Action details = null)
 	{
 		CSingleton<CMainMenuManager>.Instance.ChangeMainMunuScene(CSceneManager.SCENE.MM_QUEST);
 		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.SEL_AREA && CMMQuestScene.ctrlMap.dictCtrlEpiBtns.ContainsKey(areaId))) return false;
@@ -116,6 +116,7 @@ static class QuestFlow
 		if (extended) TapWhenSettled(Panel + "ListRootV_Panel(Clone)/MenuButton(Clone)");
 		TapItem("QuestListItem(Clone)", questName);
 		if (!Session.RunUntil(() => QuestSceneState() == (int)CMMQuestScene.STATE.QUEST_DETAILS)) return false;
+		if (details != null) details();
 		TapWhenSettled(DetailsButton);
 		if (assistName != null)
 		{

@@ -97,7 +97,7 @@ public class QuestJobTests
 	static void PlayingPastTheMonsterToTheGoalClearsTheQuestOnTheServerBody()
 	{
 		User user = QuestFlow.ReturningPlayer();
-		int money = user.GameMoney;
+		int money = user.GameMoney, gems = user.VirtualMoney, points = user.GachaPoint;
 		Assert.True(QuestFlow.StartQuest(1, "はじめての採取"), QuestFlow.Screen());
 		Assert.True(QuestFlow.WaitTurn(), QuestFlow.Phase());
 		Assert.Equal(2, QuestFlow.QuestPlayer().GetLocation().x);
@@ -116,6 +116,9 @@ public class QuestJobTests
 		Assert.Equal(new[] { (ushort)monster.GetCharacterID() }, clear.DEFEATED_MONSTER);
 		Assert.Equal(0, clear.REMAIN_MONSTER);
 		Assert.True(clear.BOOTY_GAME_MONEY >= 100);
+		// The first clear's prize (5 gems) and, the monster beaten, the sub quest's (50 GP).
+		Assert.Equal(5, clear.BOOTY_VIRTUAL_MONEY);
+		Assert.Equal(50, clear.BOOTY_GACHA_POINT);
 
 		// Once the result screen has synced the player, both sides worked the clear out alike:
 		// money, rank points, the next quest and area, the character the quest brings.
@@ -124,6 +127,10 @@ public class QuestJobTests
 		CPlayerData player = CGameData.GetPlayerData();
 		Assert.Equal(money + clear.BOOTY_GAME_MONEY, after.GameMoney);
 		Assert.Equal((int)player.GetGameMoney(), after.GameMoney);
+		Assert.Equal(gems + 5, after.VirtualMoney);
+		Assert.Equal((int)player.GetVirtualMoney(), after.VirtualMoney);
+		Assert.Equal(points + 50, after.GachaPoint);
+		Assert.Equal((int)player.GetGachaPoint(), after.GachaPoint);
 		Assert.Equal(10, after.Exp);
 		Assert.Equal((int)player.GetExperience(), after.Exp);
 		Assert.Equal((int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.UNLOCKED, after.Quests.Single(q => q.Id == 102).ClearRank);
@@ -133,6 +140,37 @@ public class QuestJobTests
 		Assert.Contains(after.Characters, c => c.Id == 2);
 		Assert.True(CGameData.GetCharacterData(2).IsValid());
 		Assert.Equal(0, after.PlayingQuestId);
+	}
+
+	/// <summary>Quest 100 cleared with its sub quest: its details list both prizes as won, and a
+	/// second clear, the monster beaten again, pays neither.</summary>
+	[Fact]
+	public void ASecondClearPaysNoFirstClearOrSubQuestPrize() { Isolated.Run(ASecondClearPaysNoFirstClearOrSubQuestPrizeBody); }
+
+	static void ASecondClearPaysNoFirstClearOrSubQuestPrizeBody()
+	{
+		User user = QuestFlow.ReturningPlayer(u =>
+		{
+			u.ProgressStarted = true;
+			u.Areas.Add(new StateRecord { Id = 1, State = (int)DefsFixEnum.E_FIX_DEFS_AREA_STATE.UNLOCKED });
+			u.Worlds.Add(new StateRecord { Id = 1, State = (int)DefsFixEnum.E_FIX_DEFS_WORLD_STATE.UNLOCKED });
+			u.Quests.Add(new QuestRecord { Id = 100, ClearRank = (int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED, SubQuestState = 1 });
+		});
+		int gems = user.VirtualMoney, points = user.GachaPoint;
+		Assert.True(QuestFlow.StartQuest(1, "はじめての採取", details: () =>
+		{
+			Assert.True(Session.Shows("LblBonusExp0: 初めてのクリア"), QuestFlow.Screen());
+			Assert.True(Session.Shows("LblBonusExp1: モンスターを全部倒してクリア"), QuestFlow.Screen());
+		}), QuestFlow.Screen());
+		Assert.True(QuestFlow.PlayToTheGoal(user, QuestFlow.AlongRightSide), QuestFlow.Phase() + " " + QuestFlow.Screen());
+		S_SEND_QUEST_CLEAR_DATA clear = QuestFlow.Sent<S_SEND_QUEST_CLEAR_DATA>(E_PROTO.QUEST_CLEAR, user).Single();
+		Assert.Single(clear.DEFEATED_MONSTER);
+		Assert.Equal(0, clear.BOOTY_VIRTUAL_MONEY);
+		Assert.Equal(0, clear.BOOTY_GACHA_POINT);
+		Assert.True(Session.RunUntil(() => QuestFlow.Sent<JSONPack>(E_PROTO.SYNC_PLAYER, user).Count == 2, 1500), QuestFlow.Screen());
+		User after = QuestFlow.Server(user.LLID);
+		Assert.Equal(gems, after.VirtualMoney);
+		Assert.Equal(points, after.GachaPoint);
 	}
 
 	/// <summary>Area 1 has the extended bit: with each of its quests cleared (100 with its sub
