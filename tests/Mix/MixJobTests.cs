@@ -17,7 +17,8 @@ public class MixJobTests
 
 	/// <summary>Job 1: pot, recipe, materials by おまかせ, a property, confirm; MIX takes the
 	/// recipe, pot, materials and property to the server; the pot's item comes out with its quality;
-	/// the materials are gone. The recipe whose material the player lacks is refused first.</summary>
+	/// the materials are gone. The recipes whose materials the player lacks are refused first, one
+	/// short of a category by naming it.</summary>
 	[Fact]
 	public void MixAnItem()
 	{
@@ -29,6 +30,7 @@ public class MixJobTests
 		Container nuts = null, herb = null;
 		User user = TownSession.NewPlayer(u =>
 		{
+			u.RecipeBooks.Add(2);						// 薬の本
 			nuts = MixSession.Give(u, 4, 30, 1);		// ニューズ, 癒しの力
 			herb = MixSession.Give(u, 5, 50, 2, 4);	// 魔法の草, よい香り and 鋭い刃
 		});
@@ -40,6 +42,12 @@ public class MixJobTests
 		MixSession.Press(Recipes, Ok);
 		MixSession.WaitFor(CMix.STATE.RECIPE_SELECT_DLG);
 		Assert.True(MixSession.Shows("調合できません"), MixSession.Screen());
+		MixSession.Press(Recipes, Ok);
+		MixSession.WaitFor(CMix.STATE.RECIPE_SELECT);
+		MixSession.Press(Recipes, 4);				// 薬の本's ヒーリングサルヴ from two 薬の材料, of which the player has one
+		MixSession.Press(Recipes, Ok);
+		MixSession.WaitFor(CMix.STATE.RECIPE_SELECT_DLG);
+		Assert.True(MixSession.Shows("（薬の材料）が足りません"), MixSession.Screen());
 		MixSession.Press(Recipes, Ok);
 		MixSession.WaitFor(CMix.STATE.RECIPE_SELECT);
 
