@@ -42,6 +42,37 @@ namespace GameServer
 			reply.COSTUME_GALLERY_CORE_FLAG = Flags(user.GalleryCostumes, CostumeFlagBytes);
 		}
 
+		/// <summary>The items had that the item gallery shows (CUIGalleryList.GetAllAndGetGalleryItemNum).</summary>
+		public static int ItemNum(User user)
+		{
+			return user.GalleryItems.Count(id => Master.Int(Master.Row("FixedItemData", id), "galleryNo") != 0);
+		}
+
+		/// <summary>The skill cards had of a rank (E_FIX_DEFS_ITEM_RANK), as the skill card gallery counts
+		/// them (CUIGalleryList.GetAllAndGetGallerySkillNum): each skill once, carried by an item had
+		/// that has a category, shown by the gallery and a playable character's.</summary>
+		public static int SkillNum(User user, int rank)
+		{
+			return user.GalleryItems.Select(id => Master.Row("FixedItemData", id))
+				.Where(item => Master.Enum<CFixedItemData.ITEM_CATEGORY_TAG>(item, "category") != CFixedItemData.ITEM_CATEGORY_TAG.NONE)
+				.Select(item => Master.Int(item, "skill")).Where(skill => skill > 0).Distinct()
+				.Select(skill => Master.Row("FixedSkillData", skill))
+				.Count(skill => skill != null && Master.Int(skill, "galleryNo") != 0 && Playable(Master.Int(skill, "characterID")) && Master.Int(skill, "rank") == rank);
+		}
+
+		/// <summary>The costumes had that the costume gallery shows (CUIGalleryList.GetAllAndGetGalleryCostumeNum):
+		/// with a model, shown by the gallery and a playable character's.</summary>
+		public static int CostumeNum(User user)
+		{
+			return user.GalleryCostumes.Select(id => Master.Row("FixedCostumeData", id))
+				.Count(costume => Master.Int(costume, "modelID") > 0 && Master.Int(costume, "galleryNo") != 0 && Playable(Master.Int(costume, "characterID")));
+		}
+
+		static bool Playable(int characterId)
+		{
+			return (bool)Master.Field(typeof(bool), Master.Row("FixedCharacterData", characterId), "playable");
+		}
+
 		public static void Mark(List<int> marked, IEnumerable<int> ids)
 		{
 			foreach (int id in ids)

@@ -598,7 +598,7 @@ namespace GameServer
 		/// <summary>Fills every FRIEND_LIST_* and FRIEND_CHARACTER_* array of a reply, one entry a
 		/// row: the other player, and its relation to the asking player (the friend list's layout,
 		/// which FRIEND_CANDIDACY's reply shares).</summary>
-		internal static void Fill(JSONPack reply, List<KeyValuePair<User, FriendLink>> rows)
+		internal static void Fill(JSONPack reply, List<KeyValuePair<User, FriendLink>> rows, Users users)
 		{
 			foreach (FieldInfo field in reply.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
@@ -606,12 +606,33 @@ namespace GameServer
 				Type element = field.FieldType.GetElementType();
 				Array values = Array.CreateInstance(element, rows.Count);
 				for (int i = 0; i < rows.Count; i++)
-					values.SetValue(Convert.ChangeType(Value(field.Name, rows[i].Key, rows[i].Value), element, CultureInfo.InvariantCulture), i);
+					values.SetValue(Convert.ChangeType(Value(field.Name, rows[i].Key, rows[i].Value, users), element, CultureInfo.InvariantCulture), i);
 				field.SetValue(reply, values);
 			}
 		}
 
-		static object Value(string name, User friend, FriendLink link)
+		/// <summary>A player's figure that the friend screens show, by its FRIEND_LIST_* name (or the
+		/// PLAYER_FLUCTUATE_* name of SYNC_PLAYER, which carries the player's own): the challenges
+		/// cleared, the galleries' counts, the last main quest cleared, the hunt ranking's place, its
+		/// group (the FixedHuntGradeData row) and the hunt request played; null for the others.</summary>
+		internal static int? Figure(string name, User user, Users users)
+		{
+			switch (name)
+			{
+			case "CHALLENGE_CLEAR_NUM": return TownHandlers.ChallengeClearNum(user);
+			case "ITEM_NUM": return GalleryHandlers.ItemNum(user);
+			case "DRESSUP_NUM":
+			case "DRESS_UP_NUM": return GalleryHandlers.CostumeNum(user);
+			case "LAST_MAIN_QUEST": return QuestHandlers.LastMainQuest(user);
+			case "RANKING": return QuestHandlers.HuntPlace(user, users);
+			case "RANKING_GROUP": return QuestHandlers.HuntPlace(user, users) > 0 ? TownHandlers.HuntPartition : 0;
+			case "PLAYING_REQUEST_ID": return user.Hunts.Count > 0 ? user.Hunts[0].RequestId : 0;
+			}
+			if (name.StartsWith("SKILL_NUM_")) return GalleryHandlers.SkillNum(user, (int)Enum.Parse(typeof(DefsFixEnum.E_FIX_DEFS_ITEM_RANK), name.Substring(10)));
+			return null;
+		}
+
+		static object Value(string name, User friend, FriendLink link, Users users)
 		{
 			switch (name)
 			{
@@ -625,6 +646,7 @@ namespace GameServer
 			case "FRIEND_LIST_COUNT": return friend.Friends.Count(f => f.State == FriendLink.Friend);
 			case "FRIEND_LIST_CAPACITY": return Capacity(friend);
 			}
+			if (name.StartsWith("FRIEND_LIST_")) return Figure(name.Substring(12), friend, users) ?? 0;
 			if (!name.StartsWith("FRIEND_CHARACTER_")) return 0;
 
 			// The friend's current party: member 0 has no suffix, members 1 and 2 end in _1 and _2.
@@ -634,7 +656,8 @@ namespace GameServer
 			int characterId = party == null ? 0 : party.Characters[member];
 			if (key == "CHARACTER_ID") return characterId;
 			Character character = friend.Characters.FirstOrDefault(c => c.Id == characterId);
-			if (key == "LEVEL") return character == null ? 0 : character.Level;
+			// Character 1's level is the player's grade (as CGameData.GetMyselfFriendData sets it).
+			if (key == "LEVEL") return characterId == 1 ? TownHandlers.Grade(friend) : character == null ? 0 : character.Level;
 			CharacterEquipment equipment = friend.EquipmentOf(characterId);
 			if (key == "COSTUME_ID")
 			{
@@ -669,7 +692,7 @@ namespace GameServer
 				User other = session.Users.All.FirstOrDefault(u => u.FriendId == link.FriendId);
 				if (other != null) rows.Add(new KeyValuePair<User, FriendLink>(other, link));
 			}
-			Fill(reply, rows);
+			Fill(reply, rows, session.Users);
 		}
 
 		[Handles(E_PROTO.FRIEND_SEARCH)]
@@ -684,7 +707,7 @@ namespace GameServer
 				return;
 			}
 			FriendLink link = user.LinkTo(other.FriendId) ?? new FriendLink { FriendId = other.FriendId, State = -1, Time = Session.Time(session.Now) };
-			Fill(reply, new List<KeyValuePair<User, FriendLink>> { new KeyValuePair<User, FriendLink>(other, link) });
+			Fill(reply, new List<KeyValuePair<User, FriendLink>> { new KeyValuePair<User, FriendLink>(other, link) }, session.Users);
 		}
 
 		[Handles(E_PROTO.FRIEND_COMMAND)]

@@ -55,6 +55,7 @@ namespace GameServer
 	/// <summary>One hunt played through.</summary>
 	public sealed class HuntRecord
 	{
+		public int RequestId;
 		public int QuestId;
 		public int Point;
 		public int[] Characters = new int[3];
@@ -207,7 +208,7 @@ namespace GameServer
 			reply.BASKET_CORE_BASKET_ID = Enumerable.Range(0, user.Baskets.Length).Select(i => (byte)i).ToArray();
 			reply.BASKET_CORE_CONTAINER_ID = user.Baskets.ToArray();
 			reply.HUNT_POINT = user.HuntPoint;
-			reply.HUNT_RANK = HuntRanking(session.Users).IndexOf(user) + 1;
+			reply.HUNT_RANK = HuntPlace(user, session.Users);
 			reply.HUNT_REQUEST_CORE_REQUEST_POINT = (uint)user.HuntPoint;
 		}
 
@@ -237,7 +238,7 @@ namespace GameServer
 			if (candidates.Count == 0) candidates = offered(OwnCandidates(session));
 			// Each with its relation to the player: the friend link, else none since its last log-in.
 			FriendHandlers.Fill(reply, candidates.Select(c => new KeyValuePair<User, FriendLink>(c,
-				user.LinkTo(c.FriendId) ?? new FriendLink { FriendId = c.FriendId, State = -1, Time = c.LoginTime ?? c.EntryTime })).ToList());
+				user.LinkTo(c.FriendId) ?? new FriendLink { FriendId = c.FriendId, State = -1, Time = c.LoginTime ?? c.EntryTime })).ToList(), session.Users);
 		}
 
 		/// <summary>The stand-in's own assist candidates, as a live server always has other players to
@@ -539,7 +540,7 @@ namespace GameServer
 				int defeated = request.DEFEATED_MONSTER == null ? 0 : request.DEFEATED_MONSTER.Length;
 				int point = defeated == 0 ? 0 : Int(Row("FixedHuntData", user.PlayingHuntRequestId), "standardPoint") * defeated / (defeated + request.REMAIN_MONSTER);
 				Party party = user.Parties.FirstOrDefault(p => p.Id == user.PlayingPartyId) ?? new Party();
-				user.Hunts.Insert(0, new HuntRecord { QuestId = questId, Point = point, Characters = party.Characters.ToArray(), Date = Session.Time(session.Now) });
+				user.Hunts.Insert(0, new HuntRecord { RequestId = user.PlayingHuntRequestId, QuestId = questId, Point = point, Characters = party.Characters.ToArray(), Date = Session.Time(session.Now) });
 				user.HuntPoint += point;
 			}
 			user.PlayingQuestId = 0;
@@ -602,6 +603,23 @@ namespace GameServer
 		static List<User> HuntRanking(Users users)
 		{
 			return users.All.Where(u => u.HuntPoint > 0).OrderByDescending(u => u.HuntPoint).ToList();
+		}
+
+		/// <summary>The player's place in the hunt ranking (0: none).</summary>
+		internal static int HuntPlace(User user, Users users)
+		{
+			return HuntRanking(users).IndexOf(user) + 1;
+		}
+
+		/// <summary>The last main quest the player has cleared: of the quests cleared in the main
+		/// story's areas, one of the last such area (as the map takes the last main-story area,
+		/// CUIMapController), the highest ID in it; 0 for none.</summary>
+		internal static int LastMainQuest(User user)
+		{
+			Func<QuestRecord, int> area = q => Int(Row("FixedQuestData", q.Id), "_areaID");
+			QuestRecord last = user.Quests.Where(q => q.ClearRank >= (int)E_FIX_DEFS_QUEST_CLEAR_RANK.CLEARED && (bool)Field(typeof(bool), Row("FixedAreaData", area(q)), "isMainStory"))
+				.OrderBy(area).ThenBy(q => q.Id).LastOrDefault();
+			return last == null ? 0 : last.Id;
 		}
 
 		[Handles(E_PROTO.HUNT_RANKING)]

@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using LitJson;
 
 namespace GameServer
@@ -82,6 +83,22 @@ namespace GameServer
 		public static readonly TimeSpan EffectTerm = TimeSpan.FromDays(1);
 		/// <summary>The first event command of UPDATE_EDIT (CGameData.CUSTOMER_COMMAND.E_EMPTY).</summary>
 		const int EventCommand = 4;
+		/// <summary>The hunt ranking's group every player is in (a FixedHuntGradeData row).</summary>
+		internal const int HuntPartition = 1;
+
+		/// <summary>The challenges the player has cleared (CGameData.GetChallengeClearNum).</summary>
+		internal static int ChallengeClearNum(User user)
+		{
+			return user.Challenges.Count(c => c.State == (int)DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.CLEARED);
+		}
+
+		/// <summary>The player's grade (CGameData.GetNowDegreeID): the last FixedDegreeData row whose
+		/// required result the challenges cleared reach.</summary>
+		internal static int Grade(User user)
+		{
+			int cleared = ChallengeClearNum(user);
+			return Enumerable.Range(0, Master.Count("FixedDegreeData")).LastOrDefault(n => cleared >= Master.Int(Master.Row("FixedDegreeData", n), "requiredResult"));
+		}
 
 		static T Keep<T>(List<T> list, Func<T, bool> match, Func<T> make)
 		{
@@ -186,11 +203,16 @@ namespace GameServer
 			reply.QPEXCHANGE_CORE_QPEXCHANGE_ID = user.QpExchangePurchases.Select(p => (byte)p.Id).ToArray();
 			reply.QPEXCHANGE_CORE_BUY_COUNT = user.QpExchangePurchases.Select(p => (ushort)p.Count).ToArray();
 			reply.QPEXCHANGE_CORE_BUY_DATE = user.QpExchangePurchases.Select(p => p.Date).ToArray();
-			reply.PLAYER_FLUCTUATE_CHALLENGE_CLEAR_NUM = (short)user.Challenges.Count(c => c.State == (int)DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.CLEARED);
+			// The player's own figures, as the friend screens show a friend's.
+			foreach (FieldInfo field in reply.GetType().GetFields())
+			{
+				int? figure = field.Name.StartsWith("PLAYER_FLUCTUATE_") ? FriendHandlers.Figure(field.Name.Substring(17), user, session.Users) : null;
+				if (figure != null) field.SetValue(reply, Convert.ChangeType(figure.Value, field.FieldType));
+			}
 			reply.PLAYER_FLUCTUATE_PAMELA_POINT = (uint)user.PamelaPoint;
 			reply.PLAYER_FLUCTUATE_QP = (uint)user.QP;
 			reply.DEVELOPMENT_CORE_CUSTOMER_CLEAR_NUM = (ushort)user.CustomerClearNum;
-			reply.HUNT_PARTITION = 1;
+			reply.HUNT_PARTITION = HuntPartition;
 
 			// The main menu's top banners: those shown now (in their term, on today's day bits).
 			var banners = new List<int>();

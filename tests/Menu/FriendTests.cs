@@ -80,6 +80,34 @@ public class FriendTests
 		Assert.Equal("ロロナ", MenuFlow.Label("FriendEquipInformation(Clone)/Equipment/LblEquipCharaName"));
 	}
 
+	/// <summary>A friend's figures are its record's: the challenges cleared, the items of the gallery,
+	/// its place in the hunt ranking (its hunt request the banner's), and ロロナ at its grade (two
+	/// challenges: 駆け出し, 2), as its own card shows her.</summary>
+	[Fact] public void AFriendsFiguresAreItsRecords() { Isolated.Run(AFriendsFiguresAreItsRecordsBody); }
+	static void AFriendsFiguresAreItsRecordsBody()
+	{
+		MenuFlow.Login(u =>
+		{
+			User friend = Users.Open().Add("イクセル", DateTime.Now);
+			friend.AddContainer(4, DateTime.Now);	// ニューズ
+			foreach (int id in new[] { 1, 2 })
+				friend.Challenges.Add(new TownChallenge { Id = id, State = (int)DefsFixEnum.E_FIX_DEFS_CHALLENGE_STATE.CLEARED });
+			friend.HuntPoint = 100;
+			friend.Hunts.Add(new HuntRecord { RequestId = 1, QuestId = 101, Date = u.EntryTime });
+			u.Friends.Add(new FriendLink { FriendId = friend.FriendId, State = FriendLink.Friend, Time = u.EntryTime });
+			friend.Friends.Add(new FriendLink { FriendId = u.FriendId, State = FriendLink.Friend, Time = u.EntryTime });
+		});
+		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
+		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_0");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_LIST);
+		MenuFlow.Tap("ListRootV_Panel(Clone)/DragPanel/FriendList(Clone)");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_INFO);
+		Assert.Equal("2", MenuFlow.Label("FriendInfoOct(Clone)/LabelChallenge"));
+		Assert.Equal("1", MenuFlow.Label("FriendInfoOct(Clone)/ItemNum/Numer"));
+		Assert.Equal("1", MenuFlow.Label("FriendInfoOct(Clone)/LabelRanking"));
+		Assert.Equal(2, CGameData.GetFriendData(0).GetLevel(CPartyData.MEMBER.MEMBER_0));
+	}
+
 	/// <summary>The friend places are the FRIEND_CAPACITY curve at the rank (10 at rank 1), as the
 	/// shop counts them: with ten taken by requests, the server refuses one more.</summary>
 	[Fact] public void ARequestPastTheFriendPlacesOfTheRankIsRefused() { Isolated.Run(ARequestPastTheFriendPlacesOfTheRankIsRefusedBody); }
