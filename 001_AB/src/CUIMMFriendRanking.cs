@@ -29,8 +29,8 @@ public class CUIMMFriendRanking : CUIListRootV_Panel
 		public SortFriendData(CFriendData _friendData, int _idx)
 		{
 			m_FriendData = _friendData;
-			// index is the friend's position among FRIEND entries; 10000 marks the player's own
-			// row.
+			// index is the friend's position in the whole friend table (requests included), as
+			// CUIMMFriendInfo reads it; 10000 marks the player's own row.
 			index = _idx;
 		}
 
@@ -98,9 +98,10 @@ public class CUIMMFriendRanking : CUIListRootV_Panel
 			// とも一タイプのみ
 			if (!friendData.GetState (CFriendData.E_STATUS_FLAG.FRIEND))
 			{
+				partIndex++;
 				continue;
 			}
-			// partIndex counts only FRIEND entries, so indices stay 0..n-1 without gaps.
+			// partIndex counts every entry of the friend table, so it is the row's index there.
 			SortFriendData sortdata = new SortFriendData(friendData, partIndex);
 			m_FriendList.Add(sortdata);
 			partIndex++;
