@@ -10,7 +10,9 @@ using Xunit;
 // logged in), and applying (FRIEND_COMMAND) leaves a request on both players on the server; the other
 // player's next start reads the saved record from disk and logs in; the request received (FRIEND_LIST) is accepted
 // (FRIEND_COMMAND) and both are friends; the ranking lists the friend and the player; the friend's
-// information shows the friend's equipment; past the friend places of the rank a request is refused.
+// information shows the friend's equipment; past the friend places of the rank a request is refused;
+// with a request before the friend, the sent requests list it and the friend's ranking row opens the
+// friend's profile.
 public class FriendTests
 {
 	const string Search = "FriendSearch(Clone)/";
@@ -103,5 +105,32 @@ public class FriendTests
 		Assert.Single(MenuFlow.Sent(user, E_PROTO.FRIEND_COMMAND));
 		Assert.Equal(CMessageManager.GetMessage(MSG_ID.SYSTEM_FRIENDREQUEST_IMMAX, FONT_COLOR.NONE, true), MenuFlow.Dialog());
 		Assert.Null(MenuFlow.Server(user).LinkTo(other.FriendId));
+	}
+
+	/// <summary>A request (holding 木の杖) stands before the friend in the friend table: the sent
+	/// requests list it with its weapon's skill, and the friend's ranking row opens the friend's
+	/// profile (the row's index in the whole table, as the profile reads it).</summary>
+	[Fact] public void ARankingRowPastARequestOpensItsPlayersProfile() { Isolated.Run(ARankingRowPastARequestOpensItsPlayersProfileBody); }
+	static void ARankingRowPastARequestOpensItsPlayersProfileBody()
+	{
+		MenuFlow.Login(u =>
+		{
+			User requested = Users.Open().Add("申請先", DateTime.Now);
+			requested.EquipmentOf(1).Weapon = requested.AddContainer(1, DateTime.Now).Id;	// 木の杖
+			u.Friends.Add(new FriendLink { FriendId = requested.FriendId, State = FriendLink.Requested, Time = u.EntryTime });
+			u.Friends.Add(new FriendLink { FriendId = Users.Open().Add("イクセル", DateTime.Now).FriendId, State = FriendLink.Friend, Time = u.EntryTime });
+		});
+		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
+		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_2");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.APPLICATION_LIST);
+		Assert.Equal("フレイムショット", MenuFlow.Label("FriendList(Clone)/SkillName"));
+
+		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
+		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_4");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.RANKING_LIST);
+		Assert.Equal("イクセル", MenuFlow.Label("FriendRanking(Clone)/Name"));
+		MenuFlow.Tap("ListRootV_Panel(Clone)/DragPanel/FriendRanking(Clone)");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_INFO);
+		Assert.Equal("イクセル", MenuFlow.Label("FriendInfoOct(Clone)/LabelUserName"));
 	}
 }
