@@ -48,6 +48,7 @@ public class FriendTests
 		Assert.Single(MenuFlow.Sent(user, E_PROTO.FRIEND_COMMAND));
 		Assert.Equal(FriendLink.Requested, MenuFlow.Server(user).LinkTo(other.FriendId).State);
 		Assert.Equal(FriendLink.BeRequested, MenuFlow.Server(other).LinkTo(user.FriendId).State);
+		Assert.Equal("フレンド申請しました", MenuFlow.Dialog());
 
 		// The other player's Player starts: its record, saved with the friend links, is read from
 		// disk. The requests received: the applicant's row, its accept button (Btn_1: row 0, part 3), yes.
