@@ -279,14 +279,14 @@ public class CDebugItem : MonoBehaviour
 		GUILayout.BeginArea(new Rect(220,35,200,500));
 		
 		// アイテム名表示
-		int maxItem		= CGameData.GetFixedItemDataNum();
+		int maxItem		= CGameData.GetFixedPropertyDataNum();
 		// IDs outside the loaded item table show "なし" instead of indexing past the table.
 		ushort itemId	= m_ContainerData.GetItemID();
 		GUILayout.TextArea( (0 < itemId && itemId < CGameData.GetFixedItemDataNum()) ? CGameData.GetFixedItemData(itemId).name : "なし" );
 			
 		// 特性名表示
 		GUILayout.TextArea("------");
-		// Trait IDs are bounded by the item count held in maxItem, not by GetFixedPropertyDataNum.
+		// Trait IDs are bounded by the trait count from GetFixedPropertyDataNum, held in maxItem.
 		GUILayout.TextArea( (0 < property[0] && property[0] < maxItem) ? CGameData.GetFixedPropertyData(property[0]).name : "なし" );
 		GUILayout.TextArea( (0 < property[1] && property[1] < maxItem) ? CGameData.GetFixedPropertyData(property[1]).name : "なし" );
 		GUILayout.TextArea( (0 < property[2] && property[2] < maxItem) ? CGameData.GetFixedPropertyData(property[2]).name : "なし" );
