@@ -190,6 +190,11 @@ public class CEffectManager : CSingleton<CEffectManager>
 		effectList.Remove( effHandle );
 
 		GameObject.DestroyImmediate( effHandle.root );
+
+		foreach ( Material mat in effHandle.materials ) {
+			Object.DestroyImmediate( mat );
+		}
+		effHandle.materials.Clear();
 	}
 
 	/// <summary>ワールド座標系のエフェクトを全て破棄</summary>
