@@ -175,10 +175,10 @@ public class CEquipmentInformationData
         this.goStlEquip.SetActive(true);
         CSingleton<CUIItemStlManager>.Instance.SetupTexture(texStlEquip, targetFixItemData.stillID);
         // エフェクト背景
+        this.goTxtEffectBack.SetActive(false);
         if (CGameData.isItemEffectBack(targetFixItemData.GetEquipSpecialCategory()))
         {
-            // Only switched on here. An item without an effect back keeps whatever state the
-            // widget had before.
+            // Switched on here. An item without an effect back leaves the widget hidden.
             this.goTxtEffectBack.SetActive(true);
             Texture2D t2D = CUIItemEffectBackStlLoader.GetTexture(targetFixItemData.GetEquipSpecialCategory());
             if (t2D != null)
