@@ -153,6 +153,7 @@ public class CFade : MonoBehaviour
             if(isFade && (null != onFadeFinish)) {
                 onFadeFinish();
             }
+            isFade = false;
 
             // A fade-in ends transparent and keeps the previous target RGB, ignoring newColor. A
             // fade-out ends opaque in newColor.
