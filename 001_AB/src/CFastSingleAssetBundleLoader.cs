@@ -97,7 +97,11 @@ public class CFastSingleAssetBundleLoader {
 							}
 
 							bundle = bundleRequest.assetBundle;
-							if( bundle == null ) Global.Warn();
+							if( bundle == null ) {
+								Global.Warn();
+								assetObject = null;
+								yield break;
+							}
 						}
 					}
 				}
