@@ -151,14 +151,14 @@ public class CFriendData
 		this.userName			= data.userName;
 		this.friendID			= data.friendID;
 		this.playerRank			= data.playerRank;
-		this.aCharacterID		= data.aCharacterID;
-		this.aLevelID			= data.aLevelID;
-		this.aItemID			= data.aItemID;
-		this.aItemLevel			= data.aItemLevel;
-		this.aItemExp			= data.aItemExp;
-		this.aItemProperty		= data.aItemProperty;
-		this.aLimitBreak		= data.aLimitBreak;
-		this.acostumeID			= data.acostumeID;
+		this.aCharacterID		= (byte[])data.aCharacterID.Clone();
+		this.aLevelID			= (ushort[])data.aLevelID.Clone();
+		this.aItemID			= (ushort[,])data.aItemID.Clone();
+		this.aItemLevel			= (byte[,])data.aItemLevel.Clone();
+		this.aItemExp			= (uint[,])data.aItemExp.Clone();
+		this.aItemProperty		= (ushort[,,])data.aItemProperty.Clone();
+		this.aLimitBreak		= (byte[,])data.aLimitBreak.Clone();
+		this.acostumeID			= (byte[])data.acostumeID.Clone();
 		this.challengeClearNum	= data.challengeClearNum;
 		this.itemNum			= data.itemNum;
 		this.eventNum			= data.eventNum;
@@ -179,7 +179,10 @@ public class CFriendData
 		this.loginTime			= data.loginTime;
 		this.friendCount		= data.friendCount;
 		this.friendCapacity		= data.friendCapacity;
-		this.state				= data.state;
+		for(int flag = 0; flag < (int)E_STATUS_FLAG.NUM; flag++)
+		{
+			this.state.Set(flag, data.state.Get(flag));
+		}
 		this.approvalTime		= data.approvalTime;
 	}
 
