@@ -824,9 +824,9 @@ public static partial class CGameData
 	}
 
 	/// <summary>
-	/// Builds a container whose ID is one more than the largest ID currently in the list, without
-	/// touching numContainer. On an empty list the first ID is 1. If numContainer later reaches
-	/// that value, AddContainerData can issue the same ID again.
+	/// Builds a container whose ID is one more than the largest ID currently in the list, and moves
+	/// numContainer past that ID when needed. On an empty list the first ID is 1. AddContainerData
+	/// therefore does not issue the same ID again.
 	/// </summary>
 	public static ulong AddTemporaryContainerData(int itemID, int quality = 50)
 	{
@@ -849,6 +849,10 @@ public static partial class CGameData
 			}
 		}
 		index++;
+		if (numContainer <= index)
+		{
+			numContainer = index + 1;
+		}
 
 		data.SetContainerID(index);
 		data.SetItemID((ushort)itemID);
@@ -909,7 +913,7 @@ public static partial class CGameData
 
 	/// <summary>
 	/// Copies the given container and assigns it max-ID-plus-one, the same rule as the item-ID
-	/// overload above, so it shares that overload's ID-collision behaviour with numContainer.
+	/// overload above, so it shares that overload's handling of numContainer.
 	/// </summary>
 	public static ulong AddTemporaryContainerData(CContainerData tempContainerData)
 	{
@@ -925,6 +929,10 @@ public static partial class CGameData
 			}
 		}
 		index++;
+		if (numContainer <= index)
+		{
+			numContainer = index + 1;
+		}
 		newData.SetContainerID(index);
 		
 		CValiableDataMgr.CONTAINER.LIST.Add(newData);
