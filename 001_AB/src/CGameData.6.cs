@@ -66,9 +66,8 @@ public static partial class CGameData
 		for( int i=1; i<GetFixedChallengeDataNum(); i++ )
 		{
 			CFixedChallengeData fixedChallengeData = GetFixedChallengeData (i);
-			// IsHiddenFlag is read before the null test on the next line, so a null entry throws
-			// here rather than being skipped.
-			if( fixedChallengeData.IsHiddenFlag ) {
+			// A null entry is skipped here, as is a hidden one.
+			if( fixedChallengeData == null || fixedChallengeData.IsHiddenFlag ) {
 				continue;
 			}
 			if(fixedChallengeData != null && CheckAchieveChallenge(i, ref achieve_num, ref achieve_num_coeff))
