@@ -1347,9 +1347,8 @@ public static partial class CGameData {
             Global.Assert( false );
         } else {
             int rank = GetPlayerData().GetRank();
-            // The curve is read at rank − 1, and a rank equal to the table length is rejected as
-            // well.
-            if( rank < 1 || rank >= growthCurveData.arrayExperience.Length ) {
+            // The curve is read at rank − 1, so a rank above the table length is rejected.
+            if( rank < 1 || rank > growthCurveData.arrayExperience.Length ) {
                 Global.Assert( false );
             } else {
                 initialLP = growthCurveData.arrayExperience[ rank - 1 ];
