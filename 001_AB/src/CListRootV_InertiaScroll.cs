@@ -195,9 +195,9 @@ public class CListRootV_InertiaScroll : CInertiaScrollBase<CListRootV_InertiaScr
 		{
 			// わざとこうして、1つずつ減っていくように.
 			int count = 0;
-			// Removing from the list inside ForEach changes it during enumeration, which
-			// List<T>.ForEach reports as an error.
-			list.ForEach((DischargeSite point) =>
+			// ForEach runs over a copy, so removing from the list does not change the
+			// sequence being enumerated.
+			list.ToList().ForEach((DischargeSite point) =>
 			{
 				// 区間が大きくならないように.
 				if (count < num)
