@@ -306,6 +306,7 @@ public class CLoginBonus : MonoBehaviour
 						// OpenApologyDialog to the prize table.
 						currentApologyStrID = -1;
 						CNetMgr.PRIZE_APOLOGY = null;
+						--currentPrizeTblID;
 					}
 				}
 				
