@@ -89,6 +89,8 @@ public class CMMGachaMachineScene : CMainMenuSceneBase
 
 	private List<CModel> barrelModelList = new List<CModel>();
 
+	private List<int> barrelContainerIndexList = new List<int>();
+
 	private int barrelIndex;
 
 	private int nextRecipeBookItemIndex;
@@ -393,6 +395,7 @@ public class CMMGachaMachineScene : CMainMenuSceneBase
 				CModel cModel = CSingleton<CModelManager>.Instance.CreateGachaModel(CSingleton<CModelManager>.Instance.GetBarrelModelId(fixedItemData.rank));
 				cModel.gameObject.SetActive(false);
 				barrelModelList.Add(cModel);
+				barrelContainerIndexList.Add(j);
 			}
 		}
 		CSoundManager.Instance.PlayBGM(BGM_ID.GACHA, 0.3f, 0f);
@@ -567,7 +570,7 @@ public class CMMGachaMachineScene : CMainMenuSceneBase
 		if (barrelIndex < barrelModelList.Count)
 		{
 			// Reveal the barrels in index order; once all have been shown, go to the full result.
-			uiResult.OpenItem(barrelIndex);
+			uiResult.OpenItem(barrelContainerIndexList[barrelIndex]);
 			timer = 0.5f;
 			phase = PHASE.OPEN_ITEM_WAIT;
 		}
@@ -582,11 +585,11 @@ public class CMMGachaMachineScene : CMainMenuSceneBase
 		timer -= Time.deltaTime;
 		if (timer < 0f)
 		{
-			if (barrelIndex < CMMGachaScene.m_ContainerDataList.Count)
+			if (barrelIndex < barrelContainerIndexList.Count)
 			{
-				// Index into the container list with barrelIndex, which counts barrels; this only
-				// lines up when every container item produced a barrel in UpdateInitialize.
-				CMMGachaScene.CGachaItemData cGachaItemData = CMMGachaScene.m_ContainerDataList[barrelIndex];
+				// Map barrelIndex, which counts barrels, to the container entry that produced that
+				// barrel in UpdateInitialize.
+				CMMGachaScene.CGachaItemData cGachaItemData = CMMGachaScene.m_ContainerDataList[barrelContainerIndexList[barrelIndex]];
 				bool flag = (cGachaItemData.isNewItem || cGachaItemData.isNewCostume) ? true : false;
 				// A single-barrel pull always shows the get-screen, even for an item that is
 				// neither new nor a new costume.
