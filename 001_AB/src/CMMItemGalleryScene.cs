@@ -635,6 +635,8 @@ public class CMMItemGalleryScene : CMainMenuSceneBase
 				// 詳細画面がすでに生成されていたら消す
 				if(itemDetail == null) {
 					if(userId == RETURN_BTN) {
+						swipSwitch = null;
+						swipUpdate = null;
 						TransitionsState((int)STATE.ITEM_GALLERY);	// ステートを戻す
 					}
 					else {
