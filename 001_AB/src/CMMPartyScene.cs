@@ -305,7 +305,7 @@ public class CMMPartyScene : CMainMenuSceneBase
 		// パーティーコントロールのUI
 		CUIMMPartySelectParty.Description	param = new CUIMMPartySelectParty.Description().
 													InitPartyID(
-														((selectParty > 0) ? selectParty : CGameData.GetPlayerData().GetPartyID())
+														((selectParty >= 0) ? selectParty : CGameData.GetPlayerData().GetPartyID())
 													);
 		CUIMMPartySelectParty selectPartsSP = CSingleton<CUIManager>.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.MM_PARTY_SELECT_PARTY) as CUIMMPartySelectParty;
 		selectPartsSP.Create(param);
@@ -1251,9 +1251,7 @@ public class CMMPartyScene : CMainMenuSceneBase
 			currentPartyID = CGameData.GetPlayerData().GetPartyID();
 			for (int i = 0; i < NUM_PARTY; i++)
 			{
-				// Stores whatever GetMember returns; if that is the live array rather than a copy,
-				// later edits to the party would also change the snapshot.
-				partyMember[i] = CGameData.GetPartyData(i).GetMember();
+				partyMember[i] = (byte[])CGameData.GetPartyData(i).GetMember().Clone();
 			}
 
 			// 装備
@@ -1262,7 +1260,7 @@ public class CMMPartyScene : CMainMenuSceneBase
 			{
 				if (CGameData.GetCharacterData(i).GetFlag((int)DefsFixEnum.E_FIX_DEFS_CHARACTER_FLAG_ID.JOINED))
 				{
-					characterEquipment.Add(CGameData.GetCharacterData(i).GetEquipmentContainerID());
+					characterEquipment.Add((ulong[])CGameData.GetCharacterData(i).GetEquipmentContainerID().Clone());
 				}
 			}
 		}
