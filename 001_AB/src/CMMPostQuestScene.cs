@@ -1241,6 +1241,9 @@ public class CMMPostQuestScene : CMainMenuSceneBase
     {
         // 通信失敗
         Debug.Log("CHECK_EVENTREQUEST:Failure");
+
+        // 操作できなくなったタッチ操作を再開
+        CUIScreenMask.SetActive(false);
         // On failure the screen fades in first, so the error dialog can be seen.
         CFade.Instance.StartFade(Color.black, true, 0.3f);
 
