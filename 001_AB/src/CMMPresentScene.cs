@@ -229,7 +229,7 @@ public class CMMPresentScene : CMainMenuSceneBase
         {
           SetState(STATE.SERVER_GET_ALL);
         }
-        else if(getItemNum == CGameData.GetPresentDataNum())
+        else if(GetPresentItemCount() == CGameData.GetPresentDataNum())
         {
           CheckStorageContainer(getItemNum);
         }
@@ -349,6 +349,20 @@ public class CMMPresentScene : CMainMenuSceneBase
       }
     }
     return num;
+  }
+
+  // アイテムのプレゼント件数
+  private int GetPresentItemCount()
+  {
+    int count = 0;
+    for (int i = 0; i < CGameData.GetPresentDataNum(); i++)
+    {
+      if (CGameData.GetPresentData(i).GetRewardType() == (uint)CGameData.REWARD_CATEGORY.ITEM)
+      {
+        count++;
+      }
+    }
+    return count;
   }
 
   // プレゼント受け取り処理
