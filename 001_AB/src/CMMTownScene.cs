@@ -1131,7 +1131,7 @@ public class CMMTownScene : CMainMenuSceneBase
             // the list reopens at the same place.
             selectAssistScrollbarValue = 0.0f;
 
-            TransitionsState((int)STATE.TOWN_SUBJUGATE_REQUEST_LIST);
+            TransitionsState(toQuest == TO_QUEST.INTERCEPT ? (int)STATE.TOWN_QUEST_DETAILS : (int)STATE.TOWN_SUBJUGATE_REQUEST_LIST);
             return;
         }
 
@@ -1590,7 +1590,7 @@ public class CMMTownScene : CMainMenuSceneBase
             challengeCharacterID = (int)fixedChallengeData.rewardID;
             upExperience = fixedChallengeData.rewardValue;
 
-            if (!CGameData.IsChallengeIDValid(challengeCharacterID))
+            if (!CGameData.IsCharacterIDValid(challengeCharacterID))
             {
                 Global.Assert(false);
                 return;
