@@ -46,6 +46,7 @@ public class CMainMenuManager : CSingleton<CMainMenuManager> {
 			// Resources are built only if the menu was already running before the title load;
 			// isStarted itself is left unchanged here.
 			if (isStarted) {
+				DestroyResource();
 				CreateResource();
 				CleanupLoadScene();
 			}
