@@ -78,7 +78,7 @@ public class CMapInertiaScroll : CInertiaScrollBase<CMapInertiaScroll>
 		private void Clear(int num)
 		{
 			int i = 0;
-			list.ForEach((point)=>
+			list.ToList().ForEach((point)=>
 				{
 					if (i < num)
 					{
