@@ -319,6 +319,7 @@ public class CMobageAuth : MonoBehaviour
         {
             Debug.Log("TEMP_CREDENTIAL:ERROR:" + statusCode );
             CMobageMgr.Instance.SetError();
+            Retry ();
         }
 
         // Every response callback returns true, whatever the result.
@@ -368,6 +369,7 @@ public class CMobageAuth : MonoBehaviour
 			    , delegate (MobageError err) {  
                     
                     Debug.Log("VERIFICATION:Error:" + err.code + ":" + err.description );
+                    CMobageMgr.Instance.SetError();
                     // Both callbacks clear the flag, so the step stops waiting whether
                     // verification succeeded or failed.
                     CMobageMgr.Instance.SetVerificating( false );
@@ -383,6 +385,8 @@ public class CMobageAuth : MonoBehaviour
         if( CMobageMgr.Instance.IsError() == true )
         {
 			Retry ();
+			// Idle until the dialog's OK restarts the exchange, so Retry is not repeated each frame.
+			CMD = DefsFixEnum.E_FIX_DEFS_MOBAGE_CMD_ID.NONE;
         }
         //=====================================================
         // 終了
@@ -463,6 +467,7 @@ public class CMobageAuth : MonoBehaviour
         {
             Debug.Log("TOKEN_CREDENTIAL:ERROR:" + statusCode);
             CMobageMgr.Instance.SetError();
+            Retry ();
         }
 
         return true;
@@ -559,6 +564,7 @@ public class CMobageAuth : MonoBehaviour
         {
             Debug.Log("GET_MOBAGE_USER_ID:ERROR:" + statusCode);
             CMobageMgr.Instance.SetError();
+            Retry ();
         }
 
         return true;
