@@ -324,7 +324,7 @@ public class CMobageMgr : MonoBehaviour
 			url						= CMobageMgr.Instance.m_strURL_PLAYER_NAME
 									+ "?cmd=" + (int)eCmd
 									+ "&mbg_sid=" + CMobageMgr.Instance.SESSION_ID
-									+ "&name=" + str_param;
+									+ "&name=" + WWW.EscapeURL( str_param );
 		}
 			break;
 
@@ -579,9 +579,18 @@ public class CMobageMgr : MonoBehaviour
 
 					if ( !bErrorFlag )
 					{
-						rJson = LitJson.JsonMapper.ToObject( strJsonText );
-						strError = (string)rJson[ "error" ];
-						if (  strError != "0" )
+						try
+						{
+							rJson = LitJson.JsonMapper.ToObject( strJsonText );
+							strError = (string)rJson[ "error" ];
+						}
+						catch( Exception e )
+						{
+							Debug.Log( "Response Parse Error :" + e.Message );
+							strError = string.Empty;
+							bErrorFlag = true;
+						}
+						if ( !bErrorFlag && strError != "0" )
 						{
 							Debug.Log("Error Code :"+strError );
 							bErrorFlag = true;
