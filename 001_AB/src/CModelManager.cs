@@ -322,6 +322,8 @@ public class CModelManager : CSingleton<CModelManager>
 
                     // 本体は不要
                     copyModel.AddWeaponOrg(weaponObj);
+                } else {
+                    UnityEngine.Object.Destroy(weaponObj);
                 }
 			}
 			else
