@@ -98,7 +98,7 @@ public class CNoahMgr : CNoahSingleton<CNoahMgr>,NoahHandlerInterface
 			return;
 		}
 		
-		// While a resume is pending, retries wait until OnConnect succeeds and clears startResume.
+		// While a resume is pending, retries wait until OnConnect clears startResume.
 		if (!startResume)
 		{
 			if (connectSuccess)
@@ -296,6 +296,11 @@ public class CNoahMgr : CNoahSingleton<CNoahMgr>,NoahHandlerInterface
 			startResume = false;
 			break;
 		}
+		}
+		// Once the resume connect has been issued, any result lets Update retry again.
+		if (resumeStartRestTime < 0)
+		{
+			startResume = false;
 		}
 		// Reset on every connect callback, whatever the result.
 		bOfferClose = true;	//受取判定
