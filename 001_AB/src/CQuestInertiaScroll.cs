@@ -55,12 +55,12 @@ public partial class CQuestInertiaScroll : CInertiaScrollBase<CQuestInertiaScrol
 					// the velocity at zero.
 					if (Camera.main.transform.forward.y != 0f)
 					{
-						// Both samples are scaled with the current sample's y, so the offset along
-						// the view direction matches for both.
-						float cameraOffsetScale = distance.y / Camera.main.transform.forward.y;
+						// Each sample is slid along the view direction down to y = 0 by its own
+						// world height, as CTown does for a drag.
+						float cameraOffsetScale = Camera.main.ScreenToWorldPoint(distance).y / Camera.main.transform.forward.y;
 						Vector3 nowPosition = Camera.main.ScreenToWorldPoint(distance) - cameraOffsetScale * Camera.main.transform.forward;
 						
-						cameraOffsetScale = distance.y / Camera.main.transform.forward.y;
+						cameraOffsetScale = Camera.main.ScreenToWorldPoint(past.distance).y / Camera.main.transform.forward.y;
 						Vector3 pastPosition = Camera.main.ScreenToWorldPoint(past.distance) - cameraOffsetScale * Camera.main.transform.forward;
 						
 						// Uses past minus now so the camera moves opposite to the finger; y is
@@ -101,7 +101,7 @@ public partial class CQuestInertiaScroll : CInertiaScrollBase<CQuestInertiaScrol
 		private void Clear(int num)
 		{
 			int i = 0;
-			list.ForEach((point)=>
+			list.ToList().ForEach((point)=>
 				{
 					if (i < num)
 					{
