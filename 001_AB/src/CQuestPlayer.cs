@@ -363,9 +363,8 @@ public class CQuestPlayer : CQuestCreature
 			if(fixedCharacter == null)
 			{
 				Global.Assert(false);
-				// continue re-runs the loop with the same friend data, so missing fixed data
-				// repeats this branch on each pass.
-				continue;
+				// Missing fixed data leaves the loop; the friend slot keeps default stats.
+				break;
 			}
 
 			// 各種ステータス初期化
