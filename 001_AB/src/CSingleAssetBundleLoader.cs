@@ -38,7 +38,11 @@ public class CSingleAssetBundleLoader {
 				}
 			
 				AssetBundle bundle = www.assetBundle;
-				if( bundle == null ) Global.Warn();
+				if( bundle == null ) {
+					Global.Warn();
+					assetObject = null;
+					break;
+				}
 				assetObject = bundle.mainAsset;
 				if (assetObject == null) Global.Warn();
 				
