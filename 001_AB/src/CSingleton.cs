@@ -56,6 +56,10 @@ public class CSingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 	protected bool CheckInstance()
 	{
 		// Only the component held in the static cache survives; any other copy destroys itself.
+		if(m_Instance == null)
+		{
+			m_Instance = this as T;
+		}
 		if(this == m_Instance)
 		{
 			return true;
