@@ -313,11 +313,11 @@ public partial class CTownCameraInertiaScroll : CInertiaScrollBase<CTownCameraIn
                     if (Camera.main.transform.forward.y != 0)
                     {
                         // 今回の
-                        float a0 = distance.y / Camera.main.transform.forward.y;
+                        float a0 = Camera.main.ScreenToWorldPoint(distance).y / Camera.main.transform.forward.y;
                         Vector3 deltaPast = Camera.main.ScreenToWorldPoint(distance) - a0 * Camera.main.transform.forward;
 
                         // 前回の
-                        a0 = distance.y / Camera.main.transform.forward.y;
+                        a0 = Camera.main.ScreenToWorldPoint(past.distance).y / Camera.main.transform.forward.y;
                         Vector3 deltaNow = Camera.main.ScreenToWorldPoint(past.distance) - a0 * Camera.main.transform.forward;
 
                         // Height is zeroed so the camera only glides in the horizontal plane.
@@ -374,10 +374,10 @@ public partial class CTownCameraInertiaScroll : CInertiaScrollBase<CTownCameraIn
         {
             int count = 0;
 
-            list.ForEach(point =>
+            while (count < num && list.Count > 0)
             {
-                if (count < num) { list.Remove(point); count++; }
-            });
+                list.RemoveAt(0); count++;
+            }
         }
 
         /// <summary>
