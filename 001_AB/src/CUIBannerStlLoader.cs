@@ -181,9 +181,8 @@ public static class CUIBannerStlLoader {
 
         UnityEngine.Texture2D tex = arrayLoader[bannerID].GetContent() as UnityEngine.Texture2D;
 
-		// A key left with a null value, such as after Terminate, makes Add throw here, because
-		// Dictionary.Add rejects existing keys.
-		textureList.Add(bannerID, tex);
+		// A key left with a null value, such as after Terminate, is overwritten here.
+		textureList[bannerID] = tex;
         loading = false;
 
         return false;
