@@ -87,6 +87,7 @@ public class CUICollaborationList : CUIListRootV_Panel {
 				if( null == collaborationData )
 				{
 					Global.Warn();
+					bannerLastNumList.Add(null);
 					continue;
 				}
 
