@@ -28,10 +28,10 @@ public class CUIInterceptRequest : CUIParts {
 		set{
 			//依頼ボタン
 			CUIMenuButtonController buttonScript_Enter = uiPartsList[(int)PARTS.INTERCEPT_BUTTON].GetComponent<CUIMenuButtonController>();
-			buttonScript_Enter.SetEnableTouch(false);
+			buttonScript_Enter.SetEnableTouch(value);
 			//ヘルプボタン
 			buttonScript_Enter = uiPartsList[(int)PARTS.HELP_BUTTON].GetComponent<CUIMenuButtonController>();
-			buttonScript_Enter.SetEnableTouch(false);
+			buttonScript_Enter.SetEnableTouch(value);
 		}
 	}
 
@@ -196,7 +196,7 @@ public class CUIInterceptRequest : CUIParts {
 		// only when the LP check does not stop the start, and CHECK_OK is sent only when both
 		// checks pass.
 		if(CGameData.GetDevelopmentData().GetFlag(CDevelopmentData.FLAG.INTERCEPT_CHALLENGE)
-			&& CGameData.GetPlayerData().GetLP() < fixedQuestData.lpCost) {
+			&& CGameData.GetPlayerData().GetLP() < fixedQuestData.GetLPCostAdjusted(CGameData.IsExtendedQuestMode())) {
 			//強制討伐＆LPが足りない
 			msgDialogYesNo.OpenDialog( CMessageManager.GetMessage( MSG_ID.MENU_LPNOTENOUGH_CH, FONT_COLOR.NONE, true),
 									   CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)COMMAND.LP_RECOVER, (int)COMMAND.LP_CANCEL,
