@@ -69,9 +69,8 @@ public static class CUIItemStlSLoader
             maxItemStillID = fixedItemData.stillID;
         }
 
-        // The loader is sized by the item data count, not by the maximum still ID found above, so
-        // that maximum is not used here.
-        loader = new CUIItemStlAssetBundleLoader(CGameData.GetFixedItemDataNum());
+        // The loader is sized by the maximum still ID found above, so every still ID has a slot.
+        loader = new CUIItemStlAssetBundleLoader(maxItemStillID + 1);
 
         listQueue = new List<int>();
 
