@@ -561,9 +561,10 @@ public class CUIListElementController : CUIListElementControllerBase
 
 	public void SetNotMix(bool value)
 	{
-		// Unlike the other optional marks, this has no null check, so it throws on prefabs without
-		// SprNotMix.
-		goSprNotMix.SetActive(value);
+		if(goSprNotMix != null)
+		{
+			goSprNotMix.SetActive(value);
+		}
 	}
 
 	public void SetNew(bool value)
