@@ -465,9 +465,9 @@ public class CUIListRootH_Panel : CUIParts {
 
 		if(!disableScrollbar) {
 			var tps2 = TweenScrollbarAlpha.Begin(goScrollbar, time, toAlpha);
-			// The scrollbar fades from full only when the panel scrolls vertically; otherwise it
+			// The scrollbar fades from full only when the panel scrolls horizontally; otherwise it
 			// starts hidden.
-			tps2.from = draggablePanelDragPanel.shouldMoveVertically ? 1f : 0f;
+			tps2.from = draggablePanelDragPanel.shouldMoveHorizontally ? 1f : 0f;
 			if(isOpen) CUIUtl.Swap(ref tps2.from, ref tps2.to);
 			tps2.PlayForward();
 			tweenerMgr.tweenerList.Add(tps2);

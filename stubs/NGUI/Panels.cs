@@ -81,6 +81,20 @@ public class UIDraggablePanel : MonoBehaviour
 			return b.size.y > panel.clipRange.w - panel.clipSoftness.y * 2f;
 		}
 	}
+
+	/// <summary>True when the panel may move horizontally and its widgets are wider than its
+	/// clipped area.</summary>
+	public bool shouldMoveHorizontally
+	{
+		get
+		{
+			if (scale.x == 0f) return false;
+			UIPanel panel = NGUITools.Find<UIPanel>(gameObject);
+			if (panel == null || panel.clipping == UIDrawCall.Clipping.None) return false;
+			Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform);
+			return b.size.x > panel.clipRange.z - panel.clipSoftness.x * 2f;
+		}
+	}
 }
 
 public class UIDragPanelContents : MonoBehaviour
