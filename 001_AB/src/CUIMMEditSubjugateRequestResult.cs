@@ -32,14 +32,17 @@ public class CUIMMEditSubjugateRequestResult : CUIParts
 	private CUIMsgDialog_Panel msgDialog;
 
 	/// <summary>
-	/// Any click closes the dialog. A second click before the dialog is recreated would call
-	/// DestroyUIParts on null.
+	/// Any click closes the dialog. A second click before the dialog is recreated finds it
+	/// already closed and does nothing more.
 	/// </summary>
 	public override void OnClick(int userId)
 	{
 		base.OnClick(userId);
-		this.msgDialog.DestroyUIParts();
-		this.msgDialog = null;
+		if (this.msgDialog != null)
+		{
+			this.msgDialog.DestroyUIParts();
+			this.msgDialog = null;
+		}
 	}
 
 	public override void InitSub()
