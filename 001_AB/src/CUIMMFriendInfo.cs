@@ -267,6 +267,7 @@ public class CUIMMFriendInfo : CUIListRootH_Panel
 			
 			// Empty party slots (character ID 0) are skipped. The list can therefore hold fewer
 			// than three pages, and its indexes stop matching the member index i.
+			int initItemIndex = 0;
 			for( int i=0;i<PARTY_MEMBER_NUM;i++)
 			{
 				if(charaId[i] == 0) continue;
@@ -386,6 +387,7 @@ public class CUIMMFriendInfo : CUIListRootH_Panel
 					itemStillAccessory.SetActive(false);
 				}
 
+				if( i <= description.FriendMemberIndex ) initItemIndex = itemObjectList.Count;
 				itemObjectList.Add(obj);
 			}
 
@@ -401,8 +403,8 @@ public class CUIMMFriendInfo : CUIListRootH_Panel
 			}
 			else
 			{
-				tra_arr.FindChild("arrowLeft").gameObject.SetActive( ( description.FriendMemberIndex > 0 ) );
-				tra_arr.FindChild("arrowRight").gameObject.SetActive( ( description.FriendMemberIndex < itemObjectList.Count-1 ) );
+				tra_arr.FindChild("arrowLeft").gameObject.SetActive( ( initItemIndex > 0 ) );
+				tra_arr.FindChild("arrowRight").gameObject.SetActive( ( initItemIndex < itemObjectList.Count-1 ) );
 			}
 
 			//リストを作成
@@ -412,7 +414,7 @@ public class CUIMMFriendInfo : CUIListRootH_Panel
 							.Size( 1010f, 568f )
 							.EnableFlickScrollMode( new CUIListRootH_Panel.Description.FlickScrollOpt()
 													.EnableCenterOnChild()
-													.InitItemIndex( description.FriendMemberIndex )
+													.InitItemIndex( initItemIndex )
 												  )
 							.DisableScrollbar()
 							.AnimIn( UI.ANIM_IN.SLIDE_FROM_RIGHT )
