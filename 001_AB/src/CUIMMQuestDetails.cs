@@ -430,6 +430,7 @@ public class CUIMMQuestDetails : CUIParts
             GameObject condition2Label = transQuestDetails.FindChild("LblCondition2").gameObject;
             condition2Label.SetActive(true);
             UILabel uiLabel = condition2Label.GetComponent<UILabel>();
+            uiLabel.text = string.Empty;
             int kindFlag = CGameData.GetEquipmentKindFlag(questID);
             for (int i = (int)CGameData.COLOR_CHARGE.MIN; i < (int)CGameData.COLOR_CHARGE.NUM; i++)
             {
