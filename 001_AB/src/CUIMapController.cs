@@ -543,6 +543,7 @@ public class CUIMapController : MonoBehaviour
 		List<int>	regionIDs		= new List<int>();
 		ctrlEpiBtns.Clear();
 		dictCtrlEpiBtns.Clear();
+		diableEpiList.Clear();
 		int 		mainStageID		= 0;
 
 		GameObject prefabEpisodeButton	= CSingleton<CPrefabManager>.Instance.GetPrefab("UI/MainMenu/Quest/EpisodeButton") as GameObject;
@@ -735,12 +736,10 @@ public class CUIMapController : MonoBehaviour
 					
 					if ( fixAreaDataDis.episodeID == cntArea )
 					{
-						// The Exists test compares against episodeID, which equals cntArea here,
-						// while the list stores i, the locked area's own ID. An area listed
-						// earlier can therefore be added again when another unlocked area leads to
-						// it, and the list is never cleared inside this class, so it keeps growing
-						// across Reflesh calls.
-						if ( !diableEpiList.Exists ( id => id == fixAreaDataDis.episodeID ) )
+						// The list stores i, the locked area's own ID, and the Exists test compares
+						// against that ID, so a locked area is listed once even when several
+						// unlocked areas lead to it. The list is cleared at the top of this method.
+						if ( !diableEpiList.Exists ( id => id == i ) )
 						{
 							diableEpiList.Add ( i );
 						}
@@ -865,9 +864,8 @@ public class CUIMapController : MonoBehaviour
 				int areaID = diableEpiList[i];
 				CFixedAreaData fixAreaData = CGameData.GetFixedAreaData ( areaID );
 				
-				// The state is checked again because the list can outlive the progress it was
-				// built from; an area unlocked since then now has its own button from the loop
-				// above.
+				// The state is checked again before the button is placed; an unlocked area has its
+				// own button from the loop above.
 				if(CGameData.GetAreaData(areaID).GetState() != DefsFixEnum.E_FIX_DEFS_AREA_STATE.LOCKED)
 					continue;
 				
