@@ -83,7 +83,8 @@ public static class CMonsterModelLoader
 				CFixedMonsterModelData data = CGameData.GetFixedMonsterModelData(monsterModelId);
 				if (data == null) {
 					Global.Warn();
-					return false;
+					++loadingIndex;
+					continue;
 				}
 				// Example: ID 12 loads monstermdl_012.unity3d.
 				loader.StartLoading(CAssetBundleURLManager.GetURL() + string.Format("Model/Monster/monstermdl_{0:000}.unity3d", monsterModelId), data.assetBundleVersion);

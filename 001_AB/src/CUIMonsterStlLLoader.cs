@@ -71,8 +71,8 @@ public static class CUIMonsterStlSLoader
 	
 	/// <summary>
 	/// Call once per frame. Returns true while a download is still in progress and false once the
-	/// queue is drained or an ID has no model data. On completion the index and the queue are reset
-	/// so new IDs can be queued.
+	/// queue is drained; an ID with no model data is skipped. On completion the index and the queue
+	/// are reset so new IDs can be queued.
 	/// </summary>
 	public static bool Load()
 	{
@@ -86,8 +86,9 @@ public static class CUIMonsterStlSLoader
 				
 				if(monsterModelData == null) {
 					Global.Warn();
-					// This early exit leaves loadingIndex and the queue as they are.
-					return false;
+					// The ID is skipped, so the IDs after it still load.
+					++loadingIndex;
+					continue;
 				}
 				
 				// The ID is zero-padded to three digits, so ID 7 becomes MonsterStillS007.unity3d.
@@ -191,8 +192,7 @@ public static class CUIMonsterStlLLoader
 	
 	public static bool Load()
 	{
-		// Same per-frame contract as the small loader. Returns true while busy and false when done
-		// or when an ID has no model data.
+		// Same per-frame contract as the small loader. Returns true while busy and false when done.
 		while(loadingIndex < listQueue.Count) {
 			int	stillID = listQueue[loadingIndex];
 			
@@ -201,7 +201,8 @@ public static class CUIMonsterStlLLoader
 				
 				if(monsterModelData == null) {
 					Global.Warn();
-					return false;
+					++loadingIndex;
+					continue;
 				}
 				
 				//フォルダ名
