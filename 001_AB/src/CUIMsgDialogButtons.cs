@@ -91,6 +91,8 @@ public class CUIMsgDialogOK : CUIMsgDialogButtons
 		
 		// Must follow base.InitSub, which is where uiBtnsCtrl is assigned.
 		uiBtnsCtrl.SetNumButtons(1);
+		UISprite	sprite = window.GetComponent<UISprite>();
+		uiBtnsCtrl.PlaceButtons(sprite.width, sprite.height);
 	}
 	
 	public void SetButtonName(string name)
@@ -106,6 +108,8 @@ public class CUIMsgDialogSel2 : CUIMsgDialogButtons
 		base.InitSub();
 		
 		uiBtnsCtrl.SetNumButtons(2);
+		UISprite	sprite = window.GetComponent<UISprite>();
+		uiBtnsCtrl.PlaceButtons(sprite.width, sprite.height);
 	}
 	
 	public void SetButtonName(string name1, string name2)
@@ -121,6 +125,8 @@ public class CUIMsgDialogSel3 : CUIMsgDialogButtons
 		base.InitSub();
 
 		uiBtnsCtrl.SetNumButtons(3);
+		UISprite	sprite = window.GetComponent<UISprite>();
+		uiBtnsCtrl.PlaceButtons(sprite.width, sprite.height);
 	}
 	
 	public void SetButtonName(string name1, string name2, string name3)
