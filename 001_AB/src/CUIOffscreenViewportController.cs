@@ -127,7 +127,7 @@ public class CUIOffscreenViewportController : MonoBehaviour
 
     // Only the bottom-right corner is tested. For example, with a screen width of 640 and corner x
     // 400, the adjustment is 80, so the anchor is pulled left by 80.
-    if (!rectScreen.Contains(src_local_pos_bottomRight)) {
+    if (src_local_pos_bottomRight.x > rectScreen.xMax) {
       // 右側のwidgetは右端が1が侵食されている
 
       float adjustment = src_local_pos_bottomRight.x - rectScreen.width / 2;
