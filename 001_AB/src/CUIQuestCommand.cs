@@ -425,8 +425,8 @@ public class CUIQuestCommand : CUIListRootV_Panel
 	}
 	
 	/// <summary>
-	/// Shows or hides one button. The name is looked up directly under the panel root, without the
-	/// "Window/" prefix that EnableButton uses for confirm panels and the pause menu.
+	/// Shows or hides one button. The name is looked up with the same "Window/" prefix that
+	/// EnableButton uses for confirm panels and the pause menu.
 	/// </summary>
 	public void SetActive( MENU menu, int buttonNo, bool on )
 	{
@@ -454,7 +454,7 @@ public class CUIQuestCommand : CUIListRootV_Panel
 		// A panel with a single button names it "Button", and only multi-button panels get a
 		// numeric suffix. For example, pause menu button 1 is "Window/Button1", while a confirm
 		// panel uses "Window/Button".
-		string buttonName = "Button";
+		string buttonName = ( menu == MENU.SELECT_MAIN || menu == MENU.SELECT_TAB ) ? "Button" : "Window/Button";
 		if( numButton > 1 ){	// ボタンが複数あるならUIButtonにnumberをつけた
 			buttonName += buttonNo;
 		}
