@@ -16,6 +16,7 @@ public class CUIScrollOutofItem : MonoBehaviour
   public Transform widget;
   public Transform topLeft;
   public Transform bottomRight;
+  bool isCameraPressed;
 
   void Awake()
   {
@@ -36,9 +37,11 @@ public class CUIScrollOutofItem : MonoBehaviour
 
   void OnPress(bool isPressed)
   {
-    // Touches outside the scroll rect never reach the camera, so items around it still get their
-    // own presses.
-    if (IsScrollArea(UICamera.currentTouch.pos)) {
+    // Presses outside the scroll rect never reach the camera, so items around it still get their
+    // own presses. The release of a forwarded press is forwarded wherever it lands, so the camera
+    // can settle.
+    if (isPressed) isCameraPressed = IsScrollArea(UICamera.currentTouch.pos);
+    if (isCameraPressed) {
       draggableCamera.Press(isPressed);
     }
   }
