@@ -152,8 +152,8 @@ public class CUISelectPage : CUIParts
 
 		// sliderValue mirrors the slider so UpdatePage can tell a user drag from this code's own
 		// change.
-		slider.value = sliderValue = 1.0f / (maxPage - 1)	* numPage;
-		slider.numberOfSteps = description.maxPage + 1;
+		slider.value = sliderValue = (maxPage > 1) ? 1.0f / (maxPage - 1)	* numPage : 0.0f;
+		slider.numberOfSteps = description.maxPage;
 
 		//戻る
 		CUIMenuButtonController	controller = uiPartsList [ (int)PARTS.BTN_RETURN ].GetComponent<CUIMenuButtonController>();
@@ -186,7 +186,7 @@ public class CUISelectPage : CUIParts
 			numPage = ( int )count;
 
 			lblNumer.text = ( numPage + 1 ).ToString();
-			slider.value = sliderValue = 1.0f / (maxPage - 1)	* numPage;
+			slider.value = sliderValue = (maxPage > 1) ? 1.0f / (maxPage - 1)	* numPage : 0.0f;
 		}
 	}
 }
