@@ -776,8 +776,8 @@ public class CUISortFilterDialog : CUIParts
         continue;
       }
 
-      // Ranks with maxLevel 0 are left out of the list. The list row number is still stored as
-      // rank+1, so when ranks are skipped the two numbers no longer line up.
+      // Ranks with maxLevel 0 are left out of the list. When the list closes, the chosen row is
+      // turned back into rank+1 by skipping the same entries.
       if (data.maxLevel == 0)
       {
         continue;
@@ -809,8 +809,29 @@ public class CUISortFilterDialog : CUIParts
 
     if(filterList.GetSelectedID() >= 0)
     {
-      // The list row number is stored as-is. Row 0 ("指定なし") becomes 0, which means no filter.
-      CSortFilertDefs.SetFilterItemRank(filterList.GetSelectedID());
+      // Row 0 ("指定なし") becomes 0, which means no filter. Other rows are stored as rank+1.
+      int itemRank = 0;
+      if (filterList.GetSelectedID() > 0)
+      {
+        int index = 1;
+        for (int i = 0; i < CGameData.GetFixedItemRankDataNum(); i++)
+        {
+          var data = CGameData.GetFixedItemRankData(i);
+          if (data == null || data.maxLevel == 0)
+          {
+            continue;
+          }
+
+          if (index == filterList.GetSelectedID())
+          {
+            itemRank = i + 1;
+            break;
+          }
+
+          index++;
+        }
+      }
+      CSortFilertDefs.SetFilterItemRank(itemRank);
     }
 
     filterList.callbackDestroyFunc = () =>
