@@ -1974,6 +1974,12 @@ public class CUITifanaItemList : CUIListRootV_Panel
 						CMessageManager.SetString( strcat, strhour );
 						msgId			= MSG_ID.SYSTEM_GMEDALEXCHANGE_RESULT_03;
 					}
+					else
+					{
+						CMessageManager.SetItem( TIFANA.CTifana.GetItemId( m_LastFocusID ) );
+						CMessageManager.SetNumber( (int)TIFANA.CTifana.GetItemNum( m_LastFocusID ), price );
+						msgId			= MSG_ID.SYSTEM_GMEDALEXCHANGE_RESULT_02;
+					}
 				}
 				else
 				{
