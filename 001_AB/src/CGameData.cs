@@ -482,7 +482,7 @@ public static partial class CGameData
 				AssetBundle bundle = www.assetBundle;
 				
 				// バンドルからアセットロード
-				if(bundle == null){ Global.Warn(); }
+				if(bundle == null){ Global.Warn(); continue; }
 
 				// フィクスドデータロード
 				int numFile = fixedDataFileName.Length;

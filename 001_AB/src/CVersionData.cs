@@ -84,9 +84,9 @@ public static class CVersionData
                     AssetBundle bundle = www.assetBundle;
                     if(bundle == null)
                     {
-                        // This only logs a warning; the null bundle is still used on the next
-                        // line.
+                        // Logs a warning and requests the same URL again, as for a download error.
                         Global.Warn();
+                        continue;
                     }
     
                     TextAsset textAsset = null;

@@ -110,10 +110,10 @@ namespace AB
 					
 					bundle = www.assetBundle;
 					
-					// If the bundle is null, cipherBytes stays null, and the dispatch below still
-					// hands null to the manager that is loading.
+					// A response that is no bundle is requested again, as after a download error.
 					if (bundle == null) {
-						break;
+						_isLoadStart = true;
+						yield break;
 					} else {
 						TextAsset _asset = (TextAsset)www.assetBundle.mainAsset;
 						cipherBytes = _asset.bytes;
