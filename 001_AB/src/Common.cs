@@ -77,6 +77,7 @@ public abstract class CAssetBundleLoader
 				UnityEngine.AssetBundle	bundle = www.assetBundle;
 				if ( bundle == null ) {
 					Global.Warn();
+					yield break;
 				}
 
 				if ( arrayContentIndex == null ) {
@@ -380,6 +381,7 @@ public abstract class CFastAssetBundleLoader
 							bundle = bundleRequest.assetBundle;
 							if ( bundle == null ) {
 								Global.Warn();
+								yield break;
 							}
 						}
 					}
