@@ -2527,6 +2527,10 @@ namespace EVENT
 					m_UIEvent.SetSkip( ( Param.Param_0 == 0 )? false : true );
 					break;
 				
+				case SPECIAL.BRANCH_END:
+					m_bBranch = false;
+					break;
+				
 				case SPECIAL.BRANCH_0:
 				case SPECIAL.BRANCH_1:
 					// 分岐処理時に通る
@@ -2760,6 +2764,7 @@ namespace EVENT
 					break;
 				case BRANCH_TYPE.PARTY_IN:
 					int fixedCharacterIDPartyIn = GetFixedCharacterID( param );
+					bResult = false;
 					foreach( byte id in CGameData.GetPartyData( 0 ).GetMember() )
 					{
 						if( id == fixedCharacterIDPartyIn ) { bResult = true; break; }
@@ -3667,7 +3672,12 @@ namespace EVENT
 				// 現在の向きを取得し配列の添字として使うのに丁度いい状態に変える。
 				int flip = m_bCharacterFlip[index] ? 1 : 0;
 				
-				if ( m_ObjectUI[bufIndex].activeSelf == false ) { continue; }
+				if ( m_ObjectUI[bufIndex].activeSelf == false )
+				{
+					m_BUCAnime[index] = BUC_ANIME.NONE;
+					m_BUCAnimeFrame[index] = 0.0f;
+					continue;
+				}
 				if ( m_BUCAnime[index] == BUC_ANIME.NONE ) { continue; }
 				
 				// BUC_ANIME_FRAME is in seconds here, 0.5. Mathf.Lerp clamps a Rate above 1 to the
