@@ -261,9 +261,9 @@ namespace EVENT
                     break;
                 case PROCESS_ID.CHARA_PARTY_PARAM_FORCE_VALUE:
                     int vCharaForce = d.Param_1;
-                    // Values above 255 are raised to 65535, while values from 0 to 255 are stored
+                    // Values above 65535 are lowered to 65535, while values from 0 to 65535 are stored
                     // unchanged.
-                    if (255 < d.Param_1)
+                    if (65535 < d.Param_1)
                     {
                         vCharaForce = 65535;
                     }
