@@ -206,7 +206,7 @@ namespace MIX
 
 					//----------------------------------------
 					//ランクSの素材があるか
-					if(IsCheckRankS(GetQUValidMaterialList()) && isPartnerCheck == true){
+					if(IsCheckRankS(GetQUValidMaterialList()) && isPartnerCheck == false){
 						//Ｓランクの強化素材が含まれています。\n本当によろしいですか？
 						SetMsgDialogYN(CUIManager.UI_PARTS_ID.MIX_QUALITY_UP,
 						               CMessageManager.GetMessage(MSG_ID.MIX_STRENGTH_CONFIRM_S_YN));
@@ -684,10 +684,11 @@ namespace MIX
 				}
 				//素材数
 				int	num = fixedRecipeData.arrayNumMaterial[i]*CreateNum;
-				// This trims the list to the recipe count times CreateNum. It assumes enough items
-				// were collected. If fewer are found, RemoveRange gets a negative count and
-				// throws.
-				m_sMaterialList[i].RemoveRange(num, m_sMaterialList[i].Count-num);
+				// This trims the list to the recipe count times CreateNum. If fewer items were
+				// collected, the list is kept as it is.
+				if(num < m_sMaterialList[i].Count){
+					m_sMaterialList[i].RemoveRange(num, m_sMaterialList[i].Count-num);
+				}
 				flag[i] = true;
 			}
 
@@ -741,6 +742,7 @@ namespace MIX
 							int index = m_sMaterialList[i].IndexOf(m_sMaterialList[j][materialNo]);
 							if(0 <= index){
 								m_sMaterialList[j].RemoveAt(materialNo);
+								--materialNo;
 							}
 						}
 					}
@@ -760,7 +762,9 @@ namespace MIX
 				//素材数
 				int	num = fixedRecipeData.arrayNumMaterial[i]*CreateNum;
 				//１つずつ素材に追加していく
-				m_sMaterialList[i].RemoveRange(num, m_sMaterialList[i].Count-num);
+				if(num < m_sMaterialList[i].Count){
+					m_sMaterialList[i].RemoveRange(num, m_sMaterialList[i].Count-num);
+				}
 				//使ったやつを次の使用不可にする
 				for(int j=i+1; j<4; ++j){
 					// Slots that are already settled are skipped. Later unsettled slots lose the
