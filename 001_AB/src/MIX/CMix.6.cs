@@ -146,7 +146,7 @@ public partial class CMix : MonoBehaviour
 		}
 
 		ushort itemID_Wildcard = 0;
-		switch (fixedItemData.rank)
+		switch (baseFixedItemData.rank)
 		{
 		case 7:
 		case 6:
@@ -169,13 +169,13 @@ public partial class CMix : MonoBehaviour
 			itemID_Wildcard = 1437;
 			break;
 		default:
-			Global.Assert(false, "アイテムランクが不正です " + fixedItemData.rank);
+			Global.Assert(false, "アイテムランクが不正です " + baseFixedItemData.rank);
 			break;
 		}
 
-		// The wildcard's own rank picks the expected ID, and it must also equal the base item's
-		// rank. For example, a rank-4 wildcard matches a rank-4 base but not a rank-5 base.
-		if (itemID == itemID_Wildcard && fixedItemData.rank == baseFixedItemData.rank)
+		// The base item's rank picks the expected wildcard ID, so the shared ID serves ranks 5 to
+		// 7. For example, a rank-4 base matches only the rank-4 wildcard.
+		if (itemID == itemID_Wildcard)
 		{
 			return true;
 		}
