@@ -883,8 +883,9 @@ namespace MIX
 				materialIndex++;
 			}
 			// 使わない要素は非表示
-			for( int i = materialIndex; i < 4; i++ )
+			for( int i = 0; i < 4; i++ )
 			{
+				if( 0 < recipeData.arrayMaterialID[ i ] && 0 < recipeData.arrayNumMaterial[ i ] ){ continue; }
 				GameObject objMaterial = objCategoryInfo.transform.FindChild("CategoryMaterial_" + i).gameObject;
 				objMaterial.SetActive(false);
 			}
