@@ -44,11 +44,12 @@ public class AdSamples : TestUi
 		// field on hide makes the next show build a fresh view.
 		if( iconListViewA == null ){
 			iconListViewA = new IconListView( FrameId._1 );
+			IconListView viewA = iconListViewA;
 			
 			iconListViewA.ReceiveAd += (object sender, EventArgs e)=>{
 				// Show waits for ReceiveAd, since there is nothing to display before an ad has
 				// loaded.
-				iconListViewA.Show(IconListView.BannerPosition.Top);
+				if( iconListViewA == viewA ) viewA.Show(IconListView.BannerPosition.Top);
 			};
 			
 			iconListViewA.FailedToReceiveAd += (object sender, Mobage.Ad.Error e)=>{
@@ -76,9 +77,10 @@ public class AdSamples : TestUi
 		HideIconListViewTop ();
 		if( iconListViewB == null ){
 			iconListViewB = new IconListView( FrameId._2 );
+			IconListView viewB = iconListViewB;
 			
 			iconListViewB.ReceiveAd += (object sender, EventArgs e)=>{
-				iconListViewB.Show(IconListView.BannerPosition.Bottom);
+				if( iconListViewB == viewB ) viewB.Show(IconListView.BannerPosition.Bottom);
 			};
 			
 			iconListViewB.FailedToReceiveAd += (object sender, Mobage.Ad.Error e)=>{
