@@ -94,9 +94,9 @@ namespace Ixdalor.UnitySDK.Sample
 					{
 						foreach(KeyValuePair<string,string> pair in requestParams)
 						{
-							// Keys and values are URL-escaped here in addition to any encoding
-							// WWWForm applies.
-							form.AddField(WWW.EscapeURL(pair.Key),WWW.EscapeURL(pair.Value));
+							// Keys and values are passed as they are; WWWForm applies the
+							// encoding.
+							form.AddField(pair.Key,pair.Value);
 						}
 					}
 				}
