@@ -83,7 +83,7 @@ namespace Ixdalor.UnitySDK.Sample {
         static ToastObj lastToastObj;
 
         static Toast(){
-            defaultStyle = new GUIStyle(GUI.skin.box);
+            defaultStyle = new GUIStyle();
             defaultStyle.normal.textColor = Color.white;
             defaultStyle.fontSize = 24;
             defaultStyle.alignment = TextAnchor.MiddleCenter;
