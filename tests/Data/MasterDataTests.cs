@@ -41,6 +41,19 @@ public class MasterDataTests
 		}
 	}
 
+	// A first answer that is no bundle (the version table's, a table's) is asked for again.
+	[Fact]
+	public void AnAnswerThatIsNoBundleIsFetchedAgain() { Isolated.Run(AnAnswerThatIsNoBundleIsFetchedAgainBody); }
+
+	static void AnAnswerThatIsNoBundleIsFetchedAgainBody()
+	{
+		var spoilt = new System.Collections.Generic.List<string> { "VersionData.unity3d", "FixedData/MixResultData.unity3d" };
+		AssetBundles.Builders.Insert(0, path => spoilt.Remove(path) ? new byte[] { 0 } : null);
+		LogIn(null);
+		Assert.Empty(spoilt);
+		Assert.Equal(MasterData.Table("FixedMixResultData").Count, AB.CMixResultDataManager.dataNum);
+	}
+
 	/// <summary>Starts the Player (a new data folder, or the given one), starts the game from the
 	/// title as a player who has agreed to the terms, and runs until every table is read.</summary>
 	public static string LogIn(string folder)
