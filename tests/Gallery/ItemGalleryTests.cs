@@ -76,4 +76,17 @@ public class ItemGalleryTests
 		Assert.Equal("90_font_lv_num4", Number(Cells()[0], out x));
 		Assert.Equal(x4, x);
 	}
+
+	// Still numbers need not stay below the item count: an item whose still number lies past it
+	// shows in its page as the others do.
+	[Fact] public void AnItemWhoseStillNumberPassesTheItemCountShows() { Isolated.Run(AnItemWhoseStillNumberPassesTheItemCountShowsBody); }
+	static void AnItemWhoseStillNumberPassesTheItemCountShowsBody()
+	{
+		GameServer.MasterData.Table("FixedItemData").Rows[4]["stillID"] = GameServer.MasterData.Table("FixedItemData").Count + 10;
+		GalleryFlow.LogIn(new[] { 4 });
+		GalleryFlow.Open("ItemGallery");
+		GalleryFlow.Tap("ListRootV_Panel(Clone)/DragPanel/ItemGalleryColumn(Clone)#0");
+		Assert.True(Session.RunUntil(() => GalleryFlow.Label(Page + "Page/BtnPage/LblPage") == "1/2"), NetFlow.Screen());
+		Assert.False(Hidden(Cells()[0]));
+	}
 }
