@@ -89,6 +89,9 @@ public class HttpClientTests
 			Assert.Equal("success 200 answer 2", Request(server.Url + "second", new Dictionary<string, string> { { "item", "item_1" } }));
 			Assert.Equal("GET /first cookie= body=", server.Received[0]);
 			Assert.Equal("POST /second cookie=sid=abc123 body=item=item_1", server.Received[1]);
+			// A value is URL-encoded once, by the form: the server reads "a b" back, not "a+b".
+			Request(server.Url + "third", new Dictionary<string, string> { { "name", "a b" } });
+			Assert.Equal("POST /third cookie=sid=abc123 body=name=a+b", server.Received[2]);
 		}
 		finally { server.Stop(); }
 		Assert.StartsWith("error " + HttpError.NETWORK_CONNECT_ERROR + " ", Request("http://127.0.0.1:" + FreePort() + "/"));
