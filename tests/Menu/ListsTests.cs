@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using Xunit;
@@ -24,6 +25,11 @@ public class ListsTests
 		MenuFlow.OpenShowing(CSceneManager.SCENE.MM_SYSTEM, "MMSystemScene", "MenuButton5/LblName");
 		MenuFlow.Tap("ListRootV_Panel(Clone)/DragPanel/MenuButton5");
 		Assert.Single(MenuFlow.Sent(user, E_PROTO.COLLABORATION));
+		// A collaboration this client's master data lacks gets no row; the rows after it still count down.
+		var collaborations = CSingleton<CUIManager>.Instance.CreateUIParts(CUIManager.UI_PARTS_ID.MM_SYSTEM_COLLABORATION_LIST) as CUICollaborationList;
+		collaborations.Create(new CUICollaborationList.Description(new List<int> { 999, 1 }, new List<int>()));
+		Assert.False(collaborations.UpdateLocal());
+		collaborations.DestroyUIParts();
 		MenuFlow.Tap("ListRootV_Panel(Clone)/DragPanel/CollaborationListItem(Clone)");
 		Assert.Equal(CGameData.GetFixedCollaborationData(1).name, MenuFlow.Label("MainHeader(Clone)/LblCaption"));
 		Assert.Equal(MenuFlow.Server(user).SerialCodes.Single().Code, MenuFlow.Label("CollaborationSerialCodeListItem(Clone)/CodeLabel"));
