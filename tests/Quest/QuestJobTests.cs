@@ -244,6 +244,9 @@ public class QuestJobTests
 		Assert.Equal(assist.FriendId, request.FRIEND_ID);
 		Assert.Equal(FriendLink.Requested, QuestFlow.Server(user.LLID).LinkTo(assist.FriendId).State);
 		Assert.Equal(checks + 1, QuestFlow.Sent<JSONPack>(E_PROTO.CHECK_EVENTREQUEST, user).Count);
+		// The request is kept on a copy in the friend list; the assist's own record stays as it was.
+		Assert.True(CValiableDataMgr.FRIEND.LIST.Last().GetState(CFriendData.E_STATUS_FLAG.REQUEST));
+		Assert.False(CGameData.GetAssistFriendData().GetState(CFriendData.E_STATUS_FLAG.REQUEST));
 	}
 
 	[Fact]
