@@ -50,4 +50,17 @@ public class FadeSoundTests
 		Assert.Equal("LoginBonus", Application.loadedLevelName);
 		Assert.Equal(CSceneManager.SCENE.LOGIN_BONUS, CSceneManager.Instance.GetCurrentScene());
 	}
+
+	[Fact] public void AnInstantFadeEndsTheRunningOne() { Isolated.Run(AnInstantFadeEndsTheRunningOneBody); }
+	static void AnInstantFadeEndsTheRunningOneBody()
+	{
+		Session.Start();
+		// The title's fade-in is running when a zero-length fade-out makes the screen opaque at once.
+		Assert.True(Session.RunUntil(() => CFade.Instance.IsFade(), 30));
+		CFade.Instance.StartFade(Color.black, false, 0f);
+		Assert.False(CFade.Instance.IsFade());
+		Player.Host.Frames(15);
+		UISprite fade = CUIRoot2DTop.Instance.GetGoUIRoot2DTopPanel().transform.FindChild("SprFade").GetComponent<UISprite>();
+		Assert.Equal(1f, fade.color.a);
+	}
 }
