@@ -43,4 +43,21 @@ public class PresentTests
 		Assert.Equal(10, MenuFlow.Server(user).QP);
 		Assert.Equal(10u, CGameData.GetPlayerData().GetQP());
 	}
+
+	/// <summary>Taking all with more items than the containers hold takes the other presents alone: the
+	/// QP is credited, the items wait in the box.</summary>
+	[Fact] public void TakingAllPastTheContainersTakesTheOtherPresents() { Isolated.Run(TakingAllPastTheContainersTakesTheOtherPresentsBody); }
+	static void TakingAllPastTheContainersTakesTheOtherPresentsBody()
+	{
+		User user = MenuFlow.Login(u =>
+		{
+			u.ContainerCapacity = 2;
+			u.AddPresent((int)CGameData.REWARD_CATEGORY.ITEM, 1, 3, 2, "コラボ記念プレゼント", "素材です", DateTime.Now);
+			u.AddPresent((int)CGameData.REWARD_CATEGORY.QP, 0, 10, 2, "コラボ記念プレゼント", "QPです", DateTime.Now);
+		});
+		MenuFlow.OpenShowing(CSceneManager.SCENE.MM_PRESENT, "MMPresentScene", "PresentList(Clone)/Name");
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_PRESENT, (int)CMMPresentScene.USER_ID.ALL_RECEIPT);
+		Assert.Equal(10, MenuFlow.Server(user).QP);
+		Assert.Equal((int)CGameData.REWARD_CATEGORY.ITEM, Assert.Single(MenuFlow.Server(user).Presents).Type);
+	}
 }
