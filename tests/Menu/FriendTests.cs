@@ -162,4 +162,32 @@ public class FriendTests
 		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_INFO);
 		Assert.Equal("イクセル", MenuFlow.Label("FriendInfoOct(Clone)/LabelUserName"));
 	}
+
+	/// <summary>Back from the equipment of a friend's third member, the second member's place empty,
+	/// the friend's information opens again on that member (the second of its two pages).</summary>
+	[Fact] public void BackFromAFriendsMemberPastAnEmptyPlaceItsPageShows() { Isolated.Run(BackFromAFriendsMemberPastAnEmptyPlaceItsPageShowsBody); }
+	static void BackFromAFriendsMemberPastAnEmptyPlaceItsPageShowsBody()
+	{
+		MenuFlow.Login(u =>
+		{
+			User friend = Users.Open().Add("イクセル", DateTime.Now);
+			friend.Characters.Add(new Character { Id = 2 });
+			friend.EquipmentOf(2).Weapon = friend.AddContainer(8, DateTime.Now).Id;	// 騎士の剣
+			friend.Parties[0].Characters[2] = 2;
+			u.Friends.Add(new FriendLink { FriendId = friend.FriendId, State = FriendLink.Friend, Time = u.EntryTime });
+			friend.Friends.Add(new FriendLink { FriendId = u.FriendId, State = FriendLink.Friend, Time = u.EntryTime });
+		});
+		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
+		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_0");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_LIST);
+		MenuFlow.Tap("ListRootV_Panel(Clone)/DragPanel/FriendList(Clone)");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_INFO);
+		MenuFlow.Click(CUIManager.UI_PARTS_ID.MM_FRIEND_INFO, 2 * 3);	// member 2's weapon
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.EQUIP_INFO);
+		Assert.Equal("騎士の剣", MenuFlow.Label("FriendEquipInformation(Clone)/Equipment/LblEquipName"));
+		MenuFlow.Press(CUIManager.UI_PARTS_ID.MM_FRIEND_EQUIP_INFO, (int)CMMFriendScene.USER_ID.RETURN);
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_INFO);
+		CUIParts info = GameObject.Find("MMScene").GetComponent<CMainMenuSceneBase>().GetMainParts();
+		Assert.Equal(1, typeof(CUIListRootH_Panel).GetField("currentItemIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(info));
+	}
 }
