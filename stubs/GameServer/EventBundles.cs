@@ -32,7 +32,7 @@ namespace GameServer
 		/// <summary>The tutorial's end, and the quest whose clear makes it due.</summary>
 		public const int TutorialEndEventID = (int)ID.TT01_310;
 		public const int TutorialLastQuestID = 103;
-		/// <summary>The flags the tutorial's end sets: customers ask (CGameData.5), the town's menu is whole (CUIMMEditTownMain).</summary>
+		/// <summary>The flags the tutorial's end sets: customers ask (CGameData.LocalSave), the town's menu is whole (CUIMMEditTownMain).</summary>
 		public const int RequestsFlag = 21, TownMenuFlag = 54;
 		/// <summary>Event characters (entries of the appear and fixed character tables).</summary>
 		const int CharacterNum = 23;

@@ -847,7 +847,7 @@ namespace GameServer
 	}
 
 	/// <summary>The containers the server makes for a present's or a draw's item, rolled by the
-	/// game's own rules (CGameData.9.cs): a reward row's item as SetRewardContainerData rolls it (a
+	/// game's own rules (CGameData.RewardAndUnlock.cs): a reward row's item as SetRewardContainerData rolls it (a
 	/// present's, with no quality window), a draw's item as the game's own draw makes it
 	/// (CMMGachaScene.LotteryOneTime: SetItemContainerData with no quality base, then
 	/// SetCostumeContainerData). The game's rules are followed here, not called: they read the
