@@ -1,5 +1,5 @@
 // 錬成のファイルが using で指定している名前空間
-// (CMix.3: CommonTransitionData, TABLE / CMix.4, CMMPresentScene, CUIMMPresent: Mix)
+// (CMix.OnClick: CommonTransitionData, TABLE / CMix.MixRun, CMMPresentScene, CUIMMPresent: Mix)
 namespace CommonTransitionData
 {
 }
