@@ -1392,7 +1392,7 @@ public class CMMTownScene : CMainMenuSceneBase
             });
         };
 
-        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, param.callbackOK0);
+        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, param.callbackOK0);
         return true;
     }
 
@@ -1667,7 +1667,7 @@ public class CMMTownScene : CMainMenuSceneBase
 
         CUIMsgDialog_Panel.Description desc = new CUIMsgDialog_Panel.Description()
             .Position(new Vector2(0.0f, 0.0f))
-            .SetupDialogOK(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0)
+            .SetupDialogOK(CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0)
             .Msg(strMessage)
             .MsgPivot(UIWidget.Pivot.TopLeft)
             .AnimIn(UI.ANIM_IN.SLIDE_FROM_RIGHT)
@@ -2202,7 +2202,7 @@ public class CMMTownScene : CMainMenuSceneBase
         CMessageManager.SetNumber(useGem);
 
         string strMsg = CMessageManager.DoMessage(MSG_ID.SYSTEM_HUNT_REQUEST_MONEY_CHALLENGE,null,null,null,null,null,null,FONT_COLOR.NONE,true);
-        dialogYesNo.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, 1, true, (int userId) =>
+        dialogYesNo.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, 1, true, (int userId) =>
         {
             if (userId == 0)
             {
@@ -2212,7 +2212,7 @@ public class CMMTownScene : CMainMenuSceneBase
                     if (useGem > (long)(CGameData.GetPlayerData().GetVirtualMoney()))
                     {
                         dialogYesNo.OpenDialog(CMessageManager.GetMessage(MSG_ID.MENU_SHOP_VIRTUAL_MONEY_SHORTAGE, FONT_COLOR.NONE, true),
-                            CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, 1, (int buyUserId) =>
+                            CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, 1, (int buyUserId) =>
                             {
                                 dialogYesNo.CloseDialog(() =>
                                 {
@@ -2329,7 +2329,7 @@ public class CMMTownScene : CMainMenuSceneBase
         CSingleton<CMainMenuManager>.Instance.SetNarrationMainCommand("");
         string msg = CMessageManager.DoMessage(MSG_ID.SYSTEM_HUNT_REQUEST_TIME_OVER, null, null, null, null, null, null, FONT_COLOR.NONE, true);
         // On time over the request cannot start; closing the dialog returns to town main.
-        serverDialogOK.OpenDialog(msg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, (int userID) =>
+        serverDialogOK.OpenDialog(msg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, (int userID) =>
         {
             serverDialogOK.CloseDialog(() =>
             {
@@ -2445,7 +2445,7 @@ public class CMMTownScene : CMainMenuSceneBase
         CMessageManager.SetString(CGameData.HuntGradeName[gradeID]);
 
         string msg = CMessageManager.DoMessage(msgID, null, null, null, null, null, null, FONT_COLOR.NONE, true);
-        serverDialogOK.OpenDialog6Line(msg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, (int userID) =>
+        serverDialogOK.OpenDialog6Line(msg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, (int userID) =>
         {
                 serverDialogOK.CloseDialog(() =>
                 {
@@ -2708,7 +2708,7 @@ public class CMMTownScene : CMainMenuSceneBase
             });
         };
 
-        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, param.callbackOK0);
+        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, param.callbackOK0);
 
         return true;
     }
@@ -2824,7 +2824,7 @@ public class CMMTownScene : CMainMenuSceneBase
             });
         };
 
-        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, param.callbackOK0);
+        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, param.callbackOK0);
         return true;
     }
 
@@ -2888,7 +2888,7 @@ public class CMMTownScene : CMainMenuSceneBase
             });
         };
 
-        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, param.callbackOK0);
+        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, param.callbackOK0);
         return true;
     }
     
@@ -3005,7 +3005,7 @@ public class CMMTownScene : CMainMenuSceneBase
             });
         };
 
-        serverDialogOK.OpenDialog(msg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, param.callbackOK0);
+        serverDialogOK.OpenDialog(msg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, param.callbackOK0);
         return true;
     }
 
@@ -3101,7 +3101,7 @@ public class CMMTownScene : CMainMenuSceneBase
             });
         };
 
-        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, param.callbackOK0);
+        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, param.callbackOK0);
         return true;
     }
 
@@ -3199,7 +3199,7 @@ public class CMMTownScene : CMainMenuSceneBase
             });
         };
 
-        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, param.callbackOK0);
+        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, param.callbackOK0);
         return true;
     }
 
@@ -3283,7 +3283,7 @@ public class CMMTownScene : CMainMenuSceneBase
             });
         };
 
-        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, param.callbackOK0);
+        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, param.callbackOK0);
         return true;
     }
 
@@ -3363,7 +3363,7 @@ public class CMMTownScene : CMainMenuSceneBase
             });
         };
 
-        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, param.callbackOK0);
+        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, param.callbackOK0);
         return true;
     }
 
@@ -3439,7 +3439,7 @@ public class CMMTownScene : CMainMenuSceneBase
             });
         };
 
-        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, (int)0, param.callbackOK0);
+        serverDialogOK.OpenDialog(strMsg, CUIManager.UI_PARTS_ID.MSG_DIALOG_PANEL, 0, param.callbackOK0);
         return true;
     }
 

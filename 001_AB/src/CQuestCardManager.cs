@@ -674,7 +674,7 @@ public class CQuestCardManager
                     Global.Assert(false);
                     // If lookup fails, the slot still gets a blank-looking card from texture
                     // [0,0], so the hand never shows a missing card.
-                    newCard.ReplenishSkillCard(0, null, arrayContentTexture[0, 0], (int)0);
+                    newCard.ReplenishSkillCard(0, null, arrayContentTexture[0, 0], 0);
                     return handIndex; // 見つからないので抜け出す
                 }
 
@@ -691,7 +691,7 @@ public class CQuestCardManager
             
             if (container == null) {
                 Global.Assert(false);
-                newCard.ReplenishSkillCard(0, null, arrayContentTexture[0, 0], (int)0);
+                newCard.ReplenishSkillCard(0, null, arrayContentTexture[0, 0], 0);
                 return handIndex; // 見つからないので抜け出す
             }
 
@@ -699,7 +699,7 @@ public class CQuestCardManager
             int nItemIndex = container.GetItemID();
             if (!CGameData.IsItemIDValid(nItemIndex)) {
                 Global.Assert(false);
-                newCard.ReplenishSkillCard(0, null, arrayContentTexture[0, 0], (int)0);
+                newCard.ReplenishSkillCard(0, null, arrayContentTexture[0, 0], 0);
                 return handIndex; // 見つからないので抜け出す
             }
 
@@ -707,14 +707,14 @@ public class CQuestCardManager
             int nSkillID = CGameData.GetFixedItemData(nItemIndex).skill;
             if (!CGameData.IsSkillIDValid(nSkillID)) {
                 Global.Assert(false);
-                newCard.ReplenishSkillCard(0, null, arrayContentTexture[0, 0], (int)0);
+                newCard.ReplenishSkillCard(0, null, arrayContentTexture[0, 0], 0);
                 return handIndex; // 見つからないので抜け出す
             }
             
             CFixedSkillData fixedSkillDataPointer = CGameData.GetFixedSkillData(nSkillID);
             if (fixedSkillDataPointer == null) {
                 Global.Assert(false);
-                newCard.ReplenishSkillCard(0, null, arrayContentTexture[0, 0], (int)0);
+                newCard.ReplenishSkillCard(0, null, arrayContentTexture[0, 0], 0);
                 return handIndex; // 見つからないので抜け出す
             }
 
@@ -774,7 +774,7 @@ public class CQuestCardManager
                     Global.Assert(false);
 
                     // #00420 エラーを表示させる代わりに一枚表示で誤魔化す
-                    newCard.ReplenishItemCard(0, null, arrayContentTexture[0, 0], (int)0);
+                    newCard.ReplenishItemCard(0, null, arrayContentTexture[0, 0], 0);
                     return handIndex; // 見つからないので抜け出す
                 }
 
@@ -784,13 +784,13 @@ public class CQuestCardManager
                 {
                     // #00420 エラーを表示させる代わりに一枚表示で誤魔化す
                     Global.Assert(false);
-                    newCard.ReplenishItemCard(0, null, arrayContentTexture[0, 0], (int)0);
+                    newCard.ReplenishItemCard(0, null, arrayContentTexture[0, 0], 0);
                     return handIndex; // 見つからないので抜け出す
                 }
 
                 // カード設定
                 // itemIDは設定しない
-                newCard.ReplenishItemCard(0, container, arrayContentTexture[0, cardIndex], (int)0);
+                newCard.ReplenishItemCard(0, container, arrayContentTexture[0, cardIndex], 0);
             }
             // インスタント用固定ダンジョンの場合は保持しているアイテムと紐づける手続きが必要ないので、固定テーブルから情報を取得する
             else

@@ -315,14 +315,14 @@ public class CQuestMonster : CQuestCreature
         this.maxHitPoint = this.monsterData.hp + (this.monsterData.GetExtendedHP() * level);
 
         // 攻撃力/防御力
-        this.attack = this.monsterData.attack + (this.monsterData.arrayDropItem[(int)0].level * level);
+        this.attack = this.monsterData.attack + (this.monsterData.arrayDropItem[0].level * level);
         // attack2 and defense2 are never assigned earlier in this method, so these checks test
         // whatever value the fields already hold.
         if (attack2 <= 0)
         {
             attack2 = attack;
         }
-        this.defense = this.monsterData.defense + (this.monsterData.arrayDropItem[(int)1].level * level);
+        this.defense = this.monsterData.defense + (this.monsterData.arrayDropItem[1].level * level);
         if (defense2 <= 0)
         {
             defense2 = defense;
@@ -341,7 +341,7 @@ public class CQuestMonster : CQuestCreature
         this.hitPoint = this.maxHitPoint;
 
         // 納品レアリティ
-        RequestPoint = this.monsterData.GetGeneralParameter() + (this.monsterData.arrayDropItem[(int)2].level * level);
+        RequestPoint = this.monsterData.GetGeneralParameter() + (this.monsterData.arrayDropItem[2].level * level);
 
         this.reactingCount = 0;
 
