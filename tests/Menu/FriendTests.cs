@@ -100,11 +100,7 @@ public class FriendTests
 			u.Friends.Add(new FriendLink { FriendId = friend.FriendId, State = FriendLink.Friend, Time = u.EntryTime });
 			friend.Friends.Add(new FriendLink { FriendId = u.FriendId, State = FriendLink.Friend, Time = u.EntryTime });
 		});
-		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
-		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_0");
-		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_LIST);
-		MenuFlow.Tap("ListRootV_Panel(Clone)/DragPanel/FriendList(Clone)");
-		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_INFO);
+		OpenTheFirstFriendsInformation();
 		Assert.Equal("2", MenuFlow.Label("FriendInfoOct(Clone)/LabelChallenge"));
 		Assert.Equal("1", MenuFlow.Label("FriendInfoOct(Clone)/ItemNum/Numer"));
 		Assert.Equal("1", MenuFlow.Label("FriendInfoOct(Clone)/LabelRanking"));
@@ -177,11 +173,7 @@ public class FriendTests
 			u.Friends.Add(new FriendLink { FriendId = friend.FriendId, State = FriendLink.Friend, Time = u.EntryTime });
 			friend.Friends.Add(new FriendLink { FriendId = u.FriendId, State = FriendLink.Friend, Time = u.EntryTime });
 		});
-		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
-		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_0");
-		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_LIST);
-		MenuFlow.Tap("ListRootV_Panel(Clone)/DragPanel/FriendList(Clone)");
-		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_INFO);
+		OpenTheFirstFriendsInformation();
 		MenuFlow.Click(CUIManager.UI_PARTS_ID.MM_FRIEND_INFO, 2 * 3);	// member 2's weapon
 		MenuFlow.RunToState((int)CMMFriendScene.STATE.EQUIP_INFO);
 		Assert.Equal("騎士の剣", MenuFlow.Label("FriendEquipInformation(Clone)/Equipment/LblEquipName"));
@@ -189,5 +181,15 @@ public class FriendTests
 		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_INFO);
 		CUIParts info = GameObject.Find("MMScene").GetComponent<CMainMenuSceneBase>().GetMainParts();
 		Assert.Equal(1, typeof(CUIListRootH_Panel).GetField("currentItemIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(info));
+	}
+
+	/// <summary>The friends menu's list, and its first row's information.</summary>
+	static void OpenTheFirstFriendsInformation()
+	{
+		MenuFlow.Open(CSceneManager.SCENE.MM_FRIEND, "MMFriendScene", (int)CMMFriendScene.STATE.MAIN_MENU);
+		MenuFlow.Tap("FriendMenuOct(Clone)/Menu_0");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_LIST);
+		MenuFlow.Tap("ListRootV_Panel(Clone)/DragPanel/FriendList(Clone)");
+		MenuFlow.RunToState((int)CMMFriendScene.STATE.FRIEND_INFO);
 	}
 }
