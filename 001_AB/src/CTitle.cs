@@ -834,11 +834,10 @@ public class CTitle : MonoBehaviour
 				// parsing fails, only the asset-bundle clear runs.
 				if (DateTime.TryParse(cacheClearTimeString, out cacheClearTime))
 				{
-					// current is moved back one minute for this comparison, so the saved time is
-					// one minute earlier than the real time; two YES presses at 12:00:30 and
-					// 12:01:00 compare 12:00:30 > 11:59:00 and trigger the full wipe.
-					current = current.AddMinutes(-1);
-					if (cacheClearTime > current)
+					// One minute before current is used only for this comparison, so the real time
+					// is saved; two YES presses at 12:00:30 and
+					// 12:01:00 compare 12:00:30 > 12:00:00 and trigger the full wipe.
+					if (cacheClearTime > current.AddMinutes(-1))
 					{
 						// パーティ衣装情報削除
 						for (int i = 0; i < 64; i++)
