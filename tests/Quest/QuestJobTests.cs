@@ -200,7 +200,11 @@ public class QuestJobTests
 		Assert.True(QuestFlow.PlayToTheGoal(user), QuestFlow.Phase() + " " + QuestFlow.Screen());
 		Assert.True(Session.RunUntil(() => QuestFlow.Server(user.LLID).Exp > 0, 1500), QuestFlow.Screen());
 		User after = QuestFlow.Server(user.LLID);
-		Assert.Equal((int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED, after.Quests.Single(q => q.Id == 100).ClearRank);
+		// The server may still be opening the next quests (UnlockQuests) as the exp shows: the
+		// clear rank is read once the list holds still.
+		int clearRank = 0;
+		Assert.True(Session.RunUntil(() => { try { clearRank = after.Quests.Single(q => q.Id == 100).ClearRank; return true; } catch (System.InvalidOperationException) { return false; } }, 300));
+		Assert.Equal((int)DefsFixEnum.E_FIX_DEFS_QUEST_CLEAR_RANK.HARD_CLEARED, clearRank);
 		// Quest 100's 10 rank points and 100 reward money, at 200 percent.
 		Assert.Equal(20, after.Exp);
 		S_SEND_QUEST_CLEAR_DATA clear = QuestFlow.Sent<S_SEND_QUEST_CLEAR_DATA>(E_PROTO.QUEST_CLEAR, user).Single();
