@@ -54,6 +54,24 @@ public class MasterDataTests
 		Assert.Equal(MasterData.Table("FixedMixResultData").Count, AB.CMixResultDataManager.dataNum);
 	}
 
+	// An area's bundle (monsters, quests) fills the rows of that area, which the area's loop hands out.
+	[Fact]
+	public void AnAreaBundleFillsTheRowsOfItsArea() { Isolated.Run(AnAreaBundleFillsTheRowsOfItsAreaBody); }
+
+	static void AnAreaBundleFillsTheRowsOfItsAreaBody()
+	{
+		LogIn(null);
+		AB.CMonsterDataManager.Load(0);
+		AB.CQuestDataManager.Load(1);
+		Assert.True(Session.RunUntil(() => !AB.CManager.IsWaiting && !AB.CManager.IsLoading), "the area bundles did not load");
+		var monsters = new System.Collections.Generic.List<string>();
+		AB.CMonsterDataManager.MonsterBelongToAreaLoop(0, m => monsters.Add(m == null ? null : m.name));
+		Assert.Equal(new[] { CGameData.GetFixedMonsterData(1).name, CGameData.GetFixedMonsterData(2).name }, monsters);
+		var quests = new System.Collections.Generic.List<string>();
+		AB.CQuestDataManager.QuestBelongToAreaLoop(1, q => quests.Add(q == null ? null : q.name));
+		Assert.Equal(Enumerable.Range(1, AB.CQuestDataManager.dataNum - 1).Select(CGameData.GetFixedQuestData).Where(q => q != null && q.areaID == 1).Select(q => q.name), quests);
+	}
+
 	/// <summary>Starts the Player (a new data folder, or the given one), starts the game from the
 	/// title as a player who has agreed to the terms, and runs until every table is read.</summary>
 	public static string LogIn(string folder)

@@ -152,7 +152,7 @@ namespace AB
             if(loadBundleNo == ALL_MINIMUM_INFO_BUNDLE_NO)
             {
                 // A successful "All" decode sizes monsterData to the full monster count with every
-                // slot null. Area bundles are expected to fill it later.
+                // slot null. Area bundles fill it later.
                 monsterMinimumData = CGameData.ReadEncodedData<CMonsterMinimumInfo[]>(cipherBytes);
                 if( monsterMinimumData != null)
                 {
@@ -178,8 +178,12 @@ namespace AB
                 CFixedMonsterData[] fixedMonsterData = CGameData.ReadEncodedData<CFixedMonsterData[]>(cipherBytes);
                 if (fixedMonsterData != null)
                 {
-                    // The decoded area array is only used to confirm success. It is not copied
-                    // into monsterData here.
+                    // The area's rows come in the order of the minimum info and fill the slots of
+                    // this area.
+                    for (int i = 0, j = 0; i < dataNum; ++i)
+                    {
+                        if (monsterMinimumData[i].areaID == loadBundleNo) { monsterData[i] = fixedMonsterData[j++]; }
+                    }
                     isLoadTargetArray[loadBundleNo] = false;
                     isLoadedArray[loadBundleNo] = true;
                 }

@@ -189,8 +189,12 @@ namespace AB
                 CFixedQuestData[] fixedData = CGameData.ReadEncodedData<CFixedQuestData[]>(cipherBytes);
                 if (fixedData != null)
                 {
-                    // The decoded area array only confirms success. It is not stored into
-                    // questData here.
+                    // The area's rows come in the order of the minimum info and fill the slots of
+                    // this area.
+                    for (int i = 0, j = 0; i < dataNum; ++i)
+                    {
+                        if (questMinimumData[i].areaID == loadBundleNo) { questData[i] = fixedData[j++]; }
+                    }
                     isLoadTargetArray[loadBundleNo] = false;
                     isLoadedArray[loadBundleNo] = true;
                 }
