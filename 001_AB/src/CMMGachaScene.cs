@@ -1278,10 +1278,7 @@ public class CMMGachaScene : CMainMenuSceneBase
 		// アイテム格納場所がいっぱいかの判定
 		bool result = false;
 
-		// The capacity test does not depend on gachaCount. It only requires the stored item count
-		// to be no greater than the capacity. gachaCount is used only to size the expansion
-		// offered in the dialog.
-		if( CGameData.GetPlayerData().GetContainerCapacity() >= CGameData.GetContainerDataNum() )
+		if( CGameData.GetPlayerData().GetContainerCapacity() >= CGameData.GetContainerDataNum() + gachaCount )
 		{	// 格納可能
 			result = true;
 		}

@@ -291,8 +291,8 @@ namespace GameServer
 				return;
 			}
 			// The client's rule (CMMGachaScene.IsEnoughContainer): a draw goes while the containers held
-			// are no more than the capacity, whatever its count.
-			if (user.Containers.Count > user.ContainerCapacity)
+			// and the draw's count are no more than the capacity.
+			if (user.Containers.Count + count > user.ContainerCapacity)
 			{
 				reply.PROTO_RESULT = (int)E_PROTO_RESULT.CONTAINER_FULL;
 				return;

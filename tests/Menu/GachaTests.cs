@@ -5,8 +5,8 @@ using Xunit;
 
 // The gacha: the point gacha is refused without the points (no LOTTERY goes out); the gem gacha
 // draws through LOTTERY, the machine scene shows what was won, and it is in the containers; a draw
-// can bring a costume. A draw goes while the containers held are no more than the capacity, and
-// drawn equipment starts at experience 0.
+// can bring a costume. A draw goes while the containers held and the draw's count are no more than
+// the capacity, and drawn equipment starts at experience 0.
 public class GachaTests
 {
 	const string Windows = "ListRootV_Panel(Clone)/DragPanel/";
@@ -58,24 +58,31 @@ public class GachaTests
 		Assert.Contains(dressed.CostumeId, MenuFlow.Server(user).GalleryCostumes);
 	}
 
-	// CMMGachaScene.IsEnoughContainer lets a draw go while the containers held are no more than the
-	// capacity, whatever the draw's count; SetItemContainerData gives a drawn item experience 0 (the
+	// CMMGachaScene.IsEnoughContainer lets a draw go while the containers held and the draw's count
+	// are no more than the capacity; SetItemContainerData gives a drawn item experience 0 (the
 	// gem gacha's items are all equipment, whose growth curve starts above 0).
-	[Fact] public void ATenDrawAtNearlyFullContainersDrawsAtExperienceZero() { Isolated.Run(ATenDrawAtNearlyFullContainersDrawsAtExperienceZeroBody); }
-	static void ATenDrawAtNearlyFullContainersDrawsAtExperienceZeroBody()
+	[Fact] public void ATenDrawThatFillsTheContainersDrawsAtExperienceZeroAndADrawPastThemAsksForRoom() { Isolated.Run(ATenDrawThatFillsTheContainersDrawsAtExperienceZeroAndADrawPastThemAsksForRoomBody); }
+	static void ATenDrawThatFillsTheContainersDrawsAtExperienceZeroAndADrawPastThemAsksForRoomBody()
 	{
-		User user = MenuFlow.Login(u => { u.VirtualMoney = 230; u.ContainerCapacity = 100; while (u.Containers.Count < 95) u.AddContainer(4, DateTime.Now); });
+		User user = MenuFlow.Login(u => { u.VirtualMoney = 230 + 25; u.ContainerCapacity = 100; while (u.Containers.Count < 90) u.AddContainer(4, DateTime.Now); });
 		MenuFlow.Open(CSceneManager.SCENE.MM_GACHA, "MMGachaScene", (int)CMMGachaScene.STATE.GACHA);
 		MenuFlow.Tap(Windows + "RareGachaWindow(Clone)/MenuButton(Clone)#1");
 		MenuFlow.Tap("MsgDialog_Panel(Clone)/Window/DialogButton(Clone)");
 		Assert.True(Session.RunUntil(() => MenuFlow.Scene == "MMGachaMachineScene", MenuFlow.Patience), MenuFlow.Screen());
 
-		Container[] drawn = MenuFlow.Server(user).Containers.Skip(95).ToArray();
+		Container[] drawn = MenuFlow.Server(user).Containers.Skip(90).ToArray();
 		Assert.Equal(10, drawn.Length);
 		Assert.All(drawn, c =>
 		{
 			Assert.Equal(0, c.Experience);
 			Assert.Equal(0u, CGameData.GetContainerData(ulong.Parse(c.Id)).GetExperience());
 		});
+
+		// The containers are full: one more draw opens the container-full dialog and sends nothing.
+		MenuFlow.Open(CSceneManager.SCENE.MM_GACHA, "MMGachaScene", (int)CMMGachaScene.STATE.GACHA);
+		MenuFlow.Tap(Windows + "RareGachaWindow(Clone)/MenuButton(Clone)");
+		Assert.Equal(CMessageManager.GetMessage(MSG_ID.MENU_CONTENAFULL_CH, FONT_COLOR.NONE, true), MenuFlow.Dialog());
+		Assert.Single(MenuFlow.Sent(user, E_PROTO.LOTTERY));
+		Assert.Equal(100, MenuFlow.Server(user).Containers.Count);
 	}
 }
